@@ -1,0 +1,18 @@
+using UnityEngine;
+
+[System.Serializable]
+public class AnchorScript : MonoBehaviour
+{
+	public GameObject myLabel;
+	
+	// Use this for initialization
+	public virtual void Start () {
+		// The label is hidden on start. disableLabel is what makes it visible.
+		myLabel.active = false;
+	}
+	
+	public virtual void disableLabel ()
+	{
+		myLabel.active = true;
+	}
+}

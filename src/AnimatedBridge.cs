@@ -1,0 +1,64 @@
+using UnityEngine;
+using System;
+using System.Collections;
+
+[System.Serializable]
+public class AnimatedBridge : MonoBehaviour
+{
+	public Transform bridgeLeft;
+	
+	public Transform bridgeRight;
+	
+	public float rotationDamping = 0.3F;
+
+	public AnimatedBridge ()
+	{
+		rotationDamping = 0.3f;
+	}
+	
+	public virtual void OnTriggerExit ( Collider hit )
+	{
+		// Only colliders tagged Boat move the bridge.
+		if (hit.transform == null)	 
+			return;
+		else if (hit.transform.tag != "Boat")
+			return;
+		
+		StartCoroutine(BridgeClose());
+	}
+	
+	public virtual void OnTriggerEnter ( Collider hit )
+	{
+		if (hit.transform == null)
+			return;
+		else if (hit.transform.tag != "Boat")
+			return;
+	
+		StartCoroutine(BridgeOpen());
+	}
+	
+	public virtual IEnumerator BridgeOpen ()
+	{
+		float step = 0;
+		// The X angle moves by rotationDamping per frame, not scaled by time. At 0.3 it takes 267
+		// frames to pass -80, ending at -80.1.
+		while(step > -80F) {			
+			yield return null;
+			step -= rotationDamping;
+			// Only X is set absolutely. Y and Z are copied from the current rotation.
+			bridgeLeft.rotation = Quaternion.Euler(new Vector3(step, bridgeLeft.rotation.eulerAngles.y, bridgeLeft.rotation.eulerAngles.z));
+			bridgeRight.rotation = Quaternion.Euler(new Vector3(step, bridgeRight.rotation.eulerAngles.y, bridgeRight.rotation.eulerAngles.z));
+		}
+	}
+	
+	public virtual IEnumerator BridgeClose ()
+	{
+		float step = -80F;
+		while(step < 0) {
+			yield return null;
+			step += rotationDamping;
+			bridgeLeft.rotation = Quaternion.Euler(new Vector3(step, bridgeLeft.rotation.eulerAngles.y, bridgeLeft.rotation.eulerAngles.z));
+			bridgeRight.rotation = Quaternion.Euler(new Vector3(step, bridgeRight.rotation.eulerAngles.y, bridgeRight.rotation.eulerAngles.z));
+		}
+	}
+}

@@ -1,0 +1,705 @@
+/// <summary>
+/// Bidding screen for one property. showInfo sets up the auction, Tab_Buying shows it, and
+/// accepting or skipping settles ownership, reputation and money before the result window opens.
+/// </summary>
+[System.Serializable]
+public class BID_Property : UnityEngine.MonoBehaviour
+{
+    public Tab2 currentTab;
+    private string dayNum;
+    private string formattedTime;
+    private int propertyId;
+    private int captainId;
+    private int portId;
+    private UnityEngine.Texture2D propertyPic;
+    private int propertyFile;
+    private string bidPropertyStr;
+    private string propertiesOwnedStr;
+    private string estimatedRentStr;
+    private string ownerStr;
+    private int townrep;
+    private string townName;
+    private string suggestion;
+    private int totalBidders;
+    private int bidder_id1;
+    private int bidder_id2;
+    private int bidder_id3;
+    private string bidder_name1;
+    private string bidder_name2;
+    private string bidder_name3;
+    private int bidder_rep1;
+    private int bidder_rep2;
+    private int bidder_rep3;
+    private int bidder_repBar1;
+    private int bidder_repBar2;
+    private int bidder_repBar3;
+    private string bidder_bid1;
+    private string bidder_bid2;
+    private string bidder_bid3;
+    private float my_bidder_repBar;
+    private string myBidstr;
+    private float myBid;
+    private int actualBid;
+    private string winnerBidder;
+    private int bestBid;
+    private int bestBidPercent;
+    private int propertiesOwned;
+    private int estimatedRent;
+    private UnityEngine.Rect m_bidResultWindowRect;
+    private string resultStr;
+    private string actualBidStr;
+    private string bestBidStr;
+    private string deviationStr;
+    private string str_rep;
+    public UnityEngine.AudioClip click;
+    public UnityEngine.Texture2D[] rankTitles;
+    public UnityEngine.Texture2D backdrop;
+    public UnityEngine.Texture2D bidder_ribbon;
+    private UnityEngine.Texture2D rankTitleImg;
+    private UnityEngine.Texture2D winnerBidderImg;
+    private UnityEngine.Texture2D bidder1;
+    private UnityEngine.Texture2D bidder2;
+    private UnityEngine.Texture2D bidder3;
+    public UnityEngine.Texture2D bidder_bar;
+    public UnityEngine.Texture2D my_bidder_bar;
+    public UnityEngine.GUISkin hudSkin;
+    public float ratio_x;
+    public float ratio_y;
+    private float nativeHorizontalResolution;
+    private float nativeVerticalResolution;
+    public BID_Property()
+    {
+        myBidstr = string.Empty;
+        // These values are the native layout size. Every Rect in this class is in these units, and
+        // Start derives the screen scale from them.
+        nativeHorizontalResolution = (float)1600;
+        nativeVerticalResolution = (float)1200;
+    }
+    public virtual System.Collections.IEnumerator Start()
+    {
+        ratio_x = ((float)UnityEngine.Screen.width) / nativeHorizontalResolution;
+        ratio_y = ((float)UnityEngine.Screen.height) / nativeVerticalResolution;
+        return UnityScript.Lang.UnityRuntimeServices.EmptyEnumerator;
+    }
+    public virtual void OnGUI()
+    {
+        // All layout uses 1600x1200 native coordinates. This matrix scales them to the real screen
+        // with the ratios from Start.
+        UnityEngine.GUI.matrix = UnityEngine.Matrix4x4.TRS(UnityEngine.Vector3.zero, UnityEngine.Quaternion.identity, new UnityEngine.Vector3(ratio_x, ratio_y, 1f));
+        UnityEngine.GUI.skin = hudSkin;
+        if (Pause._IsGamePaused)
+        {
+            return;
+        }
+        Tab2 tab = currentTab;
+        if (tab == Tab2.Buying)
+        {
+            this.Tab_Buying();
+        }
+        else
+        {
+            if (tab == Tab2.PropertyResult)
+            {
+                // Window id 0 must match the FocusWindow(0) call in Tab_Selection, which keeps
+                // this window focused until OK is pressed.
+                UnityEngine.GUI.Window(0, m_bidResultWindowRect, new UnityEngine.GUI.WindowFunction(windowId => this.Tab_Selection()), string.Empty, (UnityEngine.GUIStyle)"bgBookResult");
+            }
+        }
+    }
+    /// <summary>
+    /// All values the screen shows are filled here, so this must run before the buying tab is
+    /// drawn. newCaptainId is the current owner, or -1 if there is none.
+    /// </summary>
+    public virtual void showInfo(int newPropertyId, UnityEngine.Texture2D newPropertyPic, int newPropertyFile, int newCaptainId, int newPortId)
+    {
+        propertyId = newPropertyId;
+        propertyPic = newPropertyPic;
+        propertyFile = newPropertyFile;
+        captainId = newCaptainId;
+        portId = newPortId;
+        dayNum = StartGame.str_Day + Simulation._dayNum;
+        // Int Random.Range gives 1 to 4. Every later check only tests above 1 and above 2, so 3
+        // and 4 both show three rivals.
+        totalBidders = UnityEngine.Random.Range(1, 5);
+        // Order matters. getBidProperty sets actualBid, which the rival bids build on. Those bids
+        // and reputations feed calculateMyBid, and getSuggestions compares the player's money
+        // against the resulting myBid.
+        this.getBidProperty();
+        this.getBidderInfo();
+        this.calculateMyBid();
+        suggestion = this.getSuggestions();
+        Simulation.HUDTop_inst.map = 1;
+        Simulation.HUDTop_inst.forecast = 1;
+        Simulation.HUDTop_inst.rank = 1;
+        Simulation.HUDTop_inst.sell = 1;
+        Simulation.HUDTop_inst.skipper_stat = 0;
+        Simulation.HUDTop_inst.property = 2;
+        Simulation.HUDTop_inst.boat = 1;
+        Simulation.HUDTop_inst.treasure = 1;
+        Simulation.HUDTop_inst.expenses = 1;
+        currentTab = Tab2.Buying;
+    }
+    public virtual void Tab_Buying()
+    {
+        UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(0f, 0f, (float)1600, (float)1200), backdrop);
+        UnityEngine.GUI.DrawTexture(new UnityEngine.Rect((float)974, (float)300, (float)560, (float)350), propertyPic, (UnityEngine.ScaleMode)UnityEngine.ScaleMode.StretchToFill);
+        UnityEngine.GUI.Label(new UnityEngine.Rect((float)980, (float)138, (float)250, (float)30), bidPropertyStr + StartGame.str_ForSale, (UnityEngine.GUIStyle)"fntWhite");
+        UnityEngine.GUI.Label(new UnityEngine.Rect((float)73, (float)155, (float)250, (float)30), dayNum, (UnityEngine.GUIStyle)"fntYellowCenter");
+        UnityEngine.GUI.Label(new UnityEngine.Rect((float)73, (float)207, (float)250, (float)30), bidPropertyStr, (UnityEngine.GUIStyle)"fntWhiteBoldCenter");
+        UnityEngine.GUI.Label(new UnityEngine.Rect((float)73, (float)255, (float)250, (float)30), townName, (UnityEngine.GUIStyle)"fntYellowCenter");
+        UnityEngine.GUI.Label(new UnityEngine.Rect((float)60, (float)287, (float)200, (float)30), StartGame.str_owner, (UnityEngine.GUIStyle)"fntLightBlue");
+        UnityEngine.GUI.Label(new UnityEngine.Rect((float)60, (float)325, (float)200, (float)30), StartGame.str_SimilarProperties, (UnityEngine.GUIStyle)"fntLightBlue");
+        UnityEngine.GUI.Label(new UnityEngine.Rect((float)60, (float)363, (float)200, (float)30), StartGame.str_EstimatedRent, (UnityEngine.GUIStyle)"fntLightBlue");
+        UnityEngine.GUI.Label(new UnityEngine.Rect((float)60, (float)400, (float)200, (float)30), StartGame.str_TownRep, (UnityEngine.GUIStyle)"fntLightBlue");
+        UnityEngine.GUI.Label(new UnityEngine.Rect((float)100, (float)295, (float)240, (float)30), ownerStr, (UnityEngine.GUIStyle)"fntValuesWhite");
+        UnityEngine.GUI.Label(new UnityEngine.Rect((float)100, (float)333, (float)240, (float)30), propertiesOwnedStr, (UnityEngine.GUIStyle)"fntValuesWhite");
+        UnityEngine.GUI.Label(new UnityEngine.Rect((float)100, (float)370, (float)240, (float)30), estimatedRentStr, (UnityEngine.GUIStyle)"fntValuesWhite");
+        UnityEngine.GUI.DrawTexture(new UnityEngine.Rect((float)228, (float)403, (float)115, (float)25), rankTitleImg);
+        UnityEngine.GUI.Label(new UnityEngine.Rect((float)62, (float)460, (float)200, (float)30), StartGame.str_Bids, (UnityEngine.GUIStyle)"fntWhite");
+        UnityEngine.GUI.Label(new UnityEngine.Rect((float)60, (float)820, (float)200, (float)30), StartGame.str_MyReputation, (UnityEngine.GUIStyle)"fntWhite");
+        UnityEngine.GUI.DrawTexture(new UnityEngine.Rect((float)48, (float)850, (float)303, (float)7), my_bidder_bar, (UnityEngine.ScaleMode)UnityEngine.ScaleMode.StretchToFill);
+        UnityEngine.GUI.DrawTexture(new UnityEngine.Rect((float)48, (float)850, my_bidder_repBar, (float)7), bidder_bar, (UnityEngine.ScaleMode)UnityEngine.ScaleMode.StretchToFill);
+        UnityEngine.GUI.DrawTexture(new UnityEngine.Rect((float)48, (float)500, (float)303, (float)88), bidder_ribbon);
+        UnityEngine.GUI.DrawTexture(new UnityEngine.Rect((float)52, (float)490, (float)86, (float)86), bidder1);
+        UnityEngine.GUI.Label(new UnityEngine.Rect((float)80, (float)525, (float)258, (float)30), bidder_name1, (UnityEngine.GUIStyle)"fntValuesWhite");
+        UnityEngine.GUI.DrawTexture(new UnityEngine.Rect((float)48, (float)581, (float)bidder_repBar1, (float)7), bidder_bar, (UnityEngine.ScaleMode)UnityEngine.ScaleMode.StretchToFill);
+        UnityEngine.GUI.Label(new UnityEngine.Rect((float)198, (float)555, (float)140, (float)30), bidder_bid1 + StartGame.moneySymbol, (UnityEngine.GUIStyle)"fntValuesWhite");
+        if (totalBidders > 1)
+        {
+            UnityEngine.GUI.DrawTexture(new UnityEngine.Rect((float)48, (float)600, (float)303, (float)88), bidder_ribbon);
+            UnityEngine.GUI.DrawTexture(new UnityEngine.Rect((float)52, (float)590, (float)86, (float)86), bidder2);
+            UnityEngine.GUI.Label(new UnityEngine.Rect((float)80, (float)625, (float)258, (float)30), bidder_name2, (UnityEngine.GUIStyle)"fntValuesWhite");
+            UnityEngine.GUI.DrawTexture(new UnityEngine.Rect((float)48, (float)681, (float)bidder_repBar2, (float)7), bidder_bar, (UnityEngine.ScaleMode)UnityEngine.ScaleMode.StretchToFill);
+            UnityEngine.GUI.Label(new UnityEngine.Rect((float)198, (float)655, (float)140, (float)30), bidder_bid2 + StartGame.moneySymbol, (UnityEngine.GUIStyle)"fntValuesWhite");
+        }
+        if (totalBidders > 2)
+        {
+            UnityEngine.GUI.DrawTexture(new UnityEngine.Rect((float)48, (float)700, (float)303, (float)88), bidder_ribbon);
+            UnityEngine.GUI.DrawTexture(new UnityEngine.Rect((float)52, (float)690, (float)86, (float)86), bidder3);
+            UnityEngine.GUI.Label(new UnityEngine.Rect((float)80, (float)725, (float)258, (float)30), bidder_name3, (UnityEngine.GUIStyle)"fntValuesWhite");
+            UnityEngine.GUI.DrawTexture(new UnityEngine.Rect((float)48, (float)781, (float)bidder_repBar3, (float)7), bidder_bar, (UnityEngine.ScaleMode)UnityEngine.ScaleMode.StretchToFill);
+            UnityEngine.GUI.Label(new UnityEngine.Rect((float)198, (float)755, (float)140, (float)30), bidder_bid3 + StartGame.moneySymbol, (UnityEngine.GUIStyle)"fntValuesWhite");
+        }
+        UnityEngine.GUI.Label(new UnityEngine.Rect((float)766, (float)1085, (float)200, (float)25), StartGame.str_MyBid, (UnityEngine.GUIStyle)"fntWhiteBoldCenter");
+        // Advice and the suggested bid are shown only when the player can afford the bid.
+        if (myBidstr != StartGame.str_NotEnoughMoney)
+        {
+            UnityEngine.GUI.Label(new UnityEngine.Rect((float)435, (float)945, (float)840, (float)120), suggestion, (UnityEngine.GUIStyle)"fntSuggestWhite");
+            UnityEngine.GUI.Label(new UnityEngine.Rect((float)766, (float)1125, (float)200, (float)25), myBidstr, (UnityEngine.GUIStyle)"fntWhiteBoldCenter");
+        }
+        else
+        {
+            UnityEngine.GUI.Label(new UnityEngine.Rect((float)766, (float)1125, (float)200, (float)25), StartGame.str_NotEnoughMoney, (UnityEngine.GUIStyle)"fntValuesRed");
+        }
+        // Skip is tested first and accept only in the else branch, so a frame resolves at most one
+        // action. With enough money, skipping hands the property to a rival; without it, both
+        // buttons just close the screen.
+        if (UnityEngine.GUI.Button(new UnityEngine.Rect((float)958, (float)1080, (float)82, (float)82), string.Empty, (UnityEngine.GUIStyle)"bidSkipButton"))
+        {
+            UnityEngine.AudioSource.PlayClipAtPoint(click, UnityEngine.Vector3.zero);
+            if (myBidstr != StartGame.str_NotEnoughMoney)
+            {
+                this.showBidResults_FAIL();
+            }
+            else
+            {
+                this.closeHUD();
+            }
+        }
+        else
+        {
+            if (UnityEngine.GUI.Button(new UnityEngine.Rect((float)676, (float)1080, (float)82, (float)82), string.Empty, (UnityEngine.GUIStyle)"bidAcceptButton"))
+            {
+                UnityEngine.AudioSource.PlayClipAtPoint(click, UnityEngine.Vector3.zero);
+                if (myBidstr != StartGame.str_NotEnoughMoney)
+                {
+                    this.showBidResults_WIN();
+                }
+                else
+                {
+                    this.closeHUD();
+                }
+            }
+        }
+    }
+    public virtual void getBidProperty()
+    {
+        // A captainId of -1 marks a property with no owner; any other value indexes the captain
+        // tables.
+        if (captainId == -1)
+        {
+            ownerStr = StartGame.str_ownerNone;
+        }
+        else
+        {
+            ownerStr = Simulation._captains[captainId] + " (" + Simulation._captainsProps[captainId] + ")";
+        }
+        townName = Simulation._ports[portId] as string;
+        townrep = (int)Simulation._portsReputation[portId];
+        bidPropertyStr = Simulation._properties[propertyId] as string;
+        actualBid = (int)Simulation._propertiesCost[propertyId];
+        int townBonus = 0;
+        if (townrep > 0)
+        {
+            // The bonus is half the cost times a tenth of the town reputation, rounded up.
+            // Example: cost 1000 and town reputation 4 give ceil(1000 * 0.5 * 4 / 10) = 200, so
+            // actualBid becomes 1200.
+            townBonus = (int)UnityEngine.Mathf.CeilToInt(((float)(((float)actualBid * 0.5f) * townrep)) / (float)10);
+        }
+        actualBid += townBonus;
+        actualBidStr = actualBid.ToString() + StartGame.moneySymbol;
+        propertiesOwned = (int)Simulation._propertiesSimilarOwned[propertyId];
+        propertiesOwnedStr = propertiesOwned.ToString();
+        // The rent estimate is requested with the town reputation plus one.
+        estimatedRent = (int)Simulation.Functions_inst.calculatePriceForRent(propertyId, System.Convert.ToInt32(townrep + 1));
+        estimatedRentStr = estimatedRent.ToString();
+        if (townrep < 2)
+        {
+            // Town reputation maps to a title in steps of two: below 2 the first, 2-3 the second,
+            // and so on up to 10 and above for the sixth. rankTitles therefore needs at least six
+            // entries.
+            rankTitleImg = rankTitles[0] as UnityEngine.Texture2D;
+        }
+        else
+        {
+            if (townrep < 4)
+            {
+                rankTitleImg = rankTitles[1] as UnityEngine.Texture2D;
+            }
+            else
+            {
+                if (townrep < 6)
+                {
+                    rankTitleImg = rankTitles[2] as UnityEngine.Texture2D;
+                }
+                else
+                {
+                    if (townrep < 8)
+                    {
+                        rankTitleImg = rankTitles[3] as UnityEngine.Texture2D;
+                    }
+                    else
+                    {
+                        if (townrep < 10)
+                        {
+                            rankTitleImg = rankTitles[4] as UnityEngine.Texture2D;
+                        }
+                        else
+                        {
+                            rankTitleImg = rankTitles[5] as UnityEngine.Texture2D;
+                        }
+                    }
+                }
+            }
+        }
+    }
+    public virtual void getBidderInfo()
+    {
+        Simulation._bidders = new System.Collections.Generic.List<int>();
+        // Rival ids come from 0 to 8 and are rerolled until they differ from the current owner and
+        // from earlier rivals. With nine candidates and at most three excluded per draw, each loop
+        // ends. The player's portraits use ids 9 and 10, which this range never produces.
+        Simulation._bidders.Add((int)UnityEngine.Random.Range(0, 9));
+        while (Simulation._bidders[0] == captainId)
+        {
+            Simulation._bidders[0] = UnityEngine.Random.Range(0, 9);
+        }
+        bidder_id1 = (int)Simulation._bidders[0];
+        bidder1 = UnityEngine.Resources.Load("skippers/" + Simulation._bidders[0]) as UnityEngine.Texture2D;
+        if (totalBidders > 1)
+        {
+            Simulation._bidders.Add((int)UnityEngine.Random.Range(0, 9));
+            while (Simulation._bidders[1] == Simulation._bidders[0] || Simulation._bidders[1] == captainId)
+            {
+                Simulation._bidders[1] = UnityEngine.Random.Range(0, 9);
+            }
+            bidder_id2 = (int)Simulation._bidders[1];
+            bidder2 = UnityEngine.Resources.Load("skippers/" + Simulation._bidders[1]) as UnityEngine.Texture2D;
+        }
+        if (totalBidders > 2)
+        {
+            Simulation._bidders.Add((int)UnityEngine.Random.Range(0, 9));
+            while (Simulation._bidders[2] == Simulation._bidders[0] || Simulation._bidders[2] == Simulation._bidders[1] || Simulation._bidders[2] == captainId)
+            {
+                Simulation._bidders[2] = UnityEngine.Random.Range(0, 9);
+            }
+            bidder_id3 = (int)Simulation._bidders[2];
+            bidder3 = UnityEngine.Resources.Load("skippers/" + Simulation._bidders[2]) as UnityEngine.Texture2D;
+        }
+        // Reputation bars use 0.554 native pixels per point. Example: reputation 50 gives 27.7,
+        // truncated to 27 for rivals and kept fractional for the player.
+        my_bidder_repBar = ((float)Simulation._player_reputation * 0.554f);
+        bidder_name1 = Simulation._captains[bidder_id1] as string;
+        bidder_rep1 = (int)Simulation._captainsRep[bidder_id1];
+        bidder_repBar1 = (int)(((float)Simulation._captainsRep[bidder_id1]) * 0.554f);
+        // Int Random.Range excludes its upper bound, so the offset is -200 to 399. The clamp lifts
+        // every negative offset to actualBid, so about a third of rivals bid exactly actualBid and
+        // none bids above actualBid + 399. Example: an actualBid of 1200 gives bids from 1200 to
+        // 1599.
+        int bid = actualBid + UnityEngine.Random.Range(-200, 400);
+        bid = (int)UnityEngine.Mathf.Clamp((float)bid, (float)actualBid, (float)((int)(actualBid + 400)));
+        bidder_bid1 = bid.ToString();
+        if (totalBidders > 1)
+        {
+            bidder_name2 = Simulation._captains[bidder_id2] as string;
+            bidder_rep2 = (int)Simulation._captainsRep[bidder_id2];
+            bidder_repBar2 = (int)(((float)Simulation._captainsRep[bidder_id2]) * 0.554f);
+            bid = actualBid + UnityEngine.Random.Range(-200, 400);
+            bid = (int)UnityEngine.Mathf.Clamp((float)bid, (float)actualBid, (float)((int)(actualBid + 400)));
+            bidder_bid2 = bid.ToString();
+        }
+        if (totalBidders > 2)
+        {
+            bidder_name3 = Simulation._captains[bidder_id3] as string;
+            bidder_rep3 = (int)Simulation._captainsRep[bidder_id3];
+            bidder_repBar3 = (int)(((float)Simulation._captainsRep[bidder_id3]) * 0.554f);
+            bid = actualBid + UnityEngine.Random.Range(-200, 400);
+            bid = (int)UnityEngine.Mathf.Clamp((float)bid, (float)actualBid, (float)((int)(actualBid + 400)));
+            bidder_bid3 = bid.ToString();
+        }
+    }
+    public virtual void calculateMyBid()
+    {
+        float secondBidScore = (float)0;
+        float thirdBidScore = (float)0;
+        int playerMoney = int.Parse(Simulation._player_money);
+        float firstBidScore = ((((float)int.Parse(bidder_bid1)) * 0.5f) + ((float)(((float)bidder_rep1) * 0.5f)));
+        if (totalBidders > 1)
+        {
+            secondBidScore = ((((float)int.Parse(bidder_bid2)) * 0.5f) + ((float)(((float)bidder_rep2) * 0.5f)));
+        }
+        if (totalBidders > 2)
+        {
+            thirdBidScore = ((((float)int.Parse(bidder_bid3)) * 0.5f) + ((float)(((float)bidder_rep3) * 0.5f)));
+        }
+        // The best score is truncated to int before use. Unused rival slots keep a score of 0, and
+        // the extra > 0 test keeps them from being picked.
+        bestBidPercent = (int)firstBidScore;
+        if (bestBidPercent < secondBidScore && secondBidScore > 0)
+        {
+            bestBidPercent = (int)secondBidScore;
+        }
+        if (bestBidPercent < thirdBidScore && thirdBidScore > 0)
+        {
+            bestBidPercent = (int)thirdBidScore;
+        }
+        // Solves bid * 0.5 + playerRep * 0.5 = best rival score for the bid, which is twice the
+        // score minus the player's reputation. Example: a rival bid of 1300 with reputation 40
+        // scores 670; with player reputation 60 the needed bid is (670 - 30) / 0.5 = 1280.
+        myBid = (((float)(((float)bestBidPercent) - ((float)(((float)Simulation._player_reputation) * 0.5f))))) / 0.5f;
+        // A bid equal to or above the player's money becomes the not-enough-money text. Tab_Buying
+        // compares against that exact string to decide whether accepting or skipping settles the
+        // auction.
+        if (myBid < ((float)playerMoney))
+        {
+            myBidstr = UnityEngine.Mathf.CeilToInt(myBid).ToString() + StartGame.moneySymbol;
+        }
+        else
+        {
+            myBidstr = StartGame.str_NotEnoughMoney;
+        }
+    }
+    public virtual string getSuggestions()
+    {
+        string suggestions = string.Empty;
+        int playerMoney = int.Parse(Simulation._player_money);
+        // If the bid would leave the player with less than 1000 money, that advice comes first.
+        // Otherwise advice is chosen from similar properties owned and then from town reputation.
+        if (playerMoney - 1000 < myBid)
+        {
+            suggestions = StartGame.str_suggestRent4 + "\n";
+        }
+        else
+        {
+            if (((int)propertiesOwned) > 1)
+            {
+                suggestions = StartGame.str_suggestRent6 + "\n";
+            }
+            else
+            {
+                if (townrep > 5)
+                {
+                    suggestions = StartGame.str_suggestRent6 + "\n";
+                }
+                else
+                {
+                    if (townrep > 2)
+                    {
+                        suggestions = StartGame.str_suggestRent5 + "\n";
+                    }
+                }
+            }
+        }
+        // Only the first rival matching each rule is named. The first rule looks for a rival whose
+        // reputation is above the player's by less than 18; the second looks for one below the
+        // player's by less than 25.
+        if (bidder_rep1 > Simulation._player_reputation && Simulation._player_reputation + 18 > bidder_rep1)
+        {
+            suggestions = suggestions + string.Format(StartGame.str_suggestRent3, bidder_name1) + "\n";
+        }
+        else
+        {
+            if (totalBidders > 1 && bidder_rep2 > Simulation._player_reputation && Simulation._player_reputation + 18 > bidder_rep2)
+            {
+                suggestions = suggestions + string.Format(StartGame.str_suggestRent3, bidder_name2) + "\n";
+            }
+            else
+            {
+                if (totalBidders > 2 && bidder_rep3 > Simulation._player_reputation && Simulation._player_reputation + 18 > bidder_rep3)
+                {
+                    suggestions = suggestions + string.Format(StartGame.str_suggestRent3, bidder_name3) + "\n";
+                }
+            }
+        }
+        if (bidder_rep1 < Simulation._player_reputation && bidder_rep1 + 25 > Simulation._player_reputation)
+        {
+            suggestions = suggestions + string.Format(StartGame.str_suggestRent7, bidder_name1) + "\n";
+        }
+        else
+        {
+            if (totalBidders > 1 && bidder_rep2 < Simulation._player_reputation && bidder_rep2 + 25 > Simulation._player_reputation)
+            {
+                suggestions = suggestions + string.Format(StartGame.str_suggestRent7, bidder_name2) + "\n";
+            }
+            else
+            {
+                if (totalBidders > 2 && bidder_rep3 < Simulation._player_reputation && bidder_rep3 + 25 > Simulation._player_reputation)
+                {
+                    suggestions = suggestions + string.Format(StartGame.str_suggestRent7, bidder_name3) + "\n";
+                }
+            }
+        }
+        if (townrep > 5)
+        {
+            suggestions = suggestions + StartGame.str_suggestRent1 + Simulation._increaseByTownStr + "\n";
+        }
+        else
+        {
+            if (townrep > 0)
+            {
+                suggestions = suggestions + StartGame.str_suggestRent2 + Simulation._increaseByTownStr + "\n";
+            }
+        }
+        if (((int)propertiesOwned) > 0)
+        {
+            suggestions = suggestions + string.Format(StartGame.str_suggestRent8, Simulation._increaseBySimilarStr);
+        }
+        // If no advice was collected, the fallback text is used instead.
+        if (suggestions == string.Empty)
+        {
+            suggestions = StartGame.str_suggestRent9;
+        }
+        return suggestions;
+    }
+    public virtual void showBidResults_FAIL()
+    {
+        int winnerId;
+        float secondBidScore = (float)-1;
+        float thirdBidScore = (float)-1;
+        int secondBid = -1;
+        int thirdBid = -1;
+        int firstBid = int.Parse(bidder_bid1);
+        if (totalBidders > 1)
+        {
+            secondBid = int.Parse(bidder_bid2);
+        }
+        if (totalBidders > 2)
+        {
+            thirdBid = int.Parse(bidder_bid3);
+        }
+        // Rival one is weighted 0.5 bid and 0.5 reputation, while rivals two and three use 0.6 and
+        // 0.4. Absent rivals keep a score of -1, so the > 0 tests skip them. A tie keeps the
+        // earlier rival because the comparisons are strict.
+        float firstBidScore = ((((float)firstBid) * 0.5f) + ((float)(((float)bidder_rep1) * 0.5f)));
+        if (totalBidders > 1)
+        {
+            secondBidScore = ((((float)secondBid) * 0.6f) + ((float)(((float)bidder_rep2) * 0.4f)));
+        }
+        if (totalBidders > 2)
+        {
+            thirdBidScore = ((((float)thirdBid) * 0.6f) + ((float)(((float)bidder_rep3) * 0.4f)));
+        }
+        bestBidPercent = (int)firstBidScore;
+        bestBid = firstBid;
+        winnerBidder = bidder_name1;
+        winnerBidderImg = bidder1;
+        winnerId = bidder_id1;
+        if (bestBidPercent < secondBidScore && secondBidScore > 0)
+        {
+            bestBidPercent = (int)secondBidScore;
+            bestBid = secondBid;
+            winnerBidder = bidder_name2;
+            winnerBidderImg = bidder2;
+            winnerId = bidder_id2;
+        }
+        if (bestBidPercent < thirdBidScore && thirdBidScore > 0)
+        {
+            bestBidPercent = (int)thirdBidScore;
+            bestBid = thirdBid;
+            winnerBidder = bidder_name3;
+            winnerBidderImg = bidder3;
+            winnerId = bidder_id3;
+        }
+        bestBidStr = bestBid.ToString() + StartGame.moneySymbol;
+        Simulation._captainsProps[winnerId] = Simulation._captainsProps[winnerId] + 1;
+        // Ownership records are Vector3 values packing port, captain and property ids as x, y and
+        // z. The removal loops match on all three with exact float equality, which holds for small
+        // integer ids.
+        Simulation._portsCaptainsProperties.Add(new UnityEngine.Vector3((System.Single)portId, (System.Single)winnerId, (System.Single)propertyId));
+        // The winning rival gains 10 to 25 reputation through skipperReputation.
+        Simulation._captainsRep[winnerId] = Simulation.Functions_inst.skipperReputation(winnerId, Simulation._captainsRep[winnerId], (System.Int32)UnityEngine.Random.Range(10, 26));
+        UnityEngine.Debug.Log("@@ ADDED. Skipper:" + winnerBidder + " properties:" + Simulation._captainsProps[winnerId] + " port:" + portId);
+        // An unowned property raises the port reputation by one, up to 10. An owned one costs the
+        // previous owner one property, 5 to 10 reputation, and the first matching ownership
+        // record.
+        if (captainId == -1)
+        {
+            if (Simulation._portsReputation[portId] < 10)
+            {
+                Simulation._portsReputation[portId] = Simulation._portsReputation[portId] + 1;
+            }
+        }
+        else
+        {
+            Simulation._captainsProps[captainId] = Simulation._captainsProps[captainId] - 1;
+            // Int Range gives -10 to -5.
+            Simulation._captainsRep[captainId] = Simulation.Functions_inst.skipperReputation(captainId, Simulation._captainsRep[captainId], (System.Int32)UnityEngine.Random.Range(-10, -4));
+            for (int i = 0; i < Simulation._portsCaptainsProperties.Count; i++)
+            {
+                if ((float)((UnityEngine.Vector3)Simulation._portsCaptainsProperties[i]).x == portId && (float)((UnityEngine.Vector3)Simulation._portsCaptainsProperties[i]).y == captainId && (float)((UnityEngine.Vector3)Simulation._portsCaptainsProperties[i]).z == propertyId)
+                {
+                    Simulation._portsCaptainsProperties.RemoveAt(i);
+                    UnityEngine.Debug.Log("@@ REMOVED. Skipper:" + captainId + " properties:" + Simulation._captainsProps[captainId] + " port:" + portId);
+                    break;
+                }
+            }
+        }
+        UnityEngine.MonoBehaviour.print("TOTAL props=" + Simulation._portsCaptainsProperties.Count + "  port reputation=" + Simulation._portsReputation[portId]);
+        // Int Range gives -20 to -10. The percent uses integer division by the player's reputation
+        // before the change is applied. Example: a loss of 15 at reputation 60 shows 25%.
+        int reputationChange = UnityEngine.Random.Range(-20, -9);
+        int deviationPercent = (int)UnityEngine.Mathf.CeilToInt((float)((int)((-reputationChange) * 100 / Simulation._player_reputation)));
+        deviationStr = deviationPercent.ToString() + "%";
+        str_rep = StartGame.str_rep_decrease;
+        // The reputation coroutine runs on Functions_inst rather than on this object, so it keeps
+        // running after closeHUD deactivates this object.
+        Simulation.Functions_inst.StartCoroutine_Auto(Simulation.Functions_inst.playerReputation(reputationChange));
+        resultStr = StartGame.str_propFail;
+        m_bidResultWindowRect = new UnityEngine.Rect((float)477, (float)300, (float)647, (float)610);
+        currentTab = Tab2.PropertyResult;
+    }
+    public virtual void showBidResults_WIN()
+    {
+        // The price paid is myBid truncated to int.
+        bestBid = (int)myBid;
+        bestBidStr = bestBid.ToString() + StartGame.moneySymbol;
+        bestBidPercent = (int)((((myBid * 0.5f) + (((float)Simulation._player_reputation) * 0.5f))) / 100);
+        winnerBidder = StartGame._playerName;
+        if (StartGame._player_hero == 1)
+        {
+            winnerBidderImg = UnityEngine.Resources.Load("skippers/9") as UnityEngine.Texture2D;
+        }
+        else
+        {
+            winnerBidderImg = UnityEngine.Resources.Load("skippers/10") as UnityEngine.Texture2D;
+        }
+        // Int Range gives 10 to 20. As with a loss, the shown percent is relative to the
+        // reputation before the change.
+        int reputationChange = UnityEngine.Random.Range(10, 21);
+        int deviationPercent = (int)UnityEngine.Mathf.CeilToInt((float)((int)(reputationChange * 100 / Simulation._player_reputation)));
+        deviationStr = deviationPercent.ToString() + "%";
+        str_rep = StartGame.str_rep_increase;
+        Simulation.Functions_inst.StartCoroutine_Auto(Simulation.Functions_inst.playerReputation(reputationChange));
+        Simulation.Functions_inst.addToProperties((System.Int32)propertyId, (System.Int32)bestBid, (System.Int32)portId, (System.Int32)estimatedRent, (System.Int32)propertyFile);
+        UnityEngine.Debug.Log("@@ ADDED. Skipper:ME, port:" + portId);
+        int i;
+        if (captainId == -1)
+        {
+            if (Simulation._portsReputation[portId] < 10)
+            {
+                Simulation._portsReputation[portId] = Simulation._portsReputation[portId] + 1;
+            }
+        }
+        else
+        {
+            Simulation._captainsProps[captainId] = Simulation._captainsProps[captainId] - 1;
+            Simulation._captainsRep[captainId] = Simulation.Functions_inst.skipperReputation(captainId, Simulation._captainsRep[captainId], (System.Int32)UnityEngine.Random.Range(-10, -4));
+            i = 0;
+            for (; i < Simulation._portsCaptainsProperties.Count; i++)
+            {
+                if ((float)((UnityEngine.Vector3)Simulation._portsCaptainsProperties[i]).x == portId && (float)((UnityEngine.Vector3)Simulation._portsCaptainsProperties[i]).y == captainId && (float)((UnityEngine.Vector3)Simulation._portsCaptainsProperties[i]).z == propertyId)
+                {
+                    Simulation._portsCaptainsProperties.RemoveAt(i);
+                    UnityEngine.Debug.Log("@@ REMOVED. Skipper:" + captainId + " properties:" + Simulation._captainsProps[captainId] + " port:" + portId);
+                    break;
+                }
+            }
+        }
+        i = 0;
+        // Winning also strips rival one of its first ownership record in any port. That port loses
+        // one reputation, and the rival loses a property and 0 to 6 reputation. Only the first
+        // record is removed.
+        for (; i < Simulation._portsCaptainsProperties.Count; i++)
+        {
+            if ((float)((UnityEngine.Vector3)Simulation._portsCaptainsProperties[i]).y == bidder_id1)
+            {
+                UnityEngine.Vector3 removedProperty = (UnityEngine.Vector3)Simulation._portsCaptainsProperties[i];
+                Simulation._portsReputation[(int)((UnityEngine.Vector3)Simulation._portsCaptainsProperties[i]).x] = Simulation._portsReputation[(int)((UnityEngine.Vector3)Simulation._portsCaptainsProperties[i]).x] - 1;
+                Simulation._captainsProps[bidder_id1] = Simulation._captainsProps[bidder_id1] - 1;
+                Simulation._portsCaptainsProperties.RemoveAt(i);
+                Simulation._captainsRep[bidder_id1] = Simulation.Functions_inst.skipperReputation(bidder_id1, Simulation._captainsRep[bidder_id1], (System.Int32)UnityEngine.Random.Range(-6, 1));
+                UnityEngine.Debug.Log("@@ XTRA-REMOVE. Skipper:" + bidder_id1 + " properties:" + Simulation._captainsProps[bidder_id1] + " port:" + removedProperty.x + "  (" + Simulation._portsReputation[(int)removedProperty.x] + ")");
+                break;
+            }
+        }
+        UnityEngine.MonoBehaviour.print("TOTAL props=" + Simulation._portsCaptainsProperties.Count + "  port reputation=" + Simulation._portsReputation[portId]);
+        // Money is kept as a string. It is parsed, reduced by the price, and handed to setMoney
+        // through a coroutine on Functions_inst.
+        Simulation.Functions_inst.StartCoroutine_Auto(Simulation.Functions_inst.setMoney(int.Parse(Simulation._player_money) - bestBid));
+        int ownedCount = int.Parse(Simulation._ownedProperties);
+        Simulation._ownedProperties = ownedCount.ToString();
+        if (StartGame._player_hero == 1)
+        {
+            winnerBidder = StartGame.str_Skipper9;
+        }
+        else
+        {
+            winnerBidder = StartGame.str_Skipper10;
+        }
+        resultStr = StartGame.str_propSuccess;
+        m_bidResultWindowRect = new UnityEngine.Rect((float)477, (float)300, (float)647, (float)610);
+        currentTab = Tab2.PropertyResult;
+    }
+    public virtual void Tab_Selection()
+    {
+        UnityEngine.GUI.Label(new UnityEngine.Rect((float)166, (float)176, (float)300, (float)20), resultStr, (UnityEngine.GUIStyle)"fntWhite");
+        UnityEngine.GUI.DrawTexture(new UnityEngine.Rect((float)414, (float)148, (float)90, (float)90), winnerBidderImg);
+        UnityEngine.GUI.Label(new UnityEngine.Rect((float)163, (float)242, (float)150, (float)20), StartGame.str_BidderName, (UnityEngine.GUIStyle)"fntLightBlue");
+        UnityEngine.GUI.Label(new UnityEngine.Rect((float)163, (float)285, (float)150, (float)20), StartGame.str_buyingPrice, (UnityEngine.GUIStyle)"fntLightBlue");
+        UnityEngine.GUI.Label(new UnityEngine.Rect((float)163, (float)330, (float)150, (float)20), StartGame.str_ActualPrice, (UnityEngine.GUIStyle)"fntLightBlue");
+        UnityEngine.GUI.Label(new UnityEngine.Rect((float)163, (float)377, (float)150, (float)20), str_rep, (UnityEngine.GUIStyle)"fntLightBlue");
+        UnityEngine.GUI.Label(new UnityEngine.Rect((float)277, (float)255, (float)200, (float)20), winnerBidder, (UnityEngine.GUIStyle)"fntValuesWhite");
+        UnityEngine.GUI.Label(new UnityEngine.Rect((float)277, (float)300, (float)200, (float)20), bestBidStr, (UnityEngine.GUIStyle)"fntValuesWhite");
+        UnityEngine.GUI.Label(new UnityEngine.Rect((float)277, (float)343, (float)200, (float)20), actualBidStr, (UnityEngine.GUIStyle)"fntValuesWhite");
+        UnityEngine.GUI.Label(new UnityEngine.Rect((float)277, (float)390, (float)200, (float)20), deviationStr, (UnityEngine.GUIStyle)"fntValuesWhite");
+        if (UnityEngine.GUI.Button(new UnityEngine.Rect((float)270, (float)452, (float)103, (float)103), string.Empty, (UnityEngine.GUIStyle)"bidOK"))
+        {
+            UnityEngine.AudioSource.PlayClipAtPoint(click, UnityEngine.Vector3.zero);
+            this.closeHUD();
+        }
+        else
+        {
+            UnityEngine.GUI.FocusWindow(0);
+        }
+    }
+    public virtual void closeHUD()
+    {
+        // Resetting the tab means a reactivated object draws nothing until showInfo sets the
+        // buying tab again.
+        currentTab = Tab2.None;
+        gameObject.active = false;
+    }
+    public virtual void Main()
+    {
+    }
+}

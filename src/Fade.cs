@@ -1,0 +1,11 @@
+using System;
+
+/// <summary>
+/// Serializable lets Unity store this enum in serialized fields.
+/// </summary>
+[Serializable]
+public enum Fade
+{
+	In,
+	Out,
+}

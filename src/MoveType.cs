@@ -1,0 +1,11 @@
+using System;
+
+/// <summary>
+/// Only Time and Speed are defined; Time is the default.
+/// </summary>
+[Serializable]
+public enum MoveType
+{
+	Time,
+	Speed,
+}
