@@ -1,0 +1,412 @@
+// Stand-in for Unity's rendering side, with no rendering: Camera (a plain perspective projection on
+// Screen.width/height), Light, renderers, Material, Shader, textures, TextMesh, GUIText/GUITexture/GUILayer,
+// Terrain, lightmaps, RenderSettings, QualitySettings, SystemInfo and their enums; blank placeholders where
+// the real thing draws.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public enum RenderingPath { UsePlayerSettings = -1, VertexLit = 0, Forward = 1, DeferredLighting = 2 }
+    public enum RuntimePlatform
+    {
+        OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, OSXWebPlayer = 3, OSXDashboardPlayer = 4, WindowsWebPlayer = 5,
+        WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13
+    }
+    public enum CameraClearFlags { Skybox = 1, Color = 2, SolidColor = 2, Depth = 3, Nothing = 4 }
+    public enum LightType { Spot, Directional, Point, Area }
+    public enum LightShadows { None, Hard, Soft }
+    public enum LightmapsMode { Single, Dual, Directional }
+    public enum FogMode { Linear = 1, Exponential, ExponentialSquared }
+    public enum FilterMode { Point, Bilinear, Trilinear }
+    public enum TextureWrapMode { Repeat, Clamp }
+    public enum TextureFormat { Alpha8 = 1, ARGB4444, RGB24, RGBA32, ARGB32 }
+
+    public class Camera : Behaviour
+    {
+        public float fieldOfView = 60f, nearClipPlane = 0.3f, farClipPlane = 1000f, depth, orthographicSize = 5f;
+        public int cullingMask = -1;
+        public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
+        public Color backgroundColor = new Color(0.19f, 0.3f, 0.47f, 0f);
+        public Rect rect = new Rect(0, 0, 1, 1);
+        public bool hdr, orthographic;
+        public RenderingPath renderingPath = RenderingPath.UsePlayerSettings;
+        public RenderTexture targetTexture;
+        float aspectSet = -1f;
+
+        static IEnumerable<Camera> Live()
+        {
+            foreach (Camera c in (Camera[])FindObjectsOfType(typeof(Camera)))
+                if (c != null && c.enabled && c.gameObject.activeInHierarchy) yield return c;
+        }
+        /// <summary>The first enabled camera tagged "MainCamera" on an active object.</summary>
+        public static Camera main
+        {
+            get { foreach (Camera c in Live()) if (c.CompareTag("MainCamera")) return c; return null; }
+        }
+        public static Camera current { get { return main; } }
+        public static Camera[] allCameras { get { return new List<Camera>(Live()).ToArray(); } }
+        public static int allCamerasCount { get { return allCameras.Length; } }
+
+        public Rect pixelRect
+        {
+            get { return new Rect(rect.x * Screen.width, rect.y * Screen.height, rect.width * Screen.width, rect.height * Screen.height); }
+        }
+        public float pixelWidth { get { return pixelRect.width; } }
+        public float pixelHeight { get { return pixelRect.height; } }
+        public float aspect
+        {
+            get { return aspectSet > 0 ? aspectSet : (pixelHeight > 0 ? pixelWidth / pixelHeight : 1f); }
+            set { aspectSet = value; }
+        }
+        public void ResetAspect() { aspectSet = -1f; }
+        public void Render() { }
+
+        // Half extents of the view at distance 1 (perspective) or the half size (orthographic).
+        float HalfH { get { return orthographic ? orthographicSize : Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad); } }
+
+        public Vector3 WorldToViewportPoint(Vector3 p)
+        {
+            Vector3 l = Quaternion.Inverse(transform.rotation) * (p - transform.position);
+            float hh = HalfH, scale = orthographic ? 1f : (Mathf.Abs(l.z) < 1e-6f ? 1e-6f : l.z);
+            return new Vector3(0.5f + l.x / (scale * hh * aspect) * 0.5f, 0.5f + l.y / (scale * hh) * 0.5f, l.z);
+        }
+        public Vector3 ViewportToWorldPoint(Vector3 v)
+        {
+            float hh = HalfH, scale = orthographic ? 1f : v.z;
+            Vector3 l = new Vector3((v.x * 2f - 1f) * hh * aspect * scale, (v.y * 2f - 1f) * hh * scale, v.z);
+            return transform.position + transform.rotation * l;
+        }
+        public Vector3 ViewportToScreenPoint(Vector3 v)
+        {
+            Rect r = pixelRect;
+            return new Vector3(r.x + v.x * r.width, r.y + v.y * r.height, v.z);
+        }
+        public Vector3 ScreenToViewportPoint(Vector3 s)
+        {
+            Rect r = pixelRect;
+            return new Vector3(r.width > 0 ? (s.x - r.x) / r.width : 0f, r.height > 0 ? (s.y - r.y) / r.height : 0f, s.z);
+        }
+        public Vector3 WorldToScreenPoint(Vector3 p) { return ViewportToScreenPoint(WorldToViewportPoint(p)); }
+        public Vector3 ScreenToWorldPoint(Vector3 s) { return ViewportToWorldPoint(ScreenToViewportPoint(s)); }
+        public Ray ViewportPointToRay(Vector3 v)
+        {
+            v.z = 1f;
+            Vector3 far = ViewportToWorldPoint(v);
+            if (orthographic) return new Ray(far - transform.forward, transform.forward);
+            return new Ray(transform.position, far - transform.position);
+        }
+        public Ray ScreenPointToRay(Vector3 s) { return ViewportPointToRay(ScreenToViewportPoint(s)); }
+    }
+
+    public class Light : Behaviour
+    {
+        public LightType type = LightType.Point;
+        public Color color = Color.white;
+        public float intensity = 1f, range = 10f, spotAngle = 30f, shadowStrength = 1f;
+        public LightShadows shadows;
+        public int cullingMask = -1;
+    }
+
+    public class Renderer : Component
+    {
+        public bool enabled = true, castShadows = true, receiveShadows = true;
+        public int lightmapIndex = -1;
+        Material[] mats = new Material[0];
+
+        int instancedFor;
+
+        /// <summary>As Unity: the first read gives this renderer its own copies of its materials (a blank one when
+        /// it has none); sharedMaterial(s) are the materials as set, shared with clones.</summary>
+        public Material material
+        {
+            get { return materials[0]; }
+            set { if (mats.Length == 0) mats = new Material[1]; mats[0] = value; }
+        }
+        public Material sharedMaterial
+        {
+            get { return mats.Length > 0 ? mats[0] : null; }
+            set { if (mats.Length == 0) mats = new Material[1]; mats[0] = value; }
+        }
+        public Material[] materials
+        {
+            get
+            {
+                if (instancedFor != GetInstanceID())
+                {
+                    if (mats.Length == 0) mats = new Material[1];
+                    for (int i = 0; i < mats.Length; i++)
+                        mats[i] = mats[i] != null ? new Material(mats[i]) { name = mats[i].name + " (Instance)" } : new Material(Shader.Find("Diffuse"));
+                    instancedFor = GetInstanceID();
+                }
+                return (Material[])mats.Clone();
+            }
+            set { mats = value ?? new Material[0]; instancedFor = GetInstanceID(); }
+        }
+        public Material[] sharedMaterials { get { return (Material[])mats.Clone(); } set { mats = value ?? new Material[0]; } }
+
+
+        /// <summary>Seen by some enabled camera: in front of it, inside its viewport and far clip.</summary>
+        public bool isVisible
+        {
+            get
+            {
+                if (!enabled || !gameObject.activeInHierarchy) return false;
+                foreach (Camera c in Camera.allCameras)
+                {
+                    Vector3 v = c.WorldToViewportPoint(transform.position);
+                    if (v.z > 0 && v.z <= c.farClipPlane && v.x >= 0 && v.x <= 1 && v.y >= 0 && v.y <= 1) return true;
+                }
+                return false;
+            }
+        }
+    }
+
+    public class MeshRenderer : Renderer { }
+    public class SkinnedMeshRenderer : Renderer { }
+    public class ParticleRenderer : Renderer { public float maxParticleSize = 0.25f, lengthScale = 2f, velocityScale; }
+
+    public class LineRenderer : Renderer
+    {
+        public bool useWorldSpace = true;
+        internal Vector3[] positions = new Vector3[0];
+        internal float startWidth = 1f, endWidth = 1f;
+        internal Color startColor = Color.white, endColor = Color.white;
+        public void SetVertexCount(int count) { Array.Resize(ref positions, Math.Max(0, count)); }
+        public void SetPosition(int index, Vector3 position) { positions[index] = position; }
+        public void SetWidth(float start, float end) { startWidth = start; endWidth = end; }
+        public void SetColors(Color start, Color end) { startColor = start; endColor = end; }
+    }
+
+    public class Shader : Object
+    {
+        static readonly Dictionary<string, Shader> found = new Dictionary<string, Shader>();
+        public bool isSupported { get { return true; } }
+        public static Shader Find(string name)
+        {
+            Shader s;
+            if (!found.TryGetValue(name, out s)) found[name] = s = new Shader { name = name };
+            return s;
+        }
+    }
+
+    /// <summary>A bag of named colours, floats and textures.</summary>
+    public class Material : Object
+    {
+        public Shader shader;
+        public int renderQueue = 2000;
+        Dictionary<string, Color> colors = new Dictionary<string, Color>();
+        Dictionary<string, float> floats = new Dictionary<string, float>();
+        Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
+
+        public Material(Shader shader) { this.shader = shader; name = shader != null ? shader.name : ""; }
+        public Material(Material source)
+        {
+            name = source.name; shader = source.shader; renderQueue = source.renderQueue;
+            colors = new Dictionary<string, Color>(source.colors); floats = new Dictionary<string, float>(source.floats);
+            textures = new Dictionary<string, Texture>(source.textures);
+        }
+        public Material(string contents) { shader = Shader.Find(contents); }
+
+        public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
+        public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
+
+        public void SetColor(string p, Color c) { colors[p] = c; }
+        public Color GetColor(string p) { Color c; return colors.TryGetValue(p, out c) ? c : Color.white; }
+        public void SetFloat(string p, float v) { floats[p] = v; }
+        public float GetFloat(string p) { float v; return floats.TryGetValue(p, out v) ? v : 0f; }
+        public void SetTexture(string p, Texture t) { textures[p] = t; }
+        public Texture GetTexture(string p) { Texture t; return textures.TryGetValue(p, out t) ? t : null; }
+    }
+
+    public class Texture : Object
+    {
+        internal int w = 64, h = 64;
+        public virtual int width { get { return w; } set { w = value; } }
+        public virtual int height { get { return h; } set { h = value; } }
+        public FilterMode filterMode = FilterMode.Bilinear;
+        public TextureWrapMode wrapMode;
+        public int anisoLevel = 1;
+    }
+
+    /// <summary>A blank texture: pixels are kept only as long as someone reads them back.</summary>
+    public class Texture2D : Texture
+    {
+        Color[] pixels;
+        public TextureFormat format = TextureFormat.ARGB32;
+        public Texture2D(int width, int height) { w = width; h = height; }
+        public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { this.format = format; }
+        public void SetPixel(int x, int y, Color c) { if (x < 0 || y < 0 || x >= w || y >= h) return; if (pixels == null) pixels = new Color[w * h]; pixels[y * w + x] = c; }
+        public Color GetPixel(int x, int y) { return pixels == null || x < 0 || y < 0 || x >= w || y >= h ? Color.clear : pixels[y * w + x]; }
+        public void Apply() { }
+        public void Apply(bool updateMipmaps, bool makeNoLongerReadable = false) { }
+    }
+
+    public class RenderTexture : Texture
+    {
+        public int depth;
+        public RenderTexture(int width, int height, int depth) { w = width; h = height; this.depth = depth; }
+    }
+
+    public class TextMesh : Component
+    {
+        public string text = "";
+        public Color color = Color.white;
+        public int fontSize;
+        public float characterSize = 1f, offsetZ, lineSpacing = 1f;
+        public TextAnchor anchor;
+        public Font font;
+    }
+
+    /// <summary>Screen-space 2D elements; their place is the viewport position of their transform.</summary>
+    public class GUIElement : Behaviour
+    {
+        public virtual Rect GetScreenRect(Camera camera = null) { return new Rect(0, 0, 0, 0); }
+        public bool HitTest(Vector3 screenPosition, Camera camera = null)
+        {
+            return GetScreenRect(camera).Contains(new Vector2(screenPosition.x, screenPosition.y));
+        }
+    }
+
+    public class GUITexture : GUIElement
+    {
+        public Texture texture;
+        public Color color = new Color(0.5f, 0.5f, 0.5f, 0.5f);
+        public Rect pixelInset;
+        public RectOffset border;
+        public override Rect GetScreenRect(Camera camera = null)
+        {
+            float sw = Screen.width, sh = Screen.height;
+            Vector3 p = transform.position, s = transform.localScale;
+            return new Rect(p.x * sw - s.x * sw * 0.5f + pixelInset.x, p.y * sh - s.y * sh * 0.5f + pixelInset.y,
+                s.x * sw + pixelInset.width, s.y * sh + pixelInset.height);
+        }
+    }
+
+    public class GUIText : GUIElement
+    {
+        public string text = "";
+        public Material material;
+        public Vector2 pixelOffset;
+        public Font font;
+        public int fontSize;
+        public FontStyle fontStyle;
+        public TextAnchor anchor;
+        public float lineSpacing = 1f;
+        public Color color = Color.white;
+        /// <summary>About 8 by 16 pixels a character, from the lower left at the position.</summary>
+        public override Rect GetScreenRect(Camera camera = null)
+        {
+            Vector3 p = transform.position;
+            return new Rect(p.x * Screen.width + pixelOffset.x, p.y * Screen.height + pixelOffset.y, (text ?? "").Length * 8, 16);
+        }
+    }
+
+    public class GUILayer : Behaviour
+    {
+        /// <summary>The front-most enabled GUIText/GUITexture under the point, or null.</summary>
+        public GUIElement HitTest(Vector3 screenPosition)
+        {
+            GUIElement best = null;
+            foreach (GUIElement e in (GUIElement[])FindObjectsOfType(typeof(GUIElement)))
+                if (e != null && e.enabled && e.gameObject.activeInHierarchy && e.HitTest(screenPosition)
+                    && (best == null || e.transform.position.z > best.transform.position.z))
+                    best = e;
+            return best;
+        }
+    }
+
+    /// <summary>A flat terrain: SampleHeight gives 0 (the height of the terrain's own position).</summary>
+    public class Terrain : Behaviour
+    {
+        public TerrainData terrainData;
+        public bool castShadows = true;
+        public float basemapDistance = 1000f, heightmapPixelError = 5f, treeDistance = 5000f, treeBillboardDistance = 50f,
+            detailObjectDistance = 80f, detailObjectDensity = 1f, treeCrossFadeLength = 5f;
+        public int treeMaximumFullLODCount = 50, heightmapMaximumLOD, lightmapIndex = -1;
+        internal Terrain left, top, right, bottom;
+
+        public static Terrain activeTerrain
+        {
+            get
+            {
+                foreach (Terrain t in (Terrain[])FindObjectsOfType(typeof(Terrain)))
+                    if (t != null && t.enabled && t.gameObject.activeInHierarchy) return t;
+                return null;
+            }
+        }
+        public void SetNeighbors(Terrain left, Terrain top, Terrain right, Terrain bottom)
+        {
+            this.left = left; this.top = top; this.right = right; this.bottom = bottom;
+        }
+        public float SampleHeight(Vector3 worldPosition) { return 0f; }
+        public void Flush() { }
+    }
+
+    public class TerrainData : Object
+    {
+        public Vector3 size = new Vector3(2000, 600, 2000);
+        public int heightmapResolution = 513;
+        public float GetHeight(int x, int y) { return 0f; }
+        public float GetInterpolatedHeight(float x, float y) { return 0f; }
+    }
+
+    public class LightmapData
+    {
+        public Texture2D lightmapFar, lightmapNear;
+    }
+
+    public static class LightmapSettings
+    {
+        public static LightmapData[] lightmaps = new LightmapData[0];
+        public static LightmapsMode lightmapsMode = LightmapsMode.Single;
+    }
+
+    public static class RenderSettings
+    {
+        public static bool fog;
+        public static Color fogColor = Color.gray, ambientLight = new Color(0.2f, 0.2f, 0.2f, 1f);
+        public static float fogDensity = 0.01f, fogStartDistance, fogEndDistance = 300f, haloStrength = 0.5f, flareStrength = 1f;
+        public static FogMode fogMode = FogMode.ExponentialSquared;
+        public static Material skybox = new Material(Shader.Find("RenderFX/Skybox"));
+    }
+
+    public static class QualitySettings
+    {
+        static int level = 3;
+        public static string[] names { get { return new[] { "Fastest", "Fast", "Simple", "Good", "Beautiful", "Fantastic" }; } }
+        public static int GetQualityLevel() { return level; }
+        public static void SetQualityLevel(int index, bool applyExpensiveChanges = true) { level = Mathf.Clamp(index, 0, 5); }
+        public static float shadowDistance = 150f, lodBias = 1f;
+        public static int antiAliasing, pixelLightCount = 2, shadowCascades = 1, vSyncCount = 1, masterTextureLimit;
+    }
+
+    /// <summary>A modest graphics card with shader model 3.</summary>
+    public static class SystemInfo
+    {
+        public static string graphicsDeviceName { get { return "Stand-in Graphics Device"; } }
+        public static string graphicsDeviceVendor { get { return "Stand-in"; } }
+        public static string graphicsDeviceVersion { get { return "OpenGL 2.1"; } }
+        public static int graphicsMemorySize { get { return 512; } }
+        public static int graphicsPixelFillrate { get { return 4000; } }
+        public static int graphicsShaderLevel { get { return 30; } }
+        public static int processorCount { get { return Environment.ProcessorCount; } }
+        public static int systemMemorySize { get { return 4096; } }
+        public static string operatingSystem { get { return Environment.OSVersion.ToString(); } }
+        public static bool supportsImageEffects { get { return true; } }
+        public static bool supportsRenderTextures { get { return true; } }
+    }
+
+    /// <summary>Editor gizmos: nothing is drawn.</summary>
+    public static class Gizmos
+    {
+        public static Color color = Color.white;
+        public static void DrawLine(Vector3 from, Vector3 to) { }
+    }
+}
+
+// Stand-ins for the image effects of Unity's standard assets (global namespace, as there): the game only switches
+// them on and off.
+public class DepthOfField : UnityEngine.MonoBehaviour { }
+public class BlurEffect : UnityEngine.MonoBehaviour { }
+public class AntialiasingAsPostEffect : UnityEngine.MonoBehaviour { }
