@@ -1,0 +1,342 @@
+// Stand-in for Unity's immediate-mode GUI machinery: nothing is drawn; each OnGUI pass is recorded as readable lines,
+// and the player's typed clicks and text reach the buttons and text fields of the following passes.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+
+namespace UnityEngine
+{
+    /// <summary>The GUI record and the player's pending clicks/typing. The core loop calls Begin/End around each OnGUI pass.</summary>
+    internal static class GuiFrame
+    {
+        /// <summary>Passes a click or typed text waits for its control before it is dropped.</summary>
+        const int Patience = 5;
+        static List<string> lines = new List<string>();
+        internal static IReadOnlyList<string> Last = new string[0];
+        internal static int Indent;
+        static readonly List<(string target, int index, int age)> clicks = new List<(string, int, int)>();
+        static string typed; static int typedAge;
+        internal static bool TypedTaken;
+        static string focusedName, nextName;
+
+        internal static void Reset()
+        {
+            lines = new List<string>(); Last = new string[0]; clicks.Clear(); typed = null; focusedName = nextName = null; knownNames.Clear();
+            GUI.ResetState(); GUI.skin = null; GUI.depth = 0;
+        }
+
+        internal static void Begin()
+        {
+            lines = new List<string>(); Indent = 0; TypedTaken = false; nextName = null;
+            GUI.ResetState(); GUI.skin = null;
+            Event.current = InputState.MakeEvent();
+        }
+
+        internal static void End()
+        {
+            // Text shown by enabled GUIText objects is part of what the player sees.
+            foreach (var o in Object.FindObjectsOfType(typeof(GUIText)))
+            {
+                var g = o as GUIText;
+                if (g != null && g.enabled && g.gameObject.activeInHierarchy && !string.IsNullOrEmpty(g.text)) lines.Add("[guitext] " + g.text);
+            }
+            Last = lines;
+            if (clicks.Count > 0)
+            {
+                var c = clicks[0];
+                if (c.age + 1 >= Patience) { clicks.RemoveAt(0); Host.Log?.WriteLine("(click " + c.target + ": no such button; dropped)"); }
+                else clicks[0] = (c.target, c.index, c.age + 1);
+            }
+            if (typed != null)
+            {
+                if (TypedTaken) typed = null;
+                else if (++typedAge >= Patience) { Host.Log?.WriteLine("(type: no text field took it; dropped)"); typed = null; }
+            }
+        }
+
+        internal static void Add(string kind, string text)
+        {
+            if (string.IsNullOrEmpty(text)) return;
+            lines.Add(new string(' ', Indent * 2) + "[" + kind + "] " + text.Replace("\r", "").Replace("\n", " / "));
+        }
+
+        internal static void Click(string target)
+        {
+            target = target.Trim(); int index = 1; int hash = target.LastIndexOf('#');
+            if (hash > 0 && int.TryParse(target.Substring(hash + 1), out int n) && n > 0) { index = n; target = target.Substring(0, hash); }
+            clicks.Add((target, index, 0));
+        }
+
+        internal static void Type(string text) { typed = text; typedAge = 0; }
+        /// <summary>A click or typed text still waits for its control.</summary>
+        internal static bool Pending => clicks.Count > 0 || typed != null;
+
+        /// <summary>The text a control shows for matching and printing: its text, else its style as "&lt;name&gt;".</summary>
+        internal static string Label(GUIContent c, GUIStyle s)
+        {
+            if (c != null && !string.IsNullOrEmpty(c.text)) return c.text;
+            return "<" + (s?.name ?? "") + ">";
+        }
+
+        /// <summary>Whether the pending click names this button; the click is used up when it does.</summary>
+        internal static bool TakeClick(GUIContent c, GUIStyle s)
+        {
+            if (clicks.Count == 0 || !GUI.enabled) return false;
+            var (target, index, _) = clicks[0];
+            string text = c?.text ?? "";
+            bool match = string.Equals(text, target, StringComparison.OrdinalIgnoreCase)
+                || (text.Length == 0 && s != null && (string.Equals(s.name, target, StringComparison.OrdinalIgnoreCase)
+                    || string.Equals("<" + s.name + ">", target, StringComparison.OrdinalIgnoreCase)));
+            if (!match) return false;
+            if (index > 1) { clicks[0] = (target, index - 1, clicks[0].age); return false; }
+            clicks.RemoveAt(0);
+            GUI.changed = true;
+            return true;
+        }
+
+        /// <summary>A text field: takes the typed text when it is focused, or the first field drawn when none is focused.</summary>
+        internal static string Field(string kind, string value, int maxLength, bool secret)
+        {
+            string name = nextName; nextName = null;
+            value = value ?? "";
+            // Typing goes to the focused field; while focus names no field (or nothing), to the first field drawn.
+            bool focus = focusedName == null || focusedName == name || !knownNames.Contains(focusedName);
+            if (typed != null && !TypedTaken && focus)
+            {
+                value += typed; TypedTaken = true; GUI.changed = true;
+                if (maxLength >= 0 && value.Length > maxLength) value = value.Substring(0, maxLength);
+            }
+            Add(kind, secret ? new string('*', value.Length) : value.Length == 0 ? "\"\"" : value);
+            return value;
+        }
+        static readonly HashSet<string> knownNames = new HashSet<string>();
+
+        internal static void SetNextName(string n) { nextName = n; if (n != null) knownNames.Add(n); }
+        internal static void Focus(string n) => focusedName = string.IsNullOrEmpty(n) ? null : n;
+        internal static string FocusedName => focusedName ?? "";
+        internal static string Num(float v) => v.ToString("0.##", CultureInfo.InvariantCulture);
+    }
+
+    public class GUI
+    {
+        public delegate void WindowFunction(int id);
+        static GUISkin skin_, defaultSkin;
+        public static GUISkin skin
+        {
+            get => skin_ != null ? skin_ : (defaultSkin ??= new GUISkin { name = "GameSkin" });
+            set => skin_ = value;
+        }
+        public static Color color = Color.white, backgroundColor = Color.white, contentColor = Color.white;
+        public static bool enabled = true, changed;
+        public static int depth;
+        public static Matrix4x4 matrix = Matrix4x4.identity;
+        public static string tooltip = string.Empty;
+        internal static void ResetState()
+        {
+            color = backgroundColor = contentColor = Color.white; enabled = true; changed = false;
+            matrix = Matrix4x4.identity; tooltip = string.Empty; groups = 0;
+        }
+        static int groups;
+
+        static GUIContent C(string t) => new GUIContent(t);
+        static GUIContent C(Texture t) => new GUIContent(t);
+        static void Show(string kind, GUIContent c)
+        {
+            if (!string.IsNullOrEmpty(c?.text)) GuiFrame.Add(kind, c.text);
+            else if (c?.image != null && !string.IsNullOrEmpty(c.image.name)) GuiFrame.Add("texture", c.image.name);
+        }
+        static bool Press(string kind, GUIContent c, GUIStyle s)
+        {
+            GuiFrame.Add(kind, GuiFrame.Label(c, s) + (enabled ? "" : " (disabled)"));
+            bool hit = GuiFrame.TakeClick(c, s);
+            if (hit && !string.IsNullOrEmpty(c?.tooltip)) tooltip = c.tooltip;
+            return hit;
+        }
+
+        public static void Label(Rect r, string text) => Show("label", C(text));
+        public static void Label(Rect r, Texture image) => Show("label", C(image));
+        public static void Label(Rect r, GUIContent c) => Show("label", c);
+        public static void Label(Rect r, string text, GUIStyle style) => Show("label", C(text));
+        public static void Label(Rect r, Texture image, GUIStyle style) => Show("label", C(image));
+        public static void Label(Rect r, GUIContent c, GUIStyle style) => Show("label", c);
+
+        public static void Box(Rect r, string text) => Show("box", C(text));
+        public static void Box(Rect r, Texture image) => Show("box", C(image));
+        public static void Box(Rect r, GUIContent c) => Show("box", c);
+        public static void Box(Rect r, string text, GUIStyle style) => Show("box", C(text));
+        public static void Box(Rect r, Texture image, GUIStyle style) => Show("box", C(image));
+        public static void Box(Rect r, GUIContent c, GUIStyle style) => Show("box", c);
+
+        public static bool Button(Rect r, string text) => Press("button", C(text), skin.button);
+        public static bool Button(Rect r, Texture image) => Press("button", C(image), skin.button);
+        public static bool Button(Rect r, GUIContent c) => Press("button", c, skin.button);
+        public static bool Button(Rect r, string text, GUIStyle style) => Press("button", C(text), style);
+        public static bool Button(Rect r, Texture image, GUIStyle style) => Press("button", C(image), style);
+        public static bool Button(Rect r, GUIContent c, GUIStyle style) => Press("button", c, style);
+
+        public static bool RepeatButton(Rect r, string text) => Press("button", C(text), skin.button);
+        public static bool RepeatButton(Rect r, Texture image) => Press("button", C(image), skin.button);
+        public static bool RepeatButton(Rect r, GUIContent c) => Press("button", c, skin.button);
+        public static bool RepeatButton(Rect r, string text, GUIStyle style) => Press("button", C(text), style);
+        public static bool RepeatButton(Rect r, Texture image, GUIStyle style) => Press("button", C(image), style);
+        public static bool RepeatButton(Rect r, GUIContent c, GUIStyle style) => Press("button", c, style);
+
+        internal static bool DoToggle(bool value, GUIContent c, GUIStyle s)
+        {
+            if (GuiFrame.TakeClick(c, s)) value = !value;
+            GuiFrame.Add("toggle", GuiFrame.Label(c, s) + (value ? " on" : " off"));
+            return value;
+        }
+        public static bool Toggle(Rect r, bool value, string text) => DoToggle(value, C(text), skin.toggle);
+        public static bool Toggle(Rect r, bool value, Texture image) => DoToggle(value, C(image), skin.toggle);
+        public static bool Toggle(Rect r, bool value, GUIContent c) => DoToggle(value, c, skin.toggle);
+        public static bool Toggle(Rect r, bool value, string text, GUIStyle style) => DoToggle(value, C(text), style);
+        public static bool Toggle(Rect r, bool value, Texture image, GUIStyle style) => DoToggle(value, C(image), style);
+        public static bool Toggle(Rect r, bool value, GUIContent c, GUIStyle style) => DoToggle(value, c, style);
+
+        internal static int DoChoice(string kind, int selected, GUIContent[] items, GUIStyle s)
+        {
+            for (int i = 0; i < items.Length; i++) if (GuiFrame.TakeClick(items[i], s)) { selected = i; break; }
+            var parts = new List<string>();
+            for (int i = 0; i < items.Length; i++)
+            {
+                string t = GuiFrame.Label(items[i], s);
+                parts.Add(i == selected ? "[" + t + "]" : t);
+            }
+            GuiFrame.Add(kind, string.Join(" | ", parts));
+            return selected;
+        }
+        static GUIContent[] Cs(string[] a) => Array.ConvertAll(a ?? new string[0], C);
+        public static int Toolbar(Rect r, int selected, string[] texts) => DoChoice("toolbar", selected, Cs(texts), skin.button);
+        public static int Toolbar(Rect r, int selected, GUIContent[] c) => DoChoice("toolbar", selected, c, skin.button);
+        public static int Toolbar(Rect r, int selected, string[] texts, GUIStyle style) => DoChoice("toolbar", selected, Cs(texts), style);
+        public static int Toolbar(Rect r, int selected, GUIContent[] c, GUIStyle style) => DoChoice("toolbar", selected, c, style);
+        public static int SelectionGrid(Rect r, int selected, string[] texts, int xCount) => DoChoice("grid", selected, Cs(texts), skin.button);
+        public static int SelectionGrid(Rect r, int selected, GUIContent[] c, int xCount) => DoChoice("grid", selected, c, skin.button);
+        public static int SelectionGrid(Rect r, int selected, string[] texts, int xCount, GUIStyle style) => DoChoice("grid", selected, Cs(texts), style);
+        public static int SelectionGrid(Rect r, int selected, GUIContent[] c, int xCount, GUIStyle style) => DoChoice("grid", selected, c, style);
+
+        public static string TextField(Rect r, string text) => GuiFrame.Field("textfield", text, -1, false);
+        public static string TextField(Rect r, string text, int maxLength) => GuiFrame.Field("textfield", text, maxLength, false);
+        public static string TextField(Rect r, string text, GUIStyle style) => GuiFrame.Field("textfield", text, -1, false);
+        public static string TextField(Rect r, string text, int maxLength, GUIStyle style) => GuiFrame.Field("textfield", text, maxLength, false);
+        public static string TextArea(Rect r, string text) => GuiFrame.Field("textarea", text, -1, false);
+        public static string TextArea(Rect r, string text, int maxLength) => GuiFrame.Field("textarea", text, maxLength, false);
+        public static string TextArea(Rect r, string text, GUIStyle style) => GuiFrame.Field("textarea", text, -1, false);
+        public static string TextArea(Rect r, string text, int maxLength, GUIStyle style) => GuiFrame.Field("textarea", text, maxLength, false);
+
+        static float Slide(float v) { GuiFrame.Add("slider", GuiFrame.Num(v)); return v; }
+        public static float HorizontalSlider(Rect r, float value, float left, float right) => Slide(value);
+        public static float HorizontalSlider(Rect r, float value, float left, float right, GUIStyle slider, GUIStyle thumb) => Slide(value);
+        public static float VerticalSlider(Rect r, float value, float top, float bottom) => Slide(value);
+        public static float VerticalSlider(Rect r, float value, float top, float bottom, GUIStyle slider, GUIStyle thumb) => Slide(value);
+
+        static void Tex(Texture t) { if (t != null && !string.IsNullOrEmpty(t.name)) GuiFrame.Add("texture", t.name); }
+        public static void DrawTexture(Rect r, Texture image) => Tex(image);
+        public static void DrawTexture(Rect r, Texture image, ScaleMode scaleMode) => Tex(image);
+        public static void DrawTexture(Rect r, Texture image, ScaleMode scaleMode, bool alphaBlend) => Tex(image);
+        public static void DrawTexture(Rect r, Texture image, ScaleMode scaleMode, bool alphaBlend, float imageAspect) => Tex(image);
+
+        /// <summary>Draws the window's frame and calls func(id) at once; its contents are indented in the record.</summary>
+        static Rect DoWindow(string kind, int id, Rect r, WindowFunction func, GUIContent c, GUIStyle s)
+        {
+            GuiFrame.Add(kind, GuiFrame.Label(c, s));
+            GuiFrame.Indent++;
+            Matrix4x4 m = matrix; Color col = color; bool en = enabled;
+            try { func?.Invoke(id); }
+            finally { GuiFrame.Indent--; matrix = m; color = col; enabled = en; }
+            return r;
+        }
+        public static Rect Window(int id, Rect r, WindowFunction func, string text) => DoWindow("window", id, r, func, C(text), skin.window);
+        public static Rect Window(int id, Rect r, WindowFunction func, Texture image) => DoWindow("window", id, r, func, C(image), skin.window);
+        public static Rect Window(int id, Rect r, WindowFunction func, GUIContent c) => DoWindow("window", id, r, func, c, skin.window);
+        public static Rect Window(int id, Rect r, WindowFunction func, string text, GUIStyle style) => DoWindow("window", id, r, func, C(text), style);
+        public static Rect Window(int id, Rect r, WindowFunction func, Texture image, GUIStyle style) => DoWindow("window", id, r, func, C(image), style);
+        public static Rect Window(int id, Rect r, WindowFunction func, GUIContent c, GUIStyle style) => DoWindow("window", id, r, func, c, style);
+        public static void DragWindow() { }
+        public static void DragWindow(Rect position) { }
+        public static void FocusWindow(int windowID) { }
+        public static void UnfocusWindow() { }
+        public static void BringWindowToFront(int windowID) { }
+        public static void BringWindowToBack(int windowID) { }
+
+        public static void BeginGroup(Rect r) { groups++; }
+        public static void BeginGroup(Rect r, string text) { groups++; Show("box", C(text)); }
+        public static void BeginGroup(Rect r, GUIStyle style) { groups++; }
+        public static void BeginGroup(Rect r, string text, GUIStyle style) { groups++; Show("box", C(text)); }
+        public static void BeginGroup(Rect r, GUIContent c, GUIStyle style) { groups++; Show("box", c); }
+        public static void EndGroup() { if (groups > 0) groups--; }
+        public static Vector2 BeginScrollView(Rect r, Vector2 scrollPosition, Rect viewRect) { groups++; return scrollPosition; }
+        public static Vector2 BeginScrollView(Rect r, Vector2 scrollPosition, Rect viewRect, bool alwaysH, bool alwaysV) { groups++; return scrollPosition; }
+        public static Vector2 BeginScrollView(Rect r, Vector2 scrollPosition, Rect viewRect, GUIStyle hBar, GUIStyle vBar) { groups++; return scrollPosition; }
+        public static void EndScrollView() => EndGroup();
+        public static void EndScrollView(bool handleScrollWheel) => EndGroup();
+        public static void ScrollTo(Rect position) { }
+
+        public static void SetNextControlName(string name) => GuiFrame.SetNextName(name);
+        public static void FocusControl(string name) => GuiFrame.Focus(name);
+        public static string GetNameOfFocusedControl() => GuiFrame.FocusedName;
+    }
+
+    public class GUILayoutOption
+    {
+        internal readonly string kind; internal readonly object value;
+        internal GUILayoutOption(string kind, object value) { this.kind = kind; this.value = value; }
+    }
+
+    /// <summary>Automatic layout: the same record as GUI; positions are not computed.</summary>
+    public class GUILayout
+    {
+        static readonly Rect R = new Rect();
+        public static void Label(string text, params GUILayoutOption[] o) => GUI.Label(R, text);
+        public static void Label(Texture image, params GUILayoutOption[] o) => GUI.Label(R, image);
+        public static void Label(GUIContent c, params GUILayoutOption[] o) => GUI.Label(R, c);
+        public static void Label(string text, GUIStyle style, params GUILayoutOption[] o) => GUI.Label(R, text, style);
+        public static void Box(string text, params GUILayoutOption[] o) => GUI.Box(R, text);
+        public static void Box(Texture image, params GUILayoutOption[] o) => GUI.Box(R, image);
+        public static void Box(GUIContent c, params GUILayoutOption[] o) => GUI.Box(R, c);
+        public static void Box(string text, GUIStyle style, params GUILayoutOption[] o) => GUI.Box(R, text, style);
+        public static bool Button(string text, params GUILayoutOption[] o) => GUI.Button(R, text);
+        public static bool Button(Texture image, params GUILayoutOption[] o) => GUI.Button(R, image);
+        public static bool Button(GUIContent c, params GUILayoutOption[] o) => GUI.Button(R, c);
+        public static bool Button(string text, GUIStyle style, params GUILayoutOption[] o) => GUI.Button(R, text, style);
+        public static string TextField(string text, params GUILayoutOption[] o) => GUI.TextField(R, text);
+        public static string TextField(string text, int maxLength, params GUILayoutOption[] o) => GUI.TextField(R, text, maxLength);
+        public static string TextField(string text, GUIStyle style, params GUILayoutOption[] o) => GUI.TextField(R, text, style);
+        public static string TextField(string text, int maxLength, GUIStyle style, params GUILayoutOption[] o) => GUI.TextField(R, text, maxLength, style);
+        public static void Space(float pixels) { }
+        public static void FlexibleSpace() { }
+        public static void BeginArea(Rect r) => GUI.BeginGroup(r);
+        public static void BeginArea(Rect r, string text) => GUI.BeginGroup(r, text);
+        public static void BeginArea(Rect r, GUIStyle style) => GUI.BeginGroup(r, style);
+        public static void BeginArea(Rect r, string text, GUIStyle style) => GUI.BeginGroup(r, text, style);
+        public static void EndArea() => GUI.EndGroup();
+        public static void BeginHorizontal(params GUILayoutOption[] o) { }
+        public static void BeginHorizontal(GUIStyle style, params GUILayoutOption[] o) { }
+        public static void EndHorizontal() { }
+        public static void BeginVertical(params GUILayoutOption[] o) { }
+        public static void BeginVertical(GUIStyle style, params GUILayoutOption[] o) { }
+        public static void EndVertical() { }
+        public static Vector2 BeginScrollView(Vector2 scrollPosition, params GUILayoutOption[] o) => scrollPosition;
+        public static Vector2 BeginScrollView(Vector2 scrollPosition, GUIStyle style, params GUILayoutOption[] o) => scrollPosition;
+        public static void EndScrollView() { }
+        public static GUILayoutOption Width(float w) => new GUILayoutOption("width", w);
+        public static GUILayoutOption Height(float h) => new GUILayoutOption("height", h);
+        public static GUILayoutOption ExpandWidth(bool e) => new GUILayoutOption("expandwidth", e);
+    }
+
+    public class GUIUtility
+    {
+        public static int hotControl, keyboardControl;
+        public static void RotateAroundPivot(float angle, Vector2 pivot)
+        {
+            Vector3 p = new Vector3(pivot.x, pivot.y, 0);
+            GUI.matrix = Matrix4x4.TRS(p, Quaternion.Euler(0, 0, angle), Vector3.one) * Matrix4x4.TRS(-p, Quaternion.identity, Vector3.one) * GUI.matrix;
+        }
+        public static void ScaleAroundPivot(Vector2 scale, Vector2 pivot)
+        {
+            Vector3 p = new Vector3(pivot.x, pivot.y, 0);
+            GUI.matrix = Matrix4x4.TRS(p, Quaternion.identity, new Vector3(scale.x, scale.y, 1)) * Matrix4x4.TRS(-p, Quaternion.identity, Vector3.one) * GUI.matrix;
+        }
+    }
+}
