@@ -269,7 +269,7 @@ public class MoveBoat : UnityEngine.MonoBehaviour
 				// out.
 				if (Weather._apparent_wind == 0f)
 				{
-					Weather._apparent_wind = 1f;
+					Weather._apparent_wind = 1;
 				}
 				// Wind between 0 and 80 degrees splits the drift between x and z. At 40: x = -drag
 				// * 40 / 80 and z = -drag * 41 / 80.

@@ -787,6 +787,8 @@ public class StartGame : MonoBehaviour {
     public static string _user_settings;
     public static bool _firstTime;
     public static bool _backFromGame;
+    public static float _ms_we_buy_boat_sensor_hack;
+    public enum GAMESTYLE { DEFAULT, TROPIC, CINEMATIC, OLDSTYLE, UNDERWATER }
     /// <summary>
     /// Runs once each time this component wakes. Every field is first put back to its default, so a
     /// value left over from an earlier scene cannot leak through. After that, the saved preferences
