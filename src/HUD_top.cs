@@ -182,7 +182,7 @@ public IEnumerator checkpointCheck(float waittime) {
 				continue;
 			if (Simulation._mode_treasure)
 				continue;
-			if (Simulation._player_damage < 0)
+			if (Simulation._player_damage >= 0)
 				continue;
 			if (Simulation._tutorial_mode)
 				continue;
@@ -237,7 +237,7 @@ public IEnumerator checkpointCheck_Force() {
 		yield break;
 	if (Simulation._mode_port)
 		yield break;
-	if (Simulation._player_damage < 0)
+	if (Simulation._player_damage >= 0)
 		yield break;
 	if (Simulation._mode_sailing) {
 		save_game = true;

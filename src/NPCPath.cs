@@ -38,7 +38,7 @@ public class NPCPath : MonoBehaviour
 			{
 				int num = UnityEngine.Random.Range(0, UnityScript.Lang.Extensions.get_length(Simulation._npcPrefabs) - 1);
 				boatPrefab = Instantiate(Resources.Load("NPCBoats/" + Simulation._npcPrefabs[num]), transform.position, transform.rotation) as GameObject;
-				setNPCBoat(boatPrefab, num);
+				setNPCBoat(boatPrefab, num % 9);
 				StartCoroutine("moveNPCBoat", (float)0);
 			}
 		}

@@ -18,6 +18,7 @@ public class ThrottleHandler : MonoBehaviour {
 		
 		// Puts the lever back to neutral whenever the script is enabled.
 		thisTransform.localEulerAngles = (thisTransform.localEulerAngles = new Vector3(thisTransform.localEulerAngles.x, thisTransform.localEulerAngles.y, 0));
+		steerIndicator = 0;
 		
 		// Falls back to a factor of 1 when no boat exists yet.
 		if(Simulation._boat != null)
