@@ -306,7 +306,7 @@ public class BID_Property : UnityEngine.MonoBehaviour
         }
         bidder_id1 = (int)Simulation._bidders[0];
         bidder1 = UnityEngine.Resources.Load("skippers/" + Simulation._bidders[0]) as UnityEngine.Texture2D;
-        if (totalBidders > 1)
+        if (totalBidders > 0)
         {
             Simulation._bidders.Add((int)UnityEngine.Random.Range(0, 9));
             while (Simulation._bidders[1] == Simulation._bidders[0] || Simulation._bidders[1] == captainId)
@@ -316,7 +316,7 @@ public class BID_Property : UnityEngine.MonoBehaviour
             bidder_id2 = (int)Simulation._bidders[1];
             bidder2 = UnityEngine.Resources.Load("skippers/" + Simulation._bidders[1]) as UnityEngine.Texture2D;
         }
-        if (totalBidders > 2)
+        if (totalBidders > 0)
         {
             Simulation._bidders.Add((int)UnityEngine.Random.Range(0, 9));
             while (Simulation._bidders[2] == Simulation._bidders[0] || Simulation._bidders[2] == Simulation._bidders[1] || Simulation._bidders[2] == captainId)
@@ -656,7 +656,7 @@ public class BID_Property : UnityEngine.MonoBehaviour
         // Money is kept as a string. It is parsed, reduced by the price, and handed to setMoney
         // through a coroutine on Functions_inst.
         Simulation.Functions_inst.StartCoroutine_Auto(Simulation.Functions_inst.setMoney(int.Parse(Simulation._player_money) - bestBid));
-        int ownedCount = int.Parse(Simulation._ownedProperties);
+        int ownedCount = int.Parse(Simulation._ownedProperties)+1;
         Simulation._ownedProperties = ownedCount.ToString();
         if (StartGame._player_hero == 1)
         {

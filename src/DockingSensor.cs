@@ -88,7 +88,7 @@ public class DockingSensor : MonoBehaviour
 			}
 
 			Simulation._b_anchor = 0;
-			Simulation._selectedCameraPos.active = false;
+			Simulation._selectedCameraPos?.active = false;
 			Simulation._selectedCameraPos = null;
 			Simulation._mode_sailing = true;
 

@@ -474,8 +474,8 @@ public class ParkingZone : MonoBehaviour  {
 		
 		var _sumBoat = 0;
 		for(var j = 0; j < Simulation._boatOwned3.Count; j++){ 
-			// Boats marked "WATER TAXI" earn no rent.
-			if(Simulation._boatOwned4[j] != "WATER TAXI"){
+			// Water taxis earn no rent.
+			if(Simulation._boatOwned4[j] != StartGame.str_startBoatName){
 				_dif = Simulation.Functions_inst.calculateBoatPriceForRent(Simulation._boatOwned3[j]);
 				_sumBoat += _dif;
 			}
