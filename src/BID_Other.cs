@@ -629,7 +629,7 @@ public class BID_Other : MonoBehaviour {
 		
 		Simulation.Functions_inst.StartCoroutine(Simulation.Functions_inst.setMoney(int.Parse(Simulation._player_money)+salePrice));
 
-		int owned=int.Parse(Simulation._ownedProperties);
+		int owned=int.Parse(Simulation._ownedProperties)-1;
 		Simulation._ownedProperties=owned.ToString();
 		
 		

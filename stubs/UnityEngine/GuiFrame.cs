@@ -84,7 +84,7 @@ namespace UnityEngine
             if (clicks.Count == 0 || !GUI.enabled) return false;
             var (target, index, _) = clicks[0];
             string text = c?.text ?? "";
-            bool match = string.Equals(text, target, StringComparison.OrdinalIgnoreCase)
+            bool match = string.Equals(text.Replace("\n", " / "), target, StringComparison.OrdinalIgnoreCase) || string.Equals(text, target, StringComparison.OrdinalIgnoreCase)
                 || (text.Length == 0 && s != null && (string.Equals(s.name, target, StringComparison.OrdinalIgnoreCase)
                     || string.Equals("<" + s.name + ">", target, StringComparison.OrdinalIgnoreCase)));
             if (!match) return false;
