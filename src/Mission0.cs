@@ -242,9 +242,7 @@ public class Mission0 : MonoBehaviour
 
 	public virtual void Wrap_Up()
 	{
-		// Entries are never removed, so this counts every item placed in this run, photographed or
-		// not.
-		Simulation._missionItems = itemsInstantiated.Count;
+		Simulation._missionItems = itemsInstantiated.FindAll(i => i).Count;
 		for (int a = 0; a < itemsInstantiated.Count; a++)
 		{
 			if ((UnityEngine.Object) itemsInstantiated[a] == (UnityEngine.Object) null)

@@ -140,7 +140,7 @@ public class Mission3 : MonoBehaviour {
 		//radar active no longer needed because its mode storm and everyone knows location
 		Simulation._b_radar = 0;
 		Simulation._radar.active = false;
-        Simulation._mode_preview = false;
+        Simulation._mode_preview = Simulation._mode_storm = false;
 		Simulation._drag_force = mvBoat.b_DragForce;
 		mvBoat.waveFreq1 = old_Freq;
 		mvBoat.constantForce.force = new Vector3 (0.0f, 0.0f, 0.0f);
@@ -160,7 +160,7 @@ public class Mission3 : MonoBehaviour {
 		//radar active no longer needed because its mode storm and everyone knows location
 		Simulation._b_radar = 0;
 		Simulation._radar.active = false;
-        Simulation._mode_preview = false;
+        Simulation._mode_preview = Simulation._mode_storm = false;
 		Simulation._drag_force = mvBoat.b_DragForce;
 		mvBoat.waveFreq1 = old_Freq;
 		mvBoat.constantForce.force = new Vector3 (0.0f, 0.0f, 0.0f);
@@ -180,7 +180,7 @@ public class Mission3 : MonoBehaviour {
 		//radar active no longer needed because its mode storm and everyone knows location
 		Simulation._b_radar = 0;
 		Simulation._radar.active = false;
-        Simulation._mode_preview = false;
+        Simulation._mode_preview = Simulation._mode_storm = false;
 		Simulation._drag_force = mvBoat.b_DragForce;
 		mvBoat.waveFreq1 = old_Freq;
 		mvBoat.constantForce.force = new Vector3 (0.0f, 0.0f, 0.0f);

@@ -24,7 +24,7 @@ public class MissionController : MonoBehaviour {
 		                + " time remains=" + Simulation._player_time_remaining); 
 			
 			// goodFlag is always true. Any of these conditions cancels the mission.
-			if(Simulation._player_damage < 0 || Simulation._mode_treasure==true || Simulation._destination_port == -1 || Simulation._inMission == goodFlag || Simulation._mode_pirate == goodFlag || Simulation._player_time_remaining < 30) return;
+			if(Simulation._player_damage >= 0 || Simulation._mode_treasure==true || Simulation._destination_port == -1 || Simulation._inMission == goodFlag || Simulation._mode_pirate == goodFlag || Simulation._player_time_remaining < 30) return;
 			
 			Simulation._missionCollider = transform;
 			StartCoroutine(getMissionDetails());
