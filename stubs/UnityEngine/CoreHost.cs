@@ -166,7 +166,7 @@ namespace UnityEngine
         }
         static void Refresh(MonoBehaviour b)
         {
-            bool want = b.on && b.awoken && !b.destroyed && b.go.live;
+            bool want = b.on && b.awoken && !b.destroyed && !b.go.dying && b.go.live;
             if (want == b.notified) return;
             b.notified = want;
             Message(b, want ? "OnEnable" : "OnDisable", null);
@@ -348,25 +348,39 @@ namespace UnityEngine
             GameObject g = o as GameObject;
             if (g != null)
             {
-                foreach (Transform ch in g.transform.children.ToArray()) DestroyNow(ch.gameObject);
-                foreach (Component c in g.comps.ToArray()) if (!(c is Transform)) DestroyNow(c);
-                g.destroyed = g.transform.destroyed = true;
+                // As Unity: OnDisable on the whole hierarchy while it is intact, then OnDestroy, then the objects go.
+                if (g.dying) return;
+                List<GameObject> tree = Descendants(g.transform).Select(t => t.gameObject).ToList();
+                foreach (GameObject x in tree) x.dying = true;
+                List<MonoBehaviour> bs = tree.SelectMany(x => x.comps.OfType<MonoBehaviour>()).ToList();
+                foreach (MonoBehaviour b in bs) if (!b.destroyed) Refresh(b);
+                foreach (MonoBehaviour b in bs) if (!b.destroyed && b.awoken) Message(b, "OnDestroy", null);
+                foreach (GameObject x in tree)
+                {
+                    foreach (Component c in x.comps.ToArray()) { if (c is MonoBehaviour) Unhook((MonoBehaviour)c); c.destroyed = true; }
+                    x.destroyed = true;
+                    objects.Remove(x);
+                }
                 if (g.transform.par != null) g.transform.par.children.Remove(g.transform);
-                objects.Remove(g);
                 return;
             }
             if (o is Transform) { Debug.LogError("Can't destroy Transform component of '" + o.name + "'."); return; }
-            MonoBehaviour b = o as MonoBehaviour;
-            if (b != null)
+            MonoBehaviour mb = o as MonoBehaviour;
+            if (mb != null)
             {
-                b.on = false; Refresh(b);
-                if (b.awoken) Message(b, "OnDestroy", null);
-                StopCoroutines(b, x => true); CancelInvoke(b, null);
-                behaviours.Remove(b); pendingAwake.Remove(b);
+                mb.on = false; Refresh(mb);
+                if (mb.awoken) Message(mb, "OnDestroy", null);
+                Unhook(mb);
             }
             o.destroyed = true;
             Component comp = o as Component;
             if (comp != null && comp.go != null) comp.go.comps.Remove(comp);
+        }
+
+        static void Unhook(MonoBehaviour b)
+        {
+            StopCoroutines(b, x => true); CancelInvoke(b, null);
+            behaviours.Remove(b); pendingAwake.Remove(b);
         }
 
         // ---- Instantiate ----
@@ -471,6 +485,7 @@ namespace UnityEngine
                     if (!g.destroyed && g.transform.parent == null && !g.keep) DestroyNow(g);
                 loadedLevel = index; loadedLevelName = scenes[index].Key; levelTime = gameTime;
             }
+            Debug.Log("Loaded level: " + scenes[index].Key + (additive ? " (additive)" : ""));
             deferDepth++;
             try { scenes[index].Value(); }
             catch (Exception e) { LogException(e); }

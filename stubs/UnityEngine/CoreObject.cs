@@ -20,14 +20,14 @@ namespace UnityEngine
         public virtual string name { get { return objName; } set { objName = value; } }
         public int GetInstanceID() { return id; }
         public override string ToString() { return name + " (" + GetType().FullName + ")"; }
-        public override bool Equals(object o) { Object b = o as Object; return (o == null || b != null) && this == b; }
+        // As Unity: an object equals itself even when destroyed (so List.Remove/Contains find it); null equals a destroyed object.
+        public override bool Equals(object o) { Object b = o as Object; return (o == null || (object)b != null) && this == b; }
         public override int GetHashCode() { return id; }
         static bool IsNull(Object o) { return (object)o == null || o.destroyed; }
         public static bool operator ==(Object a, Object b)
         {
-            if (ReferenceEquals(a, b)) return true;
-            bool an = IsNull(a), bn = IsNull(b);
-            return an || bn ? an && bn : false;
+            if ((object)a != null && (object)b != null) return ReferenceEquals(a, b);
+            return IsNull(a) && IsNull(b);
         }
         public static bool operator !=(Object a, Object b) { return !(a == b); }
         public static implicit operator bool(Object o) { return !IsNull(o); }
@@ -63,7 +63,7 @@ namespace UnityEngine
     public sealed partial class GameObject : Object
     {
         internal readonly List<Component> comps = new List<Component>();
-        internal bool asset, keep, selfActive = true;
+        internal bool asset, keep, selfActive = true, dying;
         Transform tr;
         public string tag = "Untagged";
         public int layer;
