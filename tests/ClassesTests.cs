@@ -305,7 +305,7 @@ public class ClassesTests
         Assert.Same(labels[0], Simulation._selectedPassenger);
         Assert.True(destination >= 0 && destination < 52 && destination != 3);
         Assert.Equal(Tab1.Booking, Simulation.BIDPassenger_inst.currentTab);
-        Assert.True(Shows("Maria") && Shows("Port" + destination) && Shows("Captain4"));
+        Assert.True(Shows("Maria") && Shows("Port" + destination) && Shows("Captain1"));   // the first rival (1 to 3 drawn)
         Assert.True(labels.All(l => !l.GetComponent<Renderer>().enabled));
 
         Host.Click("bidSkipButton");

@@ -21,7 +21,6 @@ public class GameMenuTests
         Play("");
         set();
         Simulation.Functions_inst.SavePrefs();
-        StartGame._backFromGame = false;
         return PlayerRun.Run("send MenuGUI StartOldGame\nwait 12\n" + script, prefs);
     }
 

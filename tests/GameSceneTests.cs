@@ -28,12 +28,7 @@ public class GameSceneTests : IDisposable
     static string NewPrefs() { return Path.Combine(Path.GetTempPath(), "scene-" + Guid.NewGuid(), "prefs"); }
 
     /// <summary>A run of the player as a new process starts it (the game's statics as they start).</summary>
-    static string Play(string script, string prefs = null)
-    {
-        StartGame._backFromGame = false;
-        TimeOfDay._weatherForecastAngle = TimeOfDay._weatherForecastSpeed = null;
-        return PlayerRun.Run(script, prefs ?? NewPrefs());
-    }
+    static string Play(string script, string prefs = null) { return PlayerRun.Run(script, prefs ?? NewPrefs()); }
 
     /// <summary>A saved career (new career, saved on the way back to the menu), changed by edit, then continued with script.</summary>
     static string Continued(Action edit, string script)

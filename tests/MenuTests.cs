@@ -25,11 +25,7 @@ public class MenuTests
     }
 
     /// <summary>A new start of the player on the same store (statics as a fresh process has them).</summary>
-    string Run(string script, bool backFromGame = false)
-    {
-        StartGame._backFromGame = backFromGame;
-        return PlayerRun.Run(script, prefs);
-    }
+    string Run(string script, bool backFromGame = false) { return PlayerRun.Run(script, prefs, backFromGame); }
 
     static bool CameraAt(float x, float y, float z) => Vector3.Distance(Camera.main.transform.position, new Vector3(x, y, z)) < 0.01f;
 

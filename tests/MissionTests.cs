@@ -17,6 +17,7 @@ public class MissionTests
     static string Play(params object[] steps)
     {
         Host.Reset();
+        PlayerRun.FreshStatics();
         string dir = Path.Combine(Path.GetTempPath(), "missions-test-" + Path.GetRandomFileName());
         var output = new StringWriter();
         try { Program.Run(new Steps(steps), output, Path.Combine(dir, "prefs")); }

@@ -4,14 +4,27 @@ using UnityEngine;
 /// <summary>Runs a player script in-process on a fresh engine and returns everything the player printed.</summary>
 public static class PlayerRun
 {
-    /// <summary>prefsPath null: a fresh, empty prefs file of this run (pass the same path to two runs to keep saved settings).</summary>
-    public static string Run(string script, string prefsPath = null)
+    /// <summary>prefsPath null: a fresh, empty prefs file of this run (pass the same path to two runs to keep saved settings).
+    /// backFromGame: the menu as the game's "back to menu" leaves it (StartGame._backFromGame), else as a new process starts.</summary>
+    public static string Run(string script, string prefsPath = null, bool backFromGame = false)
     {
         Host.Reset();
+        FreshStatics();
+        StartGame._backFromGame = backFromGame;
         string temp = prefsPath == null ? Path.Combine(Path.GetTempPath(), "boatgame-test-" + Path.GetRandomFileName()) : null;
         var output = new StringWriter();
         try { Program.Run(new StringReader(script ?? ""), output, prefsPath ?? Path.Combine(temp, "prefs")); }
         finally { if (temp != null && Directory.Exists(temp)) Directory.Delete(temp, true); }
         return output.ToString();
+    }
+
+    /// <summary>The game's statics that outlive a run in this process but that a new process of the player starts fresh
+    /// with, and that no scene sets before it reads them: TimeOfDay.Start appends the saved forecast to lists left by an
+    /// earlier run (or test) instead of drawing a new one; the earnings of a booked trip.</summary>
+    public static void FreshStatics()
+    {
+        StartGame._backFromGame = false;
+        TimeOfDay._weatherForecastAngle = TimeOfDay._weatherForecastSpeed = null;
+        Simulation._bid_earnings = 0;
     }
 }

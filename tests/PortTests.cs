@@ -24,13 +24,7 @@ public class PortTests
     static string NewPrefs() { return Path.Combine(Path.GetTempPath(), "ports-" + Guid.NewGuid(), "prefs"); }
 
     /// <summary>A run of the player as a new process starts it (the game's statics as they start).</summary>
-    static string Play(string script, string prefs = null)
-    {
-        StartGame._backFromGame = false;
-        TimeOfDay._weatherForecastAngle = TimeOfDay._weatherForecastSpeed = null;
-        Simulation._bid_earnings = 0;
-        return PlayerRun.Run(script, prefs ?? NewPrefs());
-    }
+    static string Play(string script, string prefs = null) { return PlayerRun.Run(script, prefs ?? NewPrefs()); }
 
     /// <summary>A saved career with more money and a passenger's trip to port 25 under way, then continued with script.</summary>
     static string Rich(string script)
@@ -231,6 +225,7 @@ public class PortTests
         BID_Property auction = Simulation.BIDProperty_inst;
         auction.gameObject.active = true;
         int props = Simulation._portsCaptainsProperties.Count, rep = Simulation._player_reputation;
+        Simulation._player_money = "30000";   // above any bid the random rivals make, so skipping hands it to one
         auction.showInfo(2, null, 3, -1, 30);
         Host.Click("bidSkipButton");
         Host.Run(1);
