@@ -225,6 +225,9 @@ public class Functions : MonoBehaviour {
 	/// </summary>
 	public IEnumerator playerReputation(int delta) {
 		Simulation._player_reputation = Mathf.Clamp(Simulation._player_reputation + delta, 1, MaxReputation);
+		// The player's own rank popup (Ranking.showMyRank), beside the rivals' that Ranking times itself.
+		if (Simulation.Ranking_inst != null)
+			Simulation.Ranking_inst.StartCoroutine(Simulation.Ranking_inst.showMyRank());
 		HUD_top._repOn = true;
 		yield return new WaitForSeconds(1f);
 		HUD_top._repOn = false;
