@@ -27,6 +27,7 @@ public static class Program
         "  axis <name> <value> [seconds]  set an input axis, e.g. `axis Horizontal -1 2`\n" +
         "  mouse <object>                 click a 3D or GUITexture object (OnMouseDown, OnMouseUp)\n" +
         "  mouse <0|1|2> [seconds]        hold a mouse button\n" +
+        "  drag <dx> <dy> [seconds]       hold the left mouse button while the pointer moves (default 0.1 s)\n" +
         "  send <object> <method>         GameObject.Find(object).SendMessage(method)\n" +
         "  enter|exit <object>            the player's boat enters or leaves that trigger\n" +
         "  quit";
@@ -147,6 +148,17 @@ class Repl
                 g.SendMessage("OnMouseDown", SendMessageOptions.DontRequireReceiver);
                 Frames(1);
                 if (g != null) { g.SendMessage("OnMouseUp", SendMessageOptions.DontRequireReceiver); g.SendMessage("OnMouseUpAsButton", SendMessageOptions.DontRequireReceiver); }
+                Frames(1);
+                break;
+            }
+            case "drag":
+            {
+                // The left mouse button held while the pointer moves by (dx, dy) screen pixels.
+                float s = words.Count == 3 ? Duration(words) : Tap;
+                if (words.Count != 2 || !TryNum(words[0], out float dx) || !TryNum(words[1], out float dy)) throw new ArgumentException("drag <dx> <dy> [seconds]");
+                int n = Math.Max(1, (int)Math.Ceiling(s / Host.FrameTime));
+                Host.PressMouse(0, n * Host.FrameTime);
+                for (int i = 0; i < n; i++) { Frames(1); Host.MousePosition += new Vector3(dx / n, dy / n, 0); }
                 Frames(1);
                 break;
             }

@@ -47,11 +47,6 @@ static class ScenePrefabs
         foreach (string b in new[] { "NPC4-Yacht", "NPC-TropicBoat1", "NPC-TropicBoat2", "NPC-TropicBoat3", "NPC-Sailboat1", "NPC-Sailboat2",
             "NPC-Sailboat3", "NPC1-Yacht", "NPC2-Yacht", "NPC3-Yacht", "NPC-Powerboat1", "NPC-Powerboat2", "NPC1-TouristBoat", "NPC2-TouristBoat" })
             Host.RegisterResource("NPCBoats/" + b, () => NpcBoatPrefab(b));
-        for (int i = 1; i <= 2; i++)
-        {
-            string pirates = "PirateArea" + i;
-            Host.RegisterResource("Pirates/" + pirates, () => Pirates(pirates));
-        }
         for (int i = 0; i <= 10; i++) { string n = i.ToString(); Host.RegisterResource("skippers/" + n, () => Tex(n)); }
         for (int i = 0; i < 9; i++) { string n = "A" + i; Host.RegisterResource("skippers/" + n, () => Tex(n)); }
         for (int i = 1; i <= 8; i++) { string n = i.ToString(); Host.RegisterResource("properties/" + n, () => Tex(n)); }
@@ -197,22 +192,5 @@ static class ScenePrefabs
         Go("Label", boat, new Vector3(0, 12, 0), null, typeof(MeshRenderer));
         if (name.Contains("Sailboat")) Sails(boat, false);
         return boat;
-    }
-
-    /// <summary>A pirate area: two pirate boats (PirateDetails' actors) with their spawn points, the pirate, and four spawn spots.</summary>
-    static GameObject Pirates(string name)
-    {
-        GameObject area = Go(name);
-        GameObject pirate = Prefab("scene/Pirate", () => Go("Pirate", null, default(Vector3), null, typeof(SkinnedMeshRenderer), typeof(Animation)));
-        GameObject[] actors = new GameObject[2];
-        for (int i = 0; i < actors.Length; i++)
-        {
-            actors[i] = Go("PirateBoat" + i, area, new Vector3(i * 30, 0, 0), null, typeof(SteeringAgentComponent), typeof(Rigidbody), typeof(BoxCollider));
-            actors[i].layer = LayerMask.NameToLayer("PirateActor");
-            Go("SpawnPoint", actors[i], new Vector3(0, 1, 0));
-        }
-        Transform[] spawns = Points(area, 4, "PirateSpawn", 400f);
-        area.Add<PirateDetails>(p => { p.Actors = actors; p.spawnPoints = spawns; p.pirateCharacter = pirate; });
-        return area;
     }
 }
