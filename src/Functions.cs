@@ -2,8 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.IO;
-using System.Runtime.CompilerServices;
 
 /// <summary>
 /// The game's central helper, held by the game scene and found by Simulation.Awake as
@@ -154,31 +152,9 @@ public class Functions : MonoBehaviour {
 			PlayerPrefs.GetFloat(key + " Z", z), PlayerPrefs.GetFloat(key + " W", w) };
 	}
 
-	/// <summary>
-	/// The shipped bundles folder as a file URL ending in "/": $BOATGAME_BUNDLES when set, else the
-	/// first "bundles" folder found walking up from the program, the current directory, or this
-	/// source file's folder.
-	/// </summary>
+	/// <summary>The shipped bundles folder beside the game's data folder, as the file URL that WWW reads.</summary>
 	public string GetBaseUrl() {
-		string dir = Environment.GetEnvironmentVariable("BOATGAME_BUNDLES");
-		if (string.IsNullOrEmpty(dir))
-			dir = FindBundles(AppContext.BaseDirectory) ?? FindBundles(Directory.GetCurrentDirectory()) ?? FindBundles(SourceDir());
-		if (dir == null) {
-			Debug.LogError("bundles folder not found");
-			return "bundles/";
-		}
-		return "file://" + Path.GetFullPath(dir).Replace('\\', '/').TrimEnd('/') + "/";
-	}
-
-	static string SourceDir([CallerFilePath] string path = "") { return Path.GetDirectoryName(path); }
-
-	static string FindBundles(string start) {
-		for (DirectoryInfo d = string.IsNullOrEmpty(start) ? null : new DirectoryInfo(start); d != null; d = d.Parent) {
-			string candidate = Path.Combine(d.FullName, "bundles");
-			if (Directory.Exists(candidate))
-				return candidate;
-		}
-		return null;
+		return "file://" + Application.dataPath + "/../bundles/";
 	}
 
 	/// <summary>
