@@ -118,19 +118,21 @@ namespace UnityEngine
     public static partial class Host
     {
         static string dataPath;
-        /// <summary>Application.dataPath: by default "Data" beside the bundles folder found upwards from the working directory.</summary>
+        /// <summary>Application.dataPath: by default "Data" beside the bundles folder found upwards from the working
+        /// directory, the program, or (for builds kept outside the checkout) this source file.</summary>
         public static string DataPath
         {
             get
             {
                 if (dataPath != null) return dataPath;
-                foreach (string start in new[] { Environment.CurrentDirectory, AppContext.BaseDirectory })
+                foreach (string start in new[] { Environment.CurrentDirectory, AppContext.BaseDirectory, SourceDir() })
                     for (DirectoryInfo d = new DirectoryInfo(start); d != null; d = d.Parent)
                         if (Directory.Exists(Path.Combine(d.FullName, "bundles"))) return dataPath = Path.Combine(d.FullName, "Data");
                 return dataPath = Path.Combine(Environment.CurrentDirectory, "Data");
             }
             set { dataPath = value; }
         }
+        static string SourceDir([System.Runtime.CompilerServices.CallerFilePath] string path = "") { return Path.GetDirectoryName(path); }
         internal static bool HasBundle(string name) { return bundles.ContainsKey(name); }
     }
 
