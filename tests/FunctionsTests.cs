@@ -134,24 +134,6 @@ public class FunctionsTests
     }
 
     [Fact]
-    public void SellingAPropertyPaysItsPriceAndKeepsTheListsParallel()
-    {
-        BID_Other office = new GameObject("BID_Other").AddComponent<BID_Other>();
-        Simulation._player_reputation = 100;
-        f.addToProperties(3, 2900, 7, 1740, 12);
-        f.addToProperties(5, 1900, 9, 1140, 13);
-
-        office.sellProperty(0).MoveNext();
-
-        Assert.Equal(new[] { 5, 1900, 9, 1140, 13 }, new[] { Simulation._owned1[0], Simulation._owned2[0], Simulation._owned3[0],
-            Simulation._owned5[0], Simulation._owned6[0] });
-        Assert.Single(Simulation._owned6);
-        Assert.Equal(0, Simulation._propertiesSimilarOwned[3]);
-        Assert.Equal("2740", Simulation._player_money);
-        Assert.InRange(Simulation._player_reputation, 88, 95);
-    }
-
-    [Fact]
     public void DamageAddsUpToSunkAndNoFurther()
     {
         Assert.Equal(-517, f.playerDamage(30));

@@ -163,6 +163,7 @@ public class GameMenuTests
         Simulation._ownedProperties = "2";
         other.gameObject.active = true;
         other.showSelling();
+        int rep = Simulation._player_reputation;
         foreach (var (price, left) in new[] { (600, "1"), (1500, "0") })
         {
             int money = int.Parse(Simulation._player_money);
@@ -170,8 +171,13 @@ public class GameMenuTests
             Host.Run(2.5f);
             Assert.Equal(left, Simulation._ownedProperties);
             Assert.Equal(money + price, int.Parse(Simulation._player_money));
+            if (left == "1")   // the five owned lists stay parallel
+                Assert.Equal(new[] { 2, 2000, 7, 1500, 3 }, new[] { Simulation._owned1[0], Simulation._owned2[0], Simulation._owned3[0],
+                    Simulation._owned5[0], Simulation._owned6[0] });
         }
         Assert.Empty(Simulation._owned3);
+        Assert.Equal(0, Simulation._propertiesSimilarOwned[0] + Simulation._propertiesSimilarOwned[2]);
+        Assert.True(Simulation._player_reputation < rep);
     }
 
     [Fact]

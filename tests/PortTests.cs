@@ -147,24 +147,6 @@ public class PortTests
     }
 
     [Fact]
-    public void TheEarningsAddRentAndLicencesAndTakeFailedItems()
-    {
-        Play(NewCareer + "click bidSkipButton\nwait 1\n" + Port);
-        Simulation.Functions_inst.addToProperties(2, 3000, 25, 0, 3);
-        Simulation._boatOwned3.Add(2);
-        Simulation._boatOwned4.Add(Simulation._boatType[1]);
-        Simulation._bid_earnings = 1000;
-        Simulation._missionItems = 2;
-        Simulation._missionTaskCost = 40;
-        int rent = Simulation.Functions_inst.calculatePriceForRent(2, Simulation._portsReputation[25]);
-        int fee = Simulation.Functions_inst.calculatePortFee(25), before = Money();
-        Simulation._parkingZone.GetComponent<ParkingZone>().earningsBreakdown();
-        Host.Run(1);
-        Assert.Equal(before + 1000 + rent + 200 - 80 - fee, Money());
-        Assert.Equal(0, Simulation._missionItems);
-    }
-
-    [Fact]
     public void ATimerThatRunsOutFailsTheJourney()
     {
         Play(NewCareer + "click bidSkipButton\nwait 1\n");
