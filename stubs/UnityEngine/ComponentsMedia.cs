@@ -7,7 +7,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum AudioRolloffMode { Logarithmic, Linear, Custom }
 
     /// <summary>A silent clip; its length (seconds) is 0 unless whoever makes it sets one.</summary>
     public class AudioClip : Object
@@ -15,7 +14,6 @@ namespace UnityEngine
         public float length { get; set; }
         public int frequency = 44100, channels = 1;
         public int samples { get { return (int)(length * frequency); } }
-        public bool isReadyToPlay { get { return true; } }
     }
 
     public class AudioListener : Behaviour
@@ -27,9 +25,8 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public float volume = 1f, pitch = 1f, minDistance = 1f, maxDistance = 500f, panLevel = 1f, dopplerLevel = 1f;
-        public bool loop, mute, playOnAwake = true, ignoreListenerVolume;
-        public AudioRolloffMode rolloffMode;
+        public float volume = 1f, pitch = 1f, minDistance = 1f, maxDistance = 500f;
+        public bool loop;
         bool playing;
         float startedAt;
 
@@ -48,7 +45,6 @@ namespace UnityEngine
         public void Play(ulong delay) { Play(); }
         public void Stop() { playing = false; }
         public void Pause() { playing = false; }
-        public void PlayOneShot(AudioClip clip, float volumeScale = 1f) { }
 
         /// <summary>As Unity: a "One shot audio" object with a playing source, destroyed after the clip's length.</summary>
         public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume = 1f)
@@ -71,7 +67,6 @@ namespace UnityEngine
     public class AnimationClip : Object
     {
         public float length { get; set; }
-        public float frameRate = 30f;
         public WrapMode wrapMode;
     }
 
@@ -116,7 +111,6 @@ namespace UnityEngine
     public class Animation : Behaviour, IEnumerable
     {
         public AnimationClip clip;
-        public bool playAutomatically = true, animatePhysics;
         public WrapMode wrapMode;
         List<AnimationState> stateList = new List<AnimationState>();
         // Instantiate copies the list but not the states in it: a clone takes its own copies at first use.
@@ -181,37 +175,27 @@ namespace UnityEngine
         public void Stop() { foreach (AnimationState s in states) Stop(s); }
         public void Stop(string name) { Stop(this[name]); }
         static void Stop(AnimationState s) { s.enabled = false; s.time = 0f; }
-        public bool IsPlaying(string name) { foreach (AnimationState s in states) if (s.name == name) return s.Playing; return false; }
         public bool isPlaying { get { foreach (AnimationState s in states) if (s.Playing) return true; return false; } }
-        public void Sample() { }
         public IEnumerator GetEnumerator() { return states.ToArray().GetEnumerator(); }
     }
 
     /// <summary>The legacy particle emitter: settings only, no particles.</summary>
     public class ParticleEmitter : Component
     {
-        public bool enabled = true, emit = true, useWorldSpace = true;
-        public float minEnergy = 3f, maxEnergy = 3f, minEmission = 50f, maxEmission = 50f, minSize = 0.1f, maxSize = 0.1f;
-        public Vector3 worldVelocity, localVelocity, rndVelocity;
-        public int particleCount { get { return 0; } }
-        public void Emit() { }
-        public void Emit(int count) { }
-        public void ClearParticles() { }
+        public bool enabled = true, emit = true;
+        public float minEnergy = 3f, maxEnergy = 3f;
     }
 
     /// <summary>Shuriken particle system: settings and play state only.</summary>
     public class ParticleSystem : Component
     {
-        public float emissionRate = 10f, startSpeed = 5f, startSize = 1f, startLifetime = 5f, duration = 5f, playbackSpeed = 1f;
-        public bool enableEmission = true, loop = true, playOnAwake = true;
+        public float emissionRate = 10f, duration = 5f;
+        public bool loop = true;
         bool playing;
         public bool isPlaying { get { return playing; } }
-        public bool isStopped { get { return !playing; } }
-        public int particleCount { get { return 0; } }
         public void Play(bool withChildren = true) { playing = true; }
         public void Stop(bool withChildren = true) { playing = false; }
         public void Pause(bool withChildren = true) { playing = false; }
         public void Clear(bool withChildren = true) { }
-        public void Emit(int count) { }
     }
 }

@@ -243,7 +243,6 @@ namespace UnityEngine
     public struct ContactPoint
     {
         public Vector3 point, normal;
-        public Collider thisCollider, otherCollider;
     }
 
     /// <summary>What OnCollision* messages receive (raised by whoever detects the contact: the player, tests).</summary>
@@ -326,6 +325,5 @@ namespace UnityEngine
         {
             return Cast(ray.origin, radius, ray.direction, out hitInfo, distance, layerMask);
         }
-        public static void IgnoreCollision(Collider a, Collider b, bool ignore = true) { }
     }
 }

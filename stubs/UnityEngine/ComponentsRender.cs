@@ -13,25 +13,19 @@ namespace UnityEngine
         OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, OSXWebPlayer = 3, OSXDashboardPlayer = 4, WindowsWebPlayer = 5,
         WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13
     }
-    public enum CameraClearFlags { Skybox = 1, Color = 2, SolidColor = 2, Depth = 3, Nothing = 4 }
     public enum LightType { Spot, Directional, Point, Area }
     public enum LightShadows { None, Hard, Soft }
     public enum LightmapsMode { Single, Dual, Directional }
-    public enum FogMode { Linear = 1, Exponential, ExponentialSquared }
-    public enum FilterMode { Point, Bilinear, Trilinear }
     public enum TextureWrapMode { Repeat, Clamp }
-    public enum TextureFormat { Alpha8 = 1, ARGB4444, RGB24, RGBA32, ARGB32 }
 
     public class Camera : Behaviour
     {
         public float fieldOfView = 60f, nearClipPlane = 0.3f, farClipPlane = 1000f, depth, orthographicSize = 5f;
         public int cullingMask = -1;
-        public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
         public Color backgroundColor = new Color(0.19f, 0.3f, 0.47f, 0f);
         public Rect rect = new Rect(0, 0, 1, 1);
         public bool hdr, orthographic;
         public RenderingPath renderingPath = RenderingPath.UsePlayerSettings;
-        public RenderTexture targetTexture;
         float aspectSet = -1f;
 
         static IEnumerable<Camera> Live()
@@ -46,7 +40,6 @@ namespace UnityEngine
         }
         public static Camera current { get { return main; } }
         public static Camera[] allCameras { get { return new List<Camera>(Live()).ToArray(); } }
-        public static int allCamerasCount { get { return allCameras.Length; } }
 
         public Rect pixelRect
         {
@@ -59,8 +52,6 @@ namespace UnityEngine
             get { return aspectSet > 0 ? aspectSet : (pixelHeight > 0 ? pixelWidth / pixelHeight : 1f); }
             set { aspectSet = value; }
         }
-        public void ResetAspect() { aspectSet = -1f; }
-        public void Render() { }
 
         // Half extents of the view at distance 1 (perspective) or the half size (orthographic).
         float HalfH { get { return orthographic ? orthographicSize : Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad); } }
@@ -87,8 +78,6 @@ namespace UnityEngine
             Rect r = pixelRect;
             return new Vector3(r.width > 0 ? (s.x - r.x) / r.width : 0f, r.height > 0 ? (s.y - r.y) / r.height : 0f, s.z);
         }
-        public Vector3 WorldToScreenPoint(Vector3 p) { return ViewportToScreenPoint(WorldToViewportPoint(p)); }
-        public Vector3 ScreenToWorldPoint(Vector3 s) { return ViewportToWorldPoint(ScreenToViewportPoint(s)); }
         public Ray ViewportPointToRay(Vector3 v)
         {
             v.z = 1f;
@@ -96,7 +85,6 @@ namespace UnityEngine
             if (orthographic) return new Ray(far - transform.forward, transform.forward);
             return new Ray(transform.position, far - transform.position);
         }
-        public Ray ScreenPointToRay(Vector3 s) { return ViewportPointToRay(ScreenToViewportPoint(s)); }
     }
 
     public class Light : Behaviour
@@ -143,7 +131,6 @@ namespace UnityEngine
             }
             set { mats = value ?? new Material[0]; instancedFor = GetInstanceID(); }
         }
-        public Material[] sharedMaterials { get { return (Material[])mats.Clone(); } set { mats = value ?? new Material[0]; } }
 
 
         /// <summary>Seen by some enabled camera: in front of it, inside its viewport and far clip.</summary>
@@ -164,24 +151,18 @@ namespace UnityEngine
 
     public class MeshRenderer : Renderer { }
     public class SkinnedMeshRenderer : Renderer { }
-    public class ParticleRenderer : Renderer { public float maxParticleSize = 0.25f, lengthScale = 2f, velocityScale; }
+    public class ParticleRenderer : Renderer { public float maxParticleSize = 0.25f; }
 
     public class LineRenderer : Renderer
     {
-        public bool useWorldSpace = true;
         internal Vector3[] positions = new Vector3[0];
-        internal float startWidth = 1f, endWidth = 1f;
-        internal Color startColor = Color.white, endColor = Color.white;
         public void SetVertexCount(int count) { Array.Resize(ref positions, Math.Max(0, count)); }
         public void SetPosition(int index, Vector3 position) { positions[index] = position; }
-        public void SetWidth(float start, float end) { startWidth = start; endWidth = end; }
-        public void SetColors(Color start, Color end) { startColor = start; endColor = end; }
     }
 
     public class Shader : Object
     {
         static readonly Dictionary<string, Shader> found = new Dictionary<string, Shader>();
-        public bool isSupported { get { return true; } }
         public static Shader Find(string name)
         {
             Shader s;
@@ -224,22 +205,15 @@ namespace UnityEngine
         internal int w = 64, h = 64;
         public virtual int width { get { return w; } set { w = value; } }
         public virtual int height { get { return h; } set { h = value; } }
-        public FilterMode filterMode = FilterMode.Bilinear;
         public TextureWrapMode wrapMode;
-        public int anisoLevel = 1;
     }
 
-    /// <summary>A blank texture: pixels are kept only as long as someone reads them back.</summary>
+    /// <summary>A blank texture: the pixels set are not kept (nothing reads them back).</summary>
     public class Texture2D : Texture
     {
-        Color[] pixels;
-        public TextureFormat format = TextureFormat.ARGB32;
         public Texture2D(int width, int height) { w = width; h = height; }
-        public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { this.format = format; }
-        public void SetPixel(int x, int y, Color c) { if (x < 0 || y < 0 || x >= w || y >= h) return; if (pixels == null) pixels = new Color[w * h]; pixels[y * w + x] = c; }
-        public Color GetPixel(int x, int y) { return pixels == null || x < 0 || y < 0 || x >= w || y >= h ? Color.clear : pixels[y * w + x]; }
+        public void SetPixel(int x, int y, Color c) { }
         public void Apply() { }
-        public void Apply(bool updateMipmaps, bool makeNoLongerReadable = false) { }
     }
 
     public class RenderTexture : Texture
@@ -253,7 +227,6 @@ namespace UnityEngine
         public string text = "";
         public Color color = Color.white;
         public int fontSize;
-        public float characterSize = 1f, offsetZ, lineSpacing = 1f;
         public TextAnchor anchor;
         public Font font;
     }
@@ -292,7 +265,6 @@ namespace UnityEngine
         public int fontSize;
         public FontStyle fontStyle;
         public TextAnchor anchor;
-        public float lineSpacing = 1f;
         public Color color = Color.white;
         /// <summary>About 8 by 16 pixels a character, from the lower left at the position.</summary>
         public override Rect GetScreenRect(Camera camera = null)
@@ -346,9 +318,6 @@ namespace UnityEngine
     public class TerrainData : Object
     {
         public Vector3 size = new Vector3(2000, 600, 2000);
-        public int heightmapResolution = 513;
-        public float GetHeight(int x, int y) { return 0f; }
-        public float GetInterpolatedHeight(float x, float y) { return 0f; }
     }
 
     public class LightmapData
@@ -366,8 +335,7 @@ namespace UnityEngine
     {
         public static bool fog;
         public static Color fogColor = Color.gray, ambientLight = new Color(0.2f, 0.2f, 0.2f, 1f);
-        public static float fogDensity = 0.01f, fogStartDistance, fogEndDistance = 300f, haloStrength = 0.5f, flareStrength = 1f;
-        public static FogMode fogMode = FogMode.ExponentialSquared;
+        public static float fogDensity = 0.01f;
         public static Material skybox = new Material(Shader.Find("RenderFX/Skybox"));
     }
 
@@ -375,26 +343,17 @@ namespace UnityEngine
     {
         static int level = 3;
         public static string[] names { get { return new[] { "Fastest", "Fast", "Simple", "Good", "Beautiful", "Fantastic" }; } }
-        public static int GetQualityLevel() { return level; }
         public static void SetQualityLevel(int index, bool applyExpensiveChanges = true) { level = Mathf.Clamp(index, 0, 5); }
-        public static float shadowDistance = 150f, lodBias = 1f;
-        public static int antiAliasing, pixelLightCount = 2, shadowCascades = 1, vSyncCount = 1, masterTextureLimit;
     }
 
     /// <summary>A modest graphics card with shader model 3.</summary>
     public static class SystemInfo
     {
         public static string graphicsDeviceName { get { return "Stand-in Graphics Device"; } }
-        public static string graphicsDeviceVendor { get { return "Stand-in"; } }
-        public static string graphicsDeviceVersion { get { return "OpenGL 2.1"; } }
         public static int graphicsMemorySize { get { return 512; } }
         public static int graphicsPixelFillrate { get { return 4000; } }
         public static int graphicsShaderLevel { get { return 30; } }
         public static int processorCount { get { return Environment.ProcessorCount; } }
-        public static int systemMemorySize { get { return 4096; } }
-        public static string operatingSystem { get { return Environment.OSVersion.ToString(); } }
-        public static bool supportsImageEffects { get { return true; } }
-        public static bool supportsRenderTextures { get { return true; } }
     }
 
     /// <summary>Editor gizmos: nothing is drawn.</summary>

@@ -48,7 +48,6 @@ namespace UnityEngine
                 try { ForEach("FixedUpdate"); Physics.Step(Time.fixedDeltaTime); } finally { inFixed = false; }
             }
             ForEach("Update");
-            RunInvokes();
             RunCoroutines(false);
             ForEach("LateUpdate");
             GuiFrame.Begin();
@@ -66,7 +65,7 @@ namespace UnityEngine
         public static void Reset()
         {
             foreach (GameObject g in objects) { g.destroyed = true; foreach (Component c in g.comps) c.destroyed = true; }
-            objects.Clear(); behaviours.Clear(); coroutines.Clear(); invokes.Clear(); destroys.Clear(); pendingLoads.Clear();
+            objects.Clear(); behaviours.Clear(); coroutines.Clear(); destroys.Clear(); pendingLoads.Clear();
             pendingAwake.Clear(); scenes.Clear(); resources.Clear(); resourceCache.Clear(); bundles.Clear();
             frameCount = 0; realtime = gameTime = fixedTime = levelTime = 0; deltaTime = 0;
             Time.timeScale = 1f; Time.fixedDeltaTime = 0.02f; deferDepth = 0; assetDepth = 0;
@@ -89,7 +88,6 @@ namespace UnityEngine
         internal static bool inFixed;
         internal static string loadedLevelName = "";
         internal static bool AssetMode { get { return assetDepth > 0; } }
-        internal static bool IsLoadingLevel { get { return pendingLoads.Count > 0; } }
         internal static int SceneCount { get { return scenes.Count; } }
 
         // ---- registry ----
@@ -129,7 +127,6 @@ namespace UnityEngine
             }
             return typeCache[name] = t;
         }
-        internal static GameObject MakePrimitive(PrimitiveType type) { return new GameObject(type.ToString()); }
 
         // ---- components and life cycle ----
         internal static Component AddComponent(GameObject g, Type type)
@@ -252,7 +249,7 @@ namespace UnityEngine
             }
         }
 
-        // ---- coroutines and invokes ----
+        // ---- coroutines ----
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static bool inEndPass;
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string method)
@@ -315,24 +312,6 @@ namespace UnityEngine
             foreach (Coroutine c in coroutines.ToArray()) if (c.owner == (object)owner && pred(c)) Finish(c);
         }
 
-        class Invocation { public MonoBehaviour owner; public string method; public double time; public float rate; }
-        static readonly List<Invocation> invokes = new List<Invocation>();
-        internal static void AddInvoke(MonoBehaviour b, string method, float time, float rate)
-        {
-            invokes.Add(new Invocation { owner = b, method = method, time = gameTime + time, rate = rate });
-        }
-        internal static void CancelInvoke(MonoBehaviour b, string method) { invokes.RemoveAll(i => i.owner == (object)b && (method == null || i.method == method)); }
-        static void RunInvokes()
-        {
-            foreach (Invocation i in invokes.ToArray())
-            {
-                if (i.owner.destroyed) { invokes.Remove(i); continue; }
-                if (gameTime < i.time - 1e-6 || !i.owner.go.live) continue;
-                if (i.rate > 0f) i.time += i.rate; else invokes.Remove(i);
-                Message(i.owner, i.method, null);
-            }
-        }
-
         // ---- destroy ----
         static readonly List<KeyValuePair<Object, double>> destroys = new List<KeyValuePair<Object, double>>();
         internal static void QueueDestroy(Object o, float t) { destroys.Add(new KeyValuePair<Object, double>(o, gameTime + t)); }
@@ -379,7 +358,7 @@ namespace UnityEngine
 
         static void Unhook(MonoBehaviour b)
         {
-            StopCoroutines(b, x => true); CancelInvoke(b, null);
+            StopCoroutines(b, x => true);
             behaviours.Remove(b); pendingAwake.Remove(b);
         }
 

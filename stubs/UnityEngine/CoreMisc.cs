@@ -25,7 +25,6 @@ namespace UnityEngine
         public bool isDone { get { return done; } }
         public float progress { get { return done ? 1f : 0f; } }
         public int priority { get; set; }
-        public bool allowSceneActivation { get; set; } = true;
     }
     public class AssetBundleRequest : AsyncOperation { public Object asset { get; internal set; } }
 
@@ -50,7 +49,6 @@ namespace UnityEngine
         public static WWW LoadFromCacheOrDownload(string url, int version) { return new WWW(url); }
         public bool isDone { get { return true; } }
         public float progress { get { return 1f; } }
-        public byte[] bytes { get { return data ?? new byte[0]; } }
         public string text
         {
             get
@@ -88,7 +86,6 @@ namespace UnityEngine
             foreach (Object o in objs) if (o && type.IsInstanceOfType(o) && string.Equals(o.name, name, StringComparison.OrdinalIgnoreCase)) return o;
             return null;
         }
-        public AssetBundleRequest LoadAsync(string name, Type type) { return new AssetBundleRequest { asset = Load(name, type), done = true }; }
         public Object[] LoadAll() { return LoadAll(typeof(Object)); }
         public Object[] LoadAll(Type type)
         {
@@ -142,38 +139,24 @@ namespace UnityEngine
         public static void LoadLevel(string name) { Host.RequestLoad(Host.SceneIndex(name), name, false); }
         public static AsyncOperation LoadLevelAsync(int index) { return Host.RequestLoad(index, null, false); }
         public static AsyncOperation LoadLevelAsync(string name) { return Host.RequestLoad(Host.SceneIndex(name), name, false); }
-        public static void LoadLevelAdditive(int index) { Host.RequestLoad(index, null, true); }
-        public static void LoadLevelAdditive(string name) { Host.RequestLoad(Host.SceneIndex(name), name, true); }
         public static AsyncOperation LoadLevelAdditiveAsync(int index) { return Host.RequestLoad(index, null, true); }
         public static AsyncOperation LoadLevelAdditiveAsync(string name) { return Host.RequestLoad(Host.SceneIndex(name), name, true); }
         public static int loadedLevel { get { return Host.loadedLevel; } }
         public static string loadedLevelName { get { return Host.loadedLevelName; } }
-        public static bool isLoadingLevel { get { return Host.IsLoadingLevel; } }
-        public static int levelCount { get { return Host.SceneCount; } }
         public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
         public static string dataPath { get { return Host.DataPath; } }
-        public static bool isEditor { get { return false; } }
-        public static bool isWebPlayer { get { return false; } }
-        public static int targetFrameRate { get; set; } = -1;
-        public static bool runInBackground { get; set; }
         public static void Quit() { if (!Host.QuitRequested) { Host.QuitRequested = true; Host.Broadcast("OnApplicationQuit", null); } }
-        public static void ExternalCall(string functionName, params object[] args) { }
     }
 
     public static class Debug
     {
         public static void Log(object message) { Host.Log.WriteLine(message == null ? "Null" : message.ToString()); }
         public static void Log(object message, Object context) { Log(message); }
-        public static void LogWarning(object message) { Log("Warning: " + message); }
-        public static void LogWarning(object message, Object context) { LogWarning(message); }
         public static void LogError(object message) { Log("Error: " + message); }
         public static void LogError(object message, Object context) { LogError(message); }
         public static void DrawLine(Vector3 start, Vector3 end) { }
         public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
         public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
-        public static void DrawRay(Vector3 start, Vector3 dir) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
         public static void Break() { }
     }
 
@@ -236,7 +219,6 @@ namespace UnityEngine
         public static string GetString(string key) { return GetString(key, ""); }
         public static string GetString(string key, string defaultValue) { object v; return Store.TryGetValue(key, out v) && v is string ? (string)v : defaultValue; }
         public static bool HasKey(string key) { return Store.ContainsKey(key); }
-        public static void DeleteKey(string key) { if (Store.Remove(key)) Save(); }
         public static void DeleteAll() { Store.Clear(); Save(); }
     }
 
@@ -277,7 +259,6 @@ namespace UnityEngine
         {
             get { float z = Range(-1f, 1f), a = Range(0f, 2f * Mathf.PI), r = Mathf.Sqrt(1f - z * z); return new Vector3(Mathf.Cos(a) * r, Mathf.Sin(a) * r, z); }
         }
-        public static Vector3 insideUnitSphere { get { return onUnitSphere * Mathf.Pow(value, 1f / 3f); } }
         public static Quaternion rotation { get { return Quaternion.Euler(Range(0f, 360f), Range(0f, 360f), Range(0f, 360f)); } }
     }
 
@@ -289,8 +270,6 @@ namespace UnityEngine
         public static implicit operator int(LayerMask m) { return m.mask; }
         public static implicit operator LayerMask(int v) { return new LayerMask { mask = v }; }
         public static int NameToLayer(string name) { return string.IsNullOrEmpty(name) ? -1 : Array.IndexOf(names, name); }
-        public static string LayerToName(int layer) { return layer >= 0 && layer < names.Length ? names[layer] : ""; }
-        public static int GetMask(params string[] layerNames) { int m = 0; foreach (string n in layerNames) { int l = NameToLayer(n); if (l >= 0) m |= 1 << l; } return m; }
     }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]

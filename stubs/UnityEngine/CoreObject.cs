@@ -9,7 +9,6 @@ namespace UnityEngine
 {
     public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
     public enum Space { World = 0, Self = 1 }
-    public enum PrimitiveType { Sphere = 0, Capsule = 1, Cylinder = 2, Cube = 3, Plane = 4, Quad = 5 }
 
     public class Object
     {
@@ -34,8 +33,6 @@ namespace UnityEngine
 
         public static void Destroy(Object obj) { Destroy(obj, 0f); }
         public static void Destroy(Object obj, float t) { if (!IsNull(obj)) Host.QueueDestroy(obj, t); }
-        public static void DestroyImmediate(Object obj) { if (!IsNull(obj)) Host.DestroyNow(obj); }
-        public static void DestroyImmediate(Object obj, bool allowAssets) { DestroyImmediate(obj); }
         public static void DontDestroyOnLoad(Object obj)
         {
             GameObject go = obj as GameObject ?? (obj is Component ? ((Component)obj).gameObject : null);
@@ -139,15 +136,6 @@ namespace UnityEngine
             foreach (Transform t in Host.Descendants(tr)) if (t.gameObject.activeInHierarchy) any |= Host.Send(t.gameObject, methodName, value);
             if (!any && options == SendMessageOptions.RequireReceiver) Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
         }
-        public void SendMessageUpwards(string methodName) { SendMessageUpwards(methodName, null, SendMessageOptions.RequireReceiver); }
-        public void SendMessageUpwards(string methodName, object value) { SendMessageUpwards(methodName, value, SendMessageOptions.RequireReceiver); }
-        public void SendMessageUpwards(string methodName, SendMessageOptions options) { SendMessageUpwards(methodName, null, options); }
-        public void SendMessageUpwards(string methodName, object value, SendMessageOptions options)
-        {
-            bool any = false;
-            for (Transform t = tr; t != null; t = t.parent) any |= Host.Send(t.gameObject, methodName, value);
-            if (!any && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessageUpwards " + methodName + " has no receiver!");
-        }
 
         public static GameObject Find(string name)
         {
@@ -162,12 +150,10 @@ namespace UnityEngine
             return null;
         }
         public static GameObject FindWithTag(string tag) { foreach (GameObject g in Host.LiveGameObjects()) if (g.tag == tag) return g; return null; }
-        public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
         public static GameObject[] FindGameObjectsWithTag(string tag)
         {
             var l = new List<GameObject>(); foreach (GameObject g in Host.LiveGameObjects()) if (g.tag == tag) l.Add(g); return l.ToArray();
         }
-        public static GameObject CreatePrimitive(PrimitiveType type) { return Host.MakePrimitive(type); }
 
         // The legacy shortcuts are declared in CoreShortcuts.cs once the component types exist.
     }
@@ -199,10 +185,6 @@ namespace UnityEngine
         public void BroadcastMessage(string m, object v) { go.BroadcastMessage(m, v); }
         public void BroadcastMessage(string m, SendMessageOptions o) { go.BroadcastMessage(m, o); }
         public void BroadcastMessage(string m, object v, SendMessageOptions o) { go.BroadcastMessage(m, v, o); }
-        public void SendMessageUpwards(string m) { go.SendMessageUpwards(m); }
-        public void SendMessageUpwards(string m, object v) { go.SendMessageUpwards(m, v); }
-        public void SendMessageUpwards(string m, SendMessageOptions o) { go.SendMessageUpwards(m, o); }
-        public void SendMessageUpwards(string m, object v, SendMessageOptions o) { go.SendMessageUpwards(m, v, o); }
     }
 
     public class Behaviour : Component
@@ -218,7 +200,6 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         internal bool awoken, started, notified;
-        public bool useGUILayout = true;
         public static void print(object message) { Debug.Log(message); }
 
         public Coroutine StartCoroutine(IEnumerator routine) { return Host.StartCoroutine(this, routine, null); }
@@ -232,13 +213,7 @@ namespace UnityEngine
             return e == null ? null : Host.StartCoroutine(this, e, methodName);
         }
         public void StopCoroutine(string methodName) { Host.StopCoroutines(this, c => c.method == methodName); }
-        public void StopCoroutine(IEnumerator routine) { Host.StopCoroutines(this, c => c.routine == routine); }
-        public void StopCoroutine(Coroutine routine) { Host.StopCoroutines(this, c => c == routine); }
         public void StopAllCoroutines() { Host.StopCoroutines(this, c => true); }
 
-        public void Invoke(string methodName, float time) { Host.AddInvoke(this, methodName, time, -1f); }
-        public void InvokeRepeating(string methodName, float time, float repeatRate) { Host.AddInvoke(this, methodName, time, repeatRate); }
-        public void CancelInvoke() { Host.CancelInvoke(this, null); }
-        public void CancelInvoke(string methodName) { Host.CancelInvoke(this, methodName); }
     }
 }

@@ -113,7 +113,6 @@ namespace UnityEngine
 
         internal static void SetNextName(string n) { nextName = n; if (n != null) knownNames.Add(n); }
         internal static void Focus(string n) => focusedName = string.IsNullOrEmpty(n) ? null : n;
-        internal static string FocusedName => focusedName ?? "";
         internal static string Num(float v) => v.ToString("0.##", CultureInfo.InvariantCulture);
     }
 
@@ -256,9 +255,6 @@ namespace UnityEngine
         public static void DragWindow() { }
         public static void DragWindow(Rect position) { }
         public static void FocusWindow(int windowID) { }
-        public static void UnfocusWindow() { }
-        public static void BringWindowToFront(int windowID) { }
-        public static void BringWindowToBack(int windowID) { }
 
         public static void BeginGroup(Rect r) { groups++; }
         public static void BeginGroup(Rect r, string text) { groups++; Show("box", C(text)); }
@@ -271,11 +267,9 @@ namespace UnityEngine
         public static Vector2 BeginScrollView(Rect r, Vector2 scrollPosition, Rect viewRect, GUIStyle hBar, GUIStyle vBar) { groups++; return scrollPosition; }
         public static void EndScrollView() => EndGroup();
         public static void EndScrollView(bool handleScrollWheel) => EndGroup();
-        public static void ScrollTo(Rect position) { }
 
         public static void SetNextControlName(string name) => GuiFrame.SetNextName(name);
         public static void FocusControl(string name) => GuiFrame.Focus(name);
-        public static string GetNameOfFocusedControl() => GuiFrame.FocusedName;
     }
 
     public class GUILayoutOption
@@ -305,7 +299,6 @@ namespace UnityEngine
         public static string TextField(string text, GUIStyle style, params GUILayoutOption[] o) => GUI.TextField(R, text, style);
         public static string TextField(string text, int maxLength, GUIStyle style, params GUILayoutOption[] o) => GUI.TextField(R, text, maxLength, style);
         public static void Space(float pixels) { }
-        public static void FlexibleSpace() { }
         public static void BeginArea(Rect r) => GUI.BeginGroup(r);
         public static void BeginArea(Rect r, string text) => GUI.BeginGroup(r, text);
         public static void BeginArea(Rect r, GUIStyle style) => GUI.BeginGroup(r, style);
@@ -313,30 +306,20 @@ namespace UnityEngine
         public static void EndArea() => GUI.EndGroup();
         public static void BeginHorizontal(params GUILayoutOption[] o) { }
         public static void BeginHorizontal(GUIStyle style, params GUILayoutOption[] o) { }
-        public static void EndHorizontal() { }
         public static void BeginVertical(params GUILayoutOption[] o) { }
         public static void BeginVertical(GUIStyle style, params GUILayoutOption[] o) { }
-        public static void EndVertical() { }
         public static Vector2 BeginScrollView(Vector2 scrollPosition, params GUILayoutOption[] o) => scrollPosition;
         public static Vector2 BeginScrollView(Vector2 scrollPosition, GUIStyle style, params GUILayoutOption[] o) => scrollPosition;
         public static void EndScrollView() { }
-        public static GUILayoutOption Width(float w) => new GUILayoutOption("width", w);
         public static GUILayoutOption Height(float h) => new GUILayoutOption("height", h);
-        public static GUILayoutOption ExpandWidth(bool e) => new GUILayoutOption("expandwidth", e);
     }
 
     public class GUIUtility
     {
-        public static int hotControl, keyboardControl;
         public static void RotateAroundPivot(float angle, Vector2 pivot)
         {
             Vector3 p = new Vector3(pivot.x, pivot.y, 0);
             GUI.matrix = Matrix4x4.TRS(p, Quaternion.Euler(0, 0, angle), Vector3.one) * Matrix4x4.TRS(-p, Quaternion.identity, Vector3.one) * GUI.matrix;
-        }
-        public static void ScaleAroundPivot(Vector2 scale, Vector2 pivot)
-        {
-            Vector3 p = new Vector3(pivot.x, pivot.y, 0);
-            GUI.matrix = Matrix4x4.TRS(p, Quaternion.identity, new Vector3(scale.x, scale.y, 1)) * Matrix4x4.TRS(-p, Quaternion.identity, Vector3.one) * GUI.matrix;
         }
     }
 }

@@ -20,9 +20,7 @@ namespace UnityEngine
         public static Color cyan => new Color(0, 1, 1);
         public static Color magenta => new Color(1, 0, 1);
         public static Color gray => new Color(0.5f, 0.5f, 0.5f);
-        public static Color grey => gray;
         public static Color clear => new Color(0, 0, 0, 0);
-        public float grayscale => 0.299f * r + 0.587f * g + 0.114f * b;
         public float this[int i]
         {
             get { switch (i) { case 0: return r; case 1: return g; case 2: return b; case 3: return a; default: throw new IndexOutOfRangeException(); } }
@@ -76,7 +74,6 @@ namespace UnityEngine
         public Vector2 center { get => new Vector2(x + width / 2, y + height / 2); set { x = value.x - width / 2; y = value.y - height / 2; } }
         public bool Contains(Vector2 p) => p.x >= xMin && p.x < xMax && p.y >= yMin && p.y < yMax;
         public bool Contains(Vector3 p) => Contains(new Vector2(p.x, p.y));
-        public bool Overlaps(Rect o) => o.xMax > xMin && o.xMin < xMax && o.yMax > yMin && o.yMin < yMax;
         public static bool operator ==(Rect a, Rect b) => a.x == b.x && a.y == b.y && a.width == b.width && a.height == b.height;
         public static bool operator !=(Rect a, Rect b) => !(a == b);
         public override bool Equals(object o) => o is Rect r && r == this;
@@ -170,13 +167,6 @@ namespace UnityEngine
             float h = fixedHeight > 0 ? fixedHeight : lineHeight + padding.vertical;
             return new Vector2(w, h);
         }
-        public float CalcHeight(GUIContent c, float width)
-        {
-            if (fixedHeight > 0) return fixedHeight;
-            float w = CalcSize(c).x - padding.horizontal, avail = Math.Max(1f, width - padding.horizontal);
-            int rows = wordWrap ? Math.Max(1, (int)Math.Ceiling(w / avail)) : 1;
-            return rows * lineHeight + padding.vertical;
-        }
         public override string ToString() => name;
     }
 
@@ -210,13 +200,6 @@ namespace UnityEngine
             if (string.IsNullOrEmpty(styleName)) return null;
             foreach (var s in All()) if (s != null && string.Equals(s.name, styleName, StringComparison.OrdinalIgnoreCase)) return s;
             return null;
-        }
-        public GUIStyle GetStyle(string styleName)
-        {
-            var s = FindStyle(styleName);
-            if (s != null) return s;
-            Debug.LogWarning("Unable to find style '" + styleName + "' in skin '" + name + "'");
-            return GUIStyle.none;
         }
     }
 }

@@ -115,17 +115,13 @@ namespace UnityEngine
         /// <summary>A named button is held when the player holds it, or holds its axis away from 0.</summary>
         public static bool GetButton(string name) => InputState.Buttons.Held(name) || GetAxisRaw(name) != 0;
         public static bool GetButtonDown(string name) => InputState.Buttons.down.Contains(name) || InputState.Axes.down.Contains(name);
-        public static bool GetButtonUp(string name) => InputState.Buttons.up.Contains(name) || InputState.Axes.up.Contains(name);
         public static float GetAxis(string name) => GetAxisRaw(name);
         public static float GetAxisRaw(string name) => InputState.Axes.Held(name) && InputState.Axes.value.TryGetValue(name, out var v) ? v : 0f;
         public static bool GetMouseButton(int button) => GetKey(KeyCode.Mouse0 + button);
         public static bool GetMouseButtonDown(int button) => GetKeyDown(KeyCode.Mouse0 + button);
         public static bool GetMouseButtonUp(int button) => GetKeyUp(KeyCode.Mouse0 + button);
         public static Vector3 mousePosition => InputState.MousePosition;
-        public static bool anyKey => InputState.Keys.left.Keys.Any(GetKey) || InputState.Buttons.left.Count > 0;
-        public static bool anyKeyDown => InputState.Keys.down.Count > 0 || InputState.Buttons.down.Count > 0;
         public static string inputString => InputState.Typed;
-        public static void ResetInputAxes() { InputState.Keys.Clear(); InputState.Buttons.Clear(); InputState.Axes.Clear(); }
     }
 
     public enum EventType
@@ -154,14 +150,11 @@ namespace UnityEngine
             type = other.type; keyCode = other.keyCode; character = other.character; button = other.button; clickCount = other.clickCount;
             mousePosition = other.mousePosition; delta = other.delta; modifiers = other.modifiers; commandName = other.commandName;
         }
-        public EventType rawType => type;
         public bool isKey => type == EventType.KeyDown || type == EventType.KeyUp;
-        public bool isMouse => type == EventType.MouseDown || type == EventType.MouseUp || type == EventType.MouseMove || type == EventType.MouseDrag;
         public bool shift => (modifiers & EventModifiers.Shift) != 0;
         public bool control => (modifiers & EventModifiers.Control) != 0;
         public bool alt => (modifiers & EventModifiers.Alt) != 0;
         public bool command => (modifiers & EventModifiers.Command) != 0;
-        public bool functionKey => (modifiers & EventModifiers.FunctionKey) != 0;
         public void Use() { type = EventType.Used; }
         public override string ToString() => "Event:" + type + (isKey ? " " + keyCode : "");
     }

@@ -69,7 +69,6 @@ namespace UnityScript.Lang
         }
 
         public void Add(object value) { items.Add(value); }
-        public int Push(object value) { items.Add(value); return items.Count; }
 
         public System.Array ToBuiltin(Type type)
         {
