@@ -184,25 +184,23 @@ static class SceneWorld
         }
     }
 
+    /// <summary>A school prefab: one body swimming its waypoints round (FishPath).</summary>
+    static GameObject School(string name, string body, float radius)
+    {
+        return Prefab("scene/" + name, () =>
+        {
+            GameObject school = Go(name);
+            GameObject f = Go(body, school, default(Vector3), null, typeof(MeshRenderer));
+            Transform[] wp = Points(school, 3, name + "Waypoint", radius);
+            f.Add<FishPath>(p => { p.waypoints = wp; p.loop = true; p.fish_renderer = f.GetComponent<MeshRenderer>(); });
+            return school;
+        });
+    }
+
     /// <summary>Fish (RandomFish and its fish with FishPath), seagulls and the lifting bridge.</summary>
     static void Wildlife()
     {
-        GameObject fish = Prefab("scene/Fish", () =>
-        {
-            GameObject school = Go("Fish");
-            GameObject f = Go("Tuna", school, default(Vector3), null, typeof(MeshRenderer));
-            Transform[] wp = Points(school, 3, "FishWaypoint", 20f);
-            f.Add<FishPath>(p => { p.waypoints = wp; p.loop = true; p.fish_renderer = f.GetComponent<MeshRenderer>(); });
-            return school;
-        });
-        GameObject dolphin = Prefab("scene/Dolphin", () =>
-        {
-            GameObject school = Go("Dolphin");
-            GameObject f = Go("DolphinBody", school, default(Vector3), null, typeof(MeshRenderer));
-            Transform[] wp = Points(school, 3, "DolphinWaypoint", 30f);
-            f.Add<FishPath>(p => { p.waypoints = wp; p.loop = true; p.fish_renderer = f.GetComponent<MeshRenderer>(); });
-            return school;
-        });
+        GameObject fish = School("Fish", "Tuna", 20f), dolphin = School("Dolphin", "DolphinBody", 30f);
         Go("RandomFish").Add<RandomFish>(r => r.fishPrefab = new[] { fish.transform, dolphin.transform });
         GameObject gulls = Prefab("scene/Seagulls", () =>
         {
