@@ -4,7 +4,7 @@ using System.Collections;
 /// <summary>
 /// The pause menu of the game scene, opened and closed with Escape. While it is open game time stands
 /// still (Time.timeScale 0) and the HUDs, which test _IsGamePaused, draw nothing. "Back to menu" asks
-/// first; then it saves the game, has the loaded zones drop out (_UnloadTerrains, read by ZoneCheck)
+/// first; then it saves the game (not in port), has the loaded zones drop out (_UnloadTerrains, read by ZoneCheck)
 /// and loads the menu scene (scene 0) with StartGame._backFromGame set, so the menu comes back to the
 /// continue choice and Simulation restores the save when the player goes on.
 /// </summary>
@@ -74,10 +74,14 @@ public class Pause : MonoBehaviour
 
 	IEnumerator BackToMenu()
 	{
-		// Each step waits a frame (game time stands still), so its message is drawn first.
+		// Started from OnGUI: the message is drawn in the next frame's pass, before the save.
 		status = StartGame.str_savingPreferences;
 		yield return null;
-		Simulation.Functions_inst.SavePrefs();
+		yield return null;
+		// Like the checkpoints, no save in port: the dock camera and port would come back at sea. What came
+		// since the last save is lost then, as str_areYouSure warns.
+		if (!Simulation._mode_port && !Simulation._mode_docking)
+			Simulation.Functions_inst.SavePrefs();
 		status = StartGame.str_exiting;
 		// ZoneCheck drops a loaded zone over two frames after it sees the flag.
 		_UnloadTerrains = true;

@@ -11,7 +11,7 @@ public class MissionTests
     readonly ITestOutputHelper o;
     public MissionTests(ITestOutputHelper o) { this.o = o; }
 
-    const string NewCareer = "mouse maleHero\ntype Skipper\nkey Return\nwait 5\nsend MenuGUI StartNewCareer\nwait 9\nclick bidSkipButton\nwait 2\nenter Zone_4\nwait 2\n";
+    const string NewCareer = "mouse maleHero\ntype Skipper\nkey Return\nwait 5\nsend MenuGUI StartNewCareer\nwait 9\nclick bidSkipButton\nwait 2\n";
 
     /// <summary>Plays the steps (player commands, or actions run when the player reaches them) on a fresh engine.</summary>
     static string Play(params object[] steps)
