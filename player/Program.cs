@@ -139,7 +139,7 @@ class Repl
                 Need(arg, "mouse <object> | mouse <0|1|2> [seconds]");
                 if (GameObject.Find(arg) == null && words.Count <= 2 && int.TryParse(words[0], out int b) && b >= 0 && b <= 6)
                 {
-                    words.RemoveAt(0);
+                    // Duration takes the seconds off the end of ["0", "4"]; with ["0"] alone it is the tap.
                     Host.PressMouse(b, Duration(words));
                     Frames(1);
                     break;
