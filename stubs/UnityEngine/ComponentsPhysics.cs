@@ -31,29 +31,22 @@ namespace UnityEngine
         public Vector3 position { get { return transform.position; } set { transform.position = value; } }
         public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
 
-        public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
-        {
-            switch (mode)
-            {
-                case ForceMode.Force: accel += force / Mathf.Max(mass, 1e-6f); break;
-                case ForceMode.Acceleration: accel += force; break;
-                case ForceMode.Impulse: velocity += force / Mathf.Max(mass, 1e-6f); break;
-                default: velocity += force; break;
-            }
-        }
+        public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force) { Apply(force, mode, ref accel, ref velocity); }
         public void AddForce(float x, float y, float z, ForceMode mode = ForceMode.Force) { AddForce(new Vector3(x, y, z), mode); }
         public void AddRelativeForce(Vector3 force, ForceMode mode = ForceMode.Force) { AddForce(transform.TransformDirection(force), mode); }
         public void AddRelativeForce(float x, float y, float z, ForceMode mode = ForceMode.Force) { AddRelativeForce(new Vector3(x, y, z), mode); }
 
         /// <summary>Torque over a plain inertia equal to the mass (no inertia tensor).</summary>
-        public void AddTorque(Vector3 torque, ForceMode mode = ForceMode.Force)
+        public void AddTorque(Vector3 torque, ForceMode mode = ForceMode.Force) { Apply(torque, mode, ref angularAccel, ref angularVelocity); }
+        /// <summary>A force (or torque) by its mode: into this step's acceleration, or straight into the velocity.</summary>
+        void Apply(Vector3 f, ForceMode mode, ref Vector3 acceleration, ref Vector3 speed)
         {
             switch (mode)
             {
-                case ForceMode.Force: angularAccel += torque / Mathf.Max(mass, 1e-6f); break;
-                case ForceMode.Acceleration: angularAccel += torque; break;
-                case ForceMode.Impulse: angularVelocity += torque / Mathf.Max(mass, 1e-6f); break;
-                default: angularVelocity += torque; break;
+                case ForceMode.Force: acceleration += f / Mathf.Max(mass, 1e-6f); break;
+                case ForceMode.Acceleration: acceleration += f; break;
+                case ForceMode.Impulse: speed += f / Mathf.Max(mass, 1e-6f); break;
+                default: speed += f; break;
             }
         }
         public void AddTorque(float x, float y, float z, ForceMode mode = ForceMode.Force) { AddTorque(new Vector3(x, y, z), mode); }
