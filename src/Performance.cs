@@ -4,7 +4,7 @@ using UnityEngine;
 /// The menu's options screen, counterpart of PerformanceInGame. While _guiOn (set by MenuGUI a second after the
 /// "Options" panel comes in, cleared by HideOptions) it shows the quality levels, the game styles and the
 /// shadows, anti-aliasing and depth-of-field switches; a choice sets StartGame's field, which MenuGUI.SavePrefs
-/// stores, and is shown at once on the menu camera (cam_inner, the camera this sits on).
+/// stores and PerformanceInGame applies in the game. cam_inner is the menu camera this sits on.
 /// </summary>
 [System.Serializable]
 public class Performance : MonoBehaviour
@@ -23,7 +23,6 @@ public class Performance : MonoBehaviour
         string[] levels = { StartGame.str_lvl_FASTEST, StartGame.str_lvl_FAST, StartGame.str_lvl_SIMPLE,
             StartGame.str_lvl_GOOD, StartGame.str_lvl_BEAUTIFUL, StartGame.str_lvl_FANTASTIC };
         string[] styles = { StartGame.str_lvl_NORMAL, StartGame.str_lvl_TROPIC, StartGame.str_lvl_CINEMATIC, StartGame.str_lvl_OLDSTYLE };
-        GUI.changed = false;
         GUI.Label(new Rect(40, 40, 400, 30), StartGame.str_lvl_QUALITY);
         StartGame._game_level = GUI.SelectionGrid(new Rect(40, 75, 330, 60), StartGame._game_level, levels, 3);
         GUI.Label(new Rect(40, 150, 400, 30), StartGame.str_lvl_ENVIRONMENT);
@@ -31,19 +30,5 @@ public class Performance : MonoBehaviour
         StartGame._game_shadows = GUI.Toggle(new Rect(40, 230, 200, 30), StartGame._game_shadows, StartGame.str_game_shadows);
         StartGame._game_AA = GUI.Toggle(new Rect(40, 265, 200, 30), StartGame._game_AA, StartGame.str_game_AA);
         StartGame._game_DOF = GUI.Toggle(new Rect(40, 300, 200, 30), StartGame._game_DOF, StartGame.str_game_DOF);
-        if (GUI.changed) Apply();
-    }
-
-    /// <summary>Shows the choices on the menu camera, as PerformanceInGame does in the game (the style is the
-    /// game's camera, Simulation.activateCamera).</summary>
-    void Apply()
-    {
-        QualitySettings.SetQualityLevel(Mathf.Clamp(StartGame._game_level, 0, 5), true);
-        AntialiasingAsPostEffect aa = cam_inner.GetComponent<AntialiasingAsPostEffect>();
-        if (aa) aa.enabled = StartGame._game_AA;
-        DepthOfField dof = cam_inner.GetComponent<DepthOfField>();
-        if (dof) dof.enabled = StartGame._game_DOF;
-        foreach (Light l in FindObjectsOfType(typeof(Light)) as Light[])
-            l.shadows = StartGame._game_shadows ? LightShadows.Hard : LightShadows.None;
     }
 }
