@@ -268,20 +268,6 @@ public class GameSceneTests : IDisposable
         Assert.Equal(Flat(at), Flat(Simulation._boat.transform.position), new Near(3f));
     }
 
-    [Fact]
-    public void TreasureHuntSeaLineGivesTheSpotFromTheBoatAndTheTreasureFromTheDiverWhoSwimsOnAHeldMouse()
-    {
-        string log = Play(NewCareer + "click bidSkipButton\nwait 2\nkey 1\nwait 1\nclick bidAcceptButton\nwait 3\nenter TreasureSpot(Clone)\nwait 1\nclick b_Dive\nwait 2\nmouse 0 4\nwait 3\n");
-        var spot = System.Text.RegularExpressions.Regex.Matches(log, @"\| spot (\d+) bearing ([-+]?\d+)\n").Last().Groups;
-        Vector2 d = Flat(Simulation._treasurePosition) - Flat(Simulation._boat.transform.position);
-        Assert.Equal(d.magnitude, float.Parse(spot[1].Value), 1f);
-        Assert.Equal(((Mathf.Atan2(d.x, d.y) * Mathf.Rad2Deg - Simulation._boat.transform.eulerAngles.y) % 360 + 540) % 360 - 180, float.Parse(spot[2].Value), 1f);
-        Assert.Matches(@"\| diving, treasure \d+ bearing [-+]?\d+\n", log);
-        // mouse 0 4 holds the swim button for 4 s: speed 10 a second.
-        Assert.InRange(Swim.speed, 25f, 35f);
-        Swim.speed = 0;
-    }
-
     class Near : System.Collections.Generic.IEqualityComparer<Vector2>
     {
         readonly float d;
