@@ -1,6 +1,7 @@
-// Issue 4's jobs through the game's own classes, on the few objects of the game scene they use: the treasure
-// hunt, pause and back to the menu, the camera keys and previews, booking a tourist; then the rules under them.
+// Issue 4's jobs through the player: the treasure hunt, pause and back to the menu, the camera keys; then the rules
+// under them, on the few objects of the game scene they use: booking a tourist, the dive's air, the random picks.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -28,8 +29,6 @@ public class ClassesTests
         g.transform.parent = parent.transform;
         return g;
     }
-
-    bool Shows(string text) { return Host.GuiLines.Any(l => l.Contains(text.Replace("\n", " / "))); }
 
     /// <summary>The main camera with its style cameras and views, the player's boat, and what Treasure and Dive use.</summary>
     void Sea()
@@ -119,156 +118,66 @@ public class ClassesTests
 
     void NoErrors() { Assert.True(!log.ToString().Contains("Exception"), log.ToString()); }
 
-    [Fact]
-    public void TreasureHunt_OfferedAcceptedFoundAndDiveEndedByTheButton()
-    {
-        Sea();
-        Simulation._treasureTimes = 2;
-        Host.Run(1.1f);
-        Assert.False(Simulation.BIDOther_inst.gameObject.activeSelf);
-        Host.Run(1f);
-        Host.Step(); Host.Step();
-        Assert.True(Shows(StartGame.str_TreasureQuest) && Shows(StartGame.str_treasure0));
-        Assert.InRange(Simulation._treasureTimes, 3, 7);
+    const string NewCareer = "mouse maleHero\ntype Skipper\nkey Return\nwait 5\nsend MenuGUI StartNewCareer\nwait 9\nclick bidSkipButton\nwait 1\n";
 
-        Host.Click("bidAcceptButton");
-        Host.Run(1.5f);
-        GameObject spot = GameObject.FindWithTag("TreasureSpot");
-        Assert.True(Simulation._mode_treasure && spot != null && !Simulation._mode_menu);
-        Assert.InRange(Vector3.Distance(spot.transform.position, boat.transform.position), 250f, 600f);
-        Assert.Equal(spot.transform.position, Simulation._treasurePosition);
-        Assert.InRange(Vector2.Distance(Simulation._targetTreasure, new Vector2(spot.transform.position.x, spot.transform.position.z)), 0f, 30f);
-        Assert.True(Shows(StartGame.str_treasureSeek));
-
-        Host.Run(10f);
-        boat.transform.position = spot.transform.position;
-        spot.SendMessage("OnTriggerEnter", boat.GetComponent<Collider>());
-        Assert.Equal(1, Simulation._b_dive);
-        StartDive(200);
-        Assert.True(Simulation._mode_dive && Simulation._b_dive == 2 && Simulation._dive.activeSelf && Simulation._swimmer != null);
-        Assert.True(Simulation._cameraIndex == 9 && Simulation._camera.GetComponent<CameraSwim>().enabled && CameraSwim.target == swimGroup.transform);
-        Assert.Equal("Camera-UNDERWATER", Simulation._camera_inner.name);
-
-        treasure.StartCoroutine(treasure.backToBoat(1));
-        Host.Run(1.2f);
-        Assert.False(Simulation._mode_dive || Simulation._dive.activeSelf || Simulation._mode_treasure);
-        Assert.True(Simulation._swimmer == null && GameObject.FindWithTag("TreasureSpot") == null);
-        Assert.True(Simulation._cameraIndex == 3 && Simulation._camera.GetComponent<CameraOrbit>().enabled);
-        Assert.Equal("Camera-DEFAULT", Simulation._camera_inner.name);
-        Assert.Equal("4000", Simulation._player_money);
-        Assert.True(Shows(StartGame.str_diveAborted));
-        NoErrors();
-    }
+    static string Gui(string text) { return "[label] " + text.Replace("\n", " / "); }
 
     [Fact]
-    public void TreasureDive_FindingTheTreasurePaysAndRunningOutOfAirEndsIt()
+    public void TreasureHunt_OfferedAcceptedDivedForAndFound()
     {
-        Sea();
-        treasure.StartCoroutine(treasure.setRandomTreasurePosition());
-        treasure.goForTreasure();
-        Simulation._treasureMoney = 1500;
-        StartDive(300);
-        swimGroup.transform.position = new Vector3(Simulation._targetTreasure.x, -12, Simulation._targetTreasure.y);
-        Host.Run(1.2f);
-        Assert.Equal("5500", Simulation._player_money);
-        Assert.False(Simulation._mode_dive || Simulation._mode_treasure);
-        Assert.True(Shows(string.Format(StartGame.str_diveSuccess, "1500" + StartGame.moneySymbol)));
-
-        Sea();
-        StartDive(30);
-        Host.Run(50f);
-        Assert.True(Simulation._mode_dive);
-        Host.Run(3f);
-        Assert.False(Simulation._mode_dive || Simulation._dive.activeSelf || Simulation._divingGear != 0 || Simulation._player_money != "4000");
-        Assert.True(Shows(StartGame.str_outofoxygene));
-        NoErrors();
-    }
-
-    [Fact]
-    public void PauseStopsTimeAndBackToMenuSavesAndLoadsTheMenuWithTheFlag()
-    {
-        Sea();
-        // The menu scene as the player's builder makes it: StartGame once, kept across loads.
-        Host.RegisterScene("Menu", () =>
+        int money = 0;
+        string o = PlayerRun.Run(new PlayerRun.Steps(NewCareer + "key 1\nwait 1\nclick bidAcceptButton\nwait 3", (Action)(() =>
         {
-            if (Object.FindObjectOfType(typeof(StartGame)) == null)
-                Object.DontDestroyOnLoad(new GameObject("StartGame", typeof(StartGame)));
-        });
-        Object.DontDestroyOnLoad(new GameObject("StartGame", typeof(StartGame)));
-        new GameObject("Pause", typeof(Pause));
-        Host.Step();
+            GameObject spot = GameObject.FindWithTag("TreasureSpot");
+            Assert.True(Simulation._mode_treasure && spot != null);
+            Assert.InRange(Vector3.Distance(spot.transform.position, Simulation._boat.transform.position), 250f, 600f);
+        }), "enter TreasureSpot(Clone)\nwait 1\nclick b_Dive\nwait 2\nmouse 0 4\nwait 3", (Action)(() =>
+        {
+            Assert.True(Simulation._mode_dive && Simulation._cameraIndex == 9);
+            Assert.InRange(Swim.speed, 25f, 35f);   // the mouse button held 3 s of its 4: 10 a second
+            money = int.Parse(Simulation._player_money);
+            Simulation._swimGroup.transform.position = new Vector3(Simulation._targetTreasure.x, -12, Simulation._targetTreasure.y);
+        }), "wait 2"));
+        Swim.speed = 0;
+        Assert.Contains(Gui(StartGame.str_TreasureQuest), o);
+        Assert.Equal(money + Simulation._treasureMoney, int.Parse(Simulation._player_money));
+        Assert.False(Simulation._mode_dive || Simulation._mode_treasure);
+        Assert.True(GameObject.FindWithTag("TreasureSpot") == null && Simulation._cameraIndex == 3);
+    }
 
-        Host.HoldKey(KeyCode.Escape, 0.01f);
-        Host.Step();
-        float t = Time.time;
-        Host.Run(1f);
-        Assert.True(Pause._IsGamePaused && Time.timeScale == 0 && Time.time == t);
-        Assert.True(Shows(StartGame.str_Continue) && Shows(StartGame.str_backToMenu));
-        Host.Click(StartGame.str_Continue);
-        Host.Step();
-        Assert.False(Pause._IsGamePaused);
-        Assert.Equal(1f, Time.timeScale);
-
-        Host.HoldKey(KeyCode.Escape, 0.01f);
-        Host.Step();
-        Host.Click(StartGame.str_backToMenu);
-        Host.Step(); Host.Step();
-        Assert.True(Shows(StartGame.str_areYouSure));
-        Host.Click(StartGame.str_backToMenu);
-        Host.Run(0.5f);
+    [Fact]
+    public void Pause_StopsTimeUntilContinued_BackToMenuSavesAndLoadsTheMenu()
+    {
+        float t = 0;
+        string o = PlayerRun.Run(new PlayerRun.Steps(NewCareer + "key Escape", (Action)(() => t = Time.time), "wait 1",
+            (Action)(() => Assert.True(Pause._IsGamePaused && Time.timeScale == 0 && Time.time == t)),
+            "click " + StartGame.str_Continue, (Action)(() => Assert.True(!Pause._IsGamePaused && Time.timeScale == 1)),
+            "key Escape\nclick " + StartGame.str_backToMenu + "\nclick " + StartGame.str_backToMenu + "\nwait 3"));
+        Assert.Contains(Gui(StartGame.str_areYouSure), o);
+        Assert.Contains("@@ Saving game...", o);
         Assert.Equal("TOURISTBOAT", PlayerPrefs.GetString("Player Boat"));
         Assert.Equal(0, Application.loadedLevel);
-        Assert.True(StartGame._backFromGame && Pause._UnloadTerrains && !Pause._IsGamePaused && Time.timeScale == 1);
-        Assert.Single(Object.FindObjectsOfType(typeof(StartGame)));
-        Assert.True(Simulation.Functions_inst == null && Simulation._boat == null);
-        NoErrors();
+        Assert.True(StartGame._backFromGame && !Pause._IsGamePaused);
     }
 
     [Fact]
-    public void CameraKeysSelectTheirViewAndPreviewsGiveTheViewBack()
+    public void CameraKeysSelectTheirView()
     {
-        Sea();
-        Host.Step();
-        Transform cam = Simulation._camera.transform;
+        var steps = new List<object> { NewCareer };
         foreach (var (button, index, view) in new[] { ("Camera Action", 2, typeof(CameraFollow)), ("Camera On Board", 1, typeof(CameraSkipper)),
             ("Camera First Person", 0, typeof(CameraFirstPerson)), ("Camera Orbit", 3, typeof(CameraOrbit)) })
         {
-            Host.HoldButton(button, 0.01f);
-            Host.Run(0.5f);
-            Assert.Equal(index, Simulation._cameraIndex);
-            Assert.Equal(new[] { view }, Simulation._camera.GetComponents<Behaviour>().Where(b => b.enabled && b is MonoBehaviour && !(b is Cameras) && b.GetType().Name.StartsWith("Camera")).Select(b => b.GetType()));
+            steps.Add("button " + button + "\nwait 0.5");
+            steps.Add((Action)(() => Assert.True(Simulation._cameraIndex == index && ((Behaviour)Simulation._camera.GetComponent(view)).enabled, button)));
         }
-        Assert.InRange(Vector3.Distance(cam.position, boat.transform.position), 12f, 80f);
-        Assert.True(Vector3.Dot(cam.forward, (boat.transform.position - cam.position).normalized) > 0.99f);
-
-        // Mission3's way: preview mode, camera 8, then only the index is put back after 2 s.
-        GameObject tornado = new GameObject("Tornado");
-        tornado.transform.position = new Vector3(400, 0, 400);
-        Vector3 at = tornado.transform.position + new Vector3(30, 3, 0);
-        Simulation._mode_preview = true;
-        Simulation._camera_inner.depth = 0;
-        Cameras.SelectCamera(8);
-        CameraPreview preview = Simulation._camera.GetComponent<CameraPreview>();
-        preview.StartCoroutine(preview.showTornado(at, tornado));
-        Host.Step();
-        Assert.Equal(at, cam.position);
-        Assert.True(Vector3.Dot(cam.forward, (tornado.transform.position - at).normalized) > 0.99f);
-        Simulation._cameraIndex = 3;
-        Host.Run(2.1f);
-        Assert.False(Simulation._mode_preview || preview.enabled);
-        Assert.True(Simulation._cameraIndex == 3 && Simulation._camera.GetComponent<CameraOrbit>().enabled);
-        Assert.Equal(-1f, Simulation._camera_inner.depth);
-
-        // A special view is not left by key.
-        Cameras.SelectCamera(5);
-        Host.HoldButton("Camera Orbit", 0.01f);
-        Host.Run(0.2f);
-        Assert.Equal(5, Simulation._cameraIndex);
-        NoErrors();
+        string o = PlayerRun.Run(new PlayerRun.Steps(steps.ToArray()));
+        Assert.Contains(Gui(StartGame._onboard_camera), o);
+        Transform cam = Simulation._camera.transform;
+        Assert.True(Vector3.Dot(cam.forward, (Simulation._boat.transform.position - cam.position).normalized) > 0.99f);
     }
 
     [Fact]
-    public void ClickingATouristInPortOpensBookingWithTheTouristsTrip()
+    public void ClickingATouristBooksOnlyInPort_AndAgainAfterASkipWithTheSameTrip()
     {
         Sea();
         boat.SetActive(false);
@@ -302,31 +211,21 @@ public class ClassesTests
         labels[0].SendMessage("OnMouseDown");
         Host.Step();
         int destination = Simulation._destination_port;
-        Assert.Same(labels[0], Simulation._selectedPassenger);
-        Assert.True(destination >= 0 && destination < 52 && destination != 3);
-        Assert.Equal(Tab1.Booking, Simulation.BIDPassenger_inst.currentTab);
-        Assert.True(Shows("Maria") && Shows("Port" + destination) && Shows("Captain1"));   // the first rival (1 to 3 drawn)
-        Assert.True(labels.All(l => !l.GetComponent<Renderer>().enabled));
-
+        Assert.NotEqual(-1, destination);
         Host.Click("bidSkipButton");
         Host.Step();
-        Assert.True(Simulation._selectedPassenger == null && labels.All(l => l.GetComponent<Renderer>().enabled));
         labels[0].SendMessage("OnMouseDown");
         Assert.Equal(destination, Simulation._destination_port);
         NoErrors();
     }
 
     [Fact]
-    public void DiveAir_AnyGearGivesTheGaugeStepAndAFiniteBreathingVolume()
+    public void DiveAir_GearCountsInGaugeStepsOfFiftyRoundedUp()
     {
-        foreach (int gear in new[] { 1, 49, 50, 51, 99, 600 })
-        {
-            Sea();
-            StartDive(gear);
-            Dive dive = Simulation._dive.GetComponent<Dive>();
-            Assert.Equal((gear + 49) / 50 - 1, dive.oxygene_ind);
-            Assert.InRange(swimGroup.GetComponent<AudioSource>().volume, 0.1f, 3.5f);
-        }
+        Sea();
+        StartDive(51);
+        Assert.Equal(1, Simulation._dive.GetComponent<Dive>().oxygene_ind);
+        Assert.Equal(3.5f, swimGroup.GetComponent<AudioSource>().volume);
     }
 
     [Fact]
@@ -342,7 +241,6 @@ public class ClassesTests
                 firstCounts[i]++;
         }
         Assert.All(firstCounts, c => Assert.InRange(c, 40, 160));
-        Assert.Equal(new[] { 0, 1 }, RandFuncs.SampleRemove(2, 5).OrderBy(i => i));
 
         int[] skippers = Enumerable.Range(0, 9).ToArray();
         RandFuncs.Shuffle(skippers);

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -14,32 +13,7 @@ public class MissionTests
     const string NewCareer = "mouse maleHero\ntype Skipper\nkey Return\nwait 5\nsend MenuGUI StartNewCareer\nwait 9\nclick bidSkipButton\nwait 2\n";
 
     /// <summary>Plays the steps (player commands, or actions run when the player reaches them) on a fresh engine.</summary>
-    static string Play(params object[] steps)
-    {
-        Host.Reset();
-        PlayerRun.FreshStatics();
-        string dir = Path.Combine(Path.GetTempPath(), "missions-test-" + Path.GetRandomFileName());
-        var output = new StringWriter();
-        try { Program.Run(new Steps(steps), output, Path.Combine(dir, "prefs")); }
-        catch (Exception e) { throw new Exception(e.Message + "\n" + output, e); }
-        finally { if (Directory.Exists(dir)) Directory.Delete(dir, true); }
-        return output.ToString();
-    }
-
-    class Steps : TextReader
-    {
-        readonly Queue<object> q = new Queue<object>();
-        public Steps(object[] steps)
-        {
-            foreach (object s in steps)
-                if (s is string t) foreach (string l in t.Split('\n')) q.Enqueue(l); else q.Enqueue(s);
-        }
-        public override string ReadLine()
-        {
-            while (q.Count > 0) { object s = q.Dequeue(); if (s is Action a) a(); else return (string)s; }
-            return null;
-        }
-    }
+    static string Play(params object[] steps) { return PlayerRun.Run(new PlayerRun.Steps(steps)); }
 
     /// <summary>A passenger aboard for port 25, as the booking leaves it: destination, trip time, earnings; the mission id drawn.</summary>
     static Action Aboard(int mission) => () =>
