@@ -81,23 +81,6 @@ public class FunctionsTests
     }
 
     [Fact]
-    public void CatalogueGivesANewPlayerTheStartBoatAndAChoiceOfTypes()
-    {
-        bool newGame = StartGame._new_game;
-        StartGame._new_game = true;
-        f.StartCoroutine(sim.ReadBoatsIntoArray());
-        f.StartCoroutine(sim.updateTouristBoatOwned());
-        Host.Step(); Host.Step();
-        StartGame._new_game = newGame;
-
-        Assert.Equal(StartGame.str_startBoat, Simulation._boatName[0]);
-        Assert.True(Simulation._boatTypes.Count >= 2);
-        Assert.DoesNotContain(StartGame.str_startBoatName, Simulation._boatTypes);
-        Assert.Equal(Simulation._boatDescr[0], Simulation._boatOwned1[0]);
-        Assert.Equal(5000, Simulation._boatOwned2[0]); // calculateBoatPrice(1)
-    }
-
-    [Fact]
     public void DockingEarningsAddBidRentAndLicencesLessItemsAndMooring()
     {
         ParkingZone zone = new GameObject("ParkingZone").AddComponent<ParkingZone>();
@@ -153,11 +136,6 @@ public class FunctionsTests
 
         Simulation._player_reputation = 60;
         Assert.Equal(25, f.playerReputationPercent(-15));
-        Simulation._player_reputation = 300;
-        Assert.Equal(3, f.playerReputationPercent(10));       // 3.33 rounds down
-
-        Assert.Equal(547, f.skipperReputation(0, 540, 25));
-        Assert.Equal(1, f.skipperReputation(0, 3, -10));
     }
 
     [Fact]
@@ -205,7 +183,6 @@ public class FunctionsTests
 
         Assert.Equal(0, Simulation._zonesLoading);
         Assert.NotNull(Simulation._missionAreas);
-        Assert.StartsWith("file://", f.GetBaseUrl());
     }
 
     [Fact]

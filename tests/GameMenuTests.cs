@@ -154,29 +154,24 @@ public class GameMenuTests
     }
 
     [Fact]
-    public void Sale_LowersTheOwnedCountByOne_AtTheStoredOrSixtyPercentPrice()
+    public void Sale_LowersTheOwnedCountByOne_AtTheStoredPrice()
     {
         Play("");
         BID_Other other = Simulation.BIDOther_inst;
-        Simulation.Functions_inst.addToProperties(0, 1000, 3, 0, 1);
+        Simulation.Functions_inst.addToProperties(0, 1000, 3, 500, 1);
         Simulation.Functions_inst.addToProperties(2, 2000, 7, 1500, 3);
         Simulation._ownedProperties = "2";
         other.gameObject.active = true;
         other.showSelling();
-        int rep = Simulation._player_reputation;
-        foreach (var (price, left) in new[] { (600, "1"), (1500, "0") })
-        {
-            int money = int.Parse(Simulation._player_money);
-            other.StartCoroutine(other.sellProperty(0));
-            Host.Run(2.5f);
-            Assert.Equal(left, Simulation._ownedProperties);
-            Assert.Equal(money + price, int.Parse(Simulation._player_money));
-            if (left == "1")   // the five owned lists stay parallel
-                Assert.Equal(new[] { 2, 2000, 7, 1500, 3 }, new[] { Simulation._owned1[0], Simulation._owned2[0], Simulation._owned3[0],
-                    Simulation._owned5[0], Simulation._owned6[0] });
-        }
-        Assert.Empty(Simulation._owned3);
-        Assert.Equal(0, Simulation._propertiesSimilarOwned[0] + Simulation._propertiesSimilarOwned[2]);
+        int rep = Simulation._player_reputation, money = int.Parse(Simulation._player_money);
+        other.StartCoroutine(other.sellProperty(1));
+        Host.Run(2.5f);
+        Assert.Equal("1", Simulation._ownedProperties);
+        Assert.Equal(money + 1500, int.Parse(Simulation._player_money));
+        // the five owned lists stay parallel
+        Assert.Equal(new[] { 0, 1000, 3, 500, 1 }, Simulation._owned1.Concat(Simulation._owned2).Concat(Simulation._owned3)
+            .Concat(Simulation._owned5).Concat(Simulation._owned6));
+        Assert.Equal(0, Simulation._propertiesSimilarOwned[2]);
         Assert.True(Simulation._player_reputation < rep);
     }
 

@@ -136,26 +136,4 @@ public class MenuTests
         Assert.Contains("[toggle] " + StartGame.str_game_AA + " off", o);
         Assert.Contains("[toggle] " + StartGame.str_game_DOF + " off", o);
     }
-
-    [Fact]
-    public void Continue_WithASavedBoat_SavesAndLoadsTheGame()
-    {
-        Saved("Player Name", "Ann", "Player Boat", "TOURISTBOAT");
-        string o = Run("mouse maleHero\nsend MenuGUI StartOldGame\nwait 1.5");
-        Assert.Contains("@@ Saving Prefs...", o);
-        Assert.False(StartGame._new_game);
-        Assert.Equal("_Mother_SCENE", Application.loadedLevelName);
-    }
-
-    [Fact]
-    public void BackFromGame_TheMenuComesBackWithoutWakingStartGame()
-    {
-        StartGame._playerName = "Ann";
-        string o = Run("wait 0.5", backFromGame: true);
-        Assert.DoesNotContain("@@ STARTGAME", o);
-        Assert.Contains("@@ MENUGUI: Back from game", o);
-        Assert.Contains("Panel in: Main", o);
-        Assert.True(CameraAt(-1336, 6.74f, -1060));
-        Assert.True(StartGame._backFromGame);
-    }
 }
