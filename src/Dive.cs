@@ -129,7 +129,7 @@ public class Dive : UnityEngine.MonoBehaviour {
         this.oxygene_ind = UnityEngine.Mathf.CeilToInt((float) (Simulation._divingGear / 50f)) - 1;
         // Counting down from 50 and refilling below 0 gives 51 ticks per step.
         this.oxygene_secs = 50;
-        this.breathing.volume = 3.5f / UnityEngine.Mathf.Max(this.oxygene_ind, 1);
+        this.breathing.volume = 3.5f / (this.oxygene_ind * 1f);
         this.breathless = false;
         while (Simulation._mode_dive) {
             yield return (object) new UnityEngine.WaitForSeconds(waitTime);

@@ -88,7 +88,9 @@ public class DockingSensor : MonoBehaviour
 			}
 
 			Simulation._b_anchor = 0;
-			Simulation._selectedCameraPos?.active = false;
+			// An enter while docking sets no camera position.
+			if(Simulation._selectedCameraPos != null)
+				Simulation._selectedCameraPos.active = false;
 			Simulation._selectedCameraPos = null;
 			Simulation._mode_sailing = true;
 

@@ -37,7 +37,7 @@ public class Functions : MonoBehaviour {
 		}
 
 		PlayerPrefs.SetString("Player Boat", Simulation._player_boat);
-		PlayerPrefs.SetString("Player Level", Simulation._player_tutorial_level ?? "");
+		PlayerPrefs.SetString("Player Level", Simulation._player_tutorial_level);
 		PlayerPrefs.SetString("Player Money", Simulation._player_money);
 		PlayerPrefs.SetInt("Player Reputation", Simulation._player_reputation);
 		PlayerPrefs.SetInt("Player Damage", Simulation._player_damage);
@@ -57,29 +57,29 @@ public class Functions : MonoBehaviour {
 		PlayerPrefs.SetInt("Destination Port", Simulation._destination_port);
 		PlayerPrefs.SetInt("Treasure Story", Simulation._treasureStoriesIndex);
 		PlayerPrefs.SetInt("Tourist Spawn", Simulation._touristSpawnId);
-		PlayerPrefs.SetString("Tourist Prefab", Simulation._touristPrefab ?? "");
+		PlayerPrefs.SetString("Tourist Prefab", Simulation._touristPrefab);
 		PlayerPrefs.SetInt("Camera Index", Simulation._cameraIndex);
 		PlayerPrefs.SetInt("Captain Advices", Simulation._captainAdvices);
-		PlayerPrefs.SetString("Current Message", Simulation._currentMessage ?? "");
+		PlayerPrefs.SetString("Current Message", Simulation._currentMessage);
 		PlayerPrefs.SetInt("Anchor", Simulation._b_anchor);
 		PlayerPrefs.SetInt("Hour", TimeOfDay._TimeOfDay_Hour);
 		PlayerPrefs.SetInt("Weather", TimeOfDay._weather);
 
-		PlayerPrefsX.SetIntArray("Towns Reputation", Simulation._portsReputation ?? new int[0]);
-		PlayerPrefsX.SetIntArray("Own Property IDs", Arr(Simulation._owned1));
-		PlayerPrefsX.SetIntArray("Own Property Buy Price", Arr(Simulation._owned2));
-		PlayerPrefsX.SetIntArray("Own Property Town ID", Arr(Simulation._owned3));
-		PlayerPrefsX.SetIntArray("Own Property Current Price", Arr(Simulation._owned5));
-		PlayerPrefsX.SetIntArray("Own Property Filename", Arr(Simulation._owned6));
-		PlayerPrefsX.SetIntArray("Properties Similar", Simulation._propertiesSimilarOwned ?? new int[8]);
-		PlayerPrefsX.SetStringArray("Own Boat Name", Arr(Simulation._boatOwned1));
-		PlayerPrefsX.SetIntArray("Own Boat Buy Price", Arr(Simulation._boatOwned2));
-		PlayerPrefsX.SetIntArray("Own Boat Cost", Arr(Simulation._boatOwned3));
-		PlayerPrefsX.SetStringArray("Own Boat Type", Arr(Simulation._boatOwned4));
-		PlayerPrefsX.SetIntArray("Captains Reputation", Simulation._captainsRep ?? new int[0]);
-		PlayerPrefsX.SetIntArray("Captains Properties", Simulation._captainsProps ?? new int[0]);
-		PlayerPrefsX.SetIntArray("Captains Ranking", Simulation._old_captains ?? new int[0]);
-		List<Vector3> pcp = Simulation._portsCaptainsProperties ?? new List<Vector3>();
+		PlayerPrefsX.SetIntArray("Towns Reputation", Simulation._portsReputation);
+		PlayerPrefsX.SetIntArray("Own Property IDs", Simulation._owned1.ToArray());
+		PlayerPrefsX.SetIntArray("Own Property Buy Price", Simulation._owned2.ToArray());
+		PlayerPrefsX.SetIntArray("Own Property Town ID", Simulation._owned3.ToArray());
+		PlayerPrefsX.SetIntArray("Own Property Current Price", Simulation._owned5.ToArray());
+		PlayerPrefsX.SetIntArray("Own Property Filename", Simulation._owned6.ToArray());
+		PlayerPrefsX.SetIntArray("Properties Similar", Simulation._propertiesSimilarOwned);
+		PlayerPrefsX.SetStringArray("Own Boat Name", Simulation._boatOwned1.ToArray());
+		PlayerPrefsX.SetIntArray("Own Boat Buy Price", Simulation._boatOwned2.ToArray());
+		PlayerPrefsX.SetIntArray("Own Boat Cost", Simulation._boatOwned3.ToArray());
+		PlayerPrefsX.SetStringArray("Own Boat Type", Simulation._boatOwned4.ToArray());
+		PlayerPrefsX.SetIntArray("Captains Reputation", Simulation._captainsRep);
+		PlayerPrefsX.SetIntArray("Captains Properties", Simulation._captainsProps);
+		PlayerPrefsX.SetIntArray("Captains Ranking", Simulation._old_captains);
+		List<Vector3> pcp = Simulation._portsCaptainsProperties;
 		int[] ports = new int[pcp.Count], captains = new int[pcp.Count], ids = new int[pcp.Count];
 		for (int i = 0; i < pcp.Count; i++) {
 			ports[i] = (int)pcp[i].x;
@@ -89,56 +89,52 @@ public class Functions : MonoBehaviour {
 		PlayerPrefsX.SetIntArray("Captains-Ports", ports);
 		PlayerPrefsX.SetIntArray("Captains-Captains", captains);
 		PlayerPrefsX.SetIntArray("Captains-ids", ids);
-		PlayerPrefsX.SetIntArray("Weather angle", Arr(TimeOfDay._weatherForecastAngle));
-		PlayerPrefsX.SetIntArray("Weather speed", Arr(TimeOfDay._weatherForecastSpeed));
+		PlayerPrefsX.SetIntArray("Weather angle", TimeOfDay._weatherForecastAngle.ToArray());
+		PlayerPrefsX.SetIntArray("Weather speed", TimeOfDay._weatherForecastSpeed.ToArray());
 		PlayerPrefs.Save();
 	}
 
 	/// <summary>
-	/// Restores what Simulation's new-game branch sets, from the keys SavePrefs wrote; a missing key
-	/// gives the new-game value. The arrays are Simulation.InitArraysFromLoaded's part.
+	/// Restores what Simulation's new-game branch sets, from the keys SavePrefs wrote (it writes every
+	/// one). The arrays are Simulation.InitArraysFromLoaded's part.
 	/// </summary>
 	public void GetPrefs() {
-		TimeOfDay._TimeOfDay_Hour = PlayerPrefs.GetInt("Hour", 10);
-		TimeOfDay._weather = PlayerPrefs.GetInt("Weather", 0);
-		Simulation._player_money = PlayerPrefs.GetString("Player Money", "4000");
-		Simulation._player_reputation = PlayerPrefs.GetInt("Player Reputation", 40);
-		Simulation._player_damage = PlayerPrefs.GetInt("Player Damage", WholeBoat);
-		Simulation._player_time_remaining = PlayerPrefs.GetInt("Player Time Remaining", -999);
-		float[] p = LoadVector("Player Position", -533.0f, 0.17f, 1552.0f, 0);
+		TimeOfDay._TimeOfDay_Hour = PlayerPrefs.GetInt("Hour");
+		TimeOfDay._weather = PlayerPrefs.GetInt("Weather");
+		Simulation._player_money = PlayerPrefs.GetString("Player Money");
+		Simulation._player_reputation = PlayerPrefs.GetInt("Player Reputation");
+		Simulation._player_damage = PlayerPrefs.GetInt("Player Damage");
+		Simulation._player_time_remaining = PlayerPrefs.GetInt("Player Time Remaining");
+		float[] p = LoadVector("Player Position");
 		Simulation._player_position = new Vector3(p[0], p[1], p[2]);
-		Quaternion start = Quaternion.Euler(0, 132, 0);
-		float[] q = LoadVector("Player Rotation", start.x, start.y, start.z, start.w);
+		float[] q = LoadVector("Player Rotation");
 		Simulation._player_rotation = new Quaternion(q[0], q[1], q[2], q[3]);
-		Simulation._player_missions_completed = PlayerPrefs.GetString("Player Missions", "0/0");
-		Simulation._player_journeys_completed = PlayerPrefs.GetString("Player Journeys", "0/0");
-		Simulation._divingGear = PlayerPrefs.GetInt("Diving Gear", 300);
-		Simulation._liferings = PlayerPrefs.GetInt("Liferings", 15);
-		Simulation._cameraFilm = PlayerPrefs.GetInt("Camera Film", 18);
+		Simulation._player_missions_completed = PlayerPrefs.GetString("Player Missions");
+		Simulation._player_journeys_completed = PlayerPrefs.GetString("Player Journeys");
+		Simulation._divingGear = PlayerPrefs.GetInt("Diving Gear");
+		Simulation._liferings = PlayerPrefs.GetInt("Liferings");
+		Simulation._cameraFilm = PlayerPrefs.GetInt("Camera Film");
 		// The countdown text comes back when Simulation restarts the timer from the time remaining.
 		CountdownTimer._Timer_text = "";
-		Simulation._player_boat = PlayerPrefs.GetString("Player Boat", StartGame.str_startBoat);
-		Simulation._boat_type = PlayerPrefs.GetInt("Boat Type", 0);
-		Simulation._throttle_mode = PlayerPrefs.GetInt("Throttle Mode", 0);
-		Simulation._dayNum = PlayerPrefs.GetInt("Day", 1);
-		Simulation._current_port = PlayerPrefs.GetInt("Current Port", -1);
-		Simulation._destination_port = PlayerPrefs.GetInt("Destination Port", -1);
-		Simulation._treasureStoriesIndex = PlayerPrefs.GetInt("Treasure Story", -1);
-		Simulation._touristSpawnId = PlayerPrefs.GetInt("Tourist Spawn", -1);
-		Simulation._touristPrefab = PlayerPrefs.GetString("Tourist Prefab", "");
-		Simulation._cameraIndex = PlayerPrefs.GetInt("Camera Index", -1);
-		Simulation._captainAdvices = PlayerPrefs.GetInt("Captain Advices", 20);
-		Simulation._currentMessage = PlayerPrefs.GetString("Current Message", "");
-		Simulation._b_anchor = PlayerPrefs.GetInt("Anchor", 0);
+		Simulation._player_boat = PlayerPrefs.GetString("Player Boat");
+		Simulation._boat_type = PlayerPrefs.GetInt("Boat Type");
+		Simulation._throttle_mode = PlayerPrefs.GetInt("Throttle Mode");
+		Simulation._dayNum = PlayerPrefs.GetInt("Day");
+		Simulation._current_port = PlayerPrefs.GetInt("Current Port");
+		Simulation._destination_port = PlayerPrefs.GetInt("Destination Port");
+		Simulation._treasureStoriesIndex = PlayerPrefs.GetInt("Treasure Story");
+		Simulation._touristSpawnId = PlayerPrefs.GetInt("Tourist Spawn");
+		Simulation._touristPrefab = PlayerPrefs.GetString("Tourist Prefab");
+		Simulation._cameraIndex = PlayerPrefs.GetInt("Camera Index");
+		Simulation._captainAdvices = PlayerPrefs.GetInt("Captain Advices");
+		Simulation._currentMessage = PlayerPrefs.GetString("Current Message");
+		Simulation._b_anchor = PlayerPrefs.GetInt("Anchor");
 		// TimeOfDay.Start appends the saved forecast to existing lists and draws a new one when
 		// they are null, so empty lists bring the saved 24 hours back.
 		bool savedWind = PlayerPrefsX.GetIntArray("Weather angle").Length > 0;
 		TimeOfDay._weatherForecastAngle = savedWind ? new List<int>() : null;
 		TimeOfDay._weatherForecastSpeed = savedWind ? new List<int>() : null;
 	}
-
-	static int[] Arr(List<int> list) { return list != null ? list.ToArray() : new int[0]; }
-	static string[] Arr(List<string> list) { return list != null ? list.ToArray() : new string[0]; }
 
 	static void SaveVector(string key, float x, float y, float z, float w) {
 		PlayerPrefs.SetFloat(key + " X", x);
@@ -147,9 +143,9 @@ public class Functions : MonoBehaviour {
 		PlayerPrefs.SetFloat(key + " W", w);
 	}
 
-	static float[] LoadVector(string key, float x, float y, float z, float w) {
-		return new float[] { PlayerPrefs.GetFloat(key + " X", x), PlayerPrefs.GetFloat(key + " Y", y),
-			PlayerPrefs.GetFloat(key + " Z", z), PlayerPrefs.GetFloat(key + " W", w) };
+	static float[] LoadVector(string key) {
+		return new float[] { PlayerPrefs.GetFloat(key + " X"), PlayerPrefs.GetFloat(key + " Y"),
+			PlayerPrefs.GetFloat(key + " Z"), PlayerPrefs.GetFloat(key + " W") };
 	}
 
 	/// <summary>The shipped bundles folder beside the game's data folder, as the file URL that WWW reads.</summary>
@@ -190,7 +186,7 @@ public class Functions : MonoBehaviour {
 	public IEnumerator setMoney(int newTotal) {
 		bool changed = Simulation._player_money != newTotal.ToString();
 		Simulation._player_money = newTotal.ToString();
-		if (changed && Simulation._moneycount_snd != null && Simulation._moneycount_snd.GetComponent<AudioSource>() != null)
+		if (changed)
 			Simulation._moneycount_snd.GetComponent<AudioSource>().Play();
 		yield break;
 	}
@@ -233,13 +229,9 @@ public class Functions : MonoBehaviour {
 	}
 
 	static string Count(string okTotal, bool ok) {
-		string[] parts = (okTotal ?? "0/0").Split('/');
-		int done = 0, total = 0;
-		if (parts.Length == 2) {
-			int.TryParse(parts[0], out done);
-			int.TryParse(parts[1], out total);
-		}
-		return (ok ? done + 1 : done) + "/" + (total + 1);
+		string[] parts = okTotal.Split('/');
+		int done = int.Parse(parts[0]);
+		return (ok ? done + 1 : done) + "/" + (int.Parse(parts[1]) + 1);
 	}
 
 	/// <summary>Removes the tourist aboard and forgets where and who it was.</summary>
@@ -255,8 +247,6 @@ public class Functions : MonoBehaviour {
 
 	/// <summary>Every rival's reputation drifts by a Random.Range(min, max) step (max excluded).</summary>
 	public void allSkippersReputation(int min, int max) {
-		if (Simulation._captainsRep == null)
-			return;
 		for (int i = 0; i < Simulation._captainsRep.Length; i++)
 			Simulation._captainsRep[i] = skipperReputation(i, Simulation._captainsRep[i], UnityEngine.Random.Range(min, max));
 	}
@@ -276,8 +266,7 @@ public class Functions : MonoBehaviour {
 		Simulation._owned3.Add(port);
 		Simulation._owned5.Add(currentPrice);
 		Simulation._owned6.Add(fileId);
-		if (Simulation._propertiesSimilarOwned != null && prop >= 0 && prop < Simulation._propertiesSimilarOwned.Length)
-			Simulation._propertiesSimilarOwned[prop]++;
+		Simulation._propertiesSimilarOwned[prop]++;
 	}
 
 	/// <summary>Removes the owned property at index from the five lists and the similar count.</summary>
@@ -288,8 +277,7 @@ public class Functions : MonoBehaviour {
 		Simulation._owned3.RemoveAt(index);
 		Simulation._owned5.RemoveAt(index);
 		Simulation._owned6.RemoveAt(index);
-		if (Simulation._propertiesSimilarOwned != null && prop >= 0 && prop < Simulation._propertiesSimilarOwned.Length && Simulation._propertiesSimilarOwned[prop] > 0)
-			Simulation._propertiesSimilarOwned[prop]--;
+		Simulation._propertiesSimilarOwned[prop]--;
 	}
 
 	// ------------------------------------------------------------------ prices
@@ -321,7 +309,7 @@ public class Functions : MonoBehaviour {
 	public int calculatePriceForRent(int prop, int townRep) {
 		int rent = Simulation._propertiesRentCost[prop];
 		int byTown = townRep > 0 ? Mathf.CeilToInt(rent * 0.5f * townRep / 10f) : 0;
-		int similar = Simulation._propertiesSimilarOwned != null ? Simulation._propertiesSimilarOwned[prop] : 0;
+		int similar = Simulation._propertiesSimilarOwned[prop];
 		int bySimilar = Mathf.CeilToInt(rent * 0.1f * similar);
 		Simulation._increaseByTownStr = byTown + StartGame.moneySymbol;
 		Simulation._increaseBySimilarStr = bySimilar + StartGame.moneySymbol;
@@ -330,11 +318,9 @@ public class Functions : MonoBehaviour {
 
 	/// <summary>
 	/// Mooring fee of a port: 20 plus 5 per point of town reputation (busier towns cost more; no
-	/// caller fixes it); nothing outside a port (-1).
+	/// caller fixes it).
 	/// </summary>
 	public int calculatePortFee(int port) {
-		if (port < 0 || Simulation._portsReputation == null || port >= Simulation._portsReputation.Length)
-			return 0;
 		return 20 + 5 * Simulation._portsReputation[port];
 	}
 
@@ -450,7 +436,7 @@ public class Functions : MonoBehaviour {
 	/// button cleared and the boat stopped with the throttle at neutral.
 	/// </summary>
 	public void teleportingTasks() {
-		if (Simulation._mode_menu && Simulation.KeyPress_inst != null)
+		if (Simulation._mode_menu)
 			Simulation.KeyPress_inst.hideMenu();
 		Simulation._mode_buyBoat = false;
 		Simulation._b_anchor = 0;
@@ -482,8 +468,7 @@ public class Functions : MonoBehaviour {
 	}
 
 	public void Message_Help_Always(string text) {
-		if (Simulation.Messages_inst != null)
-			Simulation.Messages_inst.AddMessage(text);
+		Simulation.Messages_inst.AddMessage(text);
 	}
 
 	/// <summary>The tutorial's text while the tutorial runs, else the help text once per key.</summary>
@@ -507,7 +492,6 @@ public class Functions : MonoBehaviour {
 
 	/// <summary>Plays a clip once at a position and volume, at once.</summary>
 	public void PlayAudioClip(AudioClip clip, Vector3 position, float volume) {
-		if (clip != null)
-			AudioSource.PlayClipAtPoint(clip, position, volume);
+		AudioSource.PlayClipAtPoint(clip, position, volume);
 	}
 }

@@ -13,7 +13,7 @@ public class RandFuncs
 		for (int i = 0; i < n; i++)
 			indices[i] = i;
 		// A partial Fisher-Yates shuffle: slot i takes one of the indices not yet picked.
-		for (int i = 0; i < k && i < n; i++)
+		for (int i = 0; i < k; i++)
 			Swap(indices, i, Random.Range(i, n));
 		return indices;
 	}

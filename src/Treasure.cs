@@ -52,7 +52,7 @@ public class Treasure : MonoBehaviour
 	{
 		string[] texts = { StartGame.str_treasure0, StartGame.str_treasure1, StartGame.str_treasure2, StartGame.str_treasure3,
 			StartGame.str_treasure4, StartGame.str_treasure5, StartGame.str_treasure6 };
-		return texts[Simulation._treasureStoriesIndex % texts.Length];
+		return texts[Simulation._treasureStoriesIndex];
 	}
 
 	public Texture2D pickTreasurePic()

@@ -54,6 +54,7 @@ public class ClassesTests
 
         Simulation.Functions_inst = Make<Functions>("Functions");
         Simulation.PopUp_inst = Make<PopUp>("PopUp");
+        Simulation.Messages_inst = Make<Messages>("Messages", true, false);
         Simulation.Fader_inst = Make<FadeInOut>("Fader");
         Simulation.HUDTop_inst = Make<HUD_top>("HUD_top", true, false);
         Simulation.KeyPress_inst = Make<KeyPressControl>("KeyPressControl", true, false);
@@ -226,6 +227,7 @@ public class ClassesTests
         StartDive(51);
         Assert.Equal(1, Simulation._dive.GetComponent<Dive>().oxygene_ind);
         Assert.Equal(3.5f, swimGroup.GetComponent<AudioSource>().volume);
+        NoErrors();
     }
 
     [Fact]

@@ -10,7 +10,7 @@ public class FunctionsTests
     Functions f;
     Simulation sim;
 
-    /// A game scene reduced to Functions and an asleep Simulation holding new-game arrays.
+    /// A game scene reduced to Functions, its money sound and an asleep Simulation holding new-game arrays.
     public FunctionsTests()
     {
         Host.Reset();
@@ -30,6 +30,7 @@ public class FunctionsTests
         Simulation._player_tutorial_level = "";
         Simulation._boat = null;
         Simulation.Messages_inst = null;
+        Simulation._moneycount_snd = new GameObject("Sound-MoneyCount", typeof(AudioSource));
     }
 
     class ShownMessages : Messages
@@ -39,12 +40,13 @@ public class FunctionsTests
     }
 
     [Fact]
-    public void SavedGameComesBackWholeThroughContinue()
+    public void SavePrefsWritesWhatGetPrefsAndTheLoadedArraysBringBack()
     {
         Simulation._player_money = "5321"; Simulation._player_reputation = 123; Simulation._player_damage = -300;
         Simulation._player_boat = "SAILBOAT-1"; Simulation._divingGear = 250; Simulation._dayNum = 5;
         Simulation._current_port = 7; Simulation._destination_port = 12; Simulation._player_tutorial_level = "15a";
-        TimeOfDay._weatherForecastAngle = new List<int> { 90, 100 };
+        TimeOfDay._weatherForecastAngle = new List<int> { 90, 100 }; TimeOfDay._weatherForecastSpeed = new List<int> { 5, 6 };
+        Simulation._touristPrefab = Simulation._currentMessage = "";
         f.addToProperties(3, 2900, 7, 145, 12);
         Simulation._boatOwned1.Add("帆船 海鸥"); Simulation._boatOwned2.Add(5000);
         Simulation._boatOwned3.Add(1); Simulation._boatOwned4.Add("帆船");
