@@ -244,13 +244,13 @@ public class GameSceneTests : IDisposable
     {
         Play(NewCareer + "click bidSkipButton\n");
         Collider reef = GameObject.Find("Reef").collider;
-        int[] damage = new[] { 7f, 5f, 3f, 1f }.Select(sqr =>
+        int[] damage = new[] { 5f, 3f, 1f }.Select(sqr =>
         {
             Simulation._player_damage = -547;
             Simulation._boat.SendMessage("OnCollisionEnter", new Collision(reef, new Vector3(Mathf.Sqrt(sqr), 0, 0)));
             return Simulation._player_damage + 547;
         }).ToArray();
-        Assert.Equal(new[] { 30, 20, 12, 0 }, damage);
+        Assert.Equal(new[] { 20, 12, 0 }, damage);   // a harder hit (30) is SailingIntoTheReefDamagesTheBoat's
         Simulation._mode_port = true;
         Simulation._boat.SendMessage("OnCollisionEnter", new Collision(reef, new Vector3(3, 0, 0)));
         Assert.Equal(-547, Simulation._player_damage);
