@@ -19,8 +19,8 @@ namespace UnityEngine
         /// <summary>The next button whose text (or style name when it has no text) is this returns true once;
         /// "name#2" takes the second such button of a pass. Dropped with a log line when no button takes it within a few passes.</summary>
         public static void Click(string textOrStyle) => GuiFrame.Click(textOrStyle);
-        /// <summary>The focused text field (or the first one) of the next OnGUI pass gets this text appended; Input.inputString has it for a frame.</summary>
-        public static void Type(string text) { GuiFrame.Type(text); InputState.TypedPending += text; }
+        /// <summary>The focused text field (or the first one) of the next OnGUI pass gets this text appended.</summary>
+        public static void Type(string text) => GuiFrame.Type(text);
         /// <summary>What the last OnGUI pass drew, in order ("[label] text", "[button] text", "[button] &lt;style&gt;", ...).</summary>
         public static IReadOnlyList<string> GuiLines => GuiFrame.Last;
         /// <summary>Clears input, GUI record, pending clicks and the screen size (part of Reset).</summary>

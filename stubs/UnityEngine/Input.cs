@@ -38,16 +38,14 @@ namespace UnityEngine
         internal static readonly Holds<string> Buttons = new Holds<string>(StringComparer.OrdinalIgnoreCase);
         internal static readonly Holds<string> Axes = new Holds<string>(StringComparer.OrdinalIgnoreCase);
         internal static Vector3 MousePosition = new Vector3(800, 600, 0);
-        internal static string Typed = "", TypedPending = "";
 
         internal static void Tick(float dt)
         {
             Keys.Tick(dt); Buttons.Tick(dt); Axes.Tick(dt);
-            Typed = TypedPending; TypedPending = "";
         }
         internal static void Reset()
         {
-            Keys.Clear(); Buttons.Clear(); Axes.Clear(); Typed = TypedPending = "";
+            Keys.Clear(); Buttons.Clear(); Axes.Clear();
             MousePosition = new Vector3(Screen.width / 2f, Screen.height / 2f, 0);
         }
 
@@ -71,28 +69,13 @@ namespace UnityEngine
             return '\0';
         }
 
-        static readonly Dictionary<string, KeyCode> names = new Dictionary<string, KeyCode>(StringComparer.OrdinalIgnoreCase)
-        {
-            ["up"] = KeyCode.UpArrow, ["down"] = KeyCode.DownArrow, ["left"] = KeyCode.LeftArrow, ["right"] = KeyCode.RightArrow,
-            ["enter"] = KeyCode.KeypadEnter, ["equals"] = KeyCode.KeypadEquals, ["page up"] = KeyCode.PageUp, ["page down"] = KeyCode.PageDown,
-            ["right shift"] = KeyCode.RightShift, ["left shift"] = KeyCode.LeftShift, ["right ctrl"] = KeyCode.RightControl,
-            ["left ctrl"] = KeyCode.LeftControl, ["right alt"] = KeyCode.RightAlt, ["left alt"] = KeyCode.LeftAlt,
-            ["right cmd"] = KeyCode.RightCommand, ["left cmd"] = KeyCode.LeftCommand, ["numlock"] = KeyCode.Numlock,
-            ["caps lock"] = KeyCode.CapsLock, ["scroll lock"] = KeyCode.ScrollLock, ["[.]"] = KeyCode.KeypadPeriod,
-            ["[/]"] = KeyCode.KeypadDivide, ["[*]"] = KeyCode.KeypadMultiply, ["[-]"] = KeyCode.KeypadMinus, ["[+]"] = KeyCode.KeypadPlus,
-            ["<"] = KeyCode.Less, [">"] = KeyCode.Greater, ["="] = KeyCode.Equals, ["-"] = KeyCode.Minus, ["+"] = KeyCode.Plus,
-            [","] = KeyCode.Comma, ["."] = KeyCode.Period, ["/"] = KeyCode.Slash, [";"] = KeyCode.Semicolon, ["'"] = KeyCode.Quote,
-            ["["] = KeyCode.LeftBracket, ["]"] = KeyCode.RightBracket, ["\\"] = KeyCode.Backslash, ["`"] = KeyCode.BackQuote,
-        };
-        /// <summary>A key by Unity's input name ("a", "1", "up", "left shift", "[1]", "mouse 0", "joystick 1 button 2") or by KeyCode name.</summary>
+        /// <summary>A key by Unity's input name of a digit ("1") or by KeyCode name ("mouse 0" too).</summary>
         internal static bool TryParseKey(string name, out KeyCode k)
         {
             k = KeyCode.None;
             if (string.IsNullOrWhiteSpace(name)) return false;
             name = name.Trim();
-            if (names.TryGetValue(name, out k)) return true;
             if (name.Length == 1 && char.IsDigit(name[0])) { k = KeyCode.Alpha0 + (name[0] - '0'); return true; }
-            if (name.Length == 3 && name[0] == '[' && char.IsDigit(name[1]) && name[2] == ']') { k = KeyCode.Keypad0 + (name[1] - '0'); return true; }
             string n = name.Replace(" ", "");
             if (!int.TryParse(n, out _) && Enum.TryParse(n, true, out k)) return true;
             return false;
@@ -109,9 +92,7 @@ namespace UnityEngine
         public static bool GetKey(KeyCode key) => InputState.Keys.Held(key);
         public static bool GetKeyDown(KeyCode key) => InputState.Keys.down.Contains(key);
         public static bool GetKeyUp(KeyCode key) => InputState.Keys.up.Contains(key);
-        public static bool GetKey(string name) => GetKey(InputState.Key(name));
         public static bool GetKeyDown(string name) => GetKeyDown(InputState.Key(name));
-        public static bool GetKeyUp(string name) => GetKeyUp(InputState.Key(name));
         /// <summary>A named button is held when the player holds it, or holds its axis away from 0.</summary>
         public static bool GetButton(string name) => InputState.Buttons.Held(name) || GetAxisRaw(name) != 0;
         public static bool GetButtonDown(string name) => InputState.Buttons.down.Contains(name) || InputState.Axes.down.Contains(name);
@@ -121,16 +102,12 @@ namespace UnityEngine
         public static bool GetMouseButtonDown(int button) => GetKeyDown(KeyCode.Mouse0 + button);
         public static bool GetMouseButtonUp(int button) => GetKeyUp(KeyCode.Mouse0 + button);
         public static Vector3 mousePosition => InputState.MousePosition;
-        public static string inputString => InputState.Typed;
     }
 
     public enum EventType
     {
-        MouseDown = 0, MouseUp = 1, MouseMove = 2, MouseDrag = 3, KeyDown = 4, KeyUp = 5, ScrollWheel = 6, Repaint = 7, Layout = 8,
-        DragUpdated = 9, DragPerform = 10, DragExited = 15, Ignore = 11, Used = 12, ValidateCommand = 13, ExecuteCommand = 14,
-        ContextClick = 16
+        MouseDown = 0, KeyDown = 4, KeyUp = 5, Repaint = 7
     }
-    public enum EventModifiers { None = 0, Shift = 1, Control = 2, Alt = 4, Command = 8, Numeric = 16, CapsLock = 32, FunctionKey = 64 }
 
     public sealed class Event
     {
@@ -141,30 +118,16 @@ namespace UnityEngine
         public KeyCode keyCode;
         public char character;
         public int button, clickCount;
-        public Vector2 mousePosition, delta;
-        public EventModifiers modifiers;
-        public string commandName = "";
+        public Vector2 mousePosition;
         public Event() { }
-        public Event(Event other)
-        {
-            type = other.type; keyCode = other.keyCode; character = other.character; button = other.button; clickCount = other.clickCount;
-            mousePosition = other.mousePosition; delta = other.delta; modifiers = other.modifiers; commandName = other.commandName;
-        }
         public bool isKey => type == EventType.KeyDown || type == EventType.KeyUp;
-        public bool shift => (modifiers & EventModifiers.Shift) != 0;
-        public bool control => (modifiers & EventModifiers.Control) != 0;
-        public bool alt => (modifiers & EventModifiers.Alt) != 0;
-        public bool command => (modifiers & EventModifiers.Command) != 0;
-        public void Use() { type = EventType.Used; }
         public override string ToString() => "Event:" + type + (isKey ? " " + keyCode : "");
     }
 
     public sealed class Screen
     {
         public static int width = 1600, height = 1200;
-        public static bool showCursor = true, lockCursor, fullScreen;
-        public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
-        public static void SetResolution(int w, int h, bool full, int refreshRate) => SetResolution(w, h, full);
-        internal static void Reset() { width = 1600; height = 1200; showCursor = true; lockCursor = fullScreen = false; }
+        public static bool showCursor = true;
+        internal static void Reset() { width = 1600; height = 1200; showCursor = true; }
     }
 }
