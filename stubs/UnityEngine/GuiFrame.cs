@@ -138,7 +138,6 @@ namespace UnityEngine
         static int groups;
 
         static GUIContent C(string t) => new GUIContent(t);
-        static GUIContent C(Texture t) => new GUIContent(t);
         static void Show(string kind, GUIContent c)
         {
             if (!string.IsNullOrEmpty(c?.text)) GuiFrame.Add(kind, c.text);
@@ -153,32 +152,13 @@ namespace UnityEngine
         }
 
         public static void Label(Rect r, string text) => Show("label", C(text));
-        public static void Label(Rect r, Texture image) => Show("label", C(image));
-        public static void Label(Rect r, GUIContent c) => Show("label", c);
         public static void Label(Rect r, string text, GUIStyle style) => Show("label", C(text));
-        public static void Label(Rect r, Texture image, GUIStyle style) => Show("label", C(image));
-        public static void Label(Rect r, GUIContent c, GUIStyle style) => Show("label", c);
-
-        public static void Box(Rect r, string text) => Show("box", C(text));
-        public static void Box(Rect r, Texture image) => Show("box", C(image));
-        public static void Box(Rect r, GUIContent c) => Show("box", c);
-        public static void Box(Rect r, string text, GUIStyle style) => Show("box", C(text));
-        public static void Box(Rect r, Texture image, GUIStyle style) => Show("box", C(image));
-        public static void Box(Rect r, GUIContent c, GUIStyle style) => Show("box", c);
 
         public static bool Button(Rect r, string text) => Press("button", C(text), skin.button);
-        public static bool Button(Rect r, Texture image) => Press("button", C(image), skin.button);
-        public static bool Button(Rect r, GUIContent c) => Press("button", c, skin.button);
         public static bool Button(Rect r, string text, GUIStyle style) => Press("button", C(text), style);
-        public static bool Button(Rect r, Texture image, GUIStyle style) => Press("button", C(image), style);
         public static bool Button(Rect r, GUIContent c, GUIStyle style) => Press("button", c, style);
 
-        public static bool RepeatButton(Rect r, string text) => Press("button", C(text), skin.button);
-        public static bool RepeatButton(Rect r, Texture image) => Press("button", C(image), skin.button);
-        public static bool RepeatButton(Rect r, GUIContent c) => Press("button", c, skin.button);
         public static bool RepeatButton(Rect r, string text, GUIStyle style) => Press("button", C(text), style);
-        public static bool RepeatButton(Rect r, Texture image, GUIStyle style) => Press("button", C(image), style);
-        public static bool RepeatButton(Rect r, GUIContent c, GUIStyle style) => Press("button", c, style);
 
         internal static bool DoToggle(bool value, GUIContent c, GUIStyle s)
         {
@@ -187,11 +167,6 @@ namespace UnityEngine
             return value;
         }
         public static bool Toggle(Rect r, bool value, string text) => DoToggle(value, C(text), skin.toggle);
-        public static bool Toggle(Rect r, bool value, Texture image) => DoToggle(value, C(image), skin.toggle);
-        public static bool Toggle(Rect r, bool value, GUIContent c) => DoToggle(value, c, skin.toggle);
-        public static bool Toggle(Rect r, bool value, string text, GUIStyle style) => DoToggle(value, C(text), style);
-        public static bool Toggle(Rect r, bool value, Texture image, GUIStyle style) => DoToggle(value, C(image), style);
-        public static bool Toggle(Rect r, bool value, GUIContent c, GUIStyle style) => DoToggle(value, c, style);
 
         internal static int DoChoice(string kind, int selected, GUIContent[] items, GUIStyle s)
         {
@@ -207,28 +182,12 @@ namespace UnityEngine
         }
         static GUIContent[] Cs(string[] a) => Array.ConvertAll(a ?? new string[0], C);
         public static int Toolbar(Rect r, int selected, string[] texts) => DoChoice("toolbar", selected, Cs(texts), skin.button);
-        public static int Toolbar(Rect r, int selected, GUIContent[] c) => DoChoice("toolbar", selected, c, skin.button);
-        public static int Toolbar(Rect r, int selected, string[] texts, GUIStyle style) => DoChoice("toolbar", selected, Cs(texts), style);
-        public static int Toolbar(Rect r, int selected, GUIContent[] c, GUIStyle style) => DoChoice("toolbar", selected, c, style);
         public static int SelectionGrid(Rect r, int selected, string[] texts, int xCount) => DoChoice("grid", selected, Cs(texts), skin.button);
-        public static int SelectionGrid(Rect r, int selected, GUIContent[] c, int xCount) => DoChoice("grid", selected, c, skin.button);
-        public static int SelectionGrid(Rect r, int selected, string[] texts, int xCount, GUIStyle style) => DoChoice("grid", selected, Cs(texts), style);
-        public static int SelectionGrid(Rect r, int selected, GUIContent[] c, int xCount, GUIStyle style) => DoChoice("grid", selected, c, style);
 
-        public static string TextField(Rect r, string text) => GuiFrame.Field("textfield", text, -1, false);
-        public static string TextField(Rect r, string text, int maxLength) => GuiFrame.Field("textfield", text, maxLength, false);
-        public static string TextField(Rect r, string text, GUIStyle style) => GuiFrame.Field("textfield", text, -1, false);
         public static string TextField(Rect r, string text, int maxLength, GUIStyle style) => GuiFrame.Field("textfield", text, maxLength, false);
-        public static string TextArea(Rect r, string text) => GuiFrame.Field("textarea", text, -1, false);
-        public static string TextArea(Rect r, string text, int maxLength) => GuiFrame.Field("textarea", text, maxLength, false);
-        public static string TextArea(Rect r, string text, GUIStyle style) => GuiFrame.Field("textarea", text, -1, false);
-        public static string TextArea(Rect r, string text, int maxLength, GUIStyle style) => GuiFrame.Field("textarea", text, maxLength, false);
 
         static float Slide(float v) { GuiFrame.Add("slider", GuiFrame.Num(v)); return v; }
-        public static float HorizontalSlider(Rect r, float value, float left, float right) => Slide(value);
         public static float HorizontalSlider(Rect r, float value, float left, float right, GUIStyle slider, GUIStyle thumb) => Slide(value);
-        public static float VerticalSlider(Rect r, float value, float top, float bottom) => Slide(value);
-        public static float VerticalSlider(Rect r, float value, float top, float bottom, GUIStyle slider, GUIStyle thumb) => Slide(value);
 
         static void Tex(Texture t) { if (t != null && !string.IsNullOrEmpty(t.name)) GuiFrame.Add("texture", t.name); }
         public static void DrawTexture(Rect r, Texture image) => Tex(image);
@@ -246,72 +205,27 @@ namespace UnityEngine
             finally { GuiFrame.Indent--; matrix = m; color = col; enabled = en; }
             return r;
         }
-        public static Rect Window(int id, Rect r, WindowFunction func, string text) => DoWindow("window", id, r, func, C(text), skin.window);
-        public static Rect Window(int id, Rect r, WindowFunction func, Texture image) => DoWindow("window", id, r, func, C(image), skin.window);
-        public static Rect Window(int id, Rect r, WindowFunction func, GUIContent c) => DoWindow("window", id, r, func, c, skin.window);
         public static Rect Window(int id, Rect r, WindowFunction func, string text, GUIStyle style) => DoWindow("window", id, r, func, C(text), style);
-        public static Rect Window(int id, Rect r, WindowFunction func, Texture image, GUIStyle style) => DoWindow("window", id, r, func, C(image), style);
-        public static Rect Window(int id, Rect r, WindowFunction func, GUIContent c, GUIStyle style) => DoWindow("window", id, r, func, c, style);
-        public static void DragWindow() { }
-        public static void DragWindow(Rect position) { }
         public static void FocusWindow(int windowID) { }
 
         public static void BeginGroup(Rect r) { groups++; }
-        public static void BeginGroup(Rect r, string text) { groups++; Show("box", C(text)); }
-        public static void BeginGroup(Rect r, GUIStyle style) { groups++; }
-        public static void BeginGroup(Rect r, string text, GUIStyle style) { groups++; Show("box", C(text)); }
-        public static void BeginGroup(Rect r, GUIContent c, GUIStyle style) { groups++; Show("box", c); }
         public static void EndGroup() { if (groups > 0) groups--; }
         public static Vector2 BeginScrollView(Rect r, Vector2 scrollPosition, Rect viewRect) { groups++; return scrollPosition; }
-        public static Vector2 BeginScrollView(Rect r, Vector2 scrollPosition, Rect viewRect, bool alwaysH, bool alwaysV) { groups++; return scrollPosition; }
-        public static Vector2 BeginScrollView(Rect r, Vector2 scrollPosition, Rect viewRect, GUIStyle hBar, GUIStyle vBar) { groups++; return scrollPosition; }
         public static void EndScrollView() => EndGroup();
-        public static void EndScrollView(bool handleScrollWheel) => EndGroup();
 
         public static void SetNextControlName(string name) => GuiFrame.SetNextName(name);
         public static void FocusControl(string name) => GuiFrame.Focus(name);
     }
 
-    public class GUILayoutOption
-    {
-        internal readonly string kind; internal readonly object value;
-        internal GUILayoutOption(string kind, object value) { this.kind = kind; this.value = value; }
-    }
+    public class GUILayoutOption { }
 
     /// <summary>Automatic layout: the same record as GUI; positions are not computed.</summary>
     public class GUILayout
     {
         static readonly Rect R = new Rect();
         public static void Label(string text, params GUILayoutOption[] o) => GUI.Label(R, text);
-        public static void Label(Texture image, params GUILayoutOption[] o) => GUI.Label(R, image);
-        public static void Label(GUIContent c, params GUILayoutOption[] o) => GUI.Label(R, c);
-        public static void Label(string text, GUIStyle style, params GUILayoutOption[] o) => GUI.Label(R, text, style);
-        public static void Box(string text, params GUILayoutOption[] o) => GUI.Box(R, text);
-        public static void Box(Texture image, params GUILayoutOption[] o) => GUI.Box(R, image);
-        public static void Box(GUIContent c, params GUILayoutOption[] o) => GUI.Box(R, c);
-        public static void Box(string text, GUIStyle style, params GUILayoutOption[] o) => GUI.Box(R, text, style);
-        public static bool Button(string text, params GUILayoutOption[] o) => GUI.Button(R, text);
-        public static bool Button(Texture image, params GUILayoutOption[] o) => GUI.Button(R, image);
-        public static bool Button(GUIContent c, params GUILayoutOption[] o) => GUI.Button(R, c);
-        public static bool Button(string text, GUIStyle style, params GUILayoutOption[] o) => GUI.Button(R, text, style);
-        public static string TextField(string text, params GUILayoutOption[] o) => GUI.TextField(R, text);
-        public static string TextField(string text, int maxLength, params GUILayoutOption[] o) => GUI.TextField(R, text, maxLength);
-        public static string TextField(string text, GUIStyle style, params GUILayoutOption[] o) => GUI.TextField(R, text, style);
-        public static string TextField(string text, int maxLength, GUIStyle style, params GUILayoutOption[] o) => GUI.TextField(R, text, maxLength, style);
-        public static void Space(float pixels) { }
         public static void BeginArea(Rect r) => GUI.BeginGroup(r);
-        public static void BeginArea(Rect r, string text) => GUI.BeginGroup(r, text);
-        public static void BeginArea(Rect r, GUIStyle style) => GUI.BeginGroup(r, style);
-        public static void BeginArea(Rect r, string text, GUIStyle style) => GUI.BeginGroup(r, text, style);
         public static void EndArea() => GUI.EndGroup();
-        public static void BeginHorizontal(params GUILayoutOption[] o) { }
-        public static void BeginHorizontal(GUIStyle style, params GUILayoutOption[] o) { }
-        public static void BeginVertical(params GUILayoutOption[] o) { }
-        public static void BeginVertical(GUIStyle style, params GUILayoutOption[] o) { }
-        public static Vector2 BeginScrollView(Vector2 scrollPosition, params GUILayoutOption[] o) => scrollPosition;
-        public static Vector2 BeginScrollView(Vector2 scrollPosition, GUIStyle style, params GUILayoutOption[] o) => scrollPosition;
-        public static void EndScrollView() { }
-        public static GUILayoutOption Height(float h) => new GUILayoutOption("height", h);
     }
 
     public class GUIUtility
