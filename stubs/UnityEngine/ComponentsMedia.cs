@@ -12,20 +12,17 @@ namespace UnityEngine
     public class AudioClip : Object
     {
         public float length { get; set; }
-        public int frequency = 44100, channels = 1;
-        public int samples { get { return (int)(length * frequency); } }
     }
 
     public class AudioListener : Behaviour
     {
         public static float volume = 1f;
-        public static bool pause;
     }
 
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public float volume = 1f, pitch = 1f, minDistance = 1f, maxDistance = 500f;
+        public float volume = 1f, pitch = 1f, minDistance = 1f;
         public bool loop;
         bool playing;
         float startedAt;
@@ -36,15 +33,8 @@ namespace UnityEngine
         {
             get { return playing && clip != null && (loop || Now - startedAt < clip.length) && gameObject.activeInHierarchy; }
         }
-        public float time
-        {
-            get { return isPlaying ? Now - startedAt : 0f; }
-            set { startedAt = Now - value; }
-        }
         public void Play() { playing = true; startedAt = Now; }
-        public void Play(ulong delay) { Play(); }
         public void Stop() { playing = false; }
-        public void Pause() { playing = false; }
 
         /// <summary>As Unity: a "One shot audio" object with a playing source, destroyed after the clip's length.</summary>
         public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume = 1f)
@@ -60,8 +50,8 @@ namespace UnityEngine
         }
     }
 
-    public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
-    public enum AnimationBlendMode { Blend, Additive }
+    public enum WrapMode { Default = 0, Once = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+    public enum AnimationBlendMode { Additive = 1 }
     public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
 
     public class AnimationClip : Object
@@ -110,7 +100,6 @@ namespace UnityEngine
 
     public class Animation : Behaviour, IEnumerable
     {
-        public AnimationClip clip;
         public WrapMode wrapMode;
         List<AnimationState> stateList = new List<AnimationState>();
         // Instantiate copies the list but not the states in it: a clone takes its own copies at first use.
@@ -147,10 +136,6 @@ namespace UnityEngine
             s.wrapMode = clip != null ? clip.wrapMode : WrapMode.Default;
         }
 
-        string DefaultName { get { return clip != null ? clip.name : states.Count > 0 ? states[0].name : null; } }
-
-        public bool Play() { return DefaultName != null && Play(DefaultName); }
-        public bool Play(PlayMode mode) { return DefaultName != null && Play(DefaultName, mode); }
         public bool Play(string animation, PlayMode mode = PlayMode.StopSameLayer)
         {
             AnimationState st = this[animation];
@@ -160,11 +145,6 @@ namespace UnityEngine
             return true;
         }
         public void CrossFade(string animation, float fadeLength = 0.3f, PlayMode mode = PlayMode.StopSameLayer) { Play(animation, mode); }
-        public void Blend(string animation, float targetWeight = 1f, float fadeLength = 0.3f)
-        {
-            AnimationState st = this[animation];
-            if (!st.enabled) Start(st, targetWeight); else st.weight = targetWeight;
-        }
         static void Start(AnimationState s, float weight)
         {
             s.time = s.speed < 0 ? s.length : 0f;
@@ -173,7 +153,6 @@ namespace UnityEngine
         }
 
         public void Stop() { foreach (AnimationState s in states) Stop(s); }
-        public void Stop(string name) { Stop(this[name]); }
         static void Stop(AnimationState s) { s.enabled = false; s.time = 0f; }
         public bool isPlaying { get { foreach (AnimationState s in states) if (s.Playing) return true; return false; } }
         public IEnumerator GetEnumerator() { return states.ToArray().GetEnumerator(); }
@@ -182,20 +161,15 @@ namespace UnityEngine
     /// <summary>The legacy particle emitter: settings only, no particles.</summary>
     public class ParticleEmitter : Component
     {
-        public bool enabled = true, emit = true;
+        public bool emit = true;
         public float minEnergy = 3f, maxEnergy = 3f;
     }
 
     /// <summary>Shuriken particle system: settings and play state only.</summary>
     public class ParticleSystem : Component
     {
-        public float emissionRate = 10f, duration = 5f;
-        public bool loop = true;
+        public float emissionRate = 10f;
         bool playing;
-        public bool isPlaying { get { return playing; } }
         public void Play(bool withChildren = true) { playing = true; }
-        public void Stop(bool withChildren = true) { playing = false; }
-        public void Pause(bool withChildren = true) { playing = false; }
-        public void Clear(bool withChildren = true) { }
     }
 }

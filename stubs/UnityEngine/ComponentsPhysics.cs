@@ -6,13 +6,13 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum ForceMode { Force = 0, Acceleration = 5, Impulse = 1, VelocityChange = 2 }
-    public enum RigidbodyInterpolation { None, Interpolate, Extrapolate }
+    public enum ForceMode { Force = 0, Acceleration = 5, Impulse = 1 }
+    public enum RigidbodyInterpolation { None, Interpolate }
     [Flags]
     public enum RigidbodyConstraints
     {
-        None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezeRotationX = 16,
-        FreezeRotationY = 32, FreezeRotationZ = 64, FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126
+        FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezeRotationX = 16,
+        FreezeRotationY = 32, FreezeRotationZ = 64
     }
 
     public class Rigidbody : Component
@@ -32,9 +32,7 @@ namespace UnityEngine
         public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
 
         public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force) { Apply(force, mode, ref accel, ref velocity); }
-        public void AddForce(float x, float y, float z, ForceMode mode = ForceMode.Force) { AddForce(new Vector3(x, y, z), mode); }
         public void AddRelativeForce(Vector3 force, ForceMode mode = ForceMode.Force) { AddForce(transform.TransformDirection(force), mode); }
-        public void AddRelativeForce(float x, float y, float z, ForceMode mode = ForceMode.Force) { AddRelativeForce(new Vector3(x, y, z), mode); }
 
         /// <summary>Torque over a plain inertia equal to the mass (no inertia tensor).</summary>
         public void AddTorque(Vector3 torque, ForceMode mode = ForceMode.Force) { Apply(torque, mode, ref angularAccel, ref angularVelocity); }
@@ -49,7 +47,6 @@ namespace UnityEngine
                 default: speed += f; break;
             }
         }
-        public void AddTorque(float x, float y, float z, ForceMode mode = ForceMode.Force) { AddTorque(new Vector3(x, y, z), mode); }
         public void AddRelativeTorque(Vector3 torque, ForceMode mode = ForceMode.Force) { AddTorque(transform.TransformDirection(torque), mode); }
         public void AddRelativeTorque(float x, float y, float z, ForceMode mode = ForceMode.Force) { AddRelativeTorque(new Vector3(x, y, z), mode); }
 
@@ -180,7 +177,6 @@ namespace UnityEngine
         public float distance;
         public Collider collider;
         public Transform transform { get { return collider != null ? collider.transform : null; } }
-        public Rigidbody rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
     }
 
     public struct Bounds
@@ -193,7 +189,6 @@ namespace UnityEngine
 
         public void SetMinMax(Vector3 min, Vector3 max) { extents = (max - min) * 0.5f; center = min + extents; }
         public void Encapsulate(Vector3 p) { SetMinMax(Vector3.Min(min, p), Vector3.Max(max, p)); }
-        public void Encapsulate(Bounds b) { Encapsulate(b.min); Encapsulate(b.max); }
         public void Expand(float amount) { extents += Vector3.one * (amount * 0.5f); }
         public bool Contains(Vector3 p)
         {
@@ -206,7 +201,6 @@ namespace UnityEngine
         }
         public Vector3 ClosestPoint(Vector3 p) { return Vector3.Min(Vector3.Max(p, min), max); }
         public float SqrDistance(Vector3 p) { return (ClosestPoint(p) - p).sqrMagnitude; }
-        public bool IntersectRay(Ray ray) { float t; Vector3 n; return IntersectRay(ray, out t, out n); }
 
         /// <summary>Slab test; a ray that starts inside the box doesn't hit it (as Unity's raycasts against
         /// convex colliders).</summary>
@@ -233,20 +227,12 @@ namespace UnityEngine
         public override string ToString() { return "Center: " + center + ", Extents: " + extents; }
     }
 
-    public struct ContactPoint
-    {
-        public Vector3 point, normal;
-    }
-
     /// <summary>What OnCollision* messages receive (raised by whoever detects the contact: the player, tests).</summary>
     public class Collision
     {
         public Vector3 relativeVelocity;
         public Collider collider;
-        public ContactPoint[] contacts = new ContactPoint[0];
-        public Collision() { }
         public Collision(Collider other, Vector3 relativeVelocity) { collider = other; this.relativeVelocity = relativeVelocity; }
-        public Rigidbody rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
         public Transform transform { get { return collider != null ? collider.transform : null; } }
         public GameObject gameObject { get { return collider != null ? collider.gameObject : null; } }
     }
@@ -254,7 +240,7 @@ namespace UnityEngine
     public static class Physics
     {
         public static Vector3 gravity = new Vector3(0, -9.81f, 0);
-        public const int IgnoreRaycastLayer = 4, DefaultRaycastLayers = ~IgnoreRaycastLayer, AllLayers = -1;
+        public const int IgnoreRaycastLayer = 4, DefaultRaycastLayers = ~IgnoreRaycastLayer;
 
         /// <summary>One fixed step: rigidbodies of active objects integrate forces (and their ConstantForce) into
         /// velocity and transform. Called by the frame loop after FixedUpdate.</summary>
@@ -293,30 +279,13 @@ namespace UnityEngine
             return found;
         }
 
-        public static bool Raycast(Vector3 origin, Vector3 direction, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
-        {
-            RaycastHit hit;
-            return Cast(origin, 0, direction, out hit, distance, layerMask);
-        }
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
         {
             return Cast(origin, 0, direction, out hitInfo, distance, layerMask);
         }
-        public static bool Raycast(Ray ray, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
-        {
-            return Raycast(ray.origin, ray.direction, distance, layerMask);
-        }
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
-        {
-            return Cast(ray.origin, 0, ray.direction, out hitInfo, distance, layerMask);
-        }
         public static bool SphereCast(Vector3 origin, float radius, Vector3 direction, out RaycastHit hitInfo, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
         {
             return Cast(origin, radius, direction, out hitInfo, distance, layerMask);
-        }
-        public static bool SphereCast(Ray ray, float radius, out RaycastHit hitInfo, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
-        {
-            return Cast(ray.origin, radius, ray.direction, out hitInfo, distance, layerMask);
         }
     }
 }

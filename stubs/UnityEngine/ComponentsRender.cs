@@ -7,22 +7,18 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum RenderingPath { UsePlayerSettings = -1, VertexLit = 0, Forward = 1, DeferredLighting = 2 }
+    public enum RenderingPath { UsePlayerSettings = -1, Forward = 1, DeferredLighting = 2 }
     public enum RuntimePlatform
     {
-        OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, OSXWebPlayer = 3, OSXDashboardPlayer = 4, WindowsWebPlayer = 5,
-        WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13
+        OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, OSXWebPlayer = 3, WindowsWebPlayer = 5,
+        WindowsEditor = 7, LinuxPlayer = 13
     }
-    public enum LightType { Spot, Directional, Point, Area }
-    public enum LightShadows { None, Hard, Soft }
-    public enum LightmapsMode { Single, Dual, Directional }
-    public enum TextureWrapMode { Repeat, Clamp }
+    public enum LightShadows { None, Hard }
+    public enum LightmapsMode { Single, Dual }
 
     public class Camera : Behaviour
     {
-        public float fieldOfView = 60f, nearClipPlane = 0.3f, farClipPlane = 1000f, depth, orthographicSize = 5f;
-        public int cullingMask = -1;
-        public Color backgroundColor = new Color(0.19f, 0.3f, 0.47f, 0f);
+        public float fieldOfView = 60f, farClipPlane = 1000f, depth, orthographicSize = 5f;
         public Rect rect = new Rect(0, 0, 1, 1);
         public bool hdr, orthographic;
         public RenderingPath renderingPath = RenderingPath.UsePlayerSettings;
@@ -38,7 +34,6 @@ namespace UnityEngine
         {
             get { foreach (Camera c in Live()) if (c.CompareTag("MainCamera")) return c; return null; }
         }
-        public static Camera current { get { return main; } }
         public static Camera[] allCameras { get { return new List<Camera>(Live()).ToArray(); } }
 
         public Rect pixelRect
@@ -62,44 +57,23 @@ namespace UnityEngine
             float hh = HalfH, scale = orthographic ? 1f : (Mathf.Abs(l.z) < 1e-6f ? 1e-6f : l.z);
             return new Vector3(0.5f + l.x / (scale * hh * aspect) * 0.5f, 0.5f + l.y / (scale * hh) * 0.5f, l.z);
         }
-        public Vector3 ViewportToWorldPoint(Vector3 v)
-        {
-            float hh = HalfH, scale = orthographic ? 1f : v.z;
-            Vector3 l = new Vector3((v.x * 2f - 1f) * hh * aspect * scale, (v.y * 2f - 1f) * hh * scale, v.z);
-            return transform.position + transform.rotation * l;
-        }
-        public Vector3 ViewportToScreenPoint(Vector3 v)
-        {
-            Rect r = pixelRect;
-            return new Vector3(r.x + v.x * r.width, r.y + v.y * r.height, v.z);
-        }
         public Vector3 ScreenToViewportPoint(Vector3 s)
         {
             Rect r = pixelRect;
             return new Vector3(r.width > 0 ? (s.x - r.x) / r.width : 0f, r.height > 0 ? (s.y - r.y) / r.height : 0f, s.z);
         }
-        public Ray ViewportPointToRay(Vector3 v)
-        {
-            v.z = 1f;
-            Vector3 far = ViewportToWorldPoint(v);
-            if (orthographic) return new Ray(far - transform.forward, transform.forward);
-            return new Ray(transform.position, far - transform.position);
-        }
     }
 
     public class Light : Behaviour
     {
-        public LightType type = LightType.Point;
         public Color color = Color.white;
-        public float intensity = 1f, range = 10f, spotAngle = 30f, shadowStrength = 1f;
+        public float intensity = 1f;
         public LightShadows shadows;
-        public int cullingMask = -1;
     }
 
     public class Renderer : Component
     {
-        public bool enabled = true, castShadows = true, receiveShadows = true;
-        public int lightmapIndex = -1;
+        public bool enabled = true;
         Material[] mats = new Material[0];
 
         int instancedFor;
@@ -109,11 +83,6 @@ namespace UnityEngine
         public Material material
         {
             get { return materials[0]; }
-            set { if (mats.Length == 0) mats = new Material[1]; mats[0] = value; }
-        }
-        public Material sharedMaterial
-        {
-            get { return mats.Length > 0 ? mats[0] : null; }
             set { if (mats.Length == 0) mats = new Material[1]; mats[0] = value; }
         }
         public Material[] materials
@@ -187,7 +156,6 @@ namespace UnityEngine
             colors = new Dictionary<string, Color>(source.colors); floats = new Dictionary<string, float>(source.floats);
             textures = new Dictionary<string, Texture>(source.textures);
         }
-        public Material(string contents) { shader = Shader.Find(contents); }
 
         public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
         public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
@@ -195,7 +163,6 @@ namespace UnityEngine
         public void SetColor(string p, Color c) { colors[p] = c; }
         public Color GetColor(string p) { Color c; return colors.TryGetValue(p, out c) ? c : Color.white; }
         public void SetFloat(string p, float v) { floats[p] = v; }
-        public float GetFloat(string p) { float v; return floats.TryGetValue(p, out v) ? v : 0f; }
         public void SetTexture(string p, Texture t) { textures[p] = t; }
         public Texture GetTexture(string p) { Texture t; return textures.TryGetValue(p, out t) ? t : null; }
     }
@@ -203,9 +170,6 @@ namespace UnityEngine
     public class Texture : Object
     {
         internal int w = 64, h = 64;
-        public virtual int width { get { return w; } set { w = value; } }
-        public virtual int height { get { return h; } set { h = value; } }
-        public TextureWrapMode wrapMode;
     }
 
     /// <summary>A blank texture: the pixels set are not kept (nothing reads them back).</summary>
@@ -225,10 +189,6 @@ namespace UnityEngine
     public class TextMesh : Component
     {
         public string text = "";
-        public Color color = Color.white;
-        public int fontSize;
-        public TextAnchor anchor;
-        public Font font;
     }
 
     /// <summary>Screen-space 2D elements; their place is the viewport position of their transform.</summary>
@@ -246,7 +206,6 @@ namespace UnityEngine
         public Texture texture;
         public Color color = new Color(0.5f, 0.5f, 0.5f, 0.5f);
         public Rect pixelInset;
-        public RectOffset border;
         public override Rect GetScreenRect(Camera camera = null)
         {
             float sw = Screen.width, sh = Screen.height;
@@ -259,13 +218,7 @@ namespace UnityEngine
     public class GUIText : GUIElement
     {
         public string text = "";
-        public Material material;
         public Vector2 pixelOffset;
-        public Font font;
-        public int fontSize;
-        public FontStyle fontStyle;
-        public TextAnchor anchor;
-        public Color color = Color.white;
         /// <summary>About 8 by 16 pixels a character, from the lower left at the position.</summary>
         public override Rect GetScreenRect(Camera camera = null)
         {
@@ -295,24 +248,13 @@ namespace UnityEngine
         public bool castShadows = true;
         public float basemapDistance = 1000f, heightmapPixelError = 5f, treeDistance = 5000f, treeBillboardDistance = 50f,
             detailObjectDistance = 80f, detailObjectDensity = 1f, treeCrossFadeLength = 5f;
-        public int treeMaximumFullLODCount = 50, heightmapMaximumLOD, lightmapIndex = -1;
+        public int treeMaximumFullLODCount = 50, heightmapMaximumLOD;
         internal Terrain left, top, right, bottom;
 
-        public static Terrain activeTerrain
-        {
-            get
-            {
-                foreach (Terrain t in (Terrain[])FindObjectsOfType(typeof(Terrain)))
-                    if (t != null && t.enabled && t.gameObject.activeInHierarchy) return t;
-                return null;
-            }
-        }
         public void SetNeighbors(Terrain left, Terrain top, Terrain right, Terrain bottom)
         {
             this.left = left; this.top = top; this.right = right; this.bottom = bottom;
         }
-        public float SampleHeight(Vector3 worldPosition) { return 0f; }
-        public void Flush() { }
     }
 
     public class TerrainData : Object
@@ -333,7 +275,6 @@ namespace UnityEngine
 
     public static class RenderSettings
     {
-        public static bool fog;
         public static Color fogColor = Color.gray, ambientLight = new Color(0.2f, 0.2f, 0.2f, 1f);
         public static float fogDensity = 0.01f;
         public static Material skybox = new Material(Shader.Find("RenderFX/Skybox"));
@@ -342,7 +283,6 @@ namespace UnityEngine
     public static class QualitySettings
     {
         static int level = 3;
-        public static string[] names { get { return new[] { "Fastest", "Fast", "Simple", "Good", "Beautiful", "Fantastic" }; } }
         public static void SetQualityLevel(int index, bool applyExpensiveChanges = true) { level = Mathf.Clamp(index, 0, 5); }
     }
 

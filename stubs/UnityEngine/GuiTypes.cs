@@ -58,7 +58,7 @@ namespace UnityEngine
 
     public enum TextAnchor { }
     public enum FontStyle { }
-    public enum ScaleMode { StretchToFill, ScaleToFit }
+    public enum ScaleMode { StretchToFill = 0, ScaleToFit = 2 }
 
     public class Font : Object
     {
