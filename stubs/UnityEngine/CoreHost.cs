@@ -484,11 +484,6 @@ namespace UnityEngine
             if (o != null) resourceCache[path] = o;
             return o;
         }
-        internal static IEnumerable<string> ResourcePaths(string folder)
-        {
-            string pre = folder.TrimEnd('/') + "/";
-            return resources.Keys.Where(k => folder.Length == 0 || k.StartsWith(pre, StringComparison.OrdinalIgnoreCase)).ToList();
-        }
         internal static AssetBundle OpenBundle(string name)
         {
             Func<AssetBundle> make;

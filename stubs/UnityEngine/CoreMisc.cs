@@ -17,16 +17,13 @@ namespace UnityEngine
         internal bool done; internal object wait; internal int frame; internal double until;
     }
     public sealed class WaitForSeconds : YieldInstruction { internal float seconds; public WaitForSeconds(float seconds) { this.seconds = seconds; } }
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
     public sealed class WaitForEndOfFrame : YieldInstruction { }
     public class AsyncOperation : YieldInstruction
     {
         internal bool done, additive;
         public bool isDone { get { return done; } }
         public float progress { get { return done ? 1f : 0f; } }
-        public int priority { get; set; }
     }
-    public class AssetBundleRequest : AsyncOperation { public Object asset { get; internal set; } }
 
     public class WWW : IDisposable
     {
@@ -48,7 +45,6 @@ namespace UnityEngine
         }
         public static WWW LoadFromCacheOrDownload(string url, int version) { return new WWW(url); }
         public bool isDone { get { return true; } }
-        public float progress { get { return 1f; } }
         public string text
         {
             get
@@ -85,13 +81,6 @@ namespace UnityEngine
         {
             foreach (Object o in objs) if (o && type.IsInstanceOfType(o) && string.Equals(o.name, name, StringComparison.OrdinalIgnoreCase)) return o;
             return null;
-        }
-        public Object[] LoadAll() { return LoadAll(typeof(Object)); }
-        public Object[] LoadAll(Type type)
-        {
-            var l = objs.Where(o => o && type.IsInstanceOfType(o)).ToList();
-            Array a = Array.CreateInstance(type, l.Count); for (int i = 0; i < l.Count; i++) a.SetValue(l[i], i);
-            return (Object[])a;
         }
         public void Unload(bool unloadAllLoadedObjects)
         {
@@ -137,9 +126,7 @@ namespace UnityEngine
     {
         public static void LoadLevel(int index) { Host.RequestLoad(index, null, false); }
         public static void LoadLevel(string name) { Host.RequestLoad(Host.SceneIndex(name), name, false); }
-        public static AsyncOperation LoadLevelAsync(int index) { return Host.RequestLoad(index, null, false); }
         public static AsyncOperation LoadLevelAsync(string name) { return Host.RequestLoad(Host.SceneIndex(name), name, false); }
-        public static AsyncOperation LoadLevelAdditiveAsync(int index) { return Host.RequestLoad(index, null, true); }
         public static AsyncOperation LoadLevelAdditiveAsync(string name) { return Host.RequestLoad(Host.SceneIndex(name), name, true); }
         public static int loadedLevel { get { return Host.loadedLevel; } }
         public static string loadedLevelName { get { return Host.loadedLevelName; } }
@@ -151,13 +138,7 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Host.Log.WriteLine(message == null ? "Null" : message.ToString()); }
-        public static void Log(object message, Object context) { Log(message); }
         public static void LogError(object message) { Log("Error: " + message); }
-        public static void LogError(object message, Object context) { LogError(message); }
-        public static void DrawLine(Vector3 start, Vector3 end) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
-        public static void Break() { }
     }
 
     /// <summary>Kept in the file Host.PrefsPath: one "type&lt;TAB&gt;key&lt;TAB&gt;value" line per key (i, f or s); written on every change.</summary>
@@ -231,14 +212,6 @@ namespace UnityEngine
             if (o == null || type.IsInstanceOfType(o)) return o;
             return o is GameObject && typeof(Component).IsAssignableFrom(type) ? ((GameObject)o).GetComponent(type) : null;
         }
-        public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
-        public static Object[] LoadAll(string path) { return LoadAll(path, typeof(Object)); }
-        public static Object[] LoadAll(string path, Type type)
-        {
-            var l = Host.ResourcePaths(path).Select(p => Load(p, type)).Where(o => o != null).ToList();
-            Array a = Array.CreateInstance(type, l.Count); for (int i = 0; i < l.Count; i++) a.SetValue(l[i], i);
-            return (Object[])a;
-        }
         public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { done = true }; }
     }
 
@@ -259,16 +232,11 @@ namespace UnityEngine
         {
             get { float z = Range(-1f, 1f), a = Range(0f, 2f * Mathf.PI), r = Mathf.Sqrt(1f - z * z); return new Vector3(Mathf.Cos(a) * r, Mathf.Sin(a) * r, z); }
         }
-        public static Quaternion rotation { get { return Quaternion.Euler(Range(0f, 360f), Range(0f, 360f), Range(0f, 360f)); } }
     }
 
     public struct LayerMask
     {
         static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "", "", "", "MyBoat", "Kavos", "Photo", "NPC", "PirateActor" };
-        int mask;
-        public int value { get { return mask; } set { mask = value; } }
-        public static implicit operator int(LayerMask m) { return m.mask; }
-        public static implicit operator LayerMask(int v) { return new LayerMask { mask = v }; }
         public static int NameToLayer(string name) { return string.IsNullOrEmpty(name) ? -1 : Array.IndexOf(names, name); }
     }
 
@@ -277,11 +245,6 @@ namespace UnityEngine
     {
         public Type m_Type0, m_Type1, m_Type2;
         public RequireComponent(Type t) { m_Type0 = t; }
-        public RequireComponent(Type t, Type t2) { m_Type0 = t; m_Type1 = t2; }
-        public RequireComponent(Type t, Type t2, Type t3) { m_Type0 = t; m_Type1 = t2; m_Type2 = t3; }
     }
-    public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
-    public sealed class ExecuteInEditMode : Attribute { }
-    public sealed class HideInInspector : Attribute { }
     public sealed class SerializeField : Attribute { }
 }

@@ -39,12 +39,10 @@ namespace UnityEngine
             if (go != null) go.transform.root.gameObject.keep = true;
         }
 
-        public static Object Instantiate(Object original) { return Host.Clone(original, null, null); }
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Host.Clone(original, position, rotation); }
         public static T Instantiate<T>(T original) where T : Object { return (T)Host.Clone(original, null, null); }
 
         public static Object FindObjectOfType(Type type) { foreach (Object o in Host.LiveObjects(type)) return o; return null; }
-        public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
         public static Object[] FindObjectsOfType(Type type)
         {
             var list = new List<Object>(Host.LiveObjects(type));
@@ -52,7 +50,6 @@ namespace UnityEngine
             for (int i = 0; i < list.Count; i++) a.SetValue(list[i], i);
             return (Object[])a;
         }
-        public static T[] FindObjectsOfType<T>() where T : Object { return (T[])FindObjectsOfType(typeof(T)); }
 
         internal Object ShallowClone() { Object o = (Object)MemberwiseClone(); o.id = ++nextId; return o; }
     }
@@ -65,7 +62,6 @@ namespace UnityEngine
         public string tag = "Untagged";
         public int layer;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, new Type[0]) { }
         public GameObject(string name, params Type[] components)
         {
@@ -89,7 +85,6 @@ namespace UnityEngine
         }
         public void SetActiveRecursively(bool state) { Host.ChangeActive(this, () => SetFlagDeep(tr, state)); }
         static void SetFlagDeep(Transform t, bool state) { t.gameObject.selfActive = state; foreach (Transform c in t.children.ToArray()) SetFlagDeep(c, state); }
-        public bool CompareTag(string t) { return tag == t; }
 
         public Component AddComponent(Type type) { return Host.AddComponent(this, type); }
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
@@ -127,9 +122,6 @@ namespace UnityEngine
             if (!Host.Send(this, methodName, value) && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }
-        public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-        public void BroadcastMessage(string methodName, object value) { BroadcastMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-        public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
         public void BroadcastMessage(string methodName, object value, SendMessageOptions options)
         {
             bool any = false;
@@ -169,22 +161,9 @@ namespace UnityEngine
         public Component GetComponent(Type type) { return go.GetComponent(type); }
         public T GetComponent<T>() where T : Component { return go.GetComponent<T>(); }
         public Component GetComponent(string type) { return go.GetComponent(type); }
-        public Component[] GetComponents(Type type) { return go.GetComponents(type); }
-        public T[] GetComponents<T>() where T : Component { return go.GetComponents<T>(); }
-        public Component GetComponentInChildren(Type type) { return go.GetComponentInChildren(type); }
-        public T GetComponentInChildren<T>() where T : Component { return go.GetComponentInChildren<T>(); }
-        public Component[] GetComponentsInChildren(Type type) { return go.GetComponentsInChildren(type); }
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive) { return go.GetComponentsInChildren(type, includeInactive); }
         public T[] GetComponentsInChildren<T>() where T : Component { return go.GetComponentsInChildren<T>(); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component { return go.GetComponentsInChildren<T>(includeInactive); }
-        public void SendMessage(string m) { go.SendMessage(m); }
         public void SendMessage(string m, object v) { go.SendMessage(m, v); }
-        public void SendMessage(string m, SendMessageOptions o) { go.SendMessage(m, o); }
         public void SendMessage(string m, object v, SendMessageOptions o) { go.SendMessage(m, v, o); }
-        public void BroadcastMessage(string m) { go.BroadcastMessage(m); }
-        public void BroadcastMessage(string m, object v) { go.BroadcastMessage(m, v); }
-        public void BroadcastMessage(string m, SendMessageOptions o) { go.BroadcastMessage(m, o); }
-        public void BroadcastMessage(string m, object v, SendMessageOptions o) { go.BroadcastMessage(m, v, o); }
     }
 
     public class Behaviour : Component

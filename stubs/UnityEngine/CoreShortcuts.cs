@@ -13,7 +13,6 @@ namespace UnityEngine
         public ConstantForce constantForce { get { return go.GetComponent<ConstantForce>(); } }
         public GUIText guiText { get { return go.GetComponent<GUIText>(); } }
         public GUITexture guiTexture { get { return go.GetComponent<GUITexture>(); } }
-        public Light light { get { return go.GetComponent<Light>(); } }
     }
 
     public sealed partial class GameObject
@@ -24,10 +23,7 @@ namespace UnityEngine
         public Collider collider { get { return GetComponent<Collider>(); } }
         public Camera camera { get { return GetComponent<Camera>(); } }
         public Animation animation { get { return GetComponent<Animation>(); } }
-        public ParticleEmitter particleEmitter { get { return GetComponent<ParticleEmitter>(); } }
         public ConstantForce constantForce { get { return GetComponent<ConstantForce>(); } }
-        public GUIText guiText { get { return GetComponent<GUIText>(); } }
         public GUITexture guiTexture { get { return GetComponent<GUITexture>(); } }
-        public Light light { get { return GetComponent<Light>(); } }
     }
 }
