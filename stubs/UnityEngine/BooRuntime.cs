@@ -59,15 +59,5 @@ namespace Boo.Lang.Runtime
             f.SetValue(target, Coerce(value, f.FieldType));
             return value;
         }
-
-        public static object GetProperty(object target, string name)
-        {
-            Type t = target.GetType();
-            PropertyInfo p = t.GetProperty(name, Members);
-            if (p != null) return p.GetValue(target);
-            FieldInfo f = t.GetField(name, Members);
-            if (f == null) throw new MissingMemberException(t.FullName, name);
-            return f.GetValue(target);
-        }
     }
 }

@@ -68,8 +68,6 @@ namespace UnityScript.Lang
             set { if (index >= items.Count) length = index + 1; items[index] = value; }
         }
 
-        public void Add(object value) { items.Add(value); }
-
         public System.Array ToBuiltin(Type type)
         {
             System.Array result = System.Array.CreateInstance(type, items.Count);
