@@ -169,7 +169,6 @@ namespace UnityEngine
     public class ParticleSystem : Component
     {
         public float emissionRate = 10f;
-        bool playing;
-        public void Play(bool withChildren = true) { playing = true; }
+        public void Play(bool withChildren = true) { }
     }
 }

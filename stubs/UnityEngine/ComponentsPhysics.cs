@@ -173,7 +173,7 @@ namespace UnityEngine
 
     public struct RaycastHit
     {
-        public Vector3 point, normal;
+        public Vector3 point;
         public float distance;
         public Collider collider;
         public Transform transform { get { return collider != null ? collider.transform : null; } }
@@ -274,7 +274,7 @@ namespace UnityEngine
                 Vector3 n;
                 if (!b.IntersectRay(ray, out t, out n) || t > distance || (found && t >= hit.distance)) continue;
                 found = true;
-                hit = new RaycastHit { distance = t, normal = n, collider = c, point = ray.GetPoint(t) - n * radius };
+                hit = new RaycastHit { distance = t, collider = c, point = ray.GetPoint(t) - n * radius };
             }
             return found;
         }

@@ -144,7 +144,6 @@ namespace UnityEngine
     public class Material : Object
     {
         public Shader shader;
-        public int renderQueue = 2000;
         Dictionary<string, Color> colors = new Dictionary<string, Color>();
         Dictionary<string, float> floats = new Dictionary<string, float>();
         Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
@@ -152,7 +151,7 @@ namespace UnityEngine
         public Material(Shader shader) { this.shader = shader; name = shader != null ? shader.name : ""; }
         public Material(Material source)
         {
-            name = source.name; shader = source.shader; renderQueue = source.renderQueue;
+            name = source.name; shader = source.shader;
             colors = new Dictionary<string, Color>(source.colors); floats = new Dictionary<string, float>(source.floats);
             textures = new Dictionary<string, Texture>(source.textures);
         }
@@ -167,15 +166,12 @@ namespace UnityEngine
         public Texture GetTexture(string p) { Texture t; return textures.TryGetValue(p, out t) ? t : null; }
     }
 
-    public class Texture : Object
-    {
-        internal int w = 64, h = 64;
-    }
+    public class Texture : Object { }
 
     /// <summary>A blank texture: the pixels set are not kept (nothing reads them back).</summary>
     public class Texture2D : Texture
     {
-        public Texture2D(int width, int height) { w = width; h = height; }
+        public Texture2D(int width, int height) { }
         public void SetPixel(int x, int y, Color c) { }
         public void Apply() { }
     }
@@ -183,7 +179,7 @@ namespace UnityEngine
     public class RenderTexture : Texture
     {
         public int depth;
-        public RenderTexture(int width, int height, int depth) { w = width; h = height; this.depth = depth; }
+        public RenderTexture(int width, int height, int depth) { this.depth = depth; }
     }
 
     public class TextMesh : Component
@@ -282,8 +278,7 @@ namespace UnityEngine
 
     public static class QualitySettings
     {
-        static int level = 3;
-        public static void SetQualityLevel(int index, bool applyExpensiveChanges = true) { level = Mathf.Clamp(index, 0, 5); }
+        public static void SetQualityLevel(int index, bool applyExpensiveChanges = true) { }
     }
 
     /// <summary>A modest graphics card with shader model 3.</summary>

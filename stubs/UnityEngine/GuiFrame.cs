@@ -125,14 +125,14 @@ namespace UnityEngine
             get => skin_ != null ? skin_ : (defaultSkin ??= new GUISkin { name = "GameSkin" });
             set => skin_ = value;
         }
-        public static Color color = Color.white, backgroundColor = Color.white, contentColor = Color.white;
+        public static Color color = Color.white;
         public static bool enabled = true, changed;
         public static int depth;
         public static Matrix4x4 matrix = Matrix4x4.identity;
         public static string tooltip = string.Empty;
         internal static void ResetState()
         {
-            color = backgroundColor = contentColor = Color.white; enabled = true; changed = false;
+            color = Color.white; enabled = true; changed = false;
             matrix = Matrix4x4.identity; tooltip = string.Empty; groups = 0;
         }
         static int groups;

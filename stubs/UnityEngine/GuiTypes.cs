@@ -48,16 +48,6 @@ namespace UnityEngine
         public override string ToString() => string.Format(CultureInfo.InvariantCulture, "(x:{0:F2}, y:{1:F2}, width:{2:F2}, height:{3:F2})", x, y, width, height);
     }
 
-    public class RectOffset
-    {
-        public int left, right, top, bottom;
-        public RectOffset() { }
-        public RectOffset(int left, int right, int top, int bottom) { this.left = left; this.right = right; this.top = top; this.bottom = bottom; }
-        internal RectOffset Copy() => new RectOffset(left, right, top, bottom);
-    }
-
-    public enum TextAnchor { }
-    public enum FontStyle { }
     public enum ScaleMode { StretchToFill = 0, ScaleToFit = 2 }
 
     public class Font : Object
@@ -75,37 +65,16 @@ namespace UnityEngine
         public override string ToString() => text;
     }
 
-    public class GUIStyleState
-    {
-        public Texture2D background;
-        public Color textColor = Color.black;
-        internal GUIStyleState Copy() => new GUIStyleState { background = background, textColor = textColor };
-    }
-
     public class GUIStyle
     {
         public string name = string.Empty;
-        public GUIStyleState normal = new GUIStyleState(), hover = new GUIStyleState(), active = new GUIStyleState(), focused = new GUIStyleState();
-        public GUIStyleState onNormal = new GUIStyleState(), onHover = new GUIStyleState(), onActive = new GUIStyleState(), onFocused = new GUIStyleState();
-        public RectOffset border = new RectOffset(), margin = new RectOffset(), padding = new RectOffset(), overflow = new RectOffset();
-        public Font font;
-        public int fontSize;
-        public FontStyle fontStyle;
-        public TextAnchor alignment;
-        public bool wordWrap, richText = true, stretchWidth = true, stretchHeight;
-        public Vector2 contentOffset;
         public float fixedWidth, fixedHeight;
         public GUIStyle() { }
         public GUIStyle(GUIStyle other)
         {
             if (other == null) return;
-            name = other.name; font = other.font; fontSize = other.fontSize; fontStyle = other.fontStyle; alignment = other.alignment;
-            wordWrap = other.wordWrap; richText = other.richText; stretchWidth = other.stretchWidth; stretchHeight = other.stretchHeight;
-            contentOffset = other.contentOffset;
+            name = other.name;
             fixedWidth = other.fixedWidth; fixedHeight = other.fixedHeight;
-            normal = other.normal.Copy(); hover = other.hover.Copy(); active = other.active.Copy(); focused = other.focused.Copy();
-            onNormal = other.onNormal.Copy(); onHover = other.onHover.Copy(); onActive = other.onActive.Copy(); onFocused = other.onFocused.Copy();
-            border = other.border.Copy(); margin = other.margin.Copy(); padding = other.padding.Copy(); overflow = other.overflow.Copy();
         }
         /// <summary>The style of that name in the current GUI.skin, or a plain style with that name when the skin lacks it.</summary>
         public static implicit operator GUIStyle(string name) => GUI.skin.FindStyle(name) ?? new GUIStyle { name = name ?? string.Empty };
