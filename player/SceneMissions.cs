@@ -1,8 +1,8 @@
 // The missions and pirates of the game scene: what the four mission objects hold in the inspector (photo targets,
 // the cruise ship's docks and the rope, survivors, liferings and the sinking boat, the storm and its tornado), the
 // cruise ship, a pirate area on the open sea off the new career's start, the pirate area prefabs (Pirates/<area>:
-// pirate boats with their guns, spawn points, the safe zone around the player's boat) and the host's stand-ins for
-// the physics and path-finding those prefabs rely on. Art is blank placeholders.
+// pirate boats with their guns, spawn points, the safe zone around the player's boat) and the host's stand-in for
+// the physics those prefabs rely on. Art is blank placeholders.
 using System.Collections.Generic;
 using UnityEngine;
 using static SceneKit;
@@ -139,26 +139,6 @@ static class SceneMissions
         GameObject safe = Go("SafeZone", root, default(Vector3), null, typeof(SafeZone), typeof(TriggerStayContacts)).Trigger(20f);
         safe.GetComponent<SafeZone>().fxPrefab = flood;
         return root;
-    }
-}
-
-/// <summary>
-/// Stands for the path-finding kit's steering on a pirate boat (SimplePath's agent seeking the player's boat):
-/// during a chase it heads for the player's boat at the agent's top speed and stops alongside it.
-/// </summary>
-public class PirateSteering : MonoBehaviour
-{
-    public float stopDistance = 8f;
-
-    void FixedUpdate()
-    {
-        if (!Simulation._mode_pirate || Simulation._mode_preview || Simulation._boat == null) return;
-        Vector3 to = Simulation._boat.transform.position - transform.position;
-        to.y = 0;
-        float step = GetComponent<SteeringAgentComponent>().m_maxSpeed * Time.fixedDeltaTime;
-        if (to.magnitude <= stopDistance) return;
-        transform.rotation = Quaternion.LookRotation(to);
-        transform.position += to.normalized * Mathf.Min(step, to.magnitude - stopDistance);
     }
 }
 
