@@ -1,6 +1,6 @@
 // Stand-in for Unity's physics: Rigidbody (integrates forces and velocity into its transform at each fixed step,
 // no collision solving), ConstantForce, colliders with world bounds from their transform, Physics.Raycast and
-// SphereCast against those bounds, and the data types Ray, RaycastHit, Bounds, Collision, ContactPoint.
+// SphereCast against those bounds, and the data types Ray, RaycastHit, Bounds, Collision.
 using System;
 using System.Collections.Generic;
 

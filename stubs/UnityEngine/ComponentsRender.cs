@@ -237,7 +237,7 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>A flat terrain: SampleHeight gives 0 (the height of the terrain's own position).</summary>
+    /// <summary>A flat terrain.</summary>
     public class Terrain : Behaviour
     {
         public TerrainData terrainData;

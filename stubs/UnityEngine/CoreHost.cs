@@ -133,8 +133,7 @@ namespace UnityEngine
         {
             if (type == typeof(Transform) || type.IsAbstract) return type == typeof(Transform) ? g.transform : null;
             foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (Type req in new[] { r.m_Type0, r.m_Type1, r.m_Type2 })
-                    if (req != null && g.GetComponent(req) == null) AddComponent(g, req);
+                if (r.m_Type0 != null && g.GetComponent(r.m_Type0) == null) AddComponent(g, r.m_Type0);
             Component c = (Component)Activator.CreateInstance(type, true);
             c.go = g; g.comps.Add(c);
             Attach(c);

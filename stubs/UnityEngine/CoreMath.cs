@@ -1,4 +1,4 @@
-// Stand-in for Unity's math types (Vector2/3/4, Quaternion, Matrix4x4, Mathf): real math, Unity's conventions
+// Stand-in for Unity's math types (Vector2/3, Quaternion, Matrix4x4, Mathf): real math, Unity's conventions
 // (left-handed, Euler angles applied Z, then X, then Y).
 using System;
 using System.Globalization;

@@ -1,4 +1,4 @@
-// Stand-in for Unity's GUI value types: Color, Color32, Rect, RectOffset, Font, GUIContent, GUIStyle(State), GUISkin
+// Stand-in for Unity's GUI value types: Color, Rect, Font, GUIContent, GUIStyle, GUISkin
 // and the GUI enums. Nothing is rendered; styles and skins only carry names and settings.
 using System;
 using System.Collections.Generic;
