@@ -98,7 +98,6 @@ namespace UnityEngine
                 }
                 return (Material[])mats.Clone();
             }
-            set { mats = value ?? new Material[0]; instancedFor = GetInstanceID(); }
         }
 
 
@@ -157,7 +156,7 @@ namespace UnityEngine
         }
 
         public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
-        public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
+        public Texture mainTexture { get { return GetTexture("_MainTex"); } }
 
         public void SetColor(string p, Color c) { colors[p] = c; }
         public Color GetColor(string p) { Color c; return colors.TryGetValue(p, out c) ? c : Color.white; }

@@ -116,7 +116,6 @@ namespace UnityEngine
                         if (Directory.Exists(Path.Combine(d.FullName, "bundles"))) return dataPath = Path.Combine(d.FullName, "Data");
                 return dataPath = Path.Combine(Environment.CurrentDirectory, "Data");
             }
-            set { dataPath = value; }
         }
         static string SourceDir([System.Runtime.CompilerServices.CallerFilePath] string path = "") { return Path.GetDirectoryName(path); }
         internal static bool HasBundle(string name) { return bundles.ContainsKey(name); }
