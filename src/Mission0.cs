@@ -254,6 +254,7 @@ public class Mission0 : MonoBehaviour
 		Simulation._b_radar = 0;
 		Simulation._radar.active = false;
 		Simulation._mode_preview = false;
+		Simulation._mode_photo = false;
 		// These are the same camera settings as leaving photo mode in Update, so the mission never
 		// ends in photo view.
 		Cameras.SelectCamera(3);

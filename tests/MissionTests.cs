@@ -72,6 +72,7 @@ public class MissionTests
         Assert.Equal("1/1", Simulation._player_missions_completed);
         Assert.Equal(0, Simulation._missionItems);
         Assert.False(Simulation._mission0.active);
+        Assert.Contains("[label] throttle", Host.GuiLines);
         Assert.True(int.Parse(Simulation._player_money) > 4000);
     }
 
