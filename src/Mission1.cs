@@ -260,6 +260,7 @@ public class Mission1 : MonoBehaviour
 				
 				// Cruise success
 				Simulation.Functions_inst.updateCompletedMissions(true);
+				Simulation._missionItems = 0;
 				
 				// Integer Range excludes the maximum, so the reward is 8 to 14.
 				int tmp_rep = UnityEngine.Random.Range(8, 15);

@@ -113,6 +113,7 @@ public class MissionTests
         Log(Play(NewCareer, Aboard(1), "enter MissionArea1\nwait 12", FaceDock, "mouse 1\nwait 1\nmouse 0\nwait 16"));
         Assert.Equal("1/1", Simulation._player_missions_completed);
         Assert.Equal("4100", Simulation._player_money);
+        Assert.Equal(0, Simulation._missionItems);
         Assert.False(Simulation._mission1.active);
         Log(Play(NewCareer, Aboard(1), "enter MissionArea1\nwait 12\nmouse 1\nwait 1" + string.Concat(Enumerable.Repeat("\nmouse 0\nwait 3", 5))));
         Assert.Equal("0/1", Simulation._player_missions_completed);
