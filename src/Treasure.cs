@@ -3,7 +3,7 @@ using System.Collections;
 
 /// <summary>
 /// The treasure hunt. Each offerInterval of free sailing counts Simulation._treasureTimes down (Simulation
-/// rolls 3 to 7), and at zero the menu opens on the quest (BID_Other.showTreasure). Accepting places a
+/// rolls 3 to 7), and at zero the quest is offered (BID_Other.showTreasure). Accepting places a
 /// "TreasureSpot" at sea for the radar (setRandomTreasurePosition) and starts treasure mode
 /// (goForTreasure). At the spot the dive button starts the dive; the treasure lies on the sea floor near
 /// the spot, at _targetTreasure (x, z), where Dive's compass points. Coming within findDistance of it
@@ -44,7 +44,6 @@ public class Treasure : MonoBehaviour
 			Simulation._treasureTimes = Random.Range(3, 8);
 			Simulation.BIDOther_inst.gameObject.active = true;
 			Simulation.BIDOther_inst.StartCoroutine(Simulation.BIDOther_inst.showTreasure());
-			Simulation.HUDTop_inst.StartCoroutine(Simulation.HUDTop_inst.showMenuHUD());
 		}
 	}
 

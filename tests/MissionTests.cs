@@ -88,6 +88,14 @@ public class MissionTests
     }
 
     [Fact]
+    public void TreasureOfferDeclined_TheSeaHudComesBack()
+    {
+        Log(Play(NewCareer, (Action)(() => Simulation._treasureTimes = 1), "wait 61\nclick bidSkipButton\nwait 3"));
+        Assert.False(Simulation._mode_menu);
+        Assert.Contains("[label] throttle", Host.GuiLines);
+    }
+
+    [Fact]
     public void MissionArea_StartsOnlyWithAPassengerAboardAWholeBoat()
     {
         Play(NewCareer, "enter MissionArea1\nwait 9");
