@@ -268,13 +268,14 @@ public class Functions : MonoBehaviour {
 
 	/// <summary>
 	/// Adds a bought property to the five parallel owned lists and counts it among the similar
-	/// ones of its type (the rent bonus).
+	/// ones of its type (the rent bonus). Its sale price starts unset (0, whatever currentPrice holds:
+	/// the auction passes the rent), so the Sell tab offers 60% of the price paid.
 	/// </summary>
 	public void addToProperties(int prop, int buyPrice, int port, int currentPrice, int fileId) {
 		Simulation._owned1.Add(prop);
 		Simulation._owned2.Add(buyPrice);
 		Simulation._owned3.Add(port);
-		Simulation._owned5.Add(currentPrice);
+		Simulation._owned5.Add(0);
 		Simulation._owned6.Add(fileId);
 		if (Simulation._propertiesSimilarOwned != null && prop >= 0 && prop < Simulation._propertiesSimilarOwned.Length)
 			Simulation._propertiesSimilarOwned[prop]++;

@@ -160,6 +160,7 @@ public class GameMenuTests
         BID_Other other = Simulation.BIDOther_inst;
         Simulation.Functions_inst.addToProperties(0, 1000, 3, 0, 1);
         Simulation.Functions_inst.addToProperties(2, 2000, 7, 1500, 3);
+        Simulation._owned5[1] = 1500;
         Simulation._ownedProperties = "2";
         other.gameObject.active = true;
         other.showSelling();

@@ -192,6 +192,7 @@ public class PortTests
         Assert.Contains("@@ ADDED. Skipper:ME", log);
         Assert.True(Drawn(StartGame.str_propSuccess));
         Assert.Single(Simulation._owned1);
+        Assert.Equal(0, Simulation._owned5[0]);   // no sale price yet: the Sell tab offers 60% of the price paid
         Assert.Equal("1", Simulation._ownedProperties);
         Assert.Equal(30000 - Simulation._owned2[0], Money());
         Assert.True(Simulation._player_reputation > 40);
