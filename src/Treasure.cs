@@ -132,6 +132,9 @@ public class Treasure : MonoBehaviour
 		Destroy(Simulation._swimmer);
 		Simulation._swimmer = null;
 		Simulation._caustics.active = false;
+		// The surface settings back, as CameraUnderwater gives them when its camera comes up.
+		CameraUnderwater._underwater = false;
+		Simulation._camera_inner.SendMessage("setOverwater", SendMessageOptions.DontRequireReceiver);
 		Simulation.activateCamera(StartGame._game_style);
 		Simulation._camera.transform.position = Simulation._boat.transform.TransformPoint(0, 4, -30);
 		Simulation._camera.transform.LookAt(Simulation._boat.transform.position);

@@ -282,6 +282,14 @@ public class GameSceneTests : IDisposable
         Swim.speed = 0;
     }
 
+    [Fact]
+    public void AfterADiveTheSurfaceViewComesBack()
+    {
+        Play(NewCareer + "click bidSkipButton\nwait 2\nkey 1\nwait 1\nclick bidAcceptButton\nwait 3\nenter TreasureSpot(Clone)\nwait 1\nclick b_Dive\nwait 3\nclick b_Dive_On\nwait 3\n");
+        Assert.NotNull(GameObject.Find("Skydome"));
+        Assert.True(Ocean.renderReflection && Ocean.renderRefraction);
+    }
+
     class Near : System.Collections.Generic.IEqualityComparer<Vector2>
     {
         readonly float d;
