@@ -499,6 +499,7 @@ public class MoveBoat : UnityEngine.MonoBehaviour
 		serviceArea.StartCoroutine_Auto(serviceArea.GoNearestYard());
 		yield return new UnityEngine.WaitForSeconds(2f);
 		sinking = false;
+		StartCoroutine("KeepTrack", 1f);
 	}
 
 	public virtual System.Collections.IEnumerator KeepTrack(float waitTime)
@@ -509,8 +510,8 @@ public class MoveBoat : UnityEngine.MonoBehaviour
 		while (true)
 		{
 			yield return new UnityEngine.WaitForSeconds(waitTime);
-			// Sinking starts once damage reaches zero or more. This loop then ends, and it is not
-			// restarted here.
+			// Sinking starts once damage reaches zero or more. This loop then ends; Sinking restarts
+			// it after the tow.
 			if (Simulation._player_damage >= 0)
 			{
 				StartCoroutine_Auto(Sinking());

@@ -170,6 +170,10 @@ public class GameSceneTests : IDisposable
         Assert.Equal(-547, Simulation._player_damage);
         Assert.InRange(Simulation._player_reputation, 40 - 49, 40 - 30);
         Assert.Contains("@@ Saving game...", log.ToString());
+        // The stranding watch runs again after the tow: a second wreck sinks too.
+        Host.HoldKey(KeyCode.Alpha9, 0.1f);
+        Host.Run(3f);
+        Assert.True(int.Parse(Simulation._player_money) < 2200);
     }
 
     [Fact]
