@@ -279,7 +279,9 @@ public class ParkingZone : MonoBehaviour  {
 		
 		
 		if(Simulation._tourist != null) {
-			Simulation.Functions_inst.updateCompletedJourneys(false);
+			// A trip whose time ran out was counted already, when TimeExpired cleared its destination.
+			if(Simulation._destination_port != -1)
+				Simulation.Functions_inst.updateCompletedJourneys(false);
 			msg += StartGame.c_str12g;
 		}
 		

@@ -163,6 +163,21 @@ public class PortTests
     }
 
     [Fact]
+    public void ATripWhoseTimerRanOutCountsOnceWhenThePassengerLeavesAtTheNextDock()
+    {
+        string prefs = NewPrefs();
+        Play(NewCareer + "click bidSkipButton\nwait 1\n" + Save, prefs);
+        PlayerPrefs.SetInt("Destination Port", 25);
+        PlayerPrefs.SetInt("Player Time Remaining", 3);
+        PlayerPrefs.SetInt("Tourist Spawn", 0);
+        PlayerPrefs.SetString("Tourist Prefab", "NPCWoman1A");
+        PlayerPrefs.Save();
+        Play(Continue + Port + Dock, prefs);
+        Assert.True(Drawn(StartGame.c_str12g));
+        Assert.Equal("0/1", Simulation._player_journeys_completed);
+    }
+
+    [Fact]
     public void BuyingABoatInPortWithAndWithoutTheMoney()
     {
         string menu = "wait 11\nbutton Show Menu\nwait 2\nclick " + StartGame.str_TabBoatBuy + "\nwait 2\n";
