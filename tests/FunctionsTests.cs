@@ -46,6 +46,7 @@ public class FunctionsTests
         Simulation._current_port = 7; Simulation._destination_port = 12; Simulation._player_tutorial_level = "15a";
         TimeOfDay._weatherForecastAngle = new List<int> { 90, 100 };
         f.addToProperties(3, 2900, 7, 145, 12);
+        Simulation._owned5[0] = 145;
         Simulation._boatOwned1.Add("帆船 海鸥"); Simulation._boatOwned2.Add(5000);
         Simulation._boatOwned3.Add(1); Simulation._boatOwned4.Add("帆船");
         Simulation._boat = new GameObject("Boat");
