@@ -48,6 +48,7 @@ public class FunctionsTests
         TimeOfDay._weatherForecastAngle = new List<int> { 90, 100 }; TimeOfDay._weatherForecastSpeed = new List<int> { 5, 6 };
         Simulation._touristPrefab = Simulation._currentMessage = "";
         f.addToProperties(3, 2900, 7, 145, 12);
+        Simulation._owned5[0] = 145;
         Simulation._boatOwned1.Add("帆船 海鸥"); Simulation._boatOwned2.Add(5000);
         Simulation._boatOwned3.Add(1); Simulation._boatOwned4.Add("帆船");
         Simulation._boat = new GameObject("Boat");

@@ -170,6 +170,10 @@ public class GameSceneTests : IDisposable
         Assert.Equal(-547, Simulation._player_damage);
         Assert.InRange(Simulation._player_reputation, 40 - 49, 40 - 30);
         Assert.Contains("@@ Saving game...", log.ToString());
+        // The stranding watch runs again after the tow: a second wreck sinks too.
+        Host.HoldKey(KeyCode.Alpha9, 0.1f);
+        Host.Run(3f);
+        Assert.True(int.Parse(Simulation._player_money) < 2200);
     }
 
     [Fact]
@@ -266,6 +270,14 @@ public class GameSceneTests : IDisposable
         Host.Run(14f);
         Assert.Equal("-1300", Simulation._player_money);
         Assert.Equal(Flat(at), Flat(Simulation._boat.transform.position), new Near(3f));
+    }
+
+    [Fact]
+    public void AfterADiveTheSurfaceViewComesBack()
+    {
+        Play(NewCareer + "click bidSkipButton\nwait 2\nkey 1\nwait 1\nclick bidAcceptButton\nwait 3\nenter TreasureSpot(Clone)\nwait 1\nclick b_Dive\nwait 3\nclick b_Dive_On\nwait 3\n");
+        Assert.NotNull(GameObject.Find("Skydome"));
+        Assert.True(Ocean.renderReflection && Ocean.renderRefraction);
     }
 
     class Near : System.Collections.Generic.IEqualityComparer<Vector2>

@@ -46,6 +46,7 @@ public class MissionTests
         Assert.Equal("1/1", Simulation._player_missions_completed);
         Assert.Equal(0, Simulation._missionItems);
         Assert.False(Simulation._mission0.active);
+        Assert.Contains("[label] throttle", Host.GuiLines);
         Assert.True(int.Parse(Simulation._player_money) > 4000);
     }
 
@@ -58,6 +59,14 @@ public class MissionTests
         Assert.True(placed > 0);
         Assert.Equal(placed, Simulation._missionItems);
         Assert.Equal("0/1", Simulation._player_missions_completed);
+    }
+
+    [Fact]
+    public void TreasureOfferDeclined_TheSeaHudComesBack()
+    {
+        Log(Play(NewCareer, (Action)(() => Simulation._treasureTimes = 1), "wait 61\nclick bidSkipButton\nwait 3"));
+        Assert.False(Simulation._mode_menu);
+        Assert.Contains("[label] throttle", Host.GuiLines);
     }
 
     [Fact]
@@ -86,6 +95,7 @@ public class MissionTests
         Log(Play(NewCareer, Aboard(1), "enter MissionArea1\nwait 12", FaceDock, "mouse 1\nwait 1\nmouse 0\nwait 16"));
         Assert.Equal("1/1", Simulation._player_missions_completed);
         Assert.Equal("4100", Simulation._player_money);
+        Assert.Equal(0, Simulation._missionItems);
         Assert.False(Simulation._mission1.active);
         Log(Play(NewCareer, Aboard(1), "enter MissionArea1\nwait 12\nmouse 1\nwait 1" + string.Concat(Enumerable.Repeat("\nmouse 0\nwait 3", 5))));
         Assert.Equal("0/1", Simulation._player_missions_completed);

@@ -163,6 +163,21 @@ public class PortTests
     }
 
     [Fact]
+    public void ATripWhoseTimerRanOutCountsOnceWhenThePassengerLeavesAtTheNextDock()
+    {
+        string prefs = NewPrefs();
+        Play(NewCareer + "click bidSkipButton\nwait 1\n" + Save, prefs);
+        PlayerPrefs.SetInt("Destination Port", 25);
+        PlayerPrefs.SetInt("Player Time Remaining", 3);
+        PlayerPrefs.SetInt("Tourist Spawn", 0);
+        PlayerPrefs.SetString("Tourist Prefab", "NPCWoman1A");
+        PlayerPrefs.Save();
+        Play(Continue + Port + Dock, prefs);
+        Assert.True(Drawn(StartGame.c_str12g));
+        Assert.Equal("0/1", Simulation._player_journeys_completed);
+    }
+
+    [Fact]
     public void BuyingABoatInPortWithAndWithoutTheMoney()
     {
         string menu = "wait 11\nbutton Show Menu\nwait 2\nclick " + StartGame.str_TabBoatBuy + "\nwait 2\n";
@@ -192,6 +207,7 @@ public class PortTests
         Assert.Contains("@@ ADDED. Skipper:ME", log);
         Assert.True(Drawn(StartGame.str_propSuccess));
         Assert.Single(Simulation._owned1);
+        Assert.Equal(0, Simulation._owned5[0]);   // no sale price yet: the Sell tab offers 60% of the price paid
         Assert.Equal("1", Simulation._ownedProperties);
         Assert.Equal(30000 - Simulation._owned2[0], Money());
         Assert.True(Simulation._player_reputation > 40);
