@@ -169,8 +169,8 @@ public class GameMenuTests
         Host.Run(2.5f);
         Assert.Equal("1", Simulation._ownedProperties);
         Assert.Equal(money + 1500, int.Parse(Simulation._player_money));
-        // the five owned lists stay parallel
-        Assert.Equal(new[] { 0, 1000, 3, 500, 1 }, Simulation._owned1.Concat(Simulation._owned2).Concat(Simulation._owned3)
+        // the five owned lists stay parallel (the Sell tab filled the unsold one's price: 60% of 1000)
+        Assert.Equal(new[] { 0, 1000, 3, 600, 1 }, Simulation._owned1.Concat(Simulation._owned2).Concat(Simulation._owned3)
             .Concat(Simulation._owned5).Concat(Simulation._owned6));
         Assert.Equal(0, Simulation._propertiesSimilarOwned[2]);
         Assert.True(Simulation._player_reputation < rep);
