@@ -188,7 +188,10 @@ public static class GameScene
         Go("Dive", null, default(Vector3), "Dive").Add<Dive>(d => d.oxygene = Texs("oxygene", 12));
         Go("ParkingZone", null, default(Vector3), "ParkingZone", typeof(MeshRenderer), typeof(ParkingZone)).Trigger(new Vector3(12, 6, 20));
         Go("Caustics", null, default(Vector3), "Caustics", typeof(MeshRenderer));
-        Go("SwimGroup", null, new Vector3(0, -4, 0), "SwimGroup", typeof(AudioSource), typeof(Swim));
+        GameObject swim = Go("SwimGroup", null, new Vector3(0, -4, 0), "SwimGroup", typeof(AudioSource), typeof(Swim));
+        // The diver's body moves its sensors (a kinematic rigidbody); the floor sensor under it (Swim_groundtrigger).
+        swim.Add<Rigidbody>(r => { r.isKinematic = true; r.useGravity = false; });
+        Go("GroundSensor", swim, new Vector3(0, -1, 0), null, typeof(Swim_groundtrigger), typeof(TriggerContacts)).Trigger(0.5f);
         Type[] missions = { typeof(Mission0), typeof(Mission1), typeof(Mission2), typeof(Mission3) };
         for (int i = 0; i < 4; i++) Go("Mission" + i, null, default(Vector3), "Mission" + i, missions[i]);
         Go("CruiseShip", null, new Vector3(1500, 0, 1500), "CruiseShip", typeof(MeshRenderer));

@@ -1,0 +1,27 @@
+// Issue 11's jobs through the player: the scripts the host now attaches (the diver's floor sensor and the dive
+// area's edge, the shallows, the map cursor, the yards' lights, the escort area's templates) do their part.
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class AttachedScriptsTests : IDisposable
+{
+    const string NewCareer = "mouse maleHero\ntype Skipper\nkey Return\nwait 5\nsend MenuGUI StartNewCareer\nwait 9\nclick bidSkipButton\nwait 2\n";
+    const string Dive = NewCareer + "key 1\nwait 1\nclick bidAcceptButton\nwait 3\nenter TreasureSpot(Clone)\nwait 1\nclick b_Dive\nwait 2\n";
+
+    public void Dispose()
+    {
+        Simulation._player_damage = -547;
+        Swim.speed = 0;
+    }
+
+    [Fact]
+    public void TheDiverStopsAtTheSeaFloor()
+    {
+        // Head down and swim: the sensor under the diver meets the floor's top (-10) and holds it there.
+        PlayerRun.Run(Dive + "axis Vertical 1 40\nmouse 0 40\nwait 40\n");
+        Assert.Equal(1, Swim_groundtrigger.triggered);
+        Assert.InRange(Simulation._swimmer.transform.position.y, -10.5f, -9f);
+    }
+}
