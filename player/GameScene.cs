@@ -60,6 +60,11 @@ public static class GameScene
         {
             GameObject spot = Go("TreasureSpot", null, default(Vector3), "TreasureSpot", typeof(TreasureZone)).Trigger(15f);
             Go("TreasureLabel", spot, new Vector3(0, 20, 0), null, typeof(MeshRenderer));
+            // The dive area's edge (Swim_Bounds): under water, out of the boat's reach, all round past 60 from the spot
+            // (beyond the treasure's spread), four blocks of 200 laid like a pinwheel.
+            for (int i = 0; i < 4; i++)
+                Go("DiveBounds", spot, Quaternion.Euler(0, 90 * i, 0) * new Vector3(100, -16.5f, 160), null, typeof(Swim_Bounds), typeof(TriggerContacts))
+                    .Trigger(new Vector3(320, 27, 200)).transform.localRotation = Quaternion.Euler(0, 90 * i, 0);
             return spot;
         });
         ((TestAll)m[typeof(TestAll)]).demo = false;

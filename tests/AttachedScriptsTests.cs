@@ -24,4 +24,21 @@ public class AttachedScriptsTests : IDisposable
         Assert.Equal(1, Swim_groundtrigger.triggered);
         Assert.InRange(Simulation._swimmer.transform.position.y, -10.5f, -9f);
     }
+
+    [Fact]
+    public void SwimmingPastTheDiveAreasEdgeShowsTheBoundsMessage()
+    {
+        PlayerRun.Run(NewCareer + "key 1\nwait 1\nclick bidAcceptButton\nwait 3\n");
+        // Sailed onto the spot (as a player steers there by the sea line), the boat stops and the diver goes down.
+        GameObject spot = GameObject.FindWithTag("TreasureSpot");
+        Simulation._boat.transform.position = spot.transform.position;
+        spot.SendMessage("OnTriggerEnter", Simulation._boat.collider);
+        Host.Click("b_Dive");
+        Host.Run(3f);
+        Assert.DoesNotContain("[label] " + StartGame.str_BoundsReached, Host.GuiLines);
+        // Level at 4 a second, the diver passes 60 from the spot within 30 s.
+        Host.PressMouse(0, 30f);
+        Host.Run(30f);
+        Assert.Contains("[label] " + StartGame.str_BoundsReached, Host.GuiLines);
+    }
 }
