@@ -25,6 +25,8 @@ static class SceneWorld
                 GameObject root = Go(name, null, corner);
                 Terrain t = Go("Terrain", root, default(Vector3), null, typeof(Terrain), typeof(TerrainCollider)).GetComponent<Terrain>();
                 t.terrainData = new TerrainData { size = new Vector3(ZoneSize, 60, ZoneSize) };
+                // Shallows (gj: it reads the player's boat when enabled) beside the reef off the new career's start.
+                if (name == ZoneName(3)) Go("Shallows", root, new Vector3(-455, -1, 1533) - corner, null, typeof(gj), typeof(TriggerStayContacts), typeof(TriggerContacts)).Trigger(new Vector3(20, 4, 20));
             });
         }
     }

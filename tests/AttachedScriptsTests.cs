@@ -41,4 +41,14 @@ public class AttachedScriptsTests : IDisposable
         Host.Run(30f);
         Assert.Contains("[label] " + StartGame.str_BoundsReached, Host.GuiLines);
     }
+
+    [Fact]
+    public void SailingIntoTheShallowsBesideTheReefScrapesTheHull()
+    {
+        string log = PlayerRun.Run(NewCareer + "axis Vertical 1 20\naxis Horizontal -1 2\nwait 20\n");
+        Assert.DoesNotContain("Collided: Reef", log);
+        // 3 every 10 frames while the hull is in them.
+        Assert.Equal(0, (Simulation._player_damage + 547) % 3);
+        Assert.InRange(Simulation._player_damage + 547, 60, 150);
+    }
 }
