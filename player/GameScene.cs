@@ -54,6 +54,8 @@ public static class GameScene
         BID_Other other = (BID_Other)m[typeof(BID_Other)];
         other.skippers = Texs("skipper", 10);
         other.rankTitles = Texs("rank", 6);
+        // The pointer drawn in place of the system's (Cursor), with the two pictures BID_Other switches on the map.
+        Go("Cursor").Add<Cursor>(c => { c.cursorImagePoint = other.cursorImagePoint; c.cursorImageDrag = other.cursorImageDrag; });
         other.propPrefab = Prefab("scene/PropertySign", () => Go("PropertySign", null, default(Vector3), null, typeof(MeshRenderer)));
         ((Treasure)m[typeof(Treasure)]).treasurePics = Texs("treasure", 7);
         ((Treasure)m[typeof(Treasure)]).treasureSpot = Prefab("scene/TreasureSpot", () =>

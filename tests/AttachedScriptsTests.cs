@@ -51,4 +51,13 @@ public class AttachedScriptsTests : IDisposable
         Assert.Equal(0, (Simulation._player_damage + 547) % 3);
         Assert.InRange(Simulation._player_damage + 547, 60, 150);
     }
+
+    [Fact]
+    public void TheMapTabDrawsTheDragPointerAndClosingItThePlainOne()
+    {
+        string[] o = PlayerRun.Run(NewCareer + "button Show Menu\nwait 2\ndrag 200 0 1\nbutton Show Menu\nwait 1\n").Split("> button Show Menu");
+        Assert.Contains("[texture] cursorImageDrag\n", o[1]);
+        Assert.Contains("[texture] cursorImagePoint\n", o[2]);
+        Assert.DoesNotContain("cursorImageDrag", o[2]);
+    }
 }
