@@ -97,11 +97,11 @@ public class ParkingContacts : MonoBehaviour
 /// <summary>
 /// What the skipper sees in port, printed when it changes (3D objects are not in the GUI print): the tourists'
 /// clickable labels on the quay, the anchor and bollard labels to click (LabelAnchor, LabelKavos, by path),
-/// and the destination port's object and town.
+/// the destination port's object and town, and the lights of ports and yards that are on (by path).
 /// </summary>
 public class PortLookout : MonoBehaviour
 {
-    readonly string[] seen = { "", "", "" };
+    readonly string[] seen = { "", "", "", "" };
     float next;
 
     void Update()
@@ -120,6 +120,11 @@ public class PortLookout : MonoBehaviour
         Print(1, "labels: ", string.Join(", ", labels));
         int d = Simulation._destination_port;
         Print(2, "destination: ", d >= 0 && Simulation._ports != null && d < Simulation._ports.Length ? "Port" + d + " " + Simulation._ports[d] : "");
+        var lit = new List<string>();
+        foreach (Light l in FindObjectsOfType(typeof(Light)))
+            if (l.transform.parent != null && l.gameObject.activeInHierarchy) lit.Add(Path(l.transform));
+        lit.Sort();
+        Print(3, "lights on: ", string.Join(", ", lit));
     }
 
     void Print(int i, string what, string now)

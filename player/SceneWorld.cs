@@ -130,7 +130,7 @@ static class SceneWorld
         Transform[] yards = new Transform[yardPorts.Length];
         for (int i = 0; i < yards.Length; i++)
         {
-            GameObject yard = Go("Shipyard" + i, null, Near(yardPorts[i], 60)).Trigger(80f);
+            GameObject yard = Go("Shipyard" + i, null, Near(yardPorts[i], 60), null, typeof(TriggerStayContacts), typeof(TriggerContacts)).Trigger(80f);
             GameObject glasses = Go("YardGlasses", yard, new Vector3(0, 5, 20));
             Points(glasses, 2, "Window", 3f, typeof(MeshRenderer));
             GameObject lights = Go("YardLights", yard, new Vector3(0, 8, 0), null, typeof(Light));

@@ -60,4 +60,15 @@ public class AttachedScriptsTests : IDisposable
         Assert.Contains("[texture] cursorImagePoint\n", o[2]);
         Assert.DoesNotContain("cursorImageDrag", o[2]);
     }
+
+    [Fact]
+    public void ASunkBoatTowedToAYardAtNightLightsTheYard()
+    {
+        string prefs = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "attached-" + Guid.NewGuid(), "prefs");
+        PlayerRun.Run(NewCareer + "key Escape\nclick " + StartGame.str_backToMenu + "\nclick " + StartGame.str_backToMenu + "\nwait 3\n", prefs);
+        PlayerPrefs.SetInt("Hour", 19);
+        PlayerPrefs.Save();
+        string log = PlayerRun.Run("send MenuGUI StartOldGame\nwait 12\nkey 9\nwait 20\n", prefs);
+        Assert.Matches(@"\(lights on: Shipyard\d/YardLights\)\n", log);
+    }
 }
