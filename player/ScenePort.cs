@@ -97,11 +97,11 @@ public class ParkingContacts : MonoBehaviour
 /// <summary>
 /// What the skipper sees in port, printed when it changes (3D objects are not in the GUI print): the tourists'
 /// clickable labels on the quay, the anchor and bollard labels to click (LabelAnchor, LabelKavos, by path),
-/// the destination port's object and town, and the lights of ports and yards that are on (by path).
+/// the destination port's object and town, the lights of ports and yards that are on, and the NPC boats about (by path).
 /// </summary>
 public class PortLookout : MonoBehaviour
 {
-    readonly string[] seen = { "", "", "", "" };
+    readonly string[] seen = { "", "", "", "", "" };
     float next;
 
     void Update()
@@ -125,6 +125,10 @@ public class PortLookout : MonoBehaviour
             if (l.transform.parent != null && l.gameObject.activeInHierarchy) lit.Add(Path(l.transform));
         lit.Sort();
         Print(3, "lights on: ", string.Join(", ", lit));
+        var boats = new List<string>();
+        foreach (BoyancyNPC b in FindObjectsOfType(typeof(BoyancyNPC))) boats.Add(Path(b.transform));
+        boats.Sort();
+        Print(4, "other boats: ", string.Join(", ", boats));
     }
 
     void Print(int i, string what, string now)

@@ -143,12 +143,18 @@ static class SceneWorld
         GameObject manager = Go("PathManager", area, default(Vector3), null, typeof(PathManagerComponent));
         GameObject[] parents = { Go("NPCParent0", area), Go("NPCParent1", area) };
         GameObject[] npcs = new GameObject[3];
+        // The escort boats' templates are prefabs (not in the area, which switches its children on): inactive.
         for (int i = 0; i < npcs.Length; i++)
         {
-            npcs[i] = (GameObject)UnityEngine.Object.Instantiate(ScenePrefabs.NpcBoat(Simulation._npcPrefabs[i * 4]));
-            npcs[i].name = "EscortBoat" + i;
-            npcs[i].transform.parent = area.transform;
-            npcs[i].AddComponent<SteeringAgentComponent>();
+            string model = Simulation._npcPrefabs[i * 4], name = "EscortBoat" + i;
+            npcs[i] = Prefab("scene/" + name, () =>
+            {
+                GameObject boat = (GameObject)UnityEngine.Object.Instantiate(ScenePrefabs.NpcBoat(model));
+                boat.name = name;
+                boat.AddComponent<SteeringAgentComponent>();
+                boat.SetActive(false);
+                return boat;
+            });
         }
         area.Add<NPCController>(c =>
         {

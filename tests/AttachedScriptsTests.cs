@@ -71,4 +71,13 @@ public class AttachedScriptsTests : IDisposable
         string log = PlayerRun.Run("send MenuGUI StartOldGame\nwait 12\nkey 9\nwait 20\n", prefs);
         Assert.Matches(@"\(lights on: Shipyard\d/YardLights\)\n", log);
     }
+
+    [Fact]
+    public void TheEscortAreaSendsOutTwoBoatsAtItsSpawnPoints()
+    {
+        string log = PlayerRun.Run(NewCareer + "enter NPCArea1\nwait 2\n");
+        Assert.Matches(@"\(other boats: NPCArea1/NPCParent0/EscortBoat\d\(Clone\), NPCArea1/NPCParent1/EscortBoat\d\(Clone\)\)\n", log);
+        Transform[] spawns = GameObject.Find("NPCArea1").GetComponent<NPCController>().spawnPoints;
+        Assert.All(UnityEngine.Object.FindObjectsOfType<BoyancyNPC>(), b => Assert.Contains(spawns, s => s.position == b.transform.position));
+    }
 }
