@@ -142,12 +142,15 @@ public static class GameScene
         Light sun = Go("Sun", null, new Vector3(0, 500, 0), null, typeof(Light)).GetComponent<Light>();
         Light night = Go("NightLight", null, new Vector3(0, 500, 0), null, typeof(Light)).GetComponent<Light>();
         Light under = Go("UnderwaterLight", null, new Vector3(0, -10, 0), null, typeof(Light)).GetComponent<Light>();
-        GameObject dome = Go("CloudDome", null, default(Vector3), null, typeof(MeshRenderer));
+        // The sky's pieces keep over the camera at their heights (FollowCam).
+        GameObject dome = Go("CloudDome", null, default(Vector3), null, typeof(MeshRenderer), typeof(FollowCam));
         GameObject high = Go("Clouds-High", null, new Vector3(0, 400, 0), null, typeof(ParticleEmitter), typeof(ParticleRenderer));
+        high.Add<FollowCam>(f => f.pos_y = 400);
         GameObject low = Go("Clouds-Low", null, new Vector3(0, 250, 0), null, typeof(ParticleEmitter), typeof(ParticleRenderer));
+        low.Add<FollowCam>(f => f.pos_y = 250);
         GameObject wind = Go("Wind-Blowing", null, default(Vector3), null, typeof(AudioSource));
         wind.GetComponent<AudioSource>().loop = true;
-        Go("Skydome", null, default(Vector3), null, typeof(MeshRenderer));
+        Go("Skydome", null, default(Vector3), null, typeof(MeshRenderer), typeof(FollowCam));
         Go("WindZoneCalm", null, default(Vector3), "WindZoneCalm");
         Go("WindZoneStorm", null, default(Vector3), "WindZoneStorm");
         Go("TimeOfDay").Add<TimeOfDay>(t =>

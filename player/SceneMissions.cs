@@ -54,7 +54,15 @@ static class SceneMissions
 
         Mission<Mission2>(2).With(m =>
         {
-            m.survivorPrefab = new[] { Prefab("missions/Survivor", () => Go("Survivor", null, default(Vector3), null, typeof(SkinnedMeshRenderer), typeof(Animation))).transform };
+            // The survivor swims and cries for help (SwimmerAnimation, its cry the AudioSource's clip).
+            m.survivorPrefab = new[] { Prefab("missions/Survivor", () =>
+            {
+                GameObject survivor = Go("Survivor", null, default(Vector3), null, typeof(SkinnedMeshRenderer), typeof(AudioSource));
+                Animation anim = survivor.Add<Animation>();
+                foreach (string clip in new[] { "swimsfree", "swimhelp", "swims" }) anim.AddClip(new AnimationClip { name = clip, length = 1f }, clip);
+                survivor.Add<SwimmerAnimation>();
+                return survivor;
+            }).transform };
             m.lifering = Prefab("missions/Lifering", () =>
             {
                 GameObject ring = Go("Lifering", null, default(Vector3), "Lifering", typeof(MeshRenderer), typeof(Boyancy));

@@ -189,7 +189,7 @@ static class ScenePrefabs
         boat.Add<BobbingBoat>(b => { b.carina_medium = hull; b.enabled = false; });
         boat.Add<BoyancyNPC>(b => b.enabled = false);
         Go("Exhaust", boat, new Vector3(0, 1, -5), null, typeof(ParticleEmitter));
-        Go("Label", boat, new Vector3(0, 12, 0), null, typeof(MeshRenderer));
+        Go("Label", boat, new Vector3(0, 12, 0), null, typeof(MeshRenderer), typeof(LabelNPC));
         if (name.Contains("Sailboat")) Sails(boat, false);
         return boat;
     }
