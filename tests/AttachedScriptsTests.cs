@@ -78,6 +78,6 @@ public class AttachedScriptsTests : IDisposable
         string log = PlayerRun.Run(NewCareer + "enter NPCArea1\nwait 2\n");
         Assert.Matches(@"\(other boats: NPCArea1/NPCParent0/EscortBoat\d\(Clone\), NPCArea1/NPCParent1/EscortBoat\d\(Clone\)\)\n", log);
         Transform[] spawns = GameObject.Find("NPCArea1").GetComponent<NPCController>().spawnPoints;
-        Assert.All(UnityEngine.Object.FindObjectsOfType<BoyancyNPC>(), b => Assert.Contains(spawns, s => s.position == b.transform.position));
+        Assert.All((BoyancyNPC[])UnityEngine.Object.FindObjectsOfType(typeof(BoyancyNPC)), b => Assert.Contains(spawns, s => s.position == b.transform.position));
     }
 }
