@@ -26,7 +26,7 @@ static class SceneWorld
                 Terrain t = Go("Terrain", root, default(Vector3), null, typeof(Terrain), typeof(TerrainCollider)).GetComponent<Terrain>();
                 t.terrainData = new TerrainData { size = new Vector3(ZoneSize, 60, ZoneSize) };
                 // Shallows (gj: it reads the player's boat when enabled) beside the reef off the new career's start.
-                if (name == ZoneName(3)) Go("Shallows", root, new Vector3(-455, -1, 1533) - corner, null, typeof(gj), typeof(TriggerStayContacts), typeof(TriggerContacts)).Trigger(new Vector3(20, 4, 20));
+                if (name == ZoneName(3)) Go("Shallows", root, new Vector3(-455, -1, 1533) - corner, null, typeof(gj), typeof(TriggerContacts)).Trigger(new Vector3(20, 4, 20));
             });
         }
     }
@@ -130,7 +130,7 @@ static class SceneWorld
         Transform[] yards = new Transform[yardPorts.Length];
         for (int i = 0; i < yards.Length; i++)
         {
-            GameObject yard = Go("Shipyard" + i, null, Near(yardPorts[i], 60), null, typeof(TriggerStayContacts), typeof(TriggerContacts)).Trigger(80f);
+            GameObject yard = Go("Shipyard" + i, null, Near(yardPorts[i], 60), null, typeof(TriggerContacts)).Trigger(80f);
             GameObject glasses = Go("YardGlasses", yard, new Vector3(0, 5, 20));
             Points(glasses, 2, "Window", 3f, typeof(MeshRenderer));
             GameObject lights = Go("YardLights", yard, new Vector3(0, 8, 0), null, typeof(Light));
