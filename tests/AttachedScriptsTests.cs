@@ -1,7 +1,6 @@
 // Issue 11's jobs through the player: the scripts the host now attaches (the diver's floor sensor and the dive
 // area's edge, the shallows, the map cursor, the yards' lights, the escort area's templates) do their part.
 using System;
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -14,6 +13,7 @@ public class AttachedScriptsTests : IDisposable
     {
         Simulation._player_damage = -547;
         Swim.speed = 0;
+        Swim_Bounds.bounds_reached = false;
     }
 
     [Fact]
