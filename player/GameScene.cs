@@ -54,12 +54,19 @@ public static class GameScene
         BID_Other other = (BID_Other)m[typeof(BID_Other)];
         other.skippers = Texs("skipper", 10);
         other.rankTitles = Texs("rank", 6);
+        // The pointer drawn in place of the system's (Cursor), with the two pictures BID_Other switches on the map.
+        Go("Cursor").Add<Cursor>(c => { c.cursorImagePoint = other.cursorImagePoint; c.cursorImageDrag = other.cursorImageDrag; });
         other.propPrefab = Prefab("scene/PropertySign", () => Go("PropertySign", null, default(Vector3), null, typeof(MeshRenderer)));
         ((Treasure)m[typeof(Treasure)]).treasurePics = Texs("treasure", 7);
         ((Treasure)m[typeof(Treasure)]).treasureSpot = Prefab("scene/TreasureSpot", () =>
         {
             GameObject spot = Go("TreasureSpot", null, default(Vector3), "TreasureSpot", typeof(TreasureZone)).Trigger(15f);
             Go("TreasureLabel", spot, new Vector3(0, 20, 0), null, typeof(MeshRenderer));
+            // The dive area's edge (Swim_Bounds): under water, out of the boat's reach, all round past 60 from the spot
+            // (beyond the treasure's spread), four blocks of 200 laid like a pinwheel.
+            for (int i = 0; i < 4; i++)
+                Go("DiveBounds", spot, Quaternion.Euler(0, 90 * i, 0) * new Vector3(100, -16.5f, 160), null, typeof(Swim_Bounds), typeof(TriggerContacts))
+                    .Trigger(new Vector3(320, 27, 200)).transform.localRotation = Quaternion.Euler(0, 90 * i, 0);
             return spot;
         });
         ((TestAll)m[typeof(TestAll)]).demo = false;
@@ -135,12 +142,15 @@ public static class GameScene
         Light sun = Go("Sun", null, new Vector3(0, 500, 0), null, typeof(Light)).GetComponent<Light>();
         Light night = Go("NightLight", null, new Vector3(0, 500, 0), null, typeof(Light)).GetComponent<Light>();
         Light under = Go("UnderwaterLight", null, new Vector3(0, -10, 0), null, typeof(Light)).GetComponent<Light>();
-        GameObject dome = Go("CloudDome", null, default(Vector3), null, typeof(MeshRenderer));
+        // The sky's pieces keep over the camera at their heights (FollowCam).
+        GameObject dome = Go("CloudDome", null, default(Vector3), null, typeof(MeshRenderer), typeof(FollowCam));
         GameObject high = Go("Clouds-High", null, new Vector3(0, 400, 0), null, typeof(ParticleEmitter), typeof(ParticleRenderer));
+        high.Add<FollowCam>(f => f.pos_y = 400);
         GameObject low = Go("Clouds-Low", null, new Vector3(0, 250, 0), null, typeof(ParticleEmitter), typeof(ParticleRenderer));
+        low.Add<FollowCam>(f => f.pos_y = 250);
         GameObject wind = Go("Wind-Blowing", null, default(Vector3), null, typeof(AudioSource));
         wind.GetComponent<AudioSource>().loop = true;
-        Go("Skydome", null, default(Vector3), null, typeof(MeshRenderer));
+        Go("Skydome", null, default(Vector3), null, typeof(MeshRenderer), typeof(FollowCam));
         Go("WindZoneCalm", null, default(Vector3), "WindZoneCalm");
         Go("WindZoneStorm", null, default(Vector3), "WindZoneStorm");
         Go("TimeOfDay").Add<TimeOfDay>(t =>
@@ -188,7 +198,10 @@ public static class GameScene
         Go("Dive", null, default(Vector3), "Dive").Add<Dive>(d => d.oxygene = Texs("oxygene", 12));
         Go("ParkingZone", null, default(Vector3), "ParkingZone", typeof(MeshRenderer), typeof(ParkingZone)).Trigger(new Vector3(12, 6, 20));
         Go("Caustics", null, default(Vector3), "Caustics", typeof(MeshRenderer));
-        Go("SwimGroup", null, new Vector3(0, -4, 0), "SwimGroup", typeof(AudioSource), typeof(Swim));
+        GameObject swim = Go("SwimGroup", null, new Vector3(0, -4, 0), "SwimGroup", typeof(AudioSource), typeof(Swim));
+        // The diver's body moves its sensors (a kinematic rigidbody); the floor sensor under it (Swim_groundtrigger).
+        swim.Add<Rigidbody>(r => { r.isKinematic = true; r.useGravity = false; });
+        Go("GroundSensor", swim, new Vector3(0, -1, 0), null, typeof(Swim_groundtrigger), typeof(TriggerContacts)).Trigger(0.5f);
         Type[] missions = { typeof(Mission0), typeof(Mission1), typeof(Mission2), typeof(Mission3) };
         for (int i = 0; i < 4; i++) Go("Mission" + i, null, default(Vector3), "Mission" + i, missions[i]);
         Go("CruiseShip", null, new Vector3(1500, 0, 1500), "CruiseShip", typeof(MeshRenderer));

@@ -25,6 +25,8 @@ static class SceneWorld
                 GameObject root = Go(name, null, corner);
                 Terrain t = Go("Terrain", root, default(Vector3), null, typeof(Terrain), typeof(TerrainCollider)).GetComponent<Terrain>();
                 t.terrainData = new TerrainData { size = new Vector3(ZoneSize, 60, ZoneSize) };
+                // Shallows (gj: it reads the player's boat when enabled) beside the reef off the new career's start.
+                if (name == ZoneName(3)) Go("Shallows", root, new Vector3(-455, -1, 1533) - corner, null, typeof(gj), typeof(TriggerContacts)).Trigger(new Vector3(20, 4, 20));
             });
         }
     }
@@ -128,7 +130,7 @@ static class SceneWorld
         Transform[] yards = new Transform[yardPorts.Length];
         for (int i = 0; i < yards.Length; i++)
         {
-            GameObject yard = Go("Shipyard" + i, null, Near(yardPorts[i], 60)).Trigger(80f);
+            GameObject yard = Go("Shipyard" + i, null, Near(yardPorts[i], 60), null, typeof(TriggerContacts)).Trigger(80f);
             GameObject glasses = Go("YardGlasses", yard, new Vector3(0, 5, 20));
             Points(glasses, 2, "Window", 3f, typeof(MeshRenderer));
             GameObject lights = Go("YardLights", yard, new Vector3(0, 8, 0), null, typeof(Light));
@@ -141,12 +143,18 @@ static class SceneWorld
         GameObject manager = Go("PathManager", area, default(Vector3), null, typeof(PathManagerComponent));
         GameObject[] parents = { Go("NPCParent0", area), Go("NPCParent1", area) };
         GameObject[] npcs = new GameObject[3];
+        // The escort boats' templates are prefabs (not in the area, which switches its children on): inactive.
         for (int i = 0; i < npcs.Length; i++)
         {
-            npcs[i] = (GameObject)UnityEngine.Object.Instantiate(ScenePrefabs.NpcBoat(Simulation._npcPrefabs[i * 4]));
-            npcs[i].name = "EscortBoat" + i;
-            npcs[i].transform.parent = area.transform;
-            npcs[i].AddComponent<SteeringAgentComponent>();
+            string model = Simulation._npcPrefabs[i * 4], name = "EscortBoat" + i;
+            npcs[i] = Prefab("scene/" + name, () =>
+            {
+                GameObject boat = (GameObject)UnityEngine.Object.Instantiate(ScenePrefabs.NpcBoat(model));
+                boat.name = name;
+                boat.AddComponent<SteeringAgentComponent>();
+                boat.SetActive(false);
+                return boat;
+            });
         }
         area.Add<NPCController>(c =>
         {
