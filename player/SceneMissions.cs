@@ -144,26 +144,8 @@ static class SceneMissions
         }
         root.Add<PirateDetails>(p => { p.Actors = actors; p.spawnPoints = spawns; p.pirateCharacter = pirate; });
         GameObject flood = Prefab("missions/FloodWater", () => Go("particle11-FloodWater", null, default(Vector3), null, typeof(ParticleSystem)));
-        GameObject safe = Go("SafeZone", root, default(Vector3), null, typeof(SafeZone), typeof(TriggerStayContacts)).Trigger(20f);
+        GameObject safe = Go("SafeZone", root, default(Vector3), null, typeof(SafeZone), typeof(TriggerContacts)).Trigger(20f);
         safe.GetComponent<SafeZone>().fxPrefab = flood;
         return root;
-    }
-}
-
-/// <summary>
-/// The host's trigger detection for one trigger (the engine stand-in raises no trigger messages by itself): every
-/// fixed step, OnTriggerStay on this object for each collider with a rigidbody that overlaps it.
-/// </summary>
-public class TriggerStayContacts : MonoBehaviour
-{
-    void FixedUpdate()
-    {
-        Collider own = collider;
-        if (own == null) return;
-        Bounds b = own.bounds;
-        var inside = new List<Collider>();
-        foreach (Collider c in (Collider[])FindObjectsOfType(typeof(Collider)))
-            if (c != own && c.enabled && c.gameObject.activeInHierarchy && c.attachedRigidbody != null && b.Intersects(c.bounds)) inside.Add(c);
-        foreach (Collider c in inside) SendMessage("OnTriggerStay", c, SendMessageOptions.DontRequireReceiver);
     }
 }
