@@ -81,7 +81,7 @@ namespace UnityEngine
         /// <summary>Whether the pending click names this button; the click is used up when it does.</summary>
         internal static bool TakeClick(GUIContent c, GUIStyle s)
         {
-            if (clicks.Count == 0 || !GUI.enabled) return false;
+            if (clicks.Count == 0) return false;
             var (target, index, _) = clicks[0];
             string text = c?.text ?? "";
             bool match = string.Equals(text.Replace("\n", " / "), target, StringComparison.OrdinalIgnoreCase) || string.Equals(text, target, StringComparison.OrdinalIgnoreCase)
@@ -90,7 +90,6 @@ namespace UnityEngine
             if (!match) return false;
             if (index > 1) { clicks[0] = (target, index - 1, clicks[0].age); return false; }
             clicks.RemoveAt(0);
-            GUI.changed = true;
             return true;
         }
 
@@ -103,7 +102,7 @@ namespace UnityEngine
             bool focus = focusedName == null || focusedName == name || !knownNames.Contains(focusedName);
             if (typed != null && !TypedTaken && focus)
             {
-                value += typed; TypedTaken = true; GUI.changed = true;
+                value += typed; TypedTaken = true;
                 if (maxLength >= 0 && value.Length > maxLength) value = value.Substring(0, maxLength);
             }
             Add(kind, secret ? new string('*', value.Length) : value.Length == 0 ? "\"\"" : value);
@@ -126,13 +125,12 @@ namespace UnityEngine
             set => skin_ = value;
         }
         public static Color color = Color.white;
-        public static bool enabled = true, changed;
         public static int depth;
         public static Matrix4x4 matrix = Matrix4x4.identity;
         public static string tooltip = string.Empty;
         internal static void ResetState()
         {
-            color = Color.white; enabled = true; changed = false;
+            color = Color.white;
             matrix = Matrix4x4.identity; tooltip = string.Empty; groups = 0;
         }
         static int groups;
@@ -145,7 +143,7 @@ namespace UnityEngine
         }
         static bool Press(string kind, GUIContent c, GUIStyle s)
         {
-            GuiFrame.Add(kind, GuiFrame.Label(c, s) + (enabled ? "" : " (disabled)"));
+            GuiFrame.Add(kind, GuiFrame.Label(c, s));
             bool hit = GuiFrame.TakeClick(c, s);
             if (hit && !string.IsNullOrEmpty(c?.tooltip)) tooltip = c.tooltip;
             return hit;
@@ -200,9 +198,9 @@ namespace UnityEngine
         {
             GuiFrame.Add(kind, GuiFrame.Label(c, s));
             GuiFrame.Indent++;
-            Matrix4x4 m = matrix; Color col = color; bool en = enabled;
+            Matrix4x4 m = matrix; Color col = color;
             try { func?.Invoke(id); }
-            finally { GuiFrame.Indent--; matrix = m; color = col; enabled = en; }
+            finally { GuiFrame.Indent--; matrix = m; color = col; }
             return r;
         }
         public static Rect Window(int id, Rect r, WindowFunction func, string text, GUIStyle style) => DoWindow("window", id, r, func, C(text), style);
