@@ -36,7 +36,10 @@ public class AttachedScriptsTests : IDisposable
         Host.Click("b_Dive");
         Host.Run(3f);
         Assert.DoesNotContain("[label] " + StartGame.str_BoundsReached, Host.GuiLines);
-        // Level at 4 a second, the diver passes 60 from the spot within 30 s.
+        // Turned away from the treasure (found within 3 m, which ends the dive), level at 4 a second, the diver
+        // passes 60 from the spot within 30 s.
+        Vector3 at = Simulation._swimGroup.transform.position;
+        Simulation._swimGroup.transform.rotation = Quaternion.LookRotation(new Vector3(at.x - Simulation._targetTreasure.x, 0, at.z - Simulation._targetTreasure.y));
         Host.PressMouse(0, 30f);
         Host.Run(30f);
         Assert.Contains("[label] " + StartGame.str_BoundsReached, Host.GuiLines);
