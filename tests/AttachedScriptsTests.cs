@@ -14,6 +14,7 @@ public class AttachedScriptsTests : IDisposable
         Simulation._player_damage = -547;
         Swim.speed = 0;
         Swim_Bounds.bounds_reached = false;
+        UnityEngine.Random.seed = Environment.TickCount;
     }
 
     [Fact]
@@ -28,6 +29,8 @@ public class AttachedScriptsTests : IDisposable
     [Fact]
     public void SwimmingPastTheDiveAreasEdgeShowsTheBoundsMessage()
     {
+        // A seed whose treasure lies not within 3 m of where the diver goes down (a find there ends the dive).
+        UnityEngine.Random.seed = 1;
         PlayerRun.Run(NewCareer + "key 1\nwait 1\nclick bidAcceptButton\nwait 3\n");
         // Sailed onto the spot (as a player steers there by the sea line), the boat stops and the diver goes down.
         GameObject spot = GameObject.FindWithTag("TreasureSpot");
