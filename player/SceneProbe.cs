@@ -1,8 +1,8 @@
 // The host's view of what the game scene shows only as art (the GUI record lists the HUD's needles without their
 // angles): a "sea:" line when it changes, at most every two game seconds: the speed needle, heading, wind and
 // apparent wind, the destination's distance and target needle (HUD_indicators), damage, the day, the weather; diving,
-// the dive compass's bearing of the treasure (Dive). Bearings are the game's own angle_to_destination: degrees off
-// the heading, + to starboard.
+// the dive compass's bearing of the treasure (Dive); where the radar drew its blips. Bearings are the game's own
+// angle_to_destination: degrees off the heading, + to starboard.
 using System.Reflection;
 using UnityEngine;
 
@@ -24,6 +24,7 @@ public class SeaProbe : MonoBehaviour
             Simulation._dayNum, TimeOfDay._TimeOfDay_Hour + "h", TimeOfDay._weather >= 0 && TimeOfDay._weather < 3 ? weather[TimeOfDay._weather] : "?");
         if (Simulation._mode_dive)
             now += " | diving, treasure" + Bearing(Simulation._dive.GetComponent<Dive>());
+        now += RadarBlips();
         // Position alone moving is not news; the rest is.
         if (Strip(now) == Strip(last)) return;
         last = now;
@@ -36,6 +37,19 @@ public class SeaProbe : MonoBehaviour
     {
         object angle = needle.GetType().GetField("angle_to_destination", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(needle);
         return string.Format(" bearing {0:+0;-0;0}", angle);
+    }
+
+    /// <summary>" | radar blip3 +12 +30": where the radar (when on) drew each blip off its middle, in GUI pixels, + right
+    /// and + ahead.</summary>
+    static string RadarBlips()
+    {
+        string radar = "";
+        Rect bg = default(Rect);
+        foreach (var (name, at) in Host.DrawnTextures)
+            if (name == "radarBG") { bg = at; radar = " | radar"; }
+            else if (radar != "" && name.StartsWith("blip"))
+                radar += string.Format(" {0} {1:+0;-0;0} {2:+0;-0;0}", name, (at.x + at.width / 2) - (bg.x + bg.width / 2), (bg.y + bg.height / 2) - (at.y + at.height / 2));
+        return radar;
     }
 
     static string Strip(string s) { int a = s.IndexOf(" at ("), b = s.IndexOf(')', a + 1); return a < 0 ? s : s.Remove(a, b - a + 1); }

@@ -13,6 +13,9 @@ namespace UnityEngine
         const int Patience = 5;
         static List<string> lines = new List<string>();
         internal static IReadOnlyList<string> Last = new string[0];
+        /// <summary>The textures of the pass being drawn and of the last one, with where they were drawn.</summary>
+        static List<(string name, Rect at)> drawn = new List<(string, Rect)>();
+        internal static IReadOnlyList<(string name, Rect at)> LastDrawn = drawn;
         internal static int Indent;
         static readonly List<(string target, int index, int age)> clicks = new List<(string, int, int)>();
         static string typed; static int typedAge;
@@ -21,13 +24,13 @@ namespace UnityEngine
 
         internal static void Reset()
         {
-            lines = new List<string>(); Last = new string[0]; clicks.Clear(); typed = null; focusedName = nextName = null; knownNames.Clear();
+            lines = new List<string>(); Last = new string[0]; LastDrawn = drawn = new List<(string, Rect)>(); clicks.Clear(); typed = null; focusedName = nextName = null; knownNames.Clear();
             GUI.ResetState(); GUI.skin = null; GUI.depth = 0;
         }
 
         internal static void Begin()
         {
-            lines = new List<string>(); Indent = 0; TypedTaken = false; nextName = null;
+            lines = new List<string>(); drawn = new List<(string, Rect)>(); Indent = 0; TypedTaken = false; nextName = null;
             GUI.ResetState(); GUI.skin = null;
             Event.current = InputState.MakeEvent();
         }
@@ -41,6 +44,7 @@ namespace UnityEngine
                 if (g != null && g.enabled && g.gameObject.activeInHierarchy && !string.IsNullOrEmpty(g.text)) lines.Add("[guitext] " + g.text);
             }
             Last = lines;
+            LastDrawn = drawn;
             if (clicks.Count > 0)
             {
                 var c = clicks[0];
@@ -53,6 +57,8 @@ namespace UnityEngine
                 else if (++typedAge >= Patience) { Host.Log?.WriteLine("(type: no text field took it; dropped)"); typed = null; }
             }
         }
+
+        internal static void AddTexture(string name, Rect at) { Add("texture", name); drawn.Add((name, at)); }
 
         internal static void Add(string kind, string text)
         {
@@ -187,11 +193,11 @@ namespace UnityEngine
         static float Slide(float v) { GuiFrame.Add("slider", GuiFrame.Num(v)); return v; }
         public static float HorizontalSlider(Rect r, float value, float left, float right, GUIStyle slider, GUIStyle thumb) => Slide(value);
 
-        static void Tex(Texture t) { if (t != null && !string.IsNullOrEmpty(t.name)) GuiFrame.Add("texture", t.name); }
-        public static void DrawTexture(Rect r, Texture image) => Tex(image);
-        public static void DrawTexture(Rect r, Texture image, ScaleMode scaleMode) => Tex(image);
-        public static void DrawTexture(Rect r, Texture image, ScaleMode scaleMode, bool alphaBlend) => Tex(image);
-        public static void DrawTexture(Rect r, Texture image, ScaleMode scaleMode, bool alphaBlend, float imageAspect) => Tex(image);
+        static void Tex(Rect r, Texture t) { if (t != null && !string.IsNullOrEmpty(t.name)) GuiFrame.AddTexture(t.name, r); }
+        public static void DrawTexture(Rect r, Texture image) => Tex(r, image);
+        public static void DrawTexture(Rect r, Texture image, ScaleMode scaleMode) => Tex(r, image);
+        public static void DrawTexture(Rect r, Texture image, ScaleMode scaleMode, bool alphaBlend) => Tex(r, image);
+        public static void DrawTexture(Rect r, Texture image, ScaleMode scaleMode, bool alphaBlend, float imageAspect) => Tex(r, image);
 
         /// <summary>Draws the window's frame and calls func(id) at once; its contents are indented in the record.</summary>
         static Rect DoWindow(string kind, int id, Rect r, WindowFunction func, GUIContent c, GUIStyle s)

@@ -23,6 +23,8 @@ namespace UnityEngine
         public static void Type(string text) => GuiFrame.Type(text);
         /// <summary>What the last OnGUI pass drew, in order ("[label] text", "[button] text", "[button] &lt;style&gt;", ...).</summary>
         public static IReadOnlyList<string> GuiLines => GuiFrame.Last;
+        /// <summary>The textures the last OnGUI pass drew, in order, with their screen rects (GUI pixels, y down).</summary>
+        public static IReadOnlyList<(string name, Rect at)> DrawnTextures => GuiFrame.LastDrawn;
         /// <summary>Clears input, GUI record, pending clicks and the screen size (part of Reset).</summary>
         internal static void ResetGuiAndInput() { GuiFrame.Reset(); InputState.Reset(); Screen.Reset(); }
     }
