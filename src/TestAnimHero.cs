@@ -61,9 +61,9 @@ public class TestAnimHero : MonoBehaviour {
 			animation["taxiboatTurn"].speed = -1.0f;
 			animation.CrossFade("taxiboatTurn");
 		}
-		else
+		else if (animation["taxiboatTurn"].wrapMode != WrapMode.Once)
 		{
-			// speed is left at whatever the last turn set, 1 or -1.
+			// Once, when the steering is let go: speed is left at whatever the last turn set, 1 or -1.
 			animation["taxiboatTurn"].wrapMode = WrapMode.Once;
 			animation.CrossFade("taxiboatTurn");
 		}

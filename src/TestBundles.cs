@@ -50,9 +50,12 @@ public class TestBundles : MonoBehaviour {
             nextboat.GetComponent<MoveBoat>().enabled = false;
             nextboat.GetComponent<BobbingBoat>().enabled = false;
             GameObject lod_version;
-            // Find searches the whole scene, not only nextboat, and returns only active objects.
-            lod_version = GameObject.Find("Boat-High");
-            lod_version.SetActiveRecursively(true);
+            // The high version is looked up in nextboat itself, where an inactive one is found too.
+            Transform high = nextboat.transform.Find("Boat-High");
+            if (high != null)
+            {
+                high.gameObject.SetActiveRecursively(true);
+            }
             lod_version = GameObject.Find("Boat-Medium");
             if (lod_version != null)
             {
@@ -78,5 +81,7 @@ public class TestBundles : MonoBehaviour {
         {
             Debug.Log("Couldnt load Boat");
         }
+        // The instantiated boat stays; the bundle is released so that it can be loaded again.
+        currentBundle.Unload(false);
     }
 }

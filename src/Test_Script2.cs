@@ -44,8 +44,8 @@ public class Test_Script2 : MonoBehaviour
 	{
 		Vector3 vector = default(Vector3);
 		Vector3 vector2 = default(Vector3);
-		// The y component of 1 stays in the torque, so yaw is max_Force × swim_Velocity.
-		vector2 = new Vector3(Input.GetAxis("Vertical") * forward_Torque_Multiplier, 1f, (0f - Input.GetAxis("StraffeLeftRight")) * sideways_Torque_Multiplier);
+		// Vertical pitches about local x and strafe rolls about local z, reversed; no yaw, as this script has no tail.
+		vector2 = new Vector3(Input.GetAxis("Vertical") * forward_Torque_Multiplier, 0f, (0f - Input.GetAxis("StraffeLeftRight")) * sideways_Torque_Multiplier);
 		vector = vector + vector2 * max_Force * swim_Velocity;
 		GetComponent<Rigidbody>().AddRelativeForce(Vector3.up * max_Force * swim_Velocity);
 		MonoBehaviour.print(RuntimeServices.op_Addition(RuntimeServices.op_Addition(max_Force, "  "), swim_Velocity));

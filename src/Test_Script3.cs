@@ -70,14 +70,14 @@ public class Test_Script3 : MonoBehaviour
 		if (Input.GetKey(KeyCode.W))
 		{
 			vector = GetComponent<Rigidbody>().rotation * vector;
-			// Velocity is set, not added: 0.02 × 20 gives 0.4 units/s forward.
-			GetComponent<Rigidbody>().velocity = vector * (Time.deltaTime * (float)fwd_AmbientSpeed);
+			// Velocity is set, not added: 20 units/s forward, whatever the frame rate.
+			GetComponent<Rigidbody>().velocity = vector * (float)fwd_AmbientSpeed;
 		}
 		// S runs after W, so with both held this assignment wins.
 		if (Input.GetKey(KeyCode.S))
 		{
-			vector = GetComponent<Rigidbody>().rotation * vector;
-			GetComponent<Rigidbody>().velocity = vector * (Time.deltaTime * (float)bck_AmbientSpeed);
+			vector = GetComponent<Rigidbody>().rotation * Vector3.forward;
+			GetComponent<Rigidbody>().velocity = vector * (float)bck_AmbientSpeed;
 		}
 	}
 
