@@ -68,7 +68,9 @@ public class Sailboat : MonoBehaviour
 		if ( _tuck != 0 )
 		{
 			// perform_tuck clears _tuck before its first yield, so only one coroutine starts for
-			// each request.
+			// each request. A swing still under way is stopped first, or the two would push the
+			// sails against each other and neither would end.
+			StopAllCoroutines();
 			StartCoroutine( perform_tuck() );
 		}
 		turn_mast();

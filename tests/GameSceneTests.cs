@@ -127,6 +127,20 @@ public class GameSceneTests : IDisposable
     }
 
     [Fact]
+    public void ATackDuringTheSailsSwingEndsWithTheSailsOnTheNewSide()
+    {
+        Continued(() => { PlayerPrefs.SetString("Player Boat", "SAILBOAT-1"); PlayerPrefs.SetInt("Boat Type", 1); }, "wait 3\n");
+        Transform back = Simulation._boat.transform.Find("MainSail/BackSail");
+        // The wind to port, then back to starboard while the sails still swing over.
+        Simulation._boat.transform.rotation = Quaternion.Euler(0, Weather._wind_angle - 90, 0);
+        Host.Run(0.7f);
+        Simulation._boat.transform.rotation = Quaternion.Euler(0, Weather._wind_angle - 270, 0);
+        Host.Run(5f);
+        Assert.True(back.localScale.z < -1.8f);
+        Assert.True(Simulation._boat.transform.Find("FrontSail").localScale.z < -0.0138f);
+    }
+
+    [Fact]
     public void TheClockRunsPastMidnightAndAStormBringsRainAndWind()
     {
         Continued(() => { PlayerPrefs.SetInt("Hour", 23); PlayerPrefsX.SetIntArray("Weather speed", Enumerable.Repeat(35, 24).ToArray()); }, "");
