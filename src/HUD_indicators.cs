@@ -155,9 +155,12 @@ public class HUD_indicators : MonoBehaviour {
 		b_info_y = 175 * guiRatio;
 		
 		speedVisible = true;
-		// Started by name with 0.2f as waitTime. StopAllCoroutines in OnDisable ends it.
-		StartCoroutine("DigitalIndicators",0.2f);
 		return UnityScript.Lang.UnityRuntimeServices.EmptyEnumerator;
+	}
+
+	public void OnEnable () {
+		// Started by name with 0.2f as waitTime on every enable. StopAllCoroutines in OnDisable ends it.
+		StartCoroutine("DigitalIndicators",0.2f);
 	}
 	#endregion	
 

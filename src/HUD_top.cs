@@ -58,10 +58,6 @@ public void Start () {
 	// 1920/1600 gives 1.2.
 	ratio_x = Screen.width/nativeHorizontalResolution;
 	ratio_y = Screen.height/nativeVerticalResolution;
-
-	// Started by name with a 60 s step. The first save attempt comes after five steps, about five
-	// minutes.
-	StartCoroutine("checkpointCheck", 60.0f);
 }
 
 public void OnEnable () {
@@ -72,6 +68,9 @@ public void OnEnable () {
 	save_game = false;
 	_outOfBounds = false;
 	only_port = false;
+	// Started by name with a 60 s step on every enable, as OnDisable stops it. The first save
+	// attempt comes after five steps, about five minutes.
+	StartCoroutine("checkpointCheck", 60.0f);
 }
 
 public void OnDisable () {

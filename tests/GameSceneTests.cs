@@ -216,7 +216,9 @@ public class GameSceneTests : IDisposable
     [Fact]
     public void TheCheckpointSavesAWholeBoatWhileSailing()
     {
-        string log = Play(NewCareer + "click bidSkipButton\nwait 302\n");
+        // Also when the top HUD, whose loop it is, was switched off and on again.
+        Action hud = () => Simulation.HUDTop_inst.enabled = !Simulation.HUDTop_inst.enabled;
+        string log = PlayerRun.Run(new PlayerRun.Steps(NewCareer + "click bidSkipButton\nwait 1", hud, "wait 1", hud, "wait 302"), NewPrefs());
         Assert.Single(log.Split('\n'), l => l.Contains("@@ Saving game..."));
         Assert.Equal("TOURISTBOAT", PlayerPrefs.GetString("Player Boat"));
         // A sunk boat (damage 0 or more) is not saved.
@@ -225,6 +227,21 @@ public class GameSceneTests : IDisposable
         Simulation.HUDTop_inst.StartCoroutine(Simulation.HUDTop_inst.checkpointCheck_Force());
         Host.Run(1f);
         Assert.False(PlayerPrefs.HasKey("Player Boat"));
+    }
+
+    [Fact]
+    public void TheHudsReadoutsRunAgainWhenItIsSwitchedBackOn()
+    {
+        Play(NewCareer + "click bidAcceptButton\nwait 3\n");
+        MonoBehaviour indicators = (MonoBehaviour)UnityEngine.Object.FindObjectOfType(typeof(HUD_indicators));
+        indicators.enabled = false;
+        Host.Run(1f);
+        indicators.enabled = true;
+        Host.SetAxis("Vertical", 1, 6f);
+        Host.Run(6f);
+        Vector2 at = Flat(Simulation._boat.transform.position);
+        Assert.True(Vector2.Distance(at, new Vector2(-696.18f, 1230f)) > 10);
+        Assert.InRange(Simulation._distanceToDestination - Vector2.Distance(Simulation._portsPosition[25], at), -3f, 3f);
     }
 
     [Fact]
