@@ -85,7 +85,8 @@ public class LabelAnchor : MonoBehaviour
 		guiTexture.texture = normalTexture;
 		if (_rope != null)
 		{
-			StartCoroutine(destroyRope());
+			// Run by Functions, as this label's own coroutines stop when it goes off below.
+			Simulation.Functions_inst.StartCoroutine(destroyRope());
 		}
 		gameObject.active = false;
 	}

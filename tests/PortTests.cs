@@ -80,6 +80,9 @@ public class PortTests
         Assert.Contains("(labels: Port25/anchor/Anchor-Label, Port25/kavos0/Kavos-Label", log);
 
         Play(NewCareer + "click bidSkipButton\nwait 1\n" + Port + Dock);
+        // Parked, the anchor is up: its rope is gone, the line on the bollard stays.
+        Assert.Single(GameObject.FindGameObjectsWithTag("ropeLink"));
+        Assert.True(GameObject.Find("Port25/anchor").GetComponent<LineRenderer>() == null);
         fee = 20 + 5 * Simulation._portsReputation[25];
         Assert.True(Simulation._mode_port);
         Assert.Equal(4000 - fee, Money());
