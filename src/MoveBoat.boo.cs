@@ -283,7 +283,7 @@ public class MoveBoat : UnityEngine.MonoBehaviour
 			else
 			{
 				x = (0f - Simulation._drag_force) * (181f - Weather._apparent_wind) / 80f;
-				z = Simulation._drag_force * Weather._apparent_wind / 180f;
+				z = Simulation._drag_force * (Weather._apparent_wind - 100f) / 80f;
 			}
 			((UnityEngine.Component)this).constantForce.force = new UnityEngine.Vector3(x, 0f, z);
 		}
@@ -292,7 +292,7 @@ public class MoveBoat : UnityEngine.MonoBehaviour
 			if (Weather._apparent_wind <= 260f)
 			{
 				z = Simulation._drag_force * (261f - Weather._apparent_wind) / 80f;
-				x = Simulation._drag_force * Weather._apparent_wind / 260f;
+				x = Simulation._drag_force * (Weather._apparent_wind - 180f) / 80f;
 			}
 			else if (Weather._apparent_wind <= 280f)
 			{
@@ -300,7 +300,7 @@ public class MoveBoat : UnityEngine.MonoBehaviour
 			}
 			else
 			{
-				z = (0f - Simulation._drag_force) * Weather._apparent_wind / 360f;
+				z = (0f - Simulation._drag_force) * (Weather._apparent_wind - 280f) / 80f;
 				x = Simulation._drag_force * (361f - Weather._apparent_wind) / 80f;
 			}
 			((UnityEngine.Component)this).constantForce.force = new UnityEngine.Vector3(x, 0f, z);

@@ -157,23 +157,23 @@ public class pm : MonoBehaviour {
 				
 				// For example, wind at 40 degrees gives X = -0.5 * Mag.
 				X = -1.0f * Mag * Weather._apparent_wind / 80;
-				Z = -1.0f * Mag * ((81 - Weather._apparent_wind) / 80);
+				Z = -1.0f * Mag * ((81 - Weather._apparent_wind) / 80f);
 			} else if (Weather._apparent_wind <= 100) {
 				X = -1.0f * Mag;
 			} else {
 				X = -1.0f * Mag * (181 - Weather._apparent_wind) / 80;
-				Z = Mag * Weather._apparent_wind / 180;
+				Z = Mag * (Weather._apparent_wind - 100) / 80;
 			}
 			// Replaces the ConstantForce each call instead of adding to it.
 			constantForce.force = new Vector3(X, 0, Z);
 		} else {
 			if (Weather._apparent_wind <= 260) {
 				Z = Mag * (261 - Weather._apparent_wind) / 80;
-				X = Mag * Weather._apparent_wind / 260;
+				X = Mag * (Weather._apparent_wind - 180) / 80;
 			} else if (Weather._apparent_wind <= 280) {
 				X = Mag;
 			} else {
-				Z = -1.0f * Mag * Weather._apparent_wind / 360;
+				Z = -1.0f * Mag * (Weather._apparent_wind - 280) / 80;
 				X = Mag * (361 - Weather._apparent_wind) / 80;
 			}
 			constantForce.force = new Vector3(X, 0, Z);

@@ -92,6 +92,22 @@ public class PortTests
     }
 
     [Fact]
+    public void AnchoredTheDriftChangesLittleAsTheWindComesRoundPastEachBand()
+    {
+        Play(NewCareer + "click bidSkipButton\nwait 1\n" + Port + "enter Port25/DockingSensor\nwait 1\n");
+        Func<int, Vector3> drift = wind =>
+        {
+            float heading = Weather._wind_angle - wind;
+            Simulation._boat.transform.rotation = Quaternion.Euler(0, heading <= 0 ? heading + 360.5f : heading - 0.5f, 0);
+            Host.Run(1f);
+            Assert.Equal(wind, Weather._apparent_wind);
+            return Simulation._boat.constantForce.force;
+        };
+        foreach (int band in new[] { 100, 180, 280 })
+            Assert.True(Vector3.Distance(drift(band), drift(band + 1)) < Simulation._drag_force * 0.05f, "past " + band);
+    }
+
+    [Fact]
     public void BookingAPassengerPutsThemAboardWithTheTimer()
     {
         string log = Play(NewCareer + "click bidSkipButton\nwait 1\n" + Port + Dock + "wait 11\n" + ClickTourist);
