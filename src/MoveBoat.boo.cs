@@ -670,7 +670,8 @@ public class MoveBoat : UnityEngine.MonoBehaviour
 	{
 		UnityEngine.Transform cam = UnityEngine.Camera.main.transform;
 		float shakeInt = 20f;
-		while (shakeInt > 0f)
+		// The strength only nears zero, so the shake ends once it is below 0.1.
+		while (shakeInt > 0.1f)
 		{
 			// Shake strength decays by a fraction of 10 * deltaTime each frame. Each quaternion
 			// component gets a random offset up to magnitude * shakeInt, 0.004 * 20 = 0.08 at the

@@ -62,7 +62,8 @@ public class gj : MonoBehaviour
 		Transform cam = Camera.main.transform;
 		float shakeInt = 15f;
 		
-		while (shakeInt > 0)
+		// shakeInt only nears zero, so the shake ends once it is below 0.1.
+		while (shakeInt > 0.1f)
 		{
 			// shakeInt shrinks by 10 * deltaTime of itself each frame. The offset bound starts at
 			// magnitude * 15.

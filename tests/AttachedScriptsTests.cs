@@ -56,6 +56,11 @@ public class AttachedScriptsTests : IDisposable
         // 3 every 10 frames while the hull is in them.
         Assert.Equal(0, (Simulation._player_damage + 547) % 3);
         Assert.InRange(Simulation._player_damage + 547, 60, 150);
+        // Each scrape's shake of the camera dies down: none still runs once the hull is off them.
+        Simulation._boat.transform.position += new Vector3(0, 0, 100);
+        Host.Run(2f);
+        var running = (System.Collections.Generic.List<Coroutine>)typeof(Host).GetField("coroutines", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
+        Assert.DoesNotContain(running, c => c.owner is gj);
     }
 
     [Fact]
