@@ -66,6 +66,8 @@ public class pm : MonoBehaviour {
 
 		if (splash_snd == null) Debug.Log("Audio - SeaSplash not found");
 		
+		boatType = GetComponent<BoatValues>().boatType;
+
 		motor_snd = transform.Find("Audio - Motor").gameObject; 
 		if (motor_snd == null) {
 			Debug.Log("Audio - Motor not found");
@@ -73,8 +75,6 @@ public class pm : MonoBehaviour {
 		else if (boatType != 1) {
 			motor_snd.audio.Play();
 		}
-			
-		boatType = GetComponent<BoatValues>().boatType;
 
 		sinking = false;
 		collisionCount = 0;
@@ -205,6 +205,7 @@ public class pm : MonoBehaviour {
 			return;
 
 		if (keyboardX > 0) {
+			Simulation._skipper.animation["turn"].speed = 1;
 			Simulation._skipper.animation.Play("turn");
 		}
 		
