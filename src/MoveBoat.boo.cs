@@ -413,7 +413,7 @@ public class MoveBoat : UnityEngine.MonoBehaviour
 			}
 			else
 			{
-				wakeLeft.emissionRate = 3f * Simulation._current_speed;
+				wakeLeft.emissionRate = 3f * wake_energy;
 				wakeRight.emissionRate = wakeLeft.emissionRate;
 			}
 		}
