@@ -72,9 +72,13 @@ public class Radar : MonoBehaviour
             return;
 
         GUI.depth = 1;
-        // Covers the case where OnEnable ran before the boat existed.
+        // Covers the case where OnEnable ran before the boat existed: its work is done once there is one.
         if (centerObject == null)
-            centerObject = Simulation._boat.transform;
+        {
+            if (Simulation._boat == null)
+                return;
+            OnEnable();
+        }
 
         GUI.DrawTexture(new Rect(pos_x, pos_y, mapWidth, mapHeight), radarBG);
         DrawBlips();
