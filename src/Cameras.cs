@@ -65,6 +65,7 @@ public class Cameras : MonoBehaviour
 			SelectCamera(3);
 			cameraView = true;
 			cameraLabel = StartGame._orbit_camera;
+			StopAllCoroutines();
 			StartCoroutine(FadeOnGUIAlpha(2f, Fade.Out));
 		}
 		if (Input.GetButtonDown("Camera Action") && Simulation._cameraIndex < 4)
@@ -72,6 +73,7 @@ public class Cameras : MonoBehaviour
 			SelectCamera(2);
 			cameraView = true;
 			cameraLabel = StartGame._action_camera;
+			StopAllCoroutines();
 			StartCoroutine(FadeOnGUIAlpha(2f, Fade.Out));
 		}
 		if (Input.GetButtonDown("Camera On Board") && Simulation._cameraIndex < 4)
@@ -79,6 +81,7 @@ public class Cameras : MonoBehaviour
 			SelectCamera(1);
 			cameraView = true;
 			cameraLabel = StartGame._onboard_camera;
+			StopAllCoroutines();
 			StartCoroutine(FadeOnGUIAlpha(2f, Fade.Out));
 		}
 		if (Input.GetButtonDown("Camera First Person") && Simulation._cameraIndex < 4)
@@ -86,6 +89,7 @@ public class Cameras : MonoBehaviour
 			SelectCamera(0);
 			cameraView = true;
 			cameraLabel = StartGame._firstperson_camera;
+			StopAllCoroutines();
 			StartCoroutine(FadeOnGUIAlpha(2f, Fade.Out));
 		}
 	}
@@ -117,8 +121,7 @@ public class Cameras : MonoBehaviour
 			alpha = Mathf.Lerp(start, end, i) * 0.5f;
 			yield return null;
 		}
-		// A fade started earlier that ends here also hides a label whose newer fade is still
-		// running.
+		// A newer key press stops this fade first, so only the latest one hides the label.
 		cameraView = false;
 		yield break;
 	}
