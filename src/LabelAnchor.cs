@@ -19,6 +19,11 @@ public class LabelAnchor : MonoBehaviour
 
 	private float maxDragReduction;
 
+	// What the anchor took off, less than the reduction where the value was clamped at zero.
+	private float speedCut;
+
+	private float dragCut;
+
 	public Texture rollOverTexture;
 
 	public Texture normalTexture;
@@ -131,6 +136,8 @@ public class LabelAnchor : MonoBehaviour
 			}
 			StartCoroutine(createRope(_anchor.position));
 			// Lowering the anchor cuts 20% of the base drag and speed, never below zero.
+			dragCut = Mathf.Min(maxDragReduction, Simulation._drag_force);
+			speedCut = Mathf.Min(maxSpeedReduction, Simulation._max_speed);
 			Simulation._drag_force -= maxDragReduction;
 			if (!(Simulation._drag_force >= 0))
 			{
@@ -146,8 +153,8 @@ public class LabelAnchor : MonoBehaviour
 		}
 		else if (guiTexture.texture == rollOverTexture && _rope.active)
 		{
-			Simulation._drag_force += maxDragReduction;
-			Simulation._max_speed += maxSpeedReduction;
+			Simulation._drag_force += dragCut;
+			Simulation._max_speed += speedCut;
 			guiTexture.texture = normalTexture;
 			StartCoroutine(destroyRope());
 		}

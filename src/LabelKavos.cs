@@ -27,6 +27,11 @@ public class LabelKavos : MonoBehaviour
 
 	private float maxDragReduction;
 
+	// What this rope took off, less than the reduction where the value was clamped at zero.
+	private float speedCut;
+
+	private float dragCut;
+
 	public Texture rollOverTexture;
 
 	public Texture normalTexture;
@@ -145,6 +150,8 @@ public class LabelKavos : MonoBehaviour
 		if (_rope == null)
 		{
 			StartCoroutine(createRope());
+			dragCut = Mathf.Min(maxDragReduction, Simulation._drag_force);
+			speedCut = Mathf.Min(maxSpeedReduction, Simulation._max_speed);
 			Simulation._drag_force -= maxDragReduction;
 			// Drag and speed never go below zero, even after several reductions.
 			if (!(Simulation._drag_force >= 0))
@@ -161,8 +168,8 @@ public class LabelKavos : MonoBehaviour
 		else if (guiTexture.texture == rollOverTexture && _rope.active)
 		{
 			guiTexture.texture = normalTexture;
-			Simulation._drag_force += maxDragReduction;
-			Simulation._max_speed += maxSpeedReduction;
+			Simulation._drag_force += dragCut;
+			Simulation._max_speed += speedCut;
 			StartCoroutine(destroyRope());
 		}
 	}
