@@ -131,7 +131,9 @@ public class GameSceneTests : IDisposable
     {
         Continued(() => { PlayerPrefs.SetString("Player Boat", "SAILBOAT-1"); PlayerPrefs.SetInt("Boat Type", 1); }, "wait 3\n");
         Transform back = Simulation._boat.transform.Find("MainSail/BackSail");
-        // The wind to port, then back to starboard while the sails still swing over.
+        // The wind on the starboard side, then to port, then back while the sails still swing over.
+        Simulation._boat.transform.rotation = Quaternion.Euler(0, Weather._wind_angle - 270, 0);
+        Host.Run(3f);
         Simulation._boat.transform.rotation = Quaternion.Euler(0, Weather._wind_angle - 90, 0);
         Host.Run(0.7f);
         Simulation._boat.transform.rotation = Quaternion.Euler(0, Weather._wind_angle - 270, 0);
