@@ -127,6 +127,22 @@ public class GameSceneTests : IDisposable
     }
 
     [Fact]
+    public void ATackDuringTheSailsSwingEndsWithTheSailsOnTheNewSide()
+    {
+        Continued(() => { PlayerPrefs.SetString("Player Boat", "SAILBOAT-1"); PlayerPrefs.SetInt("Boat Type", 1); }, "wait 3\n");
+        Transform back = Simulation._boat.transform.Find("MainSail/BackSail");
+        // The wind on the starboard side, then to port, then back while the sails still swing over.
+        Simulation._boat.transform.rotation = Quaternion.Euler(0, Weather._wind_angle - 270, 0);
+        Host.Run(3f);
+        Simulation._boat.transform.rotation = Quaternion.Euler(0, Weather._wind_angle - 90, 0);
+        Host.Run(0.7f);
+        Simulation._boat.transform.rotation = Quaternion.Euler(0, Weather._wind_angle - 270, 0);
+        Host.Run(5f);
+        Assert.True(back.localScale.z < -1.8f);
+        Assert.True(Simulation._boat.transform.Find("FrontSail").localScale.z < -0.0138f);
+    }
+
+    [Fact]
     public void TheClockRunsPastMidnightAndAStormBringsRainAndWind()
     {
         Continued(() => { PlayerPrefs.SetInt("Hour", 23); PlayerPrefsX.SetIntArray("Weather speed", Enumerable.Repeat(35, 24).ToArray()); }, "");
@@ -202,7 +218,9 @@ public class GameSceneTests : IDisposable
     [Fact]
     public void TheCheckpointSavesAWholeBoatWhileSailing()
     {
-        string log = Play(NewCareer + "click bidSkipButton\nwait 302\n");
+        // Also when the top HUD, whose loop it is, was switched off and on again.
+        Action hud = () => Simulation.HUDTop_inst.enabled = !Simulation.HUDTop_inst.enabled;
+        string log = PlayerRun.Run(new PlayerRun.Steps(NewCareer + "click bidSkipButton\nwait 1", hud, "wait 1", hud, "wait 302"), NewPrefs());
         Assert.Single(log.Split('\n'), l => l.Contains("@@ Saving game..."));
         Assert.Equal("TOURISTBOAT", PlayerPrefs.GetString("Player Boat"));
         // A sunk boat (damage 0 or more) is not saved.
@@ -211,6 +229,21 @@ public class GameSceneTests : IDisposable
         Simulation.HUDTop_inst.StartCoroutine(Simulation.HUDTop_inst.checkpointCheck_Force());
         Host.Run(1f);
         Assert.False(PlayerPrefs.HasKey("Player Boat"));
+    }
+
+    [Fact]
+    public void TheHudsReadoutsRunAgainWhenItIsSwitchedBackOn()
+    {
+        Play(NewCareer + "click bidAcceptButton\nwait 3\n");
+        MonoBehaviour indicators = (MonoBehaviour)UnityEngine.Object.FindObjectOfType(typeof(HUD_indicators));
+        indicators.enabled = false;
+        Host.Run(1f);
+        indicators.enabled = true;
+        Host.SetAxis("Vertical", 1, 6f);
+        Host.Run(6f);
+        Vector2 at = Flat(Simulation._boat.transform.position);
+        Assert.True(Vector2.Distance(at, new Vector2(-696.18f, 1230f)) > 10);
+        Assert.InRange(Simulation._distanceToDestination - Vector2.Distance(Simulation._portsPosition[25], at), -3f, 3f);
     }
 
     [Fact]

@@ -80,12 +80,31 @@ public class PortTests
         Assert.Contains("(labels: Port25/anchor/Anchor-Label, Port25/kavos0/Kavos-Label", log);
 
         Play(NewCareer + "click bidSkipButton\nwait 1\n" + Port + Dock);
+        // Parked, the anchor is up: its rope is gone, the line on the bollard stays.
+        Assert.Single(GameObject.FindGameObjectsWithTag("ropeLink"));
+        Assert.True(GameObject.Find("Port25/anchor").GetComponent<LineRenderer>() == null);
         fee = 20 + 5 * Simulation._portsReputation[25];
         Assert.True(Simulation._mode_port);
         Assert.Equal(4000 - fee, Money());
         Assert.True(Drawn(StartGame.c_str12e + fee + StartGame.moneySymbol));
         Assert.True(Button("b_Undock") && Button("b_Cam"));
         Assert.Equal(4, Simulation._cameraIndex);
+    }
+
+    [Fact]
+    public void AnchoredTheDriftChangesLittleAsTheWindComesRoundPastEachBand()
+    {
+        Play(NewCareer + "click bidSkipButton\nwait 1\n" + Port + "enter Port25/DockingSensor\nwait 1\n");
+        Func<int, Vector3> drift = wind =>
+        {
+            float heading = Weather._wind_angle - wind;
+            Simulation._boat.transform.rotation = Quaternion.Euler(0, heading <= 0 ? heading + 360.5f : heading - 0.5f, 0);
+            Host.Run(1f);
+            Assert.Equal(wind, Weather._apparent_wind);
+            return Simulation._boat.constantForce.force;
+        };
+        foreach (int band in new[] { 100, 180, 280 })
+            Assert.True(Vector3.Distance(drift(band), drift(band + 1)) < Simulation._drag_force * 0.05f, "past " + band);
     }
 
     [Fact]
