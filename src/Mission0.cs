@@ -307,7 +307,7 @@ public class Mission0 : MonoBehaviour
 		// The cast starts at y 200, so this is the height of the surface it hit; a hit 195 below
 		// the start gives 5.
 		terrainLevelLimit = (float) 200 - hit.distance;
-		if (!RuntimeServices.EqualityOperator(hit, null) && hit.transform.name.IndexOf("Terrain") == -1)
+		if (hit.transform != null && hit.transform.name.IndexOf("Terrain") == -1)
 		{
 			test_collided = true;
 			yield break;

@@ -62,6 +62,16 @@ public class MissionTests
     }
 
     [Fact]
+    public void PhotoMission_NearTheLoadedZonesEdgeCountsTheItemsItPlaced()
+    {
+        // Facing the edge of the one zone loaded: casts past it hit nothing.
+        Action edge = () => { UnityEngine.Random.seed = 4; Simulation._boat.transform.position = new Vector3(-300, 0, 1552); };
+        string outp = Log(Play(NewCareer, Aboard(0), edge, "wait 3\nenter MissionArea1\nwait 20"));
+        Assert.DoesNotContain("Exception", outp);
+        Assert.Equal(Items().Length, Simulation._missionItems);
+    }
+
+    [Fact]
     public void TreasureOfferDeclined_TheSeaHudComesBack()
     {
         Log(Play(NewCareer, (Action)(() => Simulation._treasureTimes = 1), "wait 61\nclick bidSkipButton\nwait 3"));
