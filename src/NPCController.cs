@@ -52,20 +52,24 @@ public class NPCController : MonoBehaviour {
 
         for (int i = 0; i < 2; i++) {
             // Reshuffled for each escort so each one tries the spawn points in its own random
-            // order.
+            // order; the second escort passes over the point the first one took.
             RandFuncs.Shuffle(spawnPointsUsed);
 
             Vector3 tempNPCPos = NPCs[NPCsInstantiated[i]].transform.position;
 
             GameObject instantitatedNPC;
             //=======
-            if ((tempNPCPos - spawnPoints[spawnPointsUsed[0]].position).sqrMagnitude > maxAllowedDistance) {
+            if ((tempNPCPos - spawnPoints[spawnPointsUsed[0]].position).sqrMagnitude > maxAllowedDistance * maxAllowedDistance
+                && (i == 0 || spawnPoints[spawnPointsUsed[0]].position != NPCParents[0].transform.position)) {
                 NPCParents[i].transform.position = spawnPoints[spawnPointsUsed[0]].position;
-            } else if ((tempNPCPos - spawnPoints[spawnPointsUsed[1]].position).sqrMagnitude > maxAllowedDistance) {
+            } else if ((tempNPCPos - spawnPoints[spawnPointsUsed[1]].position).sqrMagnitude > maxAllowedDistance * maxAllowedDistance
+                && (i == 0 || spawnPoints[spawnPointsUsed[1]].position != NPCParents[0].transform.position)) {
                 NPCParents[i].transform.position = spawnPoints[spawnPointsUsed[1]].position;
-            } else if ((tempNPCPos - spawnPoints[spawnPointsUsed[2]].position).sqrMagnitude > maxAllowedDistance) {
+            } else if ((tempNPCPos - spawnPoints[spawnPointsUsed[2]].position).sqrMagnitude > maxAllowedDistance * maxAllowedDistance
+                && (i == 0 || spawnPoints[spawnPointsUsed[2]].position != NPCParents[0].transform.position)) {
                 NPCParents[i].transform.position = spawnPoints[spawnPointsUsed[2]].position;
-            } else if ((tempNPCPos - spawnPoints[spawnPointsUsed[3]].position).sqrMagnitude > maxAllowedDistance) {
+            } else if ((tempNPCPos - spawnPoints[spawnPointsUsed[3]].position).sqrMagnitude > maxAllowedDistance * maxAllowedDistance
+                && (i == 0 || spawnPoints[spawnPointsUsed[3]].position != NPCParents[0].transform.position)) {
                 NPCParents[i].transform.position = spawnPoints[spawnPointsUsed[3]].position;
             }
             //=======
@@ -111,6 +115,7 @@ public class NPCController : MonoBehaviour {
             npcsInstantiated[i].transform.parent = null;
             Destroy(npcsInstantiated[i]);
         }
+        npcsInstantiated.Clear();
 
 
         // This includes this object itself, so the controller ends inactive.

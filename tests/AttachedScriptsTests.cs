@@ -81,9 +81,12 @@ public class AttachedScriptsTests : IDisposable
     [Fact]
     public void TheEscortAreaSendsOutTwoBoatsAtItsSpawnPoints()
     {
-        string log = PlayerRun.Run(NewCareer + "enter NPCArea1\nwait 2\n");
+        // A seed whose two escorts drew the same point first.
+        string log = PlayerRun.Run(new PlayerRun.Steps(NewCareer, (Action)(() => UnityEngine.Random.seed = 3), "enter NPCArea1\nwait 2\n"));
         Assert.Matches(@"\(other boats: NPCArea1/NPCParent0/EscortBoat\d\(Clone\), NPCArea1/NPCParent1/EscortBoat\d\(Clone\)\)\n", log);
         Transform[] spawns = GameObject.Find("NPCArea1").GetComponent<NPCController>().spawnPoints;
-        Assert.All((BoyancyNPC[])UnityEngine.Object.FindObjectsOfType(typeof(BoyancyNPC)), b => Assert.Contains(spawns, s => s.position == b.transform.position));
+        BoyancyNPC[] boats = (BoyancyNPC[])UnityEngine.Object.FindObjectsOfType(typeof(BoyancyNPC));
+        Assert.All(boats, b => Assert.Contains(spawns, s => s.position == b.transform.position));
+        Assert.NotEqual(boats[0].transform.position, boats[1].transform.position);
     }
 }
