@@ -407,10 +407,13 @@ public class TimeOfDay : MonoBehaviour
 				yield return new WaitForSeconds(wait);
 				continue;
 			}
+			// Back from a dive (or the boat shop): -1 makes the weather band's setup below run again,
+			// as the dive silenced rain and wind and stopped the storm.
 			if (!sun.enabled)
 			{
 				sun.enabled = true;
 				underwaterlight.enabled = false;
+				_weather = -1;
 			}
 			// slider*2 reaches 1 at noon, and Lerp clamps it, so the afternoon keeps the full day
 			// colour.
@@ -579,8 +582,10 @@ public class TimeOfDay : MonoBehaviour
 					float num10 = num9;
 					color9.a = num10;
 					Color color10 = Cloud_dome.renderer.material.color = color9;
-					// Started by name so StopCoroutine("Storm") in dive mode can end it.
-					StartCoroutine("Storm", 0f);
+					// Started by name so StopCoroutine("Storm") in dive mode can end it; a setup run
+					// again stops the one already running first.
+					StopCoroutine("Storm");
+					StartCoroutine("Storm");
 				}
 			}
 			else if (_weather != 0)

@@ -280,6 +280,22 @@ public class GameSceneTests : IDisposable
         Assert.True(Ocean.renderReflection && Ocean.renderRefraction);
     }
 
+    [Fact]
+    public void AfterADiveInAStormItsRainWindAndLightningComeBack()
+    {
+        bool dived = false;
+        Continued(() => PlayerPrefsX.SetIntArray("Weather speed", Enumerable.Repeat(35, 24).ToArray()), "key 1\nwait 1\nclick bidAcceptButton\nwait 3\nenter TreasureSpot(Clone)\nwait 1\nclick b_Dive\nwait 3\n");
+        dived = Simulation._mode_dive;
+        Host.Click("b_Dive_On");
+        Host.Run(3f);
+        GameObject rain = Simulation._camera.transform.Find("Rain").gameObject, wind = GameObject.Find("Wind-Blowing");
+        Assert.True(dived && !Simulation._mode_dive && TimeOfDay._weather == 2);
+        Assert.True(rain.activeSelf && rain.audio.volume > 0 && wind.audio.isPlaying && wind.audio.volume > 0);
+        bool thunder = false;
+        for (int i = 0; i < 40 && !thunder; i++) { Host.Run(0.5f); thunder = GameObject.Find("One shot audio") != null; }
+        Assert.True(thunder);
+    }
+
     class Near : System.Collections.Generic.IEqualityComparer<Vector2>
     {
         readonly float d;
