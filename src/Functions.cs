@@ -129,7 +129,7 @@ public class Functions : MonoBehaviour {
 		Simulation._captainAdvices = PlayerPrefs.GetInt("Captain Advices");
 		Simulation._currentMessage = PlayerPrefs.GetString("Current Message");
 		Simulation._b_anchor = PlayerPrefs.GetInt("Anchor");
-		// TimeOfDay.Start appends the saved forecast to existing lists and draws a new one when
+		// TimeOfDay.Start loads the saved forecast into existing lists and draws a new one when
 		// they are null, so empty lists bring the saved 24 hours back.
 		bool savedWind = PlayerPrefsX.GetIntArray("Weather angle").Length > 0;
 		TimeOfDay._weatherForecastAngle = savedWind ? new List<int>() : null;

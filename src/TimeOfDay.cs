@@ -158,12 +158,14 @@ public class TimeOfDay : MonoBehaviour
 		_weather = 0;
 		StartCoroutine_Auto(SetPortDay());
 		// The forecast lists are static and outlive this component. When they already exist, the
-		// saved arrays are appended to them, and the speed array needs at least as many entries as
+		// saved arrays replace their entries, and the speed array needs at least as many entries as
 		// the angle array.
 		if (!RuntimeServices.EqualityOperator(_weatherForecastAngle, null))
 		{
 			intArray = PlayerPrefsX.GetIntArray("Weather angle");
 			intArray2 = PlayerPrefsX.GetIntArray("Weather speed");
+			_weatherForecastAngle.Clear();
+			_weatherForecastSpeed.Clear();
 			for (index = 0; index < Extensions.get_length(intArray); index++)
 			{
 				_weatherForecastAngle.Add(intArray[index]);

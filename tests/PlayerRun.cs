@@ -43,7 +43,7 @@ public static class PlayerRun
     }
 
     /// <summary>The game's statics that outlive a run in this process but that a new process of the player starts fresh
-    /// with, and that no scene sets before it reads them: TimeOfDay.Start appends the saved forecast to lists left by an
+    /// with, and that no scene sets before it reads them: TimeOfDay.Start loads the saved forecast into lists left by an
     /// earlier run (or test) instead of drawing a new one; the earnings of a booked trip.</summary>
     public static void FreshStatics()
     {
