@@ -11,6 +11,8 @@ public class Lightmapping : MonoBehaviour
 
 	private bool disabled;
 
+	private int slots;
+
 	public string old_terrain_name;
 
 	public string terrain_name;
@@ -23,6 +25,7 @@ public class Lightmapping : MonoBehaviour
 	{
 		old_terrain_name = string.Empty;
 		disabled = false;
+		slots = LightmapSettings.lightmaps.Length;
 		// The coroutine is started by name, with a 2.1 s pause between checks.
 		StartCoroutine("checkLightMaps", 2.1f);
 	}
@@ -59,7 +62,7 @@ public class Lightmapping : MonoBehaviour
 				}
 				string text = terrain_name = pos.gameObject.GetComponent<ZoneCheck>().levelName;
 				print("terrain_name=" + text);
-				// Textures are reloaded only when the nearest zone's name changes.
+				// Textures are reloaded only when the nearest zone's name changes, or after a day.
 				if (!(old_terrain_name == text))
 				{
 					old_terrain_name = text;
@@ -69,17 +72,18 @@ public class Lightmapping : MonoBehaviour
 			else
 			{
 				LightmapSettings.lightmaps = new LightmapData[0];
+				old_terrain_name = string.Empty;
 			}
 		}
 	}
 
 	public virtual void SetLightMaps(string pathString)
 	{
-		// One far/near pair is loaded per slot already present. For example, 3 slots load
-		// LightmapFar-0..2 and LightmapNear-0..2 from Resources under Lightmaps/<zone>.
-		LightmapData[] array = LightmapSettings.lightmaps;
-		LightmapData[] array2 = new LightmapData[array.Length];
-		for (int i = 0; i < array.Length; i = checked(i + 1))
+		// One far/near pair is loaded per slot the scene started with (the day empties the list).
+		// For example, 3 slots load LightmapFar-0..2 and LightmapNear-0..2 from Resources under
+		// Lightmaps/<zone>.
+		LightmapData[] array2 = new LightmapData[slots];
+		for (int i = 0; i < slots; i = checked(i + 1))
 		{
 			print("Lightmaps/" + pathString + "/LightmapFar-" + i);
 			print("Lightmaps/" + pathString + "/LightmapNear-" + i);

@@ -296,6 +296,16 @@ public class GameSceneTests : IDisposable
         Assert.True(thunder);
     }
 
+    [Fact]
+    public void EachNightTheZonesLightmapsLoadAndEachDayTheyGo()
+    {
+        // By day a neighbouring zone loads (the boat stays nearest the same zone).
+        int[] counts = new int[4];
+        Action at(int hour, int n) => () => { counts[n] = LightmapSettings.lightmaps.Length; TimeOfDay._TimeOfDay_Hour = hour; };
+        PlayerRun.Run(new PlayerRun.Steps(NewCareer, "wait 5", at(20, 0), "wait 5", at(10, 1), "wait 5\nenter Zone_5\nwait 5", at(20, 2), "wait 5", at(20, 3)));
+        Assert.Equal(new[] { 0, 2, 0, 2 }, counts);
+    }
+
     class Near : System.Collections.Generic.IEqualityComparer<Vector2>
     {
         readonly float d;
