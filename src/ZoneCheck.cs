@@ -185,8 +185,8 @@ using System.Collections;
             }
         }
         // SetNeighbors takes left, top, right, bottom in that order. Missing neighbours go in as
-        // null, and the call is skipped when none are found.
-        if(ZLeft!=null || ZRight!=null || ZT!=null || ZB!=null)
+        // null, and the call is skipped when none are found or this zone has no terrain.
+        if(m_Terrain!=null && (ZLeft!=null || ZRight!=null || ZT!=null || ZB!=null))
         m_Terrain.SetNeighbors(ZLeft,ZT,ZRight,ZB);
     }
     public string GetTerrainName(string suffix)
