@@ -13,8 +13,8 @@ public class rotater : MonoBehaviour {
     {
         // Speeds are degrees per second about world axes through the object's own position, so it
         // spins in place.
-        transform.RotateAround(transform.position, Vector3.right, ySpeed * Time.deltaTime);
-        transform.RotateAround(transform.position, Vector3.up, xSpeed * Time.deltaTime);
+        transform.RotateAround(transform.position, Vector3.right, xSpeed * Time.deltaTime);
+        transform.RotateAround(transform.position, Vector3.up, ySpeed * Time.deltaTime);
         transform.RotateAround(transform.position, Vector3.forward, zSpeed * Time.deltaTime);
 	}
 }
