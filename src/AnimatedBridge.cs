@@ -24,6 +24,7 @@ public class AnimatedBridge : MonoBehaviour
 		else if (hit.transform.tag != "Boat")
 			return;
 		
+		StopAllCoroutines();
 		StartCoroutine(BridgeClose());
 	}
 	
@@ -34,14 +35,16 @@ public class AnimatedBridge : MonoBehaviour
 		else if (hit.transform.tag != "Boat")
 			return;
 	
+		StopAllCoroutines();
 		StartCoroutine(BridgeOpen());
 	}
 	
 	public virtual IEnumerator BridgeOpen ()
 	{
-		float step = 0;
+		// From the angle it stands at, so an open or close cut short goes on from there.
+		float step = Mathf.DeltaAngle(0, bridgeLeft.rotation.eulerAngles.x);
 		// The X angle moves by rotationDamping per frame, not scaled by time. At 0.3 it takes 267
-		// frames to pass -80, ending at -80.1.
+		// frames from closed to pass -80, ending at -80.1.
 		while(step > -80F) {			
 			yield return null;
 			step -= rotationDamping;
@@ -53,7 +56,7 @@ public class AnimatedBridge : MonoBehaviour
 	
 	public virtual IEnumerator BridgeClose ()
 	{
-		float step = -80F;
+		float step = Mathf.DeltaAngle(0, bridgeLeft.rotation.eulerAngles.x);
 		while(step < 0) {
 			yield return null;
 			step += rotationDamping;
