@@ -36,7 +36,7 @@ public class NPCPath : MonoBehaviour
 			// colliderRadius from this object.
 			if (!Simulation._mode_rescue && !Simulation._mode_storm && !Simulation._mode_dive && !Simulation._mode_preview && !Simulation._mode_photo && !Simulation._mode_pirate && (float)Vector3.Distance(Simulation._boat.transform.position, transform.position) >= (float)colliderRadius)
 			{
-				int num = UnityEngine.Random.Range(0, UnityScript.Lang.Extensions.get_length(Simulation._npcPrefabs) - 1);
+				int num = UnityEngine.Random.Range(0, UnityScript.Lang.Extensions.get_length(Simulation._npcPrefabs));
 				boatPrefab = Instantiate(Resources.Load("NPCBoats/" + Simulation._npcPrefabs[num]), transform.position, transform.rotation) as GameObject;
 				setNPCBoat(boatPrefab, num % 9);
 				StartCoroutine("moveNPCBoat", (float)0);
