@@ -137,7 +137,7 @@ public class Swim : MonoBehaviour {
 		{	
 		// Moves a fraction of the gap each step, e.g. 2 * 0.02 = 4%, so the approach slows near
 		// -3.
-		var t= Mathf.Lerp( transform.position.y, -3, Time.smoothDeltaTime * smoothTime);
+		var t= Mathf.Lerp( transform.position.y, -3, Time.deltaTime * smoothTime);
 		var v = transform.position;
 		v.y = t;
 		transform.position = v;
