@@ -110,6 +110,9 @@ public class SafeZone : MonoBehaviour
             source.clip = break2sound;
         yield return new WaitForSeconds(0.5f);
 
+        // Again after the delay: one started within it may be playing by now.
+        if (source.isPlaying)
+            yield break;
         source.Play();
     }
 
