@@ -313,6 +313,32 @@ public class GameSceneTests : IDisposable
         Assert.True(Ocean.renderReflection && Ocean.renderRefraction);
     }
 
+    [Fact]
+    public void AfterADiveInAStormItsRainWindAndLightningComeBack()
+    {
+        bool dived = false;
+        Continued(() => PlayerPrefsX.SetIntArray("Weather speed", Enumerable.Repeat(35, 24).ToArray()), "key 1\nwait 1\nclick bidAcceptButton\nwait 3\nenter TreasureSpot(Clone)\nwait 1\nclick b_Dive\nwait 3\n");
+        dived = Simulation._mode_dive;
+        Host.Click("b_Dive_On");
+        Host.Run(3f);
+        GameObject rain = Simulation._camera.transform.Find("Rain").gameObject, wind = GameObject.Find("Wind-Blowing");
+        Assert.True(dived && !Simulation._mode_dive && TimeOfDay._weather == 2);
+        Assert.True(rain.activeSelf && rain.audio.volume > 0 && wind.audio.isPlaying && wind.audio.volume > 0);
+        bool thunder = false;
+        for (int i = 0; i < 40 && !thunder; i++) { Host.Run(0.5f); thunder = GameObject.Find("One shot audio") != null; }
+        Assert.True(thunder);
+    }
+
+    [Fact]
+    public void EachNightTheZonesLightmapsLoadAndEachDayTheyGo()
+    {
+        // By day a neighbouring zone loads (the boat stays nearest the same zone).
+        int[] counts = new int[4];
+        Action at(int hour, int n) => () => { counts[n] = LightmapSettings.lightmaps.Length; TimeOfDay._TimeOfDay_Hour = hour; };
+        PlayerRun.Run(new PlayerRun.Steps(NewCareer, "wait 5", at(20, 0), "wait 5", at(10, 1), "wait 5\nenter Zone_5\nwait 5", at(20, 2), "wait 5", at(20, 3)));
+        Assert.Equal(new[] { 0, 2, 0, 2 }, counts);
+    }
+
     class Near : System.Collections.Generic.IEqualityComparer<Vector2>
     {
         readonly float d;
