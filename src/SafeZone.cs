@@ -63,7 +63,8 @@ public class SafeZone : MonoBehaviour
         Transform cam = Camera.main.transform;
         float shakeInt = 12.0f;
 
-        while (shakeInt > 0)
+        // The intensity only nears zero, so the shake ends once it is below 0.1.
+        while (shakeInt > 0.1f)
         {
             // Intensity shrinks by a factor of 1 - 10 * deltaTime each frame, about 0.83 per frame
             // at 60 fps.
