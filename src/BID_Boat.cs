@@ -121,7 +121,8 @@ public class BID_Boat : MonoBehaviour{
 		
 		if (!owned){
 			
-			if (GUI.Button(new Rect(620,1040, 82, 82), "", "bidAcceptButton")){
+			// Not while the shown boat loads, nor again while a purchase runs (its stamp is showing).
+			if (GUI.Button(new Rect(620,1040, 82, 82), "", "bidAcceptButton") && !m_IsLoading && !bought){
 				AudioSource.PlayClipAtPoint(click, Vector3.zero);
 				StartCoroutine(buy_Boat(boatNameStr, boatDescrStr));
 			}
@@ -140,7 +141,7 @@ public class BID_Boat : MonoBehaviour{
 	}
 	
 	public IEnumerator LoadBoat (string url, string boat_Descr) {
-		// The arrow buttons stay blocked until this flag is cleared after a successful load.
+		// The arrow and buy buttons stay blocked until this flag is cleared after a successful load.
 		m_IsLoading = true;
 		string fullUrl = Simulation.Functions_inst.GetBaseUrl() + url + ".assetbundle";
 		WWW cachedDownload = new WWW(fullUrl);

@@ -177,10 +177,12 @@ public class PortTests
         Assert.Equal("0/1", Simulation._player_journeys_completed);
     }
 
+    static readonly string BoatMenu = "wait 11\nbutton Show Menu\nwait 2\nclick " + StartGame.str_TabBoatBuy + "\nwait 2\n";
+
     [Fact]
     public void BuyingABoatInPortWithAndWithoutTheMoney()
     {
-        string menu = "wait 11\nbutton Show Menu\nwait 2\nclick " + StartGame.str_TabBoatBuy + "\nwait 2\n";
+        string menu = BoatMenu;
         Play(NewCareer + "click bidSkipButton\nwait 1\n" + Port + Dock + menu + "click arrowRight\nwait 2\nclick bidAcceptButton\nwait 1\n");
         int money = Money();
         Assert.True(Drawn(StartGame.str_NotEnoughMoney));
@@ -198,6 +200,15 @@ public class PortTests
         Assert.Equal(30000 - Simulation.Functions_inst.calculatePortFee(25) - 10000, Money());
         Assert.Contains(Simulation._boatDescr[1], Simulation._boatOwned1);
         Assert.False(Simulation._mode_buyBoat);
+    }
+
+    [Fact]
+    public void PressingBuyAgainDuringTheStampBuysTheBoatOnce()
+    {
+        Rich(Port + Dock + "click bidOK\nwait 3\n" + BoatMenu + "click bidAcceptButton\nwait 1\nclick bidAcceptButton\nwait 6\n");
+        Assert.Equal("POWERBOAT-1", Simulation._player_boat);
+        Assert.Equal(30000 - Simulation.Functions_inst.calculatePortFee(25) - 10000, Money());
+        Assert.Equal(2, Simulation._boatOwned1.Count);
     }
 
     [Fact]
