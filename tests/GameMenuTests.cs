@@ -208,6 +208,16 @@ public class GameMenuTests
     }
 
     [Fact]
+    public void Expenses_ASecondBuyDuringTheStampSpendsTheMoneyLeft()
+    {
+        string buy = "click " + StartGame.str_buyNow.Replace("\n", " / ") + "\nwait 0.5\n";
+        Continue(() => { Simulation._player_money = "300"; Simulation._divingGear = 600; Simulation._liferings = 10; Simulation._cameraFilm = 12; },
+            Menu + "click 花费\nwait 1\n" + buy + buy + "wait 3\n");
+        // 5 liferings for 200, then the 100 left buys 3 films of 6
+        Assert.Equal((15, 15, "0"), (Simulation._liferings, Simulation._cameraFilm, Simulation._player_money));
+    }
+
+    [Fact]
     public void MenuKey_ShutsTheOpenPanel_MapOrSkippers()
     {
         string o = Play("key 3\nwait 1\n" + Menu + "click btnFocus\nwait 0.5\n" + Menu + Menu
