@@ -1295,8 +1295,9 @@ public class BID_Other : MonoBehaviour {
 		// Ten slots, one per ranked row in the stats window.
 		percentOwned=new int[10];
 		
-		// The total counts the captains' property entries plus the player's owned count.
-		int total = Simulation._portsCaptainsProperties.Count+int.Parse(Simulation._ownedProperties);
+		// The total counts the captains' property entries plus the player's owned count, at least 1:
+		// while nobody owns any, every share is 0.
+		int total = Mathf.Max(1, Simulation._portsCaptainsProperties.Count+int.Parse(Simulation._ownedProperties));
 		
 		percentOwned[0] = getPercent(0, total);
 		percentOwned[1] = getPercent(1, total);
@@ -1321,8 +1322,7 @@ public class BID_Other : MonoBehaviour {
 		// Ids above 8 are the player's ("9" or "10"). Captain ids 0 to 8 index _captainsProps.
 		if (skipId>8) {
 			// Integer division truncates before CeilToInt sees the value, so 3 properties out of 7
-			// gives 300/7 = 42, not 43. A total of 0 makes the division throw
-			// DivideByZeroException.
+			// gives 300/7 = 42, not 43.
 			percent = Mathf.CeilToInt(int.Parse(Simulation._ownedProperties)*100/total);
 		} else {
 			percent = Mathf.CeilToInt(Simulation._captainsProps[skipId]*100/total);

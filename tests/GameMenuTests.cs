@@ -218,6 +218,16 @@ public class GameMenuTests
     }
 
     [Fact]
+    public void Skippers_ShareWhenNobodyOwnsAProperty()
+    {
+        string o = Continue(() => { Simulation._portsCaptainsProperties.Clear(); Array.Clear(Simulation._captainsProps, 0, 9); },
+            Menu + "click 不地产拥有者\nwait 1\n");
+        Assert.DoesNotContain("Exception", o);
+        Assert.Equal(new int[10], Simulation.BIDOther_inst.percentOwned);
+        Assert.Contains("[label] 0%", After(o, "click 不地产拥有者"));
+    }
+
+    [Fact]
     public void MenuKey_ShutsTheOpenPanel_MapOrSkippers()
     {
         string o = Play("key 3\nwait 1\n" + Menu + "click btnFocus\nwait 0.5\n" + Menu + Menu
