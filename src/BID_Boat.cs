@@ -311,6 +311,8 @@ public class BID_Boat : MonoBehaviour{
 		
 		if ((Simulation._currentBoatBundle != null) && Simulation._currentBoatBundle.Contains(Simulation._boatName[Simulation._boat_idx])){
 			Simulation._boat_idx++;
+			// The skip can pass the last boat; it wraps as in nextBoat.
+			if (Simulation._boat_idx == Simulation._boatType.Count) Simulation._boat_idx = 1;
 		}
 	}
 	
@@ -329,6 +331,8 @@ public class BID_Boat : MonoBehaviour{
 		
 		if ((Simulation._currentBoatBundle != null) && Simulation._currentBoatBundle.Contains(Simulation._boatName[Simulation._boat_idx])){
 			Simulation._boat_idx++;
+			// The skip can pass the last boat; it wraps as in nextBoat.
+			if (Simulation._boat_idx == Simulation._boatType.Count) Simulation._boat_idx = 1;
 		}
 	}
 	
