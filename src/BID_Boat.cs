@@ -93,23 +93,23 @@ public class BID_Boat : MonoBehaviour{
 		GUI.DrawTexture (new Rect(810,875, 102, 18), grades[Boat_Luxury]);
 		GUI.DrawTexture (new Rect(810,905, 102, 18), grades[Boat_Cost]);
 		
-		//arrows
-		if (GUI.Button(new Rect(445, 100, 75,75), "", "arrowLeft") && !m_IsLoading){
+		//arrows (not while a purchase runs: it reads the shown boat's fields)
+		if (GUI.Button(new Rect(445, 100, 75,75), "", "arrowLeft") && !m_IsLoading && !bought){
 			AudioSource.PlayClipAtPoint(click, Vector3.zero);
 			previousType();
 		}
 		
-		if (GUI.Button(new Rect(1080, 100, 75, 75), "", "arrowRight") && !m_IsLoading){
+		if (GUI.Button(new Rect(1080, 100, 75, 75), "", "arrowRight") && !m_IsLoading && !bought){
 			AudioSource.PlayClipAtPoint(click, Vector3.zero);
 			nextType();
 		}
 
-		if (GUI.Button(new Rect(155, 500, 104, 104), "", "arrowLeft") && !m_IsLoading){
+		if (GUI.Button(new Rect(155, 500, 104, 104), "", "arrowLeft") && !m_IsLoading && !bought){
 			AudioSource.PlayClipAtPoint(click, Vector3.zero);
 			previousBoat();
 		}
 		
-		if (GUI.Button(new Rect(1320, 500, 104, 104), "", "arrowRight") && !m_IsLoading){
+		if (GUI.Button(new Rect(1320, 500, 104, 104), "", "arrowRight") && !m_IsLoading && !bought){
 			AudioSource.PlayClipAtPoint(click, Vector3.zero);
 			nextBoat();
 		}
