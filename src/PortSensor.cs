@@ -297,15 +297,15 @@ public class PortSensor : MonoBehaviour
 			
 			//play random animation based on assigned spot
 			if(spawn_name == "spawn1") {
-				animName = Simulation._spotsAnimation1[UnityEngine.Random.Range(0,Simulation._spotsAnimation1.Length-1)];
+				animName = Simulation._spotsAnimation1[UnityEngine.Random.Range(0,Simulation._spotsAnimation1.Length)];
 			} else if(spawn_name == "spawn2") {
-				animName = Simulation._spotsAnimation2[UnityEngine.Random.Range(0,Simulation._spotsAnimation2.Length-1)];
+				animName = Simulation._spotsAnimation2[UnityEngine.Random.Range(0,Simulation._spotsAnimation2.Length)];
 			} else if(spawn_name == "spawn3") {
-				animName = Simulation._spotsAnimation3[UnityEngine.Random.Range(0,Simulation._spotsAnimation3.Length-1)];
+				animName = Simulation._spotsAnimation3[UnityEngine.Random.Range(0,Simulation._spotsAnimation3.Length)];
 			} else if(spawn_name == "spawn5") {
-				animName = Simulation._spotsAnimation5[UnityEngine.Random.Range(0,Simulation._spotsAnimation5.Length-1)];
+				animName = Simulation._spotsAnimation5[UnityEngine.Random.Range(0,Simulation._spotsAnimation5.Length)];
 			} else if(spawn_name == "spawn4") {
-				animName = Simulation._spotsAnimation4[UnityEngine.Random.Range(0,Simulation._spotsAnimation4.Length-1)];
+				animName = Simulation._spotsAnimation4[UnityEngine.Random.Range(0,Simulation._spotsAnimation4.Length)];
 				// Parented to the moving spot. removeTourists still destroys it through the list.
 				touristPrefab.transform.parent = spotsPrefabs[numSpots[i]].transform; //attach to object on the map for movement
 				(touristPrefab.GetComponent(typeof(HumanPath)) as HumanPath).enabled = true; //activate walking script
@@ -333,12 +333,14 @@ public class PortSensor : MonoBehaviour
 	
 	//remove boats from scene on exit port - do not use Network.destroy since wont work with numbered NPC decendants
 	public IEnumerator removeBoats() {
-		for(int i=0; i<boatsInstantiated.Count; i++) {
+		// The list of this visit: entering again before the end gives the field a new one.
+		List<GameObject> boats = boatsInstantiated;
+		for(int i=0; i<boats.Count; i++) {
 			// Entries are nulled after destruction, so a repeated call skips them. Objects
 			// destroyed elsewhere also compare equal to null.
-			if(boatsInstantiated[i]==null) continue;
-			Destroy(boatsInstantiated[i]);
-			boatsInstantiated[i]=null;
+			if(boats[i]==null) continue;
+			Destroy(boats[i]);
+			boats[i]=null;
 			// One destroy per frame.
 			yield return null;
 		}
@@ -346,10 +348,11 @@ public class PortSensor : MonoBehaviour
 	
 		//remove tourists from scene on exit port - do not use Network.destroy since wont work with numbered NPC decendants
 	public IEnumerator removeTourists() {
-		for(int i=0; i<touristsInstantiated.Count; i++) {
-			if(touristsInstantiated[i]==null) continue;
-			Destroy(touristsInstantiated[i]);
-			touristsInstantiated[i]=null;
+		List<GameObject> tourists = touristsInstantiated;
+		for(int i=0; i<tourists.Count; i++) {
+			if(tourists[i]==null) continue;
+			Destroy(tourists[i]);
+			tourists[i]=null;
 			yield return null;
 		}
 	}

@@ -279,19 +279,19 @@ public class PortSensorTest : MonoBehaviour {
             //spot info for which animation to initialize
             string spawn_name = spotsPrefabs[numSpots[i]].gameObject.name;
             if (spawn_name == "spawn1") {
-                animName = Simulation._spotsAnimation1[UnityEngine.Random.Range(0, Simulation._spotsAnimation1.Length - 1)];
+                animName = Simulation._spotsAnimation1[UnityEngine.Random.Range(0, Simulation._spotsAnimation1.Length)];
             }
             else if (spawn_name == "spawn2") {
-                animName = Simulation._spotsAnimation2[UnityEngine.Random.Range(0, Simulation._spotsAnimation2.Length - 1)];
+                animName = Simulation._spotsAnimation2[UnityEngine.Random.Range(0, Simulation._spotsAnimation2.Length)];
             }
             else if (spawn_name == "spawn3") {
-                animName = Simulation._spotsAnimation3[UnityEngine.Random.Range(0, Simulation._spotsAnimation3.Length - 1)];
+                animName = Simulation._spotsAnimation3[UnityEngine.Random.Range(0, Simulation._spotsAnimation3.Length)];
             }
 			else if (spawn_name == "spawn5") {
-                animName = Simulation._spotsAnimation5[UnityEngine.Random.Range(0, Simulation._spotsAnimation5.Length - 1)];
+                animName = Simulation._spotsAnimation5[UnityEngine.Random.Range(0, Simulation._spotsAnimation5.Length)];
             }
             else if (spawn_name == "spawn4") {
-                animName = Simulation._spotsAnimation4[UnityEngine.Random.Range(0, Simulation._spotsAnimation4.Length - 1)];
+                animName = Simulation._spotsAnimation4[UnityEngine.Random.Range(0, Simulation._spotsAnimation4.Length)];
 
                 //enable path following script
                 touristPrefab.transform.parent = spotsPrefabs[numSpots[i]];
@@ -325,17 +325,22 @@ public class PortSensorTest : MonoBehaviour {
 	//Cleanup functions for the boats and tourists
     public virtual IEnumerator removeBoats() {
         // Objects are destroyed one per frame to spread the cost. Entries already destroyed
-        // compare equal to null and are skipped.
-        for (int i = 0; i < boatsInstantiated.Count; ++i) {
-            if (boatsInstantiated[i] == null) continue;
-            Destroy(boatsInstantiated[i]);
+        // compare equal to null and are skipped. The field gets a new list at once, so the boats
+        // of an entry during the removal are not in it.
+        List<GameObject> boats = boatsInstantiated;
+        boatsInstantiated = new List<GameObject>();
+        for (int i = 0; i < boats.Count; ++i) {
+            if (boats[i] == null) continue;
+            Destroy(boats[i]);
             yield return null;
         }
     }
     public virtual IEnumerator removeTourists() {
-        for (int i = 0; i < touristsInstantiated.Count; ++i) {
-            if (touristsInstantiated[i] == null) continue;
-            Destroy(touristsInstantiated[i]);
+        List<GameObject> tourists = touristsInstantiated;
+        touristsInstantiated = new List<GameObject>();
+        for (int i = 0; i < tourists.Count; ++i) {
+            if (tourists[i] == null) continue;
+            Destroy(tourists[i]);
             yield return null;
         }
     }
