@@ -434,7 +434,7 @@ public class BID_Passenger : MonoBehaviour
 		// Removes the suffix Unity adds to instantiated objects, so the stored name matches the
 		// prefab name.
 		Simulation._touristPrefab = Simulation._touristPrefab.Replace("(Clone)", string.Empty);
-		Simulation._touristPrefab.TrimEnd();
+		Simulation._touristPrefab = Simulation._touristPrefab.TrimEnd();
 		// The integer Random.Range excludes its upper bound, so the index is always valid. At
 		// least one spawn point must exist.
 		Simulation._touristSpawnId = Random.Range(0, Simulation._touristSpawns.Count);

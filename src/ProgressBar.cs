@@ -43,7 +43,7 @@ public class ProgressBar : MonoBehaviour {
 //==========================================================
 	public virtual IEnumerator LoadLevelWithProgressFake (string levelToLoad) {
 		AsyncOperation async = Application.LoadLevelAsync (levelToLoad);
-		while (progressMeter <= 100) {
+		while (progressMeter < 100) {
 			// The meter rises 26 points per second, so it takes about 3.8 s to reach 100.
 			progressMeter += Time.deltaTime*26;
 			progressMeter = Mathf.Clamp (progressMeter, 0.0f, 100);

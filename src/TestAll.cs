@@ -414,7 +414,7 @@ public class TestAll : MonoBehaviour {
 		// Instantiate below then throws.
 		Transform touristPrefab = Simulation._selectedPassenger.transform.parent.Find("Tourist");
 		
-        Simulation._touristSpawnId = Random.Range(0, Simulation._touristSpawns.Count - 1);
+        Simulation._touristSpawnId = Random.Range(0, Simulation._touristSpawns.Count);
 		
         string animId = Simulation._touristSpawns[Simulation._touristSpawnId].GetComponent<TouristAnimation>().animId;
 		
