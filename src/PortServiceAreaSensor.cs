@@ -21,10 +21,9 @@ public class PortServiceAreaSensor : MonoBehaviour {
 		if (hit.transform == null) return;
 		if(hit.transform.tag == "Boat"){
 			if(LightsOn) {
-				// Leaving turns the lights off but leaves the glass materials as they were last
-				// set.
-				PortLights.SetActiveRecursively(false);
-				LightsOn=false;
+				// Leaving turns the lights off and the glass back to day, so a return by day,
+				// which switches nothing while LightsOn is false, finds them right.
+				SetPortDay();
 			}
 		}
 	}
