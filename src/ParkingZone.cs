@@ -246,10 +246,12 @@ public class ParkingZone : MonoBehaviour  {
 		
 		if(_dockingRatio < 0){ _dockingRatio = 0; }
 		
-		statisticsMsg = StartGame.c_str10a + _dockingRatio + String.Format(StartGame.c_str10b, elapsedReview);
+		// Docking again at the same port skipped getDockingStatistics, so, as in unsuccessfullDocking,
+		// there is no ratio or time of this docking to show.
+		statisticsMsg = String.Empty;
 		
 		if(samePort != Simulation._selectedDock.name) {
-			statisticsMsg += deviation_str + deviation + "%";
+			statisticsMsg = StartGame.c_str10a + _dockingRatio + String.Format(StartGame.c_str10b, elapsedReview) + deviation_str + deviation + "%";
 		}
 		
 		earningsBreakdown();
