@@ -121,13 +121,14 @@ public class BID_Boat : MonoBehaviour{
 		
 		if (!owned){
 			
-			// Not while the shown boat loads, nor again while a purchase runs (its stamp is showing).
+			// Not while the shown boat loads, nor again while a purchase runs (its stamp is showing);
+			// nor is the purchase skipped then.
 			if (GUI.Button(new Rect(620,1040, 82, 82), "", "bidAcceptButton") && !m_IsLoading && !bought){
 				AudioSource.PlayClipAtPoint(click, Vector3.zero);
 				StartCoroutine(buy_Boat(boatNameStr, boatDescrStr));
 			}
 
-			if (GUI.Button(new Rect(880,1040, 82, 82), "", "bidSkipButton")){
+			if (GUI.Button(new Rect(880,1040, 82, 82), "", "bidSkipButton") && !bought){
 				AudioSource.PlayClipAtPoint(click, Vector3.zero);
 				Simulation._wakeObject.SetActiveRecursively(false);
 				closeHUD();

@@ -203,10 +203,10 @@ public class PortTests
     }
 
     [Fact]
-    public void PressingBuyOrAnArrowDuringTheStampBuysTheBoatOnce()
+    public void PressingBuyAnArrowOrSkipDuringTheStampBuysTheBoatOnce()
     {
-        // buy, buy again, then the next boat's arrow, all while the stamp fades
-        Rich(Port + Dock + "click bidOK\nwait 3\n" + BoatMenu + "click bidAcceptButton\nwait 0.5\nclick bidAcceptButton\nwait 0.5\nclick arrowRight#2\nwait 6\n");
+        // buy, buy again, the next boat's arrow, then skip, all while the stamp fades
+        Rich(Port + Dock + "click bidOK\nwait 3\n" + BoatMenu + "click bidAcceptButton\nwait 0.5\nclick bidAcceptButton\nwait 0.5\nclick arrowRight#2\nwait 0.5\nclick bidSkipButton\nwait 6\n");
         Assert.Equal("POWERBOAT-1", Simulation._player_boat);
         Assert.Equal(30000 - Simulation.Functions_inst.calculatePortFee(25) - 10000, Money());
         Assert.Equal(new[] { 5000, 10000 }, Simulation._boatOwned2);
