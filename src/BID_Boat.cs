@@ -93,23 +93,23 @@ public class BID_Boat : MonoBehaviour{
 		GUI.DrawTexture (new Rect(810,875, 102, 18), grades[Boat_Luxury]);
 		GUI.DrawTexture (new Rect(810,905, 102, 18), grades[Boat_Cost]);
 		
-		//arrows
-		if (GUI.Button(new Rect(445, 100, 75,75), "", "arrowLeft") && !m_IsLoading){
+		//arrows (not while a purchase runs: it reads the shown boat's fields)
+		if (GUI.Button(new Rect(445, 100, 75,75), "", "arrowLeft") && !m_IsLoading && !bought){
 			AudioSource.PlayClipAtPoint(click, Vector3.zero);
 			previousType();
 		}
 		
-		if (GUI.Button(new Rect(1080, 100, 75, 75), "", "arrowRight") && !m_IsLoading){
+		if (GUI.Button(new Rect(1080, 100, 75, 75), "", "arrowRight") && !m_IsLoading && !bought){
 			AudioSource.PlayClipAtPoint(click, Vector3.zero);
 			nextType();
 		}
 
-		if (GUI.Button(new Rect(155, 500, 104, 104), "", "arrowLeft") && !m_IsLoading){
+		if (GUI.Button(new Rect(155, 500, 104, 104), "", "arrowLeft") && !m_IsLoading && !bought){
 			AudioSource.PlayClipAtPoint(click, Vector3.zero);
 			previousBoat();
 		}
 		
-		if (GUI.Button(new Rect(1320, 500, 104, 104), "", "arrowRight") && !m_IsLoading){
+		if (GUI.Button(new Rect(1320, 500, 104, 104), "", "arrowRight") && !m_IsLoading && !bought){
 			AudioSource.PlayClipAtPoint(click, Vector3.zero);
 			nextBoat();
 		}
@@ -121,12 +121,14 @@ public class BID_Boat : MonoBehaviour{
 		
 		if (!owned){
 			
-			if (GUI.Button(new Rect(620,1040, 82, 82), "", "bidAcceptButton")){
+			// Not while the shown boat loads, nor again while a purchase runs (its stamp is showing);
+			// nor is the purchase skipped then.
+			if (GUI.Button(new Rect(620,1040, 82, 82), "", "bidAcceptButton") && !m_IsLoading && !bought){
 				AudioSource.PlayClipAtPoint(click, Vector3.zero);
 				StartCoroutine(buy_Boat(boatNameStr, boatDescrStr));
 			}
 
-			if (GUI.Button(new Rect(880,1040, 82, 82), "", "bidSkipButton")){
+			if (GUI.Button(new Rect(880,1040, 82, 82), "", "bidSkipButton") && !bought){
 				AudioSource.PlayClipAtPoint(click, Vector3.zero);
 				Simulation._wakeObject.SetActiveRecursively(false);
 				closeHUD();
@@ -140,7 +142,7 @@ public class BID_Boat : MonoBehaviour{
 	}
 	
 	public IEnumerator LoadBoat (string url, string boat_Descr) {
-		// The arrow buttons stay blocked until this flag is cleared after a successful load.
+		// The arrow and buy buttons stay blocked until this flag is cleared after a successful load.
 		m_IsLoading = true;
 		string fullUrl = Simulation.Functions_inst.GetBaseUrl() + url + ".assetbundle";
 		WWW cachedDownload = new WWW(fullUrl);
@@ -310,6 +312,8 @@ public class BID_Boat : MonoBehaviour{
 		
 		if ((Simulation._currentBoatBundle != null) && Simulation._currentBoatBundle.Contains(Simulation._boatName[Simulation._boat_idx])){
 			Simulation._boat_idx++;
+			// The skip can pass the last boat; it wraps as in nextBoat.
+			if (Simulation._boat_idx == Simulation._boatType.Count) Simulation._boat_idx = 1;
 		}
 	}
 	
@@ -328,6 +332,8 @@ public class BID_Boat : MonoBehaviour{
 		
 		if ((Simulation._currentBoatBundle != null) && Simulation._currentBoatBundle.Contains(Simulation._boatName[Simulation._boat_idx])){
 			Simulation._boat_idx++;
+			// The skip can pass the last boat; it wraps as in nextBoat.
+			if (Simulation._boat_idx == Simulation._boatType.Count) Simulation._boat_idx = 1;
 		}
 	}
 	
