@@ -158,14 +158,17 @@ public class TimeOfDay : MonoBehaviour
 		_weather = 0;
 		StartCoroutine_Auto(SetPortDay());
 		// The forecast lists are static and outlive this component. When they already exist, the
-		// saved arrays replace their entries, and the speed array needs at least as many entries as
-		// the angle array.
+		// saved arrays, where there are any, replace their entries, and the speed array needs at least
+		// as many entries as the angle array.
 		if (!RuntimeServices.EqualityOperator(_weatherForecastAngle, null))
 		{
 			intArray = PlayerPrefsX.GetIntArray("Weather angle");
 			intArray2 = PlayerPrefsX.GetIntArray("Weather speed");
-			_weatherForecastAngle.Clear();
-			_weatherForecastSpeed.Clear();
+			if (Extensions.get_length(intArray) > 0)
+			{
+				_weatherForecastAngle.Clear();
+				_weatherForecastSpeed.Clear();
+			}
 			for (index = 0; index < Extensions.get_length(intArray); index++)
 			{
 				_weatherForecastAngle.Add(intArray[index]);

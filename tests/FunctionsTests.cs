@@ -80,7 +80,7 @@ public class FunctionsTests
         Assert.Equal(ports, Simulation._portsReputation);
         Assert.Equal(holdings, Simulation._portsCaptainsProperties);
         Assert.Equal(new[] { 90, 100 }, PlayerPrefsX.GetIntArray("Weather angle"));
-        Assert.Empty(TimeOfDay._weatherForecastAngle); // TimeOfDay.Start appends the saved hours to it
+        Assert.Empty(TimeOfDay._weatherForecastAngle); // TimeOfDay.Start puts the saved hours in it
     }
 
     [Fact]
