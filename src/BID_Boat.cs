@@ -362,12 +362,13 @@ public class BID_Boat : MonoBehaviour{
 			// From here on, price holds the money left after buying. It is handed to setMoney at
 			// the end of the purchase.
 			price = player_money - price; //this is the rest of the money
-			Simulation._player_damage= -547;
 
 			bought = true;
 			AudioSource.PlayClipAtPoint(stampSound, Vector3.zero);
-			// Ownership is only recorded after the two-second stamp fade has finished.
+			// Ownership, like the whole hull of the new boat, is only recorded after the two-second
+			// stamp fade has finished: a screen shut during it buys nothing.
 			yield return StartCoroutine (FadeOnGUIAlpha(2.0f, Fade.Out) );
+			Simulation._player_damage= -547;
 			// These four lists are appended together, so the same index in each refers to the same
 			// boat. Keep the order and count in step.
 			Simulation._boatOwned1.Add(boat_Descr);

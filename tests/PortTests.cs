@@ -232,6 +232,18 @@ public class PortTests
     }
 
     [Fact]
+    public void ShuttingTheBoatScreenDuringTheStampLeavesTheHullAsItWas()
+    {
+        Rich(Port + Dock + "click bidOK\nwait 3\n" + BoatMenu);
+        Simulation._player_damage = -300;
+        Host.Click("bidAcceptButton");
+        Host.Run(0.5f);
+        Host.HoldButton("Show Menu", 0.1f);
+        Host.Run(5f);
+        Assert.Equal(("TOURISTBOAT", -300), (Simulation._player_boat, Simulation._player_damage));
+    }
+
+    [Fact]
     public void WinningAPropertyAuctionOwnsItAndTakesTheMoney()
     {
         string log = Rich(Offer + "click bidAcceptButton\nwait 1\n");
