@@ -906,11 +906,11 @@ public class BID_Other : MonoBehaviour {
 	public virtual IEnumerator fixDamage() {
 		
 
-		// The costs are read again for the money as it is now: a purchase still fading may have spent some.
-		getExpenses();
 		int money=int.Parse(Simulation._player_money);
 		// With too little money for one point (10) the purchase exits before stamping or changing anything.
 		if (money<10) yield break;
+		// The costs are read again for the money as it is now: a purchase still fading may have spent some.
+		getExpenses();
 		
 		@fixed=true;
 		
@@ -935,9 +935,9 @@ public class BID_Other : MonoBehaviour {
 
 	public virtual IEnumerator buyGear() {
 		
-		getExpenses();
 		int money=int.Parse(Simulation._player_money);
 		if (money==0) yield break;
+		getExpenses();
 		
 		bought=true;
 		
@@ -961,9 +961,9 @@ public class BID_Other : MonoBehaviour {
 	
 	public virtual IEnumerator buyLiferings() {
 
-		getExpenses();
 		int money=int.Parse(Simulation._player_money);
 		if (money<40) yield break;
+		getExpenses();
 		
 		bought=true;
 		
@@ -985,9 +985,9 @@ public class BID_Other : MonoBehaviour {
 	
 	public virtual IEnumerator buyCamera() {
 		
-		getExpenses();
 		int money=int.Parse(Simulation._player_money);
 		if (money<30) yield break;
+		getExpenses();
 		
 		bought=true;
 		
