@@ -146,9 +146,7 @@ public class GameSceneTests : IDisposable
     public void ANewCareerAfterLeavingAPortUnsavedKeepsItsForecast()
     {
         // In port the way back to the menu saves nothing, so the next start finds no saved forecast.
-        string port = "enter Port25/PortSensor\nwait 2\nenter Port25/DockingSensor\nwait 1\nclick b_Anchor\nwait 2\nmouse Port25/anchor/Anchor-Label\nwait 1\n" +
-            "mouse Port25/kavos1/Kavos-Label\nwait 1\nenter ParkingZone\nwait 9\n";
-        string log = Play(NewCareer + "click bidSkipButton\nwait 1\n" + port + Save.Substring(Save.IndexOf("key")) + "send MenuGUI StartNewCareer\nwait 12\n");
+        string log = Play(NewCareer + "click bidSkipButton\nwait 1\n" + PortTests.Port + PortTests.Dock + Save.Substring(Save.IndexOf("key")) + "send MenuGUI StartNewCareer\nwait 12\n");
         Assert.Equal(2, log.Split("SIMULATION. New game").Length - 1);
         Assert.DoesNotContain("Exception", log);
         Assert.Equal(24, TimeOfDay._weatherForecastAngle.Count);

@@ -13,9 +13,9 @@ public class PortTests
     const string NewCareer = "mouse maleHero\ntype Skipper\nkey Return\nwait 5\nsend MenuGUI StartNewCareer\nwait 9\n";
     static readonly string Save = "key Escape\nclick " + StartGame.str_backToMenu + "\nclick " + StartGame.str_backToMenu + "\nwait 3\n";
     const string Continue = "send MenuGUI StartOldGame\nwait 12\n";
-    const string Port = "enter Port25/PortSensor\nwait 2\n";
+    internal const string Port = "enter Port25/PortSensor\nwait 2\n";
     // Into the harbour, anchor button, anchor dropped, a line on a bollard, into the parking zone for its 7 s.
-    const string Dock = "enter Port25/DockingSensor\nwait 1\nclick b_Anchor\nwait 2\nmouse Port25/anchor/Anchor-Label\nwait 1\n" +
+    internal const string Dock = "enter Port25/DockingSensor\nwait 1\nclick b_Anchor\nwait 2\nmouse Port25/anchor/Anchor-Label\nwait 1\n" +
         "mouse Port25/kavos1/Kavos-Label\nwait 1\nenter ParkingZone\nwait 9\n";
     // A click on each tourist's label in turn: the first one on the quay opens the booking, the rest are ignored.
     static readonly string ClickTourist = string.Concat(ScenePort.TouristNames().Select(n => "mouse " + n + "\n")) + "wait 1\n";
@@ -201,8 +201,7 @@ public class PortTests
     [Fact]
     public void BuyingABoatInPortWithAndWithoutTheMoney()
     {
-        string menu = BoatMenu;
-        Play(NewCareer + "click bidSkipButton\nwait 1\n" + Port + Dock + menu + "click arrowRight\nwait 2\nclick bidAcceptButton\nwait 1\n");
+        Play(NewCareer + "click bidSkipButton\nwait 1\n" + Port + Dock + BoatMenu + "click arrowRight\nwait 2\nclick bidAcceptButton\nwait 1\n");
         int money = Money();
         Assert.True(Drawn(StartGame.str_NotEnoughMoney));
         Assert.True(Drawn(StartGame.str_Boat_Price) && Drawn(Simulation._boatDescr[3]));
@@ -213,7 +212,7 @@ public class PortTests
         Assert.False(Simulation.BIDBoat_inst.gameObject.activeSelf);
         Assert.Equal(money, Money());
 
-        Rich(Port + Dock + "click bidOK\nwait 3\n" + menu + "click bidAcceptButton\nwait 6\n");
+        Rich(Port + Dock + "click bidOK\nwait 3\n" + BoatMenu + "click bidAcceptButton\nwait 6\n");
         Assert.Equal("POWERBOAT-1", Simulation._player_boat);
         Assert.Equal("POWERBOAT-1(Clone)", Simulation._boat.name);
         Assert.Equal(30000 - Simulation.Functions_inst.calculatePortFee(25) - 10000, Money());
