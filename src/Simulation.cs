@@ -481,8 +481,8 @@ public class Simulation : MonoBehaviour {
 
 		// Clears the id on every mission controller in the scene so none starts bound to a
 		// mission, matching _missionId = -1 below.
-		MissionController[] aux_mCs = (MissionController[]) MissionController.FindObjectsOfType(typeof(MissionController)) as MissionController[];
-		foreach(MissionController mc in aux_mCs){
+		MissionController[] missionControllers = (MissionController[]) MissionController.FindObjectsOfType(typeof(MissionController));
+		foreach(MissionController mc in missionControllers){
 			mc.mission_id = -1;
 		}
 
@@ -575,8 +575,6 @@ public class Simulation : MonoBehaviour {
     /// </summary>
     public IEnumerator StartTheGame() {
 
-        bool start = true;
-
         yield return new WaitForSeconds(2);
 
 		while (_zonesLoading != 0)
@@ -594,7 +592,7 @@ public class Simulation : MonoBehaviour {
 
         // Messages was disabled in Awake. It is enabled again only when no tutorial is shown, so
         // the two never show together.
-        if (_tutorial_mode == start)
+        if (_tutorial_mode)
         {
             yield return new WaitForSeconds(2);
 
@@ -967,8 +965,8 @@ public class Simulation : MonoBehaviour {
 
             // The height is always forced to -0.5, whatever y the saved position holds. Only x and
             // z come from pos.
-            float aux = auxPos.y = fix_sea_level;
-            Vector3 _pos = boat.transform.position = auxPos;
+            auxPos.y = fix_sea_level;
+            boat.transform.position = auxPos;
 
             boat.transform.localRotation = rot;
         }
@@ -1037,7 +1035,7 @@ public class Simulation : MonoBehaviour {
 			_camera_oldstyle.active = false;
 			_camera_underwater.active = false;
 			
-			_camera_inner = _camera_default.camera as Camera;
+			_camera_inner = _camera_default.camera;
 		}
 		else if (game_style == (int) StartGame.GAMESTYLE.TROPIC) {
 			_camera_default.active = false;
@@ -1046,7 +1044,7 @@ public class Simulation : MonoBehaviour {
 			_camera_oldstyle.active = false;
 			_camera_underwater.active = false;
 			
-			_camera_inner = _camera_tropic.camera as Camera;
+			_camera_inner = _camera_tropic.camera;
 		}
 		else if (game_style == (int) StartGame.GAMESTYLE.CINEMATIC) {
 			_camera_default.active = false;
@@ -1055,7 +1053,7 @@ public class Simulation : MonoBehaviour {
 			_camera_oldstyle.active = false;
 			_camera_underwater.active = false;
 			
-			_camera_inner = _camera_cinematic.camera as Camera;
+			_camera_inner = _camera_cinematic.camera;
 		}
 		else if (game_style == (int) StartGame.GAMESTYLE.OLDSTYLE) {
 			_camera_default.active = false;
@@ -1064,7 +1062,7 @@ public class Simulation : MonoBehaviour {
 			_camera_oldstyle.active = true;
 			_camera_underwater.active = false;
 			
-			_camera_inner = _camera_oldstyle.camera as Camera;
+			_camera_inner = _camera_oldstyle.camera;
 		}
 		else if (game_style == (int) StartGame.GAMESTYLE.UNDERWATER) {
 			_camera_default.active = false;
@@ -1073,7 +1071,7 @@ public class Simulation : MonoBehaviour {
 			_camera_oldstyle.active = false;
 			_camera_underwater.active = true;
 			
-			_camera_inner = _camera_underwater.camera as Camera;
+			_camera_inner = _camera_underwater.camera;
 		}
 		
 	}
