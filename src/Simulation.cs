@@ -917,10 +917,10 @@ public class Simulation : MonoBehaviour {
 
 			// Loads Resources/Characters/<_touristPrefab> and spawns only its "Tourist" child. The
 			// animation played comes from the spawn point, not from the prefab.
-			GameObject heroLoaded = Resources.Load("Characters/"+_touristPrefab) as GameObject;
-			Transform heroLoadedChild = heroLoaded.transform.Find("Tourist");
+			GameObject touristLoaded = Resources.Load("Characters/"+_touristPrefab) as GameObject;
+			Transform touristChild = touristLoaded.transform.Find("Tourist");
 
-            _tourist = Instantiate(heroLoadedChild.gameObject, _touristSpawns[_touristSpawnId].position, _touristSpawns[_touristSpawnId].rotation) as GameObject;
+            _tourist = Instantiate(touristChild.gameObject, _touristSpawns[_touristSpawnId].position, _touristSpawns[_touristSpawnId].rotation) as GameObject;
 
 			string animId = _touristSpawns[_touristSpawnId].GetComponent<TouristAnimation>().animId; 
 		
@@ -1095,9 +1095,9 @@ public class Simulation : MonoBehaviour {
 
         StringReader textStream = new StringReader(boat_typesWWW.text);
         string line = textStream.ReadLine();
-        int ind = 0;
+        int boatIndex = 0;
         int triplet = 0;
-        int j = -1;
+        int typeIndex = -1;
 
         while (line != null)
         {
@@ -1116,18 +1116,18 @@ public class Simulation : MonoBehaviour {
                     // indices [0, 2]. A leading starter boat shifts these to [1, 3].
                     if (line != StartGame.str_startBoatName) {
 
-                        if (j == -1) {
+                        if (typeIndex == -1) {
                             _boatTypes.Add(line);
-                            _boatTypesIdx.Add(ind);
-                            j++;
-                        } else if (_boatTypes[j] != line) {
+                            _boatTypesIdx.Add(boatIndex);
+                            typeIndex++;
+                        } else if (_boatTypes[typeIndex] != line) {
                             _boatTypes.Add(line);
-                            _boatTypesIdx.Add(ind);
-                            j++;
+                            _boatTypesIdx.Add(boatIndex);
+                            typeIndex++;
                         }
                     }
 
-                    ind++;
+                    boatIndex++;
 
                 } else if (triplet == 2)
                     _boatName.Add(line);
