@@ -48,36 +48,24 @@ public class LevelLoadFade : MonoBehaviour
 	{
 		// The fade object must outlive the level load so it can fade the new level back in.
 		UnityEngine.Object.DontDestroyOnLoad(gameObject);
-		int num;
-		int num2 = num = 0;
-		Color color;
-		Color color2 = color = guiTexture.color;
-		float num3;
-		color2.a = (num3 = (float)num2);
-		Color color3;
-		guiTexture.color = (color3 = color2);
+		Color color = guiTexture.color;
+		color.a = 0f;
+		guiTexture.color = color;
 		float time = 0f;
 		// Alpha rises linearly; fadeLength 2 gives 0.5 after 1 s. With fadeLength 0 or less, both
 		// loops are skipped and alpha jumps to 1, then to 0.
 		while (time < fadeLength)
 		{
 			time += Time.deltaTime;
-			float num4;
-			float lerp = num4 = Mathf.InverseLerp(0f, fadeLength, time);
-			Color color4 = guiTexture.color;
-			float num5;
-			color4.a = (num5 = lerp);
-			guiTexture.color = (color = color4);
+			float lerp = Mathf.InverseLerp(0f, fadeLength, time);
+			color = guiTexture.color;
+			color.a = lerp;
+			guiTexture.color = color;
 			yield return null;
 		}
-		int num6;
-		int num7 = num6 = 1;
-		Color color5;
-		Color color6 = color5 = guiTexture.color;
-		float num8;
-		color6.a = (num8 = (float)num7);
-		Color color7;
-		guiTexture.color = (color7 = color6);
+		color = guiTexture.color;
+		color.a = 1f;
+		guiTexture.color = color;
 		// One frame at full alpha is drawn before the level loads.
 		yield return null;
 		Application.LoadLevel(level);
@@ -85,23 +73,16 @@ public class LevelLoadFade : MonoBehaviour
 		while (time < fadeLength)
 		{
 			time += Time.deltaTime;
-			float num9;
 			// Reversed bounds make alpha fall from 1 to 0 over the same length.
-			float lerp2 = num9 = Mathf.InverseLerp(fadeLength, 0f, time);
-			Color color8 = guiTexture.color;
-			float num10;
-			color8.a = (num10 = lerp2);
-			guiTexture.color = (color = color8);
+			float lerp2 = Mathf.InverseLerp(fadeLength, 0f, time);
+			color = guiTexture.color;
+			color.a = lerp2;
+			guiTexture.color = color;
 			yield return null;
 		}
-		int num11;
-		int num12 = num11 = 0;
-		Color color9;
-		Color color10 = color9 = guiTexture.color;
-		float num13;
-		color10.a = (num13 = (float)num12);
-		Color color11;
-		guiTexture.color = (color11 = color10);
+		color = guiTexture.color;
+		color.a = 0f;
+		guiTexture.color = color;
 		yield return null;
 		// Destroy is deferred to the end of the frame, so guiTexture is still reachable for the
 		// texture below.
