@@ -44,7 +44,7 @@ public class FadeInOut : MonoBehaviour
 		// A lower GUI.depth draws on top, so the mask covers other OnGUI output.
 		GUI.depth = -2;
 		GUI.color = new Color(1f, 1f, 1f, alpha);
-		GUI.DrawTexture(new Rect(0f, 0f, (float)Screen.width, (float)Screen.height), MaskTexture, ScaleMode.StretchToFill, true, 0f);
+		GUI.DrawTexture(new Rect(0f, 0f, Screen.width, Screen.height), MaskTexture, ScaleMode.StretchToFill, true, 0f);
 	}
 	
 	public virtual IEnumerator FadeOutStart()

@@ -38,7 +38,7 @@ public class Tutorial : MonoBehaviour
 		GUI.skin = hudSkin;
 		// Layout is authored for 1024x768 and scaled to the screen, so on 2048x1536 every rect is
 		// drawn twice as large.
-		GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, new Vector3((float)Screen.width / nativeHorizontalResolution, (float)Screen.height / nativeVerticalResolution, 1f));
+		GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, new Vector3(Screen.width / nativeHorizontalResolution, Screen.height / nativeVerticalResolution, 1f));
 		if (!hide)
 		{
 			GUILayout.BeginArea(new Rect(270f, 294f, 487f, 245f));
@@ -91,13 +91,9 @@ public class Tutorial : MonoBehaviour
 		Simulation._boat.transform.localRotation = Quaternion.Euler(0f, 0f, 0f);
 		Transform tr = Simulation._camera.transform;
 		Vector3 position = Simulation._boat.transform.position;
-		float x = position.x;
-		Vector3 position2 = Simulation._boat.transform.position;
-		float y = position2.y + 4f;
-		Vector3 position3 = Simulation._boat.transform.position;
 		// The camera sits 4 units above the boat and 30 units toward -z, then looks at it. After
 		// the zero rotation, the boat faces +z.
-		tr.position = new Vector3(x, y, position3.z - 30f);
+		tr.position = new Vector3(position.x, position.y + 4f, position.z - 30f);
 		Simulation._camera.transform.LookAt(Simulation._boat.transform.position);
 		Cameras.SelectCamera(3);
 		Simulation._player_time_remaining = 2000;
