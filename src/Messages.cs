@@ -26,17 +26,17 @@ public class Messages : UnityEngine.MonoBehaviour {
         nativeHorizontalResolution = 1600f;
     }
     public virtual void OnEnable() {
-        UnityEngine.Debug.Log((object) (((string) ("@@ " + "_player_tutorial_level= ")) + Simulation._player_tutorial_level));
+        UnityEngine.Debug.Log("@@ " + "_player_tutorial_level= " + Simulation._player_tutorial_level);
         if (!Simulation._tutorial_mode) {
-            this.StartCoroutine("MainController", (object) 5f);
+            this.StartCoroutine("MainController", 5f);
         }
         else {
-            this.StartCoroutine("TutorialController", (object) 5f);
+            this.StartCoroutine("TutorialController", 5f);
         }
         // GUI is laid out for 1600x1200 and scaled; ratios are taken once on enable, so an 800x600
         // screen gives 0.5 each.
-        this.ratio_x = ((float) UnityEngine.Screen.width) / this.nativeHorizontalResolution;
-        this.ratio_y = ((float) UnityEngine.Screen.height) / this.nativeVerticalResolution;
+        this.ratio_x = UnityEngine.Screen.width / this.nativeHorizontalResolution;
+        this.ratio_y = UnityEngine.Screen.height / this.nativeVerticalResolution;
     }
     /// <summary>
     /// Stopping here means re-enabling replays the hint sequence from its first step.
@@ -45,11 +45,11 @@ public class Messages : UnityEngine.MonoBehaviour {
         this.StopAllCoroutines();
     }
     public virtual System.Collections.IEnumerator MainController(float waitTime) {
-        yield return (object) new UnityEngine.WaitForSeconds(waitTime);
+        yield return new UnityEngine.WaitForSeconds(waitTime);
         Simulation.Functions_inst.Message_Help("1", StartGame.str_tutorial_1);
-        yield return (object) new UnityEngine.WaitForSeconds(waitTime);
+        yield return new UnityEngine.WaitForSeconds(waitTime);
         Simulation.Functions_inst.Message_Help("5", StartGame.str_tutorial_5);
-        yield return (object) new UnityEngine.WaitForSeconds(waitTime);
+        yield return new UnityEngine.WaitForSeconds(waitTime);
         Simulation.Functions_inst.Message_Help("2", StartGame.str_tutorial_2);
     }
     public virtual System.Collections.IEnumerator TutorialController(float waitTime) {
@@ -58,11 +58,11 @@ public class Messages : UnityEngine.MonoBehaviour {
         this._tut_phase_3 = true;
         this._tut_phase_4 = true;
         Simulation.Functions_inst.Message_Help_Always(StartGame.str_tutorial_tut1);
-        yield return (object) new UnityEngine.WaitForSeconds(waitTime);
+        yield return new UnityEngine.WaitForSeconds(waitTime);
         Simulation.Functions_inst.Message_Help_Always(StartGame.str_tutorial_tut2);
-        yield return (object) new UnityEngine.WaitForSeconds(waitTime);
+        yield return new UnityEngine.WaitForSeconds(waitTime);
         Simulation.Functions_inst.Message_Help_Always(StartGame.str_tutorial_5);
-        yield return (object) new UnityEngine.WaitForSeconds(waitTime);
+        yield return new UnityEngine.WaitForSeconds(waitTime);
         Simulation.Functions_inst.Message_Help_Always(StartGame.str_tutorial_tut6);
     }
     public virtual void AddMessage(string t) {

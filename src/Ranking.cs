@@ -27,8 +27,8 @@ public class Ranking : UnityEngine.MonoBehaviour
     private float nativeHorizontalResolution = 1600f;
     public virtual void Start()
     {
-        ratio_x = ((float)UnityEngine.Screen.width / nativeHorizontalResolution);
-        ratio_y = ((float)UnityEngine.Screen.height / nativeVerticalResolution);
+        ratio_x = UnityEngine.Screen.width / nativeHorizontalResolution;
+        ratio_y = UnityEngine.Screen.height / nativeVerticalResolution;
         show = false;
         StartCoroutine("rankingCheck", periodicalTime);
     }
