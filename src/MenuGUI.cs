@@ -18,7 +18,6 @@ using System.Collections;
     float nativeVerticalResolution = 1200f;
     void Start()
     {
-        bool fTRUE = true;//Have to add this, otherwise it shows error for comparisson in if line: StartGame._backFromGame == true
         Resources.UnloadUnusedAssets();//Unload unused loaded resources!
         guiText.enabled = false;
         AudioListener.volume = 1;
@@ -38,7 +37,7 @@ using System.Collections;
             Camera.main.transform.position = new Vector3(-1425,4,-1086);
             Camera.main.transform.rotation = Quaternion.Euler(12.8f,107.3f,0);
         }
-        else if(StartGame._backFromGame==fTRUE) //User came back to game.
+        else if(StartGame._backFromGame) //User came back to game.
         {
             Debug.Log("@@ MENUGUI: Back from game");
             guiPhase = 0;
@@ -124,8 +123,7 @@ using System.Collections;
     }
     public IEnumerator SetOldGame()
     {
-        string _player_boat = string.Empty;
-        _player_boat = PlayerPrefs.GetString("Player Boat");
+        string _player_boat = PlayerPrefs.GetString("Player Boat");
         // A saved boat is what makes a career resumable. Without it, a message shows for 2 seconds
         // and nothing loads.
         if(_player_boat!=string.Empty)
