@@ -170,25 +170,24 @@ public class Ranking : UnityEngine.MonoBehaviour
     
     public virtual System.Collections.IEnumerator suggestRank()
     {
-        bool condition = default(bool);
-        int rr = default(int);
+        int captainIndex = default(int);
         int extra = default(int);
         int deviation = 0;
         string skipper = null;
         indicator = 0;
         // The search starts at a random captain and tries at most 8 entries, wrapping to 0 at the
         // end of the array. If none changed, indicator stays 0 and no popup follows.
-        rr = UnityEngine.Random.Range(0, Simulation._captainsRep.Length);
+        captainIndex = UnityEngine.Random.Range(0, Simulation._captainsRep.Length);
         int times = 0;
         while (indicator == 0 & times < 8)
         {
-            if (Simulation._old_captains[rr] < Simulation._captainsRep[rr])
+            if (Simulation._old_captains[captainIndex] < Simulation._captainsRep[captainIndex])
             {
                 indicator = 2;
-                object captain = Simulation._captains[rr];
+                object captain = Simulation._captains[captainIndex];
                 name_str = captain is string ? (string)captain : (string)RuntimeServices.Coerce(captain, typeof(string));
-                extra = Simulation._captainsRep[rr] - Simulation._old_captains[rr];
-                deviation = (int)UnityEngine.Mathf.Round((float)(UnityEngine.Mathf.Abs(extra) * 100 / Simulation._captainsRep[rr]));
+                extra = Simulation._captainsRep[captainIndex] - Simulation._old_captains[captainIndex];
+                deviation = (int)UnityEngine.Mathf.Round((float)(UnityEngine.Mathf.Abs(extra) * 100 / Simulation._captainsRep[captainIndex]));
                 if (deviation == 0)
                 {
                     deviation = 1;
@@ -200,18 +199,18 @@ public class Ranking : UnityEngine.MonoBehaviour
                 percent_str = RuntimeServices.op_Addition(RuntimeServices.op_Addition("+", deviation.ToString()), "%");
                 // The portrait path is built from the captain index, for example "skippers/3". The
                 // player uses 9 or 10 instead.
-                skipper = RuntimeServices.op_Addition("skippers/", rr);
+                skipper = RuntimeServices.op_Addition("skippers/", captainIndex);
                 skipperImg = UnityEngine.Resources.Load(skipper) as UnityEngine.Texture2D;
                 StartCoroutine(sortRanking(name_str));
                 break;
             }
-            if (Simulation._old_captains[rr] > Simulation._captainsRep[rr])
+            if (Simulation._old_captains[captainIndex] > Simulation._captainsRep[captainIndex])
             {
                 indicator = 1;
-                object captain = Simulation._captains[rr];
+                object captain = Simulation._captains[captainIndex];
                 name_str = captain is string ? (string)captain : (string)RuntimeServices.Coerce(captain, typeof(string));
-                extra = Simulation._captainsRep[rr] - Simulation._old_captains[rr];
-                deviation = (int)UnityEngine.Mathf.Round((float)(UnityEngine.Mathf.Abs(extra) * 100 / Simulation._captainsRep[rr]));
+                extra = Simulation._captainsRep[captainIndex] - Simulation._old_captains[captainIndex];
+                deviation = (int)UnityEngine.Mathf.Round((float)(UnityEngine.Mathf.Abs(extra) * 100 / Simulation._captainsRep[captainIndex]));
                 if (deviation == 0)
                 {
                     deviation = 1;
@@ -221,29 +220,23 @@ public class Ranking : UnityEngine.MonoBehaviour
                     deviation = 100;
                 }
                 percent_str = RuntimeServices.op_Addition(RuntimeServices.op_Addition("-", deviation.ToString()), "%");
-                skipper = RuntimeServices.op_Addition("skippers/", rr);
+                skipper = RuntimeServices.op_Addition("skippers/", captainIndex);
                 skipperImg = UnityEngine.Resources.Load(skipper) as UnityEngine.Texture2D;
                 StartCoroutine(sortRanking(name_str));
                 break;
             }
             times++;
-            rr++;
-            condition = (rr == Simulation._captainsRep.Length);
-            if (condition)
+            captainIndex++;
+            if (captainIndex == Simulation._captainsRep.Length)
             {
-                rr = 0;
+                captainIndex = 0;
             }
         }
         yield return new UnityEngine.WaitForSeconds(1);
-        condition = (indicator != 0);
-        if (condition)
-        {
-            // The show flag keeps a second popup from starting while one is running. The fields
-            // above are already overwritten, though, so a visible popup switches to the new
-            // captain.
-            condition = !show;
-        }
-        if (condition)
+        // The show flag keeps a second popup from starting while one is running. The fields
+        // above are already overwritten, though, so a visible popup switches to the new
+        // captain.
+        if (indicator != 0 && !show)
         {
             show = true;
             StartCoroutine(showPopUp());
@@ -262,7 +255,6 @@ public class Ranking : UnityEngine.MonoBehaviour
     
     public virtual System.Collections.IEnumerator sortRanking(string name)
     {
-        bool condition = default(bool);
         int pp = default(int);
         string cNames = null;
         int cReps = default(int);
@@ -275,8 +267,7 @@ public class Ranking : UnityEngine.MonoBehaviour
         {
             rankNamesArray.Add(((object)Simulation._captains[pp]).ToString());
         }
-        condition = (StartGame._player_hero == 1);
-        if (condition)
+        if (StartGame._player_hero == 1)
         {
             rankNamesArray.Add(StartGame.str_Skipper9);
         }
