@@ -262,7 +262,7 @@ public class PerformanceInGame : MonoBehaviour
 		int shaderLevel = SystemInfo.graphicsShaderLevel;
 		int fillRate = SystemInfo.graphicsPixelFillrate;
 		int memorySizeMB = SystemInfo.graphicsMemorySize;
-		int vramMB = SystemInfo.processorCount;
+		int processorCount = SystemInfo.processorCount;
     
 		int q;
     
@@ -270,7 +270,7 @@ public class PerformanceInGame : MonoBehaviour
 		// similar to it from shader level and VRAM size.
 		if (fillRate < 0)
 		{
-			// Example: shaderLevel 30, vramMB 4 and 1024 MB memory give 3000 × 2 × 2 = 12000.
+			// Example: shaderLevel 30, processorCount 4 and 1024 MB memory give 3000 × 2 × 2 = 12000.
 			if (shaderLevel < 10)
 				fillRate = 1000;
 			else if (shaderLevel < 20)
@@ -280,9 +280,9 @@ public class PerformanceInGame : MonoBehaviour
 			else
 				fillRate = 3000;
         
-			if(vramMB >= 6)
+			if(processorCount >= 6)
 				fillRate *= 3;
-			else if(vramMB >= 3)
+			else if(processorCount >= 3)
 				fillRate *= 2;
         
 			if (memorySizeMB >= 512)
