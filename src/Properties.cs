@@ -121,7 +121,7 @@ public class Properties : MonoBehaviour {
 		}
 		
 		//=============================
-		bool flag = false;
+		bool alreadyListed = false;
 
 		// The same port, skipper and property triple is never added twice. A duplicate changes no
 		// reputation or count.
@@ -129,13 +129,13 @@ public class Properties : MonoBehaviour {
 			if(Simulation._portsCaptainsProperties[i].x == portId2){
 				if(Simulation._portsCaptainsProperties[i].y == captainId){
 					if(Simulation._portsCaptainsProperties[i].z == propertyId){
-						flag = true;	//already found
+						alreadyListed = true;	//already found
 						break;
 					}
 				}
 			}
 		}
-		if(flag == false){				//not found, so add it
+		if(alreadyListed == false){				//not found, so add it
 			Simulation._portsReputation[portId2] +=1;
 			Simulation._captainsProps[captainId] = Simulation._captainsProps[captainId] +1;
 			Simulation._portsCaptainsProperties.Add(new Vector3(portId2, captainId, propertyId));  //add it to list
