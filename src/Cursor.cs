@@ -9,8 +9,8 @@ public class Cursor : MonoBehaviour
 	
 	public float chkRate;
 	
-	Vector3 tmpMousePosition;
-	Vector3 newMousePosition;
+	Vector3 lastMousePosition;
+	Vector3 idleMousePosition;
 	
 	float nextCheck;
 	public bool hideCursor;
@@ -25,7 +25,7 @@ public class Cursor : MonoBehaviour
 		// The system cursor is hidden because a texture is drawn in its place.
 		Screen.showCursor = false;
 		
-		tmpMousePosition = Input.mousePosition;
+		lastMousePosition = Input.mousePosition;
 		
 		nextCheck=0;
 		hideCursor = false;
@@ -36,7 +36,7 @@ public class Cursor : MonoBehaviour
 	public void OnGUI ()
 	{
 		// Any move since the idle snapshot shows the cursor again.
-		if (newMousePosition != Input.mousePosition)
+		if (idleMousePosition != Input.mousePosition)
 		{
 			hideCursor = false;
 		}
@@ -61,13 +61,13 @@ public class Cursor : MonoBehaviour
 			// With chkRate 2, an idle cursor hides after two to four seconds.
 			nextCheck = Time.time + chkRate;
 			
-			if (tmpMousePosition != Input.mousePosition)
+			if (lastMousePosition != Input.mousePosition)
 			{
-				tmpMousePosition = Input.mousePosition;
+				lastMousePosition = Input.mousePosition;
 			}
 			else
 			{
-				newMousePosition = Input.mousePosition;
+				idleMousePosition = Input.mousePosition;
 				hideCursor = true;
 			}
 		}
