@@ -537,7 +537,7 @@ public class BID_Other : MonoBehaviour {
 
 		
 		//boat list
-		properties_length = Simulation._owned1.Count;
+		properties_length = Simulation._ownedPropertyIds.Count;
 		// The last entry of the _boatOwned lists is not listed and cannot be sold from this tab.
 		// The clamp keeps an empty list at 0 instead of -1.
 		boats_length = Simulation._boatOwned1.Count-1;
@@ -559,34 +559,34 @@ public class BID_Other : MonoBehaviour {
 					texProperties=new Texture2D[properties_length];
 			for (int i=0; i<properties_length; i++) {
 
-				texProperties[i] = Resources.Load(RuntimeServices.op_Addition("properties/",(object)Simulation._owned6[i])) as Texture2D;
+				texProperties[i] = Resources.Load(RuntimeServices.op_Addition("properties/",(object)Simulation._ownedFileIds[i])) as Texture2D;
 						//props1
-						props[i] = RuntimeServices.op_Addition(Simulation._owned2[i].ToString(), StartGame.moneySymbol);
+						props[i] = RuntimeServices.op_Addition(Simulation._ownedBuyPrices[i].ToString(), StartGame.moneySymbol);
 						// A stored sale price of 0 means none has been set yet. It becomes 60% of
 						// the purchase price, truncated, and is written back so sellProperty pays
 						// the same figure. For example, bought at 1000 gives 600.
-						if (RuntimeServices.EqualityOperator(Simulation._owned5[i], 0)) {
+						if (RuntimeServices.EqualityOperator(Simulation._ownedSalePrices[i], 0)) {
 							
-							salePrice = (int) ((Simulation._owned2[i]*0.6f));
+							salePrice = (int) ((Simulation._ownedBuyPrices[i]*0.6f));
 							
-							Simulation._owned5[i] = salePrice;
+							Simulation._ownedSalePrices[i] = salePrice;
 							
 							props[i + properties_length] = RuntimeServices.op_Addition(salePrice.ToString(), StartGame.moneySymbol);
 							
 						} else {
 							
-							props[i + properties_length] = RuntimeServices.op_Addition(Simulation._owned5[i].ToString(), StartGame.moneySymbol);
+							props[i + properties_length] = RuntimeServices.op_Addition(Simulation._ownedSalePrices[i].ToString(), StartGame.moneySymbol);
 							
 						}
 						//props2
 
-				int port_Id_2=Simulation._owned3[i];
-						props[i + properties_length + properties_length] = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(Simulation._properties[Simulation._owned1[i]], (object)" ("), Simulation._ports[port_Id_2]), (object)")");
+				int port_Id_2=Simulation._ownedPortIds[i];
+						props[i + properties_length + properties_length] = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(Simulation._properties[Simulation._ownedPropertyIds[i]], (object)" ("), Simulation._ports[port_Id_2]), (object)")");
 
 
 						
 						//props3
-						int purchase=Simulation.Functions_inst.calculatePriceForRent((int) Simulation._owned1[i], Simulation._portsReputation[port_Id_2]);
+						int purchase=Simulation.Functions_inst.calculatePriceForRent((int) Simulation._ownedPropertyIds[i], Simulation._portsReputation[port_Id_2]);
 						props[i + properties_length + properties_length + properties_length] = RuntimeServices.op_Addition(purchase.ToString(), StartGame.moneySymbol);
 			}
 		}
@@ -621,8 +621,8 @@ public class BID_Other : MonoBehaviour {
 	public virtual IEnumerator sellProperty(int propNo) {
 		 
 		sold = true;
-		// Pays the price cached in _owned5, read before removeFromProperties drops the entry.
-		salePrice = Simulation._owned5[propNo];
+		// Pays the price cached in _ownedSalePrices, read before removeFromProperties drops the entry.
+		salePrice = Simulation._ownedSalePrices[propNo];
 		Simulation.Functions_inst.removeFromProperties(propNo);
 		
 		AudioSource.PlayClipAtPoint(stampSound, transform.position);
@@ -1352,9 +1352,9 @@ public class BID_Other : MonoBehaviour {
 		
 		if (skipId>8) { //then its the player property
 			
-			for ( int i= 0; i<Simulation._owned3.Count; i++) {
+			for ( int i= 0; i<Simulation._ownedPortIds.Count; i++) {
 				
-				Vector3 newPos=Simulation.MapSignControl_inst.portSigns[(int)Simulation._owned3[i]].transform.position;
+				Vector3 newPos=Simulation.MapSignControl_inst.portSigns[(int)Simulation._ownedPortIds[i]].transform.position;
 				// Markers sit at a fixed height of -405 under the port sign's x and z.
 				newPos.y=-405;
 				GameObject prop=Instantiate(propPrefab, newPos, Quaternion.Euler(-90,0,0)) as GameObject;

@@ -66,11 +66,11 @@ public class Functions : MonoBehaviour {
 		PlayerPrefs.SetInt("Weather", TimeOfDay._weather);
 
 		PlayerPrefsX.SetIntArray("Towns Reputation", Simulation._portsReputation);
-		PlayerPrefsX.SetIntArray("Own Property IDs", Simulation._owned1.ToArray());
-		PlayerPrefsX.SetIntArray("Own Property Buy Price", Simulation._owned2.ToArray());
-		PlayerPrefsX.SetIntArray("Own Property Town ID", Simulation._owned3.ToArray());
-		PlayerPrefsX.SetIntArray("Own Property Current Price", Simulation._owned5.ToArray());
-		PlayerPrefsX.SetIntArray("Own Property Filename", Simulation._owned6.ToArray());
+		PlayerPrefsX.SetIntArray("Own Property IDs", Simulation._ownedPropertyIds.ToArray());
+		PlayerPrefsX.SetIntArray("Own Property Buy Price", Simulation._ownedBuyPrices.ToArray());
+		PlayerPrefsX.SetIntArray("Own Property Town ID", Simulation._ownedPortIds.ToArray());
+		PlayerPrefsX.SetIntArray("Own Property Current Price", Simulation._ownedSalePrices.ToArray());
+		PlayerPrefsX.SetIntArray("Own Property Filename", Simulation._ownedFileIds.ToArray());
 		PlayerPrefsX.SetIntArray("Properties Similar", Simulation._propertiesSimilarOwned);
 		PlayerPrefsX.SetStringArray("Own Boat Name", Simulation._boatOwned1.ToArray());
 		PlayerPrefsX.SetIntArray("Own Boat Buy Price", Simulation._boatOwned2.ToArray());
@@ -262,22 +262,22 @@ public class Functions : MonoBehaviour {
 	/// the auction passes the rent), so the Sell tab offers 60% of the price paid.
 	/// </summary>
 	public void addToProperties(int prop, int buyPrice, int port, int currentPrice, int fileId) {
-		Simulation._owned1.Add(prop);
-		Simulation._owned2.Add(buyPrice);
-		Simulation._owned3.Add(port);
-		Simulation._owned5.Add(0);
-		Simulation._owned6.Add(fileId);
+		Simulation._ownedPropertyIds.Add(prop);
+		Simulation._ownedBuyPrices.Add(buyPrice);
+		Simulation._ownedPortIds.Add(port);
+		Simulation._ownedSalePrices.Add(0);
+		Simulation._ownedFileIds.Add(fileId);
 		Simulation._propertiesSimilarOwned[prop]++;
 	}
 
 	/// <summary>Removes the owned property at index from the five lists and the similar count.</summary>
 	public void removeFromProperties(int index) {
-		int prop = Simulation._owned1[index];
-		Simulation._owned1.RemoveAt(index);
-		Simulation._owned2.RemoveAt(index);
-		Simulation._owned3.RemoveAt(index);
-		Simulation._owned5.RemoveAt(index);
-		Simulation._owned6.RemoveAt(index);
+		int prop = Simulation._ownedPropertyIds[index];
+		Simulation._ownedPropertyIds.RemoveAt(index);
+		Simulation._ownedBuyPrices.RemoveAt(index);
+		Simulation._ownedPortIds.RemoveAt(index);
+		Simulation._ownedSalePrices.RemoveAt(index);
+		Simulation._ownedFileIds.RemoveAt(index);
 		Simulation._propertiesSimilarOwned[prop]--;
 	}
 

@@ -451,13 +451,13 @@ public class ParkingZone : MonoBehaviour  {
 		int rep;
 		int _dif;
 		
-		// _owned1 and _owned3 are read with the same index; _owned3 gives the port whose
+		// _ownedPropertyIds and _ownedPortIds are read with the same index; _ownedPortIds gives the port whose
 		// reputation sets the rent.
-		for(var i = 0; i < Simulation._owned1.Count; i++){
-			itemId = Simulation._owned1[i];
+		for(var i = 0; i < Simulation._ownedPropertyIds.Count; i++){
+			itemId = Simulation._ownedPropertyIds[i];
 			itemPrice = Simulation._propertiesSimilarOwned[itemId];
 			
-			id = Simulation._owned3[i];
+			id = Simulation._ownedPortIds[i];
 			rep = Simulation._portsReputation[id];
 			
 			_dif = Simulation.Functions_inst.calculatePriceForRent(itemId,rep);

@@ -32,9 +32,9 @@ public class Properties : MonoBehaviour {
 		while (true) {
 			yield return new WaitForSeconds(waitTime);
 			//
-			for(int i=0; i<Simulation._owned5.Count; i++){
-				// Every 180 s each _owned5 entry is reset to 0, whatever it held.
-				Simulation._owned5[i] = 0;
+			for(int i=0; i<Simulation._ownedSalePrices.Count; i++){
+				// Every 180 s each _ownedSalePrices entry is reset to 0, whatever it held.
+				Simulation._ownedSalePrices[i] = 0;
 			}
 		}
 	}

@@ -747,11 +747,11 @@ public class Simulation : MonoBehaviour {
     public static int[] _propertiesRentCost;
     public static int[] _propertiesSimilarOwned;
 
-    public static List<int> _owned1;
-    public static List<int> _owned2;
-    public static List<int> _owned3;
-    public static List<int> _owned5;
-    public static List<int> _owned6;
+    public static List<int> _ownedPropertyIds;
+    public static List<int> _ownedBuyPrices;
+    public static List<int> _ownedPortIds;
+    public static List<int> _ownedSalePrices;
+    public static List<int> _ownedFileIds;
 
     public static List<string> _boatOwned1;
     public static List<int> _boatOwned2;
@@ -1447,11 +1447,11 @@ public class Simulation : MonoBehaviour {
 	/// </summary>
 	public void InitArraysFirstTime() {
 
-		_owned1 = new List<int>();
-		_owned2 = new List<int>();
-		_owned3 = new List<int>();
-		_owned5 = new List<int>();
-		_owned6 = new List<int>();
+		_ownedPropertyIds = new List<int>();
+		_ownedBuyPrices = new List<int>();
+		_ownedPortIds = new List<int>();
+		_ownedSalePrices = new List<int>();
+		_ownedFileIds = new List<int>();
 		_ownedProperties = "0";
 
         _propertiesSimilarOwned = new int[8];
@@ -1517,40 +1517,40 @@ public class Simulation : MonoBehaviour {
 
 		_portsReputation = PlayerPrefsX.GetIntArray("Towns Reputation");
 
-		_owned1 = new List<int>();
-		_owned2 = new List<int>();
-		_owned3 = new List<int>();
-		_owned5 = new List<int>();
-		_owned6 = new List<int>();
+		_ownedPropertyIds = new List<int>();
+		_ownedBuyPrices = new List<int>();
+		_ownedPortIds = new List<int>();
+		_ownedSalePrices = new List<int>();
+		_ownedFileIds = new List<int>();
 		_ownedProperties = "0";
 
 		int[] _tempOwned1;
 		_tempOwned1 = PlayerPrefsX.GetIntArray("Own Property IDs");
         for (int i = 0; i < _tempOwned1.Length; ++i)
-	       _owned1.Add(_tempOwned1[i]);
+	       _ownedPropertyIds.Add(_tempOwned1[i]);
 
 		int[] _tempOwned2;
 		_tempOwned2 = PlayerPrefsX.GetIntArray("Own Property Buy Price");
         for (int i = 0; i < _tempOwned2.Length; ++i)
-            _owned2.Add(_tempOwned2[i]);
+            _ownedBuyPrices.Add(_tempOwned2[i]);
 
 		int[] _tempOwned3;
 		_tempOwned3 = PlayerPrefsX.GetIntArray("Own Property Town ID");
         for (int i = 0; i < _tempOwned3.Length; ++i)
-            _owned3.Add(_tempOwned3[i]);
+            _ownedPortIds.Add(_tempOwned3[i]);
 
 		int[] _tempOwned5;
 		_tempOwned5 = PlayerPrefsX.GetIntArray("Own Property Current Price");
         for (int i = 0; i < _tempOwned5.Length; ++i)
-            _owned5.Add(_tempOwned5[i]);
+            _ownedSalePrices.Add(_tempOwned5[i]);
 
 		int[] _tempOwned6;
 		_tempOwned6 = PlayerPrefsX.GetIntArray("Own Property Filename");
         for (int i = 0; i < _tempOwned6.Length; ++i)
-            _owned6.Add(_tempOwned6[i]);
+            _ownedFileIds.Add(_tempOwned6[i]);
 
 		// The owned count is stored as text, matching the "0" used when nothing is owned.
-		_ownedProperties = _owned1.Count.ToString();
+		_ownedProperties = _ownedPropertyIds.Count.ToString();
 
 		_propertiesSimilarOwned = PlayerPrefsX.GetIntArray("Properties Similar");
 

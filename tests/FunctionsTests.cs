@@ -48,7 +48,7 @@ public class FunctionsTests
         TimeOfDay._weatherForecastAngle = new List<int> { 90, 100 }; TimeOfDay._weatherForecastSpeed = new List<int> { 5, 6 };
         Simulation._touristPrefab = Simulation._currentMessage = "";
         f.addToProperties(3, 2900, 7, 145, 12);
-        Simulation._owned5[0] = 145;
+        Simulation._ownedSalePrices[0] = 145;
         Simulation._boatOwned1.Add("帆船 海鸥"); Simulation._boatOwned2.Add(5000);
         Simulation._boatOwned3.Add(1); Simulation._boatOwned4.Add("帆船");
         Simulation._boat = new GameObject("Boat");
@@ -59,7 +59,7 @@ public class FunctionsTests
 
         f.SavePrefs();
         Host.PrefsPath = Host.PrefsPath; // read back from the file
-        Simulation._player_money = null; Simulation._owned1 = null; Simulation._captainsRep = null;
+        Simulation._player_money = null; Simulation._ownedPropertyIds = null; Simulation._captainsRep = null;
         Simulation._boatOwned1 = null; Simulation._portsCaptainsProperties = null; Simulation._player_position = Vector3.zero;
         Assert.Equal("SAILBOAT-1", PlayerPrefs.GetString("Player Boat")); // MenuGUI's Continue test
         Assert.Equal("15a", PlayerPrefs.GetString("Player Level"));       // read by Simulation.Awake
@@ -71,8 +71,8 @@ public class FunctionsTests
             Simulation._current_port, Simulation._destination_port));
         Assert.Equal(new Vector3(10, 0.17f, -20), Simulation._player_position);
         Assert.Equal(45f, Simulation._player_rotation.eulerAngles.y, 2);
-        Assert.Equal(new[] { 3, 2900, 7, 145, 12 }, new[] { Simulation._owned1[0], Simulation._owned2[0], Simulation._owned3[0],
-            Simulation._owned5[0], Simulation._owned6[0] });
+        Assert.Equal(new[] { 3, 2900, 7, 145, 12 }, new[] { Simulation._ownedPropertyIds[0], Simulation._ownedBuyPrices[0], Simulation._ownedPortIds[0],
+            Simulation._ownedSalePrices[0], Simulation._ownedFileIds[0] });
         Assert.Equal(("1", 1), (Simulation._ownedProperties, Simulation._propertiesSimilarOwned[3]));
         Assert.Equal(("帆船 海鸥", 5000, 1, "帆船"), (Simulation._boatOwned1[0], Simulation._boatOwned2[0],
             Simulation._boatOwned3[0], Simulation._boatOwned4[0]));

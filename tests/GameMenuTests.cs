@@ -160,7 +160,7 @@ public class GameMenuTests
         BID_Other other = Simulation.BIDOther_inst;
         Simulation.Functions_inst.addToProperties(0, 1000, 3, 500, 1);
         Simulation.Functions_inst.addToProperties(2, 2000, 7, 1500, 3);
-        Simulation._owned5[1] = 1500;
+        Simulation._ownedSalePrices[1] = 1500;
         Simulation._ownedProperties = "2";
         other.gameObject.active = true;
         other.showSelling();
@@ -170,8 +170,8 @@ public class GameMenuTests
         Assert.Equal("1", Simulation._ownedProperties);
         Assert.Equal(money + 1500, int.Parse(Simulation._player_money));
         // the five owned lists stay parallel (the Sell tab filled the unsold one's price: 60% of 1000)
-        Assert.Equal(new[] { 0, 1000, 3, 600, 1 }, Simulation._owned1.Concat(Simulation._owned2).Concat(Simulation._owned3)
-            .Concat(Simulation._owned5).Concat(Simulation._owned6));
+        Assert.Equal(new[] { 0, 1000, 3, 600, 1 }, Simulation._ownedPropertyIds.Concat(Simulation._ownedBuyPrices).Concat(Simulation._ownedPortIds)
+            .Concat(Simulation._ownedSalePrices).Concat(Simulation._ownedFileIds));
         Assert.Equal(0, Simulation._propertiesSimilarOwned[2]);
         Assert.True(Simulation._player_reputation < rep);
     }

@@ -248,10 +248,10 @@ public class PortTests
         string log = Rich(Offer + "click bidAcceptButton\nwait 1\n");
         Assert.Contains("@@ ADDED. Skipper:ME", log);
         Assert.True(Drawn(StartGame.str_propSuccess));
-        Assert.Single(Simulation._owned1);
-        Assert.Equal(0, Simulation._owned5[0]);   // no sale price yet: the Sell tab offers 60% of the price paid
+        Assert.Single(Simulation._ownedPropertyIds);
+        Assert.Equal(0, Simulation._ownedSalePrices[0]);   // no sale price yet: the Sell tab offers 60% of the price paid
         Assert.Equal("1", Simulation._ownedProperties);
-        Assert.Equal(30000 - Simulation._owned2[0], Money());
+        Assert.Equal(30000 - Simulation._ownedBuyPrices[0], Money());
         Assert.True(Simulation._player_reputation > 40);
         Host.Click("bidOK");
         Host.Run(1);
@@ -275,7 +275,7 @@ public class PortTests
         Assert.Equal(new Vector2(30, 2), new Vector2(won.x, won.z));
         Assert.Contains((int)won.y, Simulation._bidders);
         Assert.InRange(Simulation._player_reputation, rep - 20, rep - 10);
-        Assert.Empty(Simulation._owned1);
+        Assert.Empty(Simulation._ownedPropertyIds);
 
         Simulation._player_money = "100";
         auction.showInfo(0, null, 1, -1, 30);
@@ -284,7 +284,7 @@ public class PortTests
         Host.Click("bidAcceptButton");
         Host.Run(1);
         Assert.False(auction.gameObject.activeSelf);
-        Assert.Empty(Simulation._owned1);
+        Assert.Empty(Simulation._ownedPropertyIds);
         Assert.Equal("100", Simulation._player_money);
     }
 
