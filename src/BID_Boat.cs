@@ -193,10 +193,10 @@ public class BID_Boat : MonoBehaviour{
 			
 			//already bought the boat?
 			owned = false;
-			// A boat counts as owned when its description is in _boatOwned1. Duplicate entries
+			// A boat counts as owned when its description is in _boatOwnedNames. Duplicate entries
 			// make no difference.
-			for (int i=0; i<Simulation._boatOwned1.Count; i++) {
-				if (boat_Descr == Simulation._boatOwned1[i]){
+			for (int i=0; i<Simulation._boatOwnedNames.Count; i++) {
+				if (boat_Descr == Simulation._boatOwnedNames[i]){
 					owned = true;
 				}
 			}
@@ -371,11 +371,11 @@ public class BID_Boat : MonoBehaviour{
 			Simulation._player_damage= -547;
 			// These four lists are appended together, so the same index in each refers to the same
 			// boat. Keep the order and count in step.
-			Simulation._boatOwned1.Add(boat_Descr);
-			Simulation._boatOwned4.Add(boatTypeStr);
+			Simulation._boatOwnedNames.Add(boat_Descr);
+			Simulation._boatOwnedTypes.Add(boatTypeStr);
 			var buyprice = Simulation.Functions_inst.calculateBoatPrice(bv.boatValues[3]);
-			Simulation._boatOwned2.Add(buyprice); //save it for the sell function
-			Simulation._boatOwned3.Add(bv.boatValues[3]); //check if upgrade pack is necessary
+			Simulation._boatOwnedBuyPrices.Add(buyprice); //save it for the sell function
+			Simulation._boatOwnedCosts.Add(bv.boatValues[3]); //check if upgrade pack is necessary
 		}
 
 		// The ropes are torn down through their own script before their objects are destroyed, and

@@ -540,7 +540,7 @@ public class BID_Other : MonoBehaviour {
 		properties_length = Simulation._ownedPropertyIds.Count;
 		// The last entry of the _boatOwned lists is not listed and cannot be sold from this tab.
 		// The clamp keeps an empty list at 0 instead of -1.
-		boats_length = Simulation._boatOwned1.Count-1;
+		boats_length = Simulation._boatOwnedNames.Count-1;
 		if (boats_length<0) {
 			boats_length=0;
 		} 
@@ -598,19 +598,19 @@ public class BID_Other : MonoBehaviour {
 			boatProperties=new Texture2D[boats_length];
 			for (int i=0; i<boats_length; i++) {
 						
-				boatProperties[i]= Resources.Load(RuntimeServices.op_Addition("properties/",Simulation._boatOwned4[i])) as Texture2D;
+				boatProperties[i]= Resources.Load(RuntimeServices.op_Addition("properties/",Simulation._boatOwnedTypes[i])) as Texture2D;
 						
 						//strings
-				boats[i] = Simulation._boatOwned1[i].ToString();
+				boats[i] = Simulation._boatOwnedNames[i].ToString();
 				
-				boats[i + boats_length] = RuntimeServices.op_Addition(Simulation._boatOwned2[i].ToString(), StartGame.moneySymbol);
+				boats[i + boats_length] = RuntimeServices.op_Addition(Simulation._boatOwnedBuyPrices[i].ToString(), StartGame.moneySymbol);
 				
-				salePrice = Simulation.Functions_inst.calculateBoatPriceForSale((int)Simulation._boatOwned3[i], Simulation._boatOwned2[i]);
+				salePrice = Simulation.Functions_inst.calculateBoatPriceForSale((int)Simulation._boatOwnedCosts[i], Simulation._boatOwnedBuyPrices[i]);
 				
 				
 				boats[i + boats_length + boats_length] = RuntimeServices.op_Addition(salePrice.ToString(), StartGame.moneySymbol);
 				
-				boats[i + boats_length + boats_length + boats_length] = RuntimeServices.op_Addition(Simulation.Functions_inst.calculateBoatPriceForRent((int) Simulation._boatOwned3[i]).ToString(), StartGame.moneySymbol);
+				boats[i + boats_length + boats_length + boats_length] = RuntimeServices.op_Addition(Simulation.Functions_inst.calculateBoatPriceForRent((int) Simulation._boatOwnedCosts[i]).ToString(), StartGame.moneySymbol);
 				
 			}
 			
@@ -649,12 +649,12 @@ public class BID_Other : MonoBehaviour {
 
 		// The price is read before the four parallel boat lists are shortened. All four are
 		// removed at the same index so they stay aligned.
-		salePrice = Simulation.Functions_inst.calculateBoatPriceForSale((int)Simulation._boatOwned3[boatNo], Simulation._boatOwned2[boatNo]);
+		salePrice = Simulation.Functions_inst.calculateBoatPriceForSale((int)Simulation._boatOwnedCosts[boatNo], Simulation._boatOwnedBuyPrices[boatNo]);
 
-		Simulation._boatOwned1.RemoveAt(boatNo);
-		Simulation._boatOwned2.RemoveAt(boatNo);
-		Simulation._boatOwned3.RemoveAt(boatNo);
-		Simulation._boatOwned4.RemoveAt(boatNo);
+		Simulation._boatOwnedNames.RemoveAt(boatNo);
+		Simulation._boatOwnedBuyPrices.RemoveAt(boatNo);
+		Simulation._boatOwnedCosts.RemoveAt(boatNo);
+		Simulation._boatOwnedTypes.RemoveAt(boatNo);
 		
 
 		AudioSource.PlayClipAtPoint(stampSound, transform.position);

@@ -72,10 +72,10 @@ public class Functions : MonoBehaviour {
 		PlayerPrefsX.SetIntArray("Own Property Current Price", Simulation._ownedSalePrices.ToArray());
 		PlayerPrefsX.SetIntArray("Own Property Filename", Simulation._ownedFileIds.ToArray());
 		PlayerPrefsX.SetIntArray("Properties Similar", Simulation._propertiesSimilarOwned);
-		PlayerPrefsX.SetStringArray("Own Boat Name", Simulation._boatOwned1.ToArray());
-		PlayerPrefsX.SetIntArray("Own Boat Buy Price", Simulation._boatOwned2.ToArray());
-		PlayerPrefsX.SetIntArray("Own Boat Cost", Simulation._boatOwned3.ToArray());
-		PlayerPrefsX.SetStringArray("Own Boat Type", Simulation._boatOwned4.ToArray());
+		PlayerPrefsX.SetStringArray("Own Boat Name", Simulation._boatOwnedNames.ToArray());
+		PlayerPrefsX.SetIntArray("Own Boat Buy Price", Simulation._boatOwnedBuyPrices.ToArray());
+		PlayerPrefsX.SetIntArray("Own Boat Cost", Simulation._boatOwnedCosts.ToArray());
+		PlayerPrefsX.SetStringArray("Own Boat Type", Simulation._boatOwnedTypes.ToArray());
 		PlayerPrefsX.SetIntArray("Captains Reputation", Simulation._captainsRep);
 		PlayerPrefsX.SetIntArray("Captains Properties", Simulation._captainsProps);
 		PlayerPrefsX.SetIntArray("Captains Ranking", Simulation._old_captains);

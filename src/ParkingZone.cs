@@ -477,10 +477,10 @@ public class ParkingZone : MonoBehaviour  {
 		
 		
 		var _sumBoat = 0;
-		for(var j = 0; j < Simulation._boatOwned3.Count; j++){ 
+		for(var j = 0; j < Simulation._boatOwnedCosts.Count; j++){ 
 			// Water taxis earn no rent.
-			if(Simulation._boatOwned4[j] != StartGame.str_startBoatName){
-				_dif = Simulation.Functions_inst.calculateBoatPriceForRent(Simulation._boatOwned3[j]);
+			if(Simulation._boatOwnedTypes[j] != StartGame.str_startBoatName){
+				_dif = Simulation.Functions_inst.calculateBoatPriceForRent(Simulation._boatOwnedCosts[j]);
 				_sumBoat += _dif;
 			}
 		}

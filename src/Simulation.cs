@@ -753,10 +753,10 @@ public class Simulation : MonoBehaviour {
     public static List<int> _ownedSalePrices;
     public static List<int> _ownedFileIds;
 
-    public static List<string> _boatOwned1;
-    public static List<int> _boatOwned2;
-    public static List<int> _boatOwned3;
-    public static List<string> _boatOwned4;
+    public static List<string> _boatOwnedNames;
+    public static List<int> _boatOwnedBuyPrices;
+    public static List<int> _boatOwnedCosts;
+    public static List<string> _boatOwnedTypes;
 
     public static string[] _boatPrefabs;
     public static string[] _touristPrefabs;
@@ -1166,12 +1166,12 @@ public class Simulation : MonoBehaviour {
 
             // The four owned-boat lists are parallel: description, buy price, a count or cost of
             // 1, and type. Every add must touch all four.
-            _boatOwned1.Add(_boatDescr[0]);
+            _boatOwnedNames.Add(_boatDescr[0]);
 
             int buyprice = Functions_inst.calculateBoatPrice(1);
-            _boatOwned2.Add(buyprice);
-            _boatOwned3.Add(1);
-            _boatOwned4.Add(_boatType[0]);
+            _boatOwnedBuyPrices.Add(buyprice);
+            _boatOwnedCosts.Add(1);
+            _boatOwnedTypes.Add(_boatType[0]);
         }
     }
 
@@ -1464,10 +1464,10 @@ public class Simulation : MonoBehaviour {
         _propertiesSimilarOwned[6] = 0;
         _propertiesSimilarOwned[7] = 0;
 
-		_boatOwned1 = new List<string>();
-		_boatOwned2 = new List<int>();
-		_boatOwned3 = new List<int>();
-		_boatOwned4 = new List<string>();
+		_boatOwnedNames = new List<string>();
+		_boatOwnedBuyPrices = new List<int>();
+		_boatOwnedCosts = new List<int>();
+		_boatOwnedTypes = new List<string>();
 
 
 		_captainsRep = new int[9]; // one for each captain in array _captains
@@ -1554,30 +1554,30 @@ public class Simulation : MonoBehaviour {
 
 		_propertiesSimilarOwned = PlayerPrefsX.GetIntArray("Properties Similar");
 
-		_boatOwned1 = new List<string>();
-		_boatOwned2 = new List<int>();
-		_boatOwned3 = new List<int>();
-		_boatOwned4 = new List<string>();
+		_boatOwnedNames = new List<string>();
+		_boatOwnedBuyPrices = new List<int>();
+		_boatOwnedCosts = new List<int>();
+		_boatOwnedTypes = new List<string>();
 		
 		string[] _tempBoatOwned1;
 		_tempBoatOwned1 = PlayerPrefsX.GetStringArray("Own Boat Name");
         for (int i = 0; i < _tempBoatOwned1.Length; ++i)
-            _boatOwned1.Add(_tempBoatOwned1[i]);
+            _boatOwnedNames.Add(_tempBoatOwned1[i]);
 		
 		int[] _tempBoatOwned2;
 		_tempBoatOwned2 = PlayerPrefsX.GetIntArray("Own Boat Buy Price");
         for (int i = 0; i < _tempBoatOwned2.Length; ++i)
-            _boatOwned2.Add(_tempBoatOwned2[i]);
+            _boatOwnedBuyPrices.Add(_tempBoatOwned2[i]);
 		
 		int[] _tempBoatOwned3;
 		_tempBoatOwned3 = PlayerPrefsX.GetIntArray("Own Boat Cost");
         for (int i = 0; i < _tempBoatOwned3.Length; ++i)
-            _boatOwned3.Add(_tempBoatOwned3[i]);
+            _boatOwnedCosts.Add(_tempBoatOwned3[i]);
 		
 		string[] _tempBoatOwned4;
 		_tempBoatOwned4 = PlayerPrefsX.GetStringArray("Own Boat Type");
         for (int i = 0; i < _tempBoatOwned4.Length; ++i)
-            _boatOwned4.Add(_tempBoatOwned4[i]);
+            _boatOwnedTypes.Add(_tempBoatOwned4[i]);
 
 		_captainsRep = PlayerPrefsX.GetIntArray("Captains Reputation");
 		_captainsProps = PlayerPrefsX.GetIntArray("Captains Properties");

@@ -49,8 +49,8 @@ public class FunctionsTests
         Simulation._touristPrefab = Simulation._currentMessage = "";
         f.addToProperties(3, 2900, 7, 145, 12);
         Simulation._ownedSalePrices[0] = 145;
-        Simulation._boatOwned1.Add("帆船 海鸥"); Simulation._boatOwned2.Add(5000);
-        Simulation._boatOwned3.Add(1); Simulation._boatOwned4.Add("帆船");
+        Simulation._boatOwnedNames.Add("帆船 海鸥"); Simulation._boatOwnedBuyPrices.Add(5000);
+        Simulation._boatOwnedCosts.Add(1); Simulation._boatOwnedTypes.Add("帆船");
         Simulation._boat = new GameObject("Boat");
         Simulation._boat.transform.position = new Vector3(10, 0.17f, -20);
         Simulation._boat.transform.rotation = Quaternion.Euler(0, 45, 0);
@@ -60,7 +60,7 @@ public class FunctionsTests
         f.SavePrefs();
         Host.PrefsPath = Host.PrefsPath; // read back from the file
         Simulation._player_money = null; Simulation._ownedPropertyIds = null; Simulation._captainsRep = null;
-        Simulation._boatOwned1 = null; Simulation._portsCaptainsProperties = null; Simulation._player_position = Vector3.zero;
+        Simulation._boatOwnedNames = null; Simulation._portsCaptainsProperties = null; Simulation._player_position = Vector3.zero;
         Assert.Equal("SAILBOAT-1", PlayerPrefs.GetString("Player Boat")); // MenuGUI's Continue test
         Assert.Equal("15a", PlayerPrefs.GetString("Player Level"));       // read by Simulation.Awake
         f.GetPrefs();
@@ -74,8 +74,8 @@ public class FunctionsTests
         Assert.Equal(new[] { 3, 2900, 7, 145, 12 }, new[] { Simulation._ownedPropertyIds[0], Simulation._ownedBuyPrices[0], Simulation._ownedPortIds[0],
             Simulation._ownedSalePrices[0], Simulation._ownedFileIds[0] });
         Assert.Equal(("1", 1), (Simulation._ownedProperties, Simulation._propertiesSimilarOwned[3]));
-        Assert.Equal(("帆船 海鸥", 5000, 1, "帆船"), (Simulation._boatOwned1[0], Simulation._boatOwned2[0],
-            Simulation._boatOwned3[0], Simulation._boatOwned4[0]));
+        Assert.Equal(("帆船 海鸥", 5000, 1, "帆船"), (Simulation._boatOwnedNames[0], Simulation._boatOwnedBuyPrices[0],
+            Simulation._boatOwnedCosts[0], Simulation._boatOwnedTypes[0]));
         Assert.Equal(rivals, Simulation._captainsRep);
         Assert.Equal(ports, Simulation._portsReputation);
         Assert.Equal(holdings, Simulation._portsCaptainsProperties);
@@ -89,7 +89,7 @@ public class FunctionsTests
         ParkingZone zone = new GameObject("ParkingZone").AddComponent<ParkingZone>();
         Simulation._portsReputation[7] = 4;
         f.addToProperties(7, 200, 7, 0, 0);                 // a sun bed: rent 50 + 10 town + 5 similar
-        Simulation._boatOwned3.Add(2); Simulation._boatOwned4.Add("快艇"); // licence 2% of 10000
+        Simulation._boatOwnedCosts.Add(2); Simulation._boatOwnedTypes.Add("快艇"); // licence 2% of 10000
         Simulation._bid_earnings = 300;
         Simulation._missionItems = 2; Simulation._missionTaskCost = 15;
         Simulation._current_port = 7;                        // fee 20 + 5 * 4

@@ -101,13 +101,13 @@ public class GameMenuTests
         string o = Continue(() =>
         {
             Simulation.Functions_inst.addToProperties(0, 1000, 3, 0, 1);
-            Simulation._boatOwned1.Insert(0, "SAILBOAT-1"); Simulation._boatOwned2.Insert(0, 9000);
-            Simulation._boatOwned3.Insert(0, 2); Simulation._boatOwned4.Insert(0, "SAILBOAT-1");
+            Simulation._boatOwnedNames.Insert(0, "SAILBOAT-1"); Simulation._boatOwnedBuyPrices.Insert(0, 9000);
+            Simulation._boatOwnedCosts.Insert(0, 2); Simulation._boatOwnedTypes.Insert(0, "SAILBOAT-1");
         }, Menu + "click 出售\nwait 1\n" + sell + sell + Menu);
         Assert.Contains("[texture] soldTex", o);
         Assert.Contains("[label] " + StartGame.str_noProperties, o);
         Assert.Equal("0", Simulation._ownedProperties);
-        Assert.Single(Simulation._boatOwned1);
+        Assert.Single(Simulation._boatOwnedNames);
         Assert.Equal((4000 + 600 + Simulation.Functions_inst.calculateBoatPriceForSale(2, 9000)).ToString(), Simulation._player_money);
         Assert.Contains("[label] " + Simulation._player_money + "\n[label] 0/0\n[label] 0\n", After(o, "button Show Menu"));
     }

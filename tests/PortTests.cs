@@ -216,7 +216,7 @@ public class PortTests
         Assert.Equal("POWERBOAT-1", Simulation._player_boat);
         Assert.Equal("POWERBOAT-1(Clone)", Simulation._boat.name);
         Assert.Equal(30000 - Simulation.Functions_inst.calculatePortFee(25) - 10000, Money());
-        Assert.Contains(Simulation._boatDescr[1], Simulation._boatOwned1);
+        Assert.Contains(Simulation._boatDescr[1], Simulation._boatOwnedNames);
         Assert.False(Simulation._mode_buyBoat);
     }
 
@@ -227,7 +227,7 @@ public class PortTests
         Rich(Port + Dock + "click bidOK\nwait 3\n" + BoatMenu + "click bidAcceptButton\nwait 0.5\nclick bidAcceptButton\nwait 0.5\nclick arrowRight#2\nwait 0.5\nclick bidSkipButton\nwait 6\n");
         Assert.Equal("POWERBOAT-1", Simulation._player_boat);
         Assert.Equal(30000 - Simulation.Functions_inst.calculatePortFee(25) - 10000, Money());
-        Assert.Equal(new[] { 5000, 10000 }, Simulation._boatOwned2);
+        Assert.Equal(new[] { 5000, 10000 }, Simulation._boatOwnedBuyPrices);
     }
 
     [Fact]
