@@ -1524,30 +1524,30 @@ public class Simulation : MonoBehaviour {
 		_ownedFileIds = new List<int>();
 		_ownedProperties = "0";
 
-		int[] _tempOwned1;
-		_tempOwned1 = PlayerPrefsX.GetIntArray("Own Property IDs");
-        for (int i = 0; i < _tempOwned1.Length; ++i)
-	       _ownedPropertyIds.Add(_tempOwned1[i]);
+		int[] _tempOwnedPropertyIds;
+		_tempOwnedPropertyIds = PlayerPrefsX.GetIntArray("Own Property IDs");
+        for (int i = 0; i < _tempOwnedPropertyIds.Length; ++i)
+	       _ownedPropertyIds.Add(_tempOwnedPropertyIds[i]);
 
-		int[] _tempOwned2;
-		_tempOwned2 = PlayerPrefsX.GetIntArray("Own Property Buy Price");
-        for (int i = 0; i < _tempOwned2.Length; ++i)
-            _ownedBuyPrices.Add(_tempOwned2[i]);
+		int[] _tempOwnedBuyPrices;
+		_tempOwnedBuyPrices = PlayerPrefsX.GetIntArray("Own Property Buy Price");
+        for (int i = 0; i < _tempOwnedBuyPrices.Length; ++i)
+            _ownedBuyPrices.Add(_tempOwnedBuyPrices[i]);
 
-		int[] _tempOwned3;
-		_tempOwned3 = PlayerPrefsX.GetIntArray("Own Property Town ID");
-        for (int i = 0; i < _tempOwned3.Length; ++i)
-            _ownedPortIds.Add(_tempOwned3[i]);
+		int[] _tempOwnedPortIds;
+		_tempOwnedPortIds = PlayerPrefsX.GetIntArray("Own Property Town ID");
+        for (int i = 0; i < _tempOwnedPortIds.Length; ++i)
+            _ownedPortIds.Add(_tempOwnedPortIds[i]);
 
-		int[] _tempOwned5;
-		_tempOwned5 = PlayerPrefsX.GetIntArray("Own Property Current Price");
-        for (int i = 0; i < _tempOwned5.Length; ++i)
-            _ownedSalePrices.Add(_tempOwned5[i]);
+		int[] _tempOwnedSalePrices;
+		_tempOwnedSalePrices = PlayerPrefsX.GetIntArray("Own Property Current Price");
+        for (int i = 0; i < _tempOwnedSalePrices.Length; ++i)
+            _ownedSalePrices.Add(_tempOwnedSalePrices[i]);
 
-		int[] _tempOwned6;
-		_tempOwned6 = PlayerPrefsX.GetIntArray("Own Property Filename");
-        for (int i = 0; i < _tempOwned6.Length; ++i)
-            _ownedFileIds.Add(_tempOwned6[i]);
+		int[] _tempOwnedFileIds;
+		_tempOwnedFileIds = PlayerPrefsX.GetIntArray("Own Property Filename");
+        for (int i = 0; i < _tempOwnedFileIds.Length; ++i)
+            _ownedFileIds.Add(_tempOwnedFileIds[i]);
 
 		// The owned count is stored as text, matching the "0" used when nothing is owned.
 		_ownedProperties = _ownedPropertyIds.Count.ToString();
@@ -1559,25 +1559,25 @@ public class Simulation : MonoBehaviour {
 		_boatOwnedCosts = new List<int>();
 		_boatOwnedTypes = new List<string>();
 		
-		string[] _tempBoatOwned1;
-		_tempBoatOwned1 = PlayerPrefsX.GetStringArray("Own Boat Name");
-        for (int i = 0; i < _tempBoatOwned1.Length; ++i)
-            _boatOwnedNames.Add(_tempBoatOwned1[i]);
+		string[] _tempBoatOwnedNames;
+		_tempBoatOwnedNames = PlayerPrefsX.GetStringArray("Own Boat Name");
+        for (int i = 0; i < _tempBoatOwnedNames.Length; ++i)
+            _boatOwnedNames.Add(_tempBoatOwnedNames[i]);
 		
-		int[] _tempBoatOwned2;
-		_tempBoatOwned2 = PlayerPrefsX.GetIntArray("Own Boat Buy Price");
-        for (int i = 0; i < _tempBoatOwned2.Length; ++i)
-            _boatOwnedBuyPrices.Add(_tempBoatOwned2[i]);
+		int[] _tempBoatOwnedBuyPrices;
+		_tempBoatOwnedBuyPrices = PlayerPrefsX.GetIntArray("Own Boat Buy Price");
+        for (int i = 0; i < _tempBoatOwnedBuyPrices.Length; ++i)
+            _boatOwnedBuyPrices.Add(_tempBoatOwnedBuyPrices[i]);
 		
-		int[] _tempBoatOwned3;
-		_tempBoatOwned3 = PlayerPrefsX.GetIntArray("Own Boat Cost");
-        for (int i = 0; i < _tempBoatOwned3.Length; ++i)
-            _boatOwnedCosts.Add(_tempBoatOwned3[i]);
+		int[] _tempBoatOwnedCosts;
+		_tempBoatOwnedCosts = PlayerPrefsX.GetIntArray("Own Boat Cost");
+        for (int i = 0; i < _tempBoatOwnedCosts.Length; ++i)
+            _boatOwnedCosts.Add(_tempBoatOwnedCosts[i]);
 		
-		string[] _tempBoatOwned4;
-		_tempBoatOwned4 = PlayerPrefsX.GetStringArray("Own Boat Type");
-        for (int i = 0; i < _tempBoatOwned4.Length; ++i)
-            _boatOwnedTypes.Add(_tempBoatOwned4[i]);
+		string[] _tempBoatOwnedTypes;
+		_tempBoatOwnedTypes = PlayerPrefsX.GetStringArray("Own Boat Type");
+        for (int i = 0; i < _tempBoatOwnedTypes.Length; ++i)
+            _boatOwnedTypes.Add(_tempBoatOwnedTypes[i]);
 
 		_captainsRep = PlayerPrefsX.GetIntArray("Captains Reputation");
 		_captainsProps = PlayerPrefsX.GetIntArray("Captains Properties");
