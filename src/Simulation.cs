@@ -242,7 +242,7 @@ public class Simulation : MonoBehaviour {
             _player_money = "4000";
             _player_reputation = 40;
 
-            _player_damage = -547;
+            _player_damage = Functions.WholeBoat;
             _player_time_remaining = -999;
 
             _player_position = new Vector3(-533.0f, 0.17f, 1552.0f);
