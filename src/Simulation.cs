@@ -242,7 +242,7 @@ public class Simulation : MonoBehaviour {
             _player_money = "4000";
             _player_reputation = 40;
 
-            _player_damage = -547;
+            _player_damage = Functions.WholeBoat;
             _player_time_remaining = -999;
 
             _player_position = new Vector3(-533.0f, 0.17f, 1552.0f);
@@ -481,8 +481,8 @@ public class Simulation : MonoBehaviour {
 
 		// Clears the id on every mission controller in the scene so none starts bound to a
 		// mission, matching _missionId = -1 below.
-		MissionController[] aux_mCs = (MissionController[]) MissionController.FindObjectsOfType(typeof(MissionController)) as MissionController[];
-		foreach(MissionController mc in aux_mCs){
+		MissionController[] missionControllers = (MissionController[]) MissionController.FindObjectsOfType(typeof(MissionController));
+		foreach(MissionController mc in missionControllers){
 			mc.mission_id = -1;
 		}
 
@@ -575,8 +575,6 @@ public class Simulation : MonoBehaviour {
     /// </summary>
     public IEnumerator StartTheGame() {
 
-        bool start = true;
-
         yield return new WaitForSeconds(2);
 
 		while (_zonesLoading != 0)
@@ -594,7 +592,7 @@ public class Simulation : MonoBehaviour {
 
         // Messages was disabled in Awake. It is enabled again only when no tutorial is shown, so
         // the two never show together.
-        if (_tutorial_mode == start)
+        if (_tutorial_mode)
         {
             yield return new WaitForSeconds(2);
 
@@ -749,16 +747,16 @@ public class Simulation : MonoBehaviour {
     public static int[] _propertiesRentCost;
     public static int[] _propertiesSimilarOwned;
 
-    public static List<int> _owned1;
-    public static List<int> _owned2;
-    public static List<int> _owned3;
-    public static List<int> _owned5;
-    public static List<int> _owned6;
+    public static List<int> _ownedPropertyIds;
+    public static List<int> _ownedBuyPrices;
+    public static List<int> _ownedPortIds;
+    public static List<int> _ownedSalePrices;
+    public static List<int> _ownedFileIds;
 
-    public static List<string> _boatOwned1;
-    public static List<int> _boatOwned2;
-    public static List<int> _boatOwned3;
-    public static List<string> _boatOwned4;
+    public static List<string> _boatOwnedNames;
+    public static List<int> _boatOwnedBuyPrices;
+    public static List<int> _boatOwnedCosts;
+    public static List<string> _boatOwnedTypes;
 
     public static string[] _boatPrefabs;
     public static string[] _touristPrefabs;
@@ -919,10 +917,10 @@ public class Simulation : MonoBehaviour {
 
 			// Loads Resources/Characters/<_touristPrefab> and spawns only its "Tourist" child. The
 			// animation played comes from the spawn point, not from the prefab.
-			GameObject heroLoaded = Resources.Load("Characters/"+_touristPrefab) as GameObject;
-			Transform heroLoadedChild = heroLoaded.transform.Find("Tourist");
+			GameObject touristLoaded = Resources.Load("Characters/"+_touristPrefab) as GameObject;
+			Transform touristChild = touristLoaded.transform.Find("Tourist");
 
-            _tourist = Instantiate(heroLoadedChild.gameObject, _touristSpawns[_touristSpawnId].position, _touristSpawns[_touristSpawnId].rotation) as GameObject;
+            _tourist = Instantiate(touristChild.gameObject, _touristSpawns[_touristSpawnId].position, _touristSpawns[_touristSpawnId].rotation) as GameObject;
 
 			string animId = _touristSpawns[_touristSpawnId].GetComponent<TouristAnimation>().animId; 
 		
@@ -967,8 +965,8 @@ public class Simulation : MonoBehaviour {
 
             // The height is always forced to -0.5, whatever y the saved position holds. Only x and
             // z come from pos.
-            float aux = auxPos.y = fix_sea_level;
-            Vector3 _pos = boat.transform.position = auxPos;
+            auxPos.y = fix_sea_level;
+            boat.transform.position = auxPos;
 
             boat.transform.localRotation = rot;
         }
@@ -1037,7 +1035,7 @@ public class Simulation : MonoBehaviour {
 			_camera_oldstyle.active = false;
 			_camera_underwater.active = false;
 			
-			_camera_inner = _camera_default.camera as Camera;
+			_camera_inner = _camera_default.camera;
 		}
 		else if (game_style == (int) StartGame.GAMESTYLE.TROPIC) {
 			_camera_default.active = false;
@@ -1046,7 +1044,7 @@ public class Simulation : MonoBehaviour {
 			_camera_oldstyle.active = false;
 			_camera_underwater.active = false;
 			
-			_camera_inner = _camera_tropic.camera as Camera;
+			_camera_inner = _camera_tropic.camera;
 		}
 		else if (game_style == (int) StartGame.GAMESTYLE.CINEMATIC) {
 			_camera_default.active = false;
@@ -1055,7 +1053,7 @@ public class Simulation : MonoBehaviour {
 			_camera_oldstyle.active = false;
 			_camera_underwater.active = false;
 			
-			_camera_inner = _camera_cinematic.camera as Camera;
+			_camera_inner = _camera_cinematic.camera;
 		}
 		else if (game_style == (int) StartGame.GAMESTYLE.OLDSTYLE) {
 			_camera_default.active = false;
@@ -1064,7 +1062,7 @@ public class Simulation : MonoBehaviour {
 			_camera_oldstyle.active = true;
 			_camera_underwater.active = false;
 			
-			_camera_inner = _camera_oldstyle.camera as Camera;
+			_camera_inner = _camera_oldstyle.camera;
 		}
 		else if (game_style == (int) StartGame.GAMESTYLE.UNDERWATER) {
 			_camera_default.active = false;
@@ -1073,7 +1071,7 @@ public class Simulation : MonoBehaviour {
 			_camera_oldstyle.active = false;
 			_camera_underwater.active = true;
 			
-			_camera_inner = _camera_underwater.camera as Camera;
+			_camera_inner = _camera_underwater.camera;
 		}
 		
 	}
@@ -1097,9 +1095,9 @@ public class Simulation : MonoBehaviour {
 
         StringReader textStream = new StringReader(boat_typesWWW.text);
         string line = textStream.ReadLine();
-        int ind = 0;
+        int boatIndex = 0;
         int triplet = 0;
-        int j = -1;
+        int typeIndex = -1;
 
         while (line != null)
         {
@@ -1118,18 +1116,18 @@ public class Simulation : MonoBehaviour {
                     // indices [0, 2]. A leading starter boat shifts these to [1, 3].
                     if (line != StartGame.str_startBoatName) {
 
-                        if (j == -1) {
+                        if (typeIndex == -1) {
                             _boatTypes.Add(line);
-                            _boatTypesIdx.Add(ind);
-                            j++;
-                        } else if (_boatTypes[j] != line) {
+                            _boatTypesIdx.Add(boatIndex);
+                            typeIndex++;
+                        } else if (_boatTypes[typeIndex] != line) {
                             _boatTypes.Add(line);
-                            _boatTypesIdx.Add(ind);
-                            j++;
+                            _boatTypesIdx.Add(boatIndex);
+                            typeIndex++;
                         }
                     }
 
-                    ind++;
+                    boatIndex++;
 
                 } else if (triplet == 2)
                     _boatName.Add(line);
@@ -1168,12 +1166,12 @@ public class Simulation : MonoBehaviour {
 
             // The four owned-boat lists are parallel: description, buy price, a count or cost of
             // 1, and type. Every add must touch all four.
-            _boatOwned1.Add(_boatDescr[0]);
+            _boatOwnedNames.Add(_boatDescr[0]);
 
             int buyprice = Functions_inst.calculateBoatPrice(1);
-            _boatOwned2.Add(buyprice);
-            _boatOwned3.Add(1);
-            _boatOwned4.Add(_boatType[0]);
+            _boatOwnedBuyPrices.Add(buyprice);
+            _boatOwnedCosts.Add(1);
+            _boatOwnedTypes.Add(_boatType[0]);
         }
     }
 
@@ -1449,11 +1447,11 @@ public class Simulation : MonoBehaviour {
 	/// </summary>
 	public void InitArraysFirstTime() {
 
-		_owned1 = new List<int>();
-		_owned2 = new List<int>();
-		_owned3 = new List<int>();
-		_owned5 = new List<int>();
-		_owned6 = new List<int>();
+		_ownedPropertyIds = new List<int>();
+		_ownedBuyPrices = new List<int>();
+		_ownedPortIds = new List<int>();
+		_ownedSalePrices = new List<int>();
+		_ownedFileIds = new List<int>();
 		_ownedProperties = "0";
 
         _propertiesSimilarOwned = new int[8];
@@ -1466,10 +1464,10 @@ public class Simulation : MonoBehaviour {
         _propertiesSimilarOwned[6] = 0;
         _propertiesSimilarOwned[7] = 0;
 
-		_boatOwned1 = new List<string>();
-		_boatOwned2 = new List<int>();
-		_boatOwned3 = new List<int>();
-		_boatOwned4 = new List<string>();
+		_boatOwnedNames = new List<string>();
+		_boatOwnedBuyPrices = new List<int>();
+		_boatOwnedCosts = new List<int>();
+		_boatOwnedTypes = new List<string>();
 
 
 		_captainsRep = new int[9]; // one for each captain in array _captains
@@ -1519,67 +1517,67 @@ public class Simulation : MonoBehaviour {
 
 		_portsReputation = PlayerPrefsX.GetIntArray("Towns Reputation");
 
-		_owned1 = new List<int>();
-		_owned2 = new List<int>();
-		_owned3 = new List<int>();
-		_owned5 = new List<int>();
-		_owned6 = new List<int>();
+		_ownedPropertyIds = new List<int>();
+		_ownedBuyPrices = new List<int>();
+		_ownedPortIds = new List<int>();
+		_ownedSalePrices = new List<int>();
+		_ownedFileIds = new List<int>();
 		_ownedProperties = "0";
 
-		int[] _tempOwned1;
-		_tempOwned1 = PlayerPrefsX.GetIntArray("Own Property IDs");
-        for (int i = 0; i < _tempOwned1.Length; ++i)
-	       _owned1.Add(_tempOwned1[i]);
+		int[] _tempOwnedPropertyIds;
+		_tempOwnedPropertyIds = PlayerPrefsX.GetIntArray("Own Property IDs");
+        for (int i = 0; i < _tempOwnedPropertyIds.Length; ++i)
+	       _ownedPropertyIds.Add(_tempOwnedPropertyIds[i]);
 
-		int[] _tempOwned2;
-		_tempOwned2 = PlayerPrefsX.GetIntArray("Own Property Buy Price");
-        for (int i = 0; i < _tempOwned2.Length; ++i)
-            _owned2.Add(_tempOwned2[i]);
+		int[] _tempOwnedBuyPrices;
+		_tempOwnedBuyPrices = PlayerPrefsX.GetIntArray("Own Property Buy Price");
+        for (int i = 0; i < _tempOwnedBuyPrices.Length; ++i)
+            _ownedBuyPrices.Add(_tempOwnedBuyPrices[i]);
 
-		int[] _tempOwned3;
-		_tempOwned3 = PlayerPrefsX.GetIntArray("Own Property Town ID");
-        for (int i = 0; i < _tempOwned3.Length; ++i)
-            _owned3.Add(_tempOwned3[i]);
+		int[] _tempOwnedPortIds;
+		_tempOwnedPortIds = PlayerPrefsX.GetIntArray("Own Property Town ID");
+        for (int i = 0; i < _tempOwnedPortIds.Length; ++i)
+            _ownedPortIds.Add(_tempOwnedPortIds[i]);
 
-		int[] _tempOwned5;
-		_tempOwned5 = PlayerPrefsX.GetIntArray("Own Property Current Price");
-        for (int i = 0; i < _tempOwned5.Length; ++i)
-            _owned5.Add(_tempOwned5[i]);
+		int[] _tempOwnedSalePrices;
+		_tempOwnedSalePrices = PlayerPrefsX.GetIntArray("Own Property Current Price");
+        for (int i = 0; i < _tempOwnedSalePrices.Length; ++i)
+            _ownedSalePrices.Add(_tempOwnedSalePrices[i]);
 
-		int[] _tempOwned6;
-		_tempOwned6 = PlayerPrefsX.GetIntArray("Own Property Filename");
-        for (int i = 0; i < _tempOwned6.Length; ++i)
-            _owned6.Add(_tempOwned6[i]);
+		int[] _tempOwnedFileIds;
+		_tempOwnedFileIds = PlayerPrefsX.GetIntArray("Own Property Filename");
+        for (int i = 0; i < _tempOwnedFileIds.Length; ++i)
+            _ownedFileIds.Add(_tempOwnedFileIds[i]);
 
 		// The owned count is stored as text, matching the "0" used when nothing is owned.
-		_ownedProperties = _owned1.Count.ToString();
+		_ownedProperties = _ownedPropertyIds.Count.ToString();
 
 		_propertiesSimilarOwned = PlayerPrefsX.GetIntArray("Properties Similar");
 
-		_boatOwned1 = new List<string>();
-		_boatOwned2 = new List<int>();
-		_boatOwned3 = new List<int>();
-		_boatOwned4 = new List<string>();
+		_boatOwnedNames = new List<string>();
+		_boatOwnedBuyPrices = new List<int>();
+		_boatOwnedCosts = new List<int>();
+		_boatOwnedTypes = new List<string>();
 		
-		string[] _tempBoatOwned1;
-		_tempBoatOwned1 = PlayerPrefsX.GetStringArray("Own Boat Name");
-        for (int i = 0; i < _tempBoatOwned1.Length; ++i)
-            _boatOwned1.Add(_tempBoatOwned1[i]);
+		string[] _tempBoatOwnedNames;
+		_tempBoatOwnedNames = PlayerPrefsX.GetStringArray("Own Boat Name");
+        for (int i = 0; i < _tempBoatOwnedNames.Length; ++i)
+            _boatOwnedNames.Add(_tempBoatOwnedNames[i]);
 		
-		int[] _tempBoatOwned2;
-		_tempBoatOwned2 = PlayerPrefsX.GetIntArray("Own Boat Buy Price");
-        for (int i = 0; i < _tempBoatOwned2.Length; ++i)
-            _boatOwned2.Add(_tempBoatOwned2[i]);
+		int[] _tempBoatOwnedBuyPrices;
+		_tempBoatOwnedBuyPrices = PlayerPrefsX.GetIntArray("Own Boat Buy Price");
+        for (int i = 0; i < _tempBoatOwnedBuyPrices.Length; ++i)
+            _boatOwnedBuyPrices.Add(_tempBoatOwnedBuyPrices[i]);
 		
-		int[] _tempBoatOwned3;
-		_tempBoatOwned3 = PlayerPrefsX.GetIntArray("Own Boat Cost");
-        for (int i = 0; i < _tempBoatOwned3.Length; ++i)
-            _boatOwned3.Add(_tempBoatOwned3[i]);
+		int[] _tempBoatOwnedCosts;
+		_tempBoatOwnedCosts = PlayerPrefsX.GetIntArray("Own Boat Cost");
+        for (int i = 0; i < _tempBoatOwnedCosts.Length; ++i)
+            _boatOwnedCosts.Add(_tempBoatOwnedCosts[i]);
 		
-		string[] _tempBoatOwned4;
-		_tempBoatOwned4 = PlayerPrefsX.GetStringArray("Own Boat Type");
-        for (int i = 0; i < _tempBoatOwned4.Length; ++i)
-            _boatOwned4.Add(_tempBoatOwned4[i]);
+		string[] _tempBoatOwnedTypes;
+		_tempBoatOwnedTypes = PlayerPrefsX.GetStringArray("Own Boat Type");
+        for (int i = 0; i < _tempBoatOwnedTypes.Length; ++i)
+            _boatOwnedTypes.Add(_tempBoatOwnedTypes[i]);
 
 		_captainsRep = PlayerPrefsX.GetIntArray("Captains Reputation");
 		_captainsProps = PlayerPrefsX.GetIntArray("Captains Properties");

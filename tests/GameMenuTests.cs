@@ -101,13 +101,13 @@ public class GameMenuTests
         string o = Continue(() =>
         {
             Simulation.Functions_inst.addToProperties(0, 1000, 3, 0, 1);
-            Simulation._boatOwned1.Insert(0, "SAILBOAT-1"); Simulation._boatOwned2.Insert(0, 9000);
-            Simulation._boatOwned3.Insert(0, 2); Simulation._boatOwned4.Insert(0, "SAILBOAT-1");
+            Simulation._boatOwnedNames.Insert(0, "SAILBOAT-1"); Simulation._boatOwnedBuyPrices.Insert(0, 9000);
+            Simulation._boatOwnedCosts.Insert(0, 2); Simulation._boatOwnedTypes.Insert(0, "SAILBOAT-1");
         }, Menu + "click 出售\nwait 1\n" + sell + sell + Menu);
         Assert.Contains("[texture] soldTex", o);
         Assert.Contains("[label] " + StartGame.str_noProperties, o);
         Assert.Equal("0", Simulation._ownedProperties);
-        Assert.Single(Simulation._boatOwned1);
+        Assert.Single(Simulation._boatOwnedNames);
         Assert.Equal((4000 + 600 + Simulation.Functions_inst.calculateBoatPriceForSale(2, 9000)).ToString(), Simulation._player_money);
         Assert.Contains("[label] " + Simulation._player_money + "\n[label] 0/0\n[label] 0\n", After(o, "button Show Menu"));
     }
@@ -160,7 +160,7 @@ public class GameMenuTests
         BID_Other other = Simulation.BIDOther_inst;
         Simulation.Functions_inst.addToProperties(0, 1000, 3, 500, 1);
         Simulation.Functions_inst.addToProperties(2, 2000, 7, 1500, 3);
-        Simulation._owned5[1] = 1500;
+        Simulation._ownedSalePrices[1] = 1500;
         Simulation._ownedProperties = "2";
         other.gameObject.active = true;
         other.showSelling();
@@ -170,8 +170,8 @@ public class GameMenuTests
         Assert.Equal("1", Simulation._ownedProperties);
         Assert.Equal(money + 1500, int.Parse(Simulation._player_money));
         // the five owned lists stay parallel (the Sell tab filled the unsold one's price: 60% of 1000)
-        Assert.Equal(new[] { 0, 1000, 3, 600, 1 }, Simulation._owned1.Concat(Simulation._owned2).Concat(Simulation._owned3)
-            .Concat(Simulation._owned5).Concat(Simulation._owned6));
+        Assert.Equal(new[] { 0, 1000, 3, 600, 1 }, Simulation._ownedPropertyIds.Concat(Simulation._ownedBuyPrices).Concat(Simulation._ownedPortIds)
+            .Concat(Simulation._ownedSalePrices).Concat(Simulation._ownedFileIds));
         Assert.Equal(0, Simulation._propertiesSimilarOwned[2]);
         Assert.True(Simulation._player_reputation < rep);
     }

@@ -216,7 +216,7 @@ public class PortTests
         Assert.Equal("POWERBOAT-1", Simulation._player_boat);
         Assert.Equal("POWERBOAT-1(Clone)", Simulation._boat.name);
         Assert.Equal(30000 - Simulation.Functions_inst.calculatePortFee(25) - 10000, Money());
-        Assert.Contains(Simulation._boatDescr[1], Simulation._boatOwned1);
+        Assert.Contains(Simulation._boatDescr[1], Simulation._boatOwnedNames);
         Assert.False(Simulation._mode_buyBoat);
     }
 
@@ -227,7 +227,7 @@ public class PortTests
         Rich(Port + Dock + "click bidOK\nwait 3\n" + BoatMenu + "click bidAcceptButton\nwait 0.5\nclick bidAcceptButton\nwait 0.5\nclick arrowRight#2\nwait 0.5\nclick bidSkipButton\nwait 6\n");
         Assert.Equal("POWERBOAT-1", Simulation._player_boat);
         Assert.Equal(30000 - Simulation.Functions_inst.calculatePortFee(25) - 10000, Money());
-        Assert.Equal(new[] { 5000, 10000 }, Simulation._boatOwned2);
+        Assert.Equal(new[] { 5000, 10000 }, Simulation._boatOwnedBuyPrices);
     }
 
     [Fact]
@@ -248,10 +248,10 @@ public class PortTests
         string log = Rich(Offer + "click bidAcceptButton\nwait 1\n");
         Assert.Contains("@@ ADDED. Skipper:ME", log);
         Assert.True(Drawn(StartGame.str_propSuccess));
-        Assert.Single(Simulation._owned1);
-        Assert.Equal(0, Simulation._owned5[0]);   // no sale price yet: the Sell tab offers 60% of the price paid
+        Assert.Single(Simulation._ownedPropertyIds);
+        Assert.Equal(0, Simulation._ownedSalePrices[0]);   // no sale price yet: the Sell tab offers 60% of the price paid
         Assert.Equal("1", Simulation._ownedProperties);
-        Assert.Equal(30000 - Simulation._owned2[0], Money());
+        Assert.Equal(30000 - Simulation._ownedBuyPrices[0], Money());
         Assert.True(Simulation._player_reputation > 40);
         Host.Click("bidOK");
         Host.Run(1);
@@ -275,7 +275,7 @@ public class PortTests
         Assert.Equal(new Vector2(30, 2), new Vector2(won.x, won.z));
         Assert.Contains((int)won.y, Simulation._bidders);
         Assert.InRange(Simulation._player_reputation, rep - 20, rep - 10);
-        Assert.Empty(Simulation._owned1);
+        Assert.Empty(Simulation._ownedPropertyIds);
 
         Simulation._player_money = "100";
         auction.showInfo(0, null, 1, -1, 30);
@@ -284,7 +284,7 @@ public class PortTests
         Host.Click("bidAcceptButton");
         Host.Run(1);
         Assert.False(auction.gameObject.activeSelf);
-        Assert.Empty(Simulation._owned1);
+        Assert.Empty(Simulation._ownedPropertyIds);
         Assert.Equal("100", Simulation._player_money);
     }
 
