@@ -68,8 +68,8 @@ public class BID_Passenger : MonoBehaviour
 	public virtual IEnumerator Start()
 	{
 		// The ratios are set once at start, so a later change of resolution is not picked up.
-		ratio_x = (float)Screen.width / nativeHorizontalResolution;
-		ratio_y = (float)Screen.height / nativeVerticalResolution;
+		ratio_x = Screen.width / nativeHorizontalResolution;
+		ratio_y = Screen.height / nativeVerticalResolution;
 		return UnityRuntimeServices.EmptyEnumerator;
 	}
 
@@ -139,21 +139,21 @@ public class BID_Passenger : MonoBehaviour
 		port_name = Simulation._ports[Simulation._current_port];
 		Simulation._destination_port = portId;
 		destination_name = Simulation._ports[Simulation._destination_port];
-		Vector2 vector = Simulation._portsPosition[Simulation._destination_port];
-		Transform transform = Simulation._boat.transform;
-		destination_distance = Mathf.CeilToInt(Vector2.Distance(vector, new Vector2(transform.position.x, transform.position.z)));
+		Vector2 destinationPosition = Simulation._portsPosition[Simulation._destination_port];
+		Transform boatTransform = Simulation._boat.transform;
+		destination_distance = Mathf.CeilToInt(Vector2.Distance(destinationPosition, new Vector2(boatTransform.position.x, boatTransform.position.z)));
 		BoatValues boatValues = Simulation._boat.GetComponent<BoatValues>();
 		float boat_velocity = boatValues.boat_velocity;
 		// Trip time is (400 + distance) / boat velocity plus the overhead. Example: distance 600,
 		// velocity 10 and overhead 30 give 130, shown as "02:10".
-		float num = (float)(400 + destination_distance) / boat_velocity;
-		player_time_remaining = (int)(num + overheadArrivalTime);
-		int num2 = Mathf.CeilToInt(player_time_remaining);
-		int num3 = num2 % 60;
-		int num4 = num2 / 60;
-		formattedTime = string.Format("{0:00}:{1:00}", num4, num3);
+		float tripTime = (400 + destination_distance) / boat_velocity;
+		player_time_remaining = (int)(tripTime + overheadArrivalTime);
+		int time = Mathf.CeilToInt(player_time_remaining);
+		int seconds = time % 60;
+		int minutes = time / 60;
+		formattedTime = string.Format("{0:00}:{1:00}", minutes, seconds);
 		// The scale makes a reputation of 547 fill the 303-wide bar (547 × 0.554 ≈ 303).
-		my_bidder_repBar = (float)Simulation._player_reputation * 0.554f;
+		my_bidder_repBar = Simulation._player_reputation * 0.554f;
 		luxuryFee = 0;
 		luxuryStr = "0";
 		if (boatValues.boatValues[2] > 1)
@@ -164,12 +164,12 @@ public class BID_Passenger : MonoBehaviour
 			luxuryStr = luxuryFee + StartGame.moneySymbol;
 		}
 		distanceFeeStr = "0";
-		int num5 = 0;
+		int distanceFee = 0;
 		if (destination_distance > 500)
 		{
 			// Above 500 units the fee is 5% of the distance, rounded up. Example: 620 gives 31.
-			num5 = Mathf.CeilToInt((float)destination_distance * 0.05f);
-			distanceFeeStr = num5 + StartGame.moneySymbol;
+			distanceFee = Mathf.CeilToInt(destination_distance * 0.05f);
+			distanceFeeStr = distanceFee + StartGame.moneySymbol;
 		}
 		if (average_speed <= 5f)
 		{
@@ -188,7 +188,7 @@ public class BID_Passenger : MonoBehaviour
 			actualBid = 3300;
 		}
 		actualBid += luxuryFee;
-		actualBid += num5;
+		actualBid += distanceFee;
 	}
 
 	public virtual void getBidderInfo(int bidValue1, int bidValue2, int bidValue3)
@@ -198,11 +198,11 @@ public class BID_Passenger : MonoBehaviour
 		bidder_id3 = Simulation._bidders[2];
 		bidder_name1 = Simulation._captains[bidder_id1] as string;
 		bidder_rep1 = Simulation._captainsRep[bidder_id1];
-		bidder_repBar1 = (float)Simulation._captainsRep[bidder_id1] * 0.554f;
+		bidder_repBar1 = Simulation._captainsRep[bidder_id1] * 0.554f;
 		// Each rival bid is the base price plus that bidder's offset, kept as a string for
 		// display.
-		int num = actualBid + bidValue1;
-		bidder_bid1 = num.ToString();
+		int bid = actualBid + bidValue1;
+		bidder_bid1 = bid.ToString();
 		bidder1 = Resources.Load("skippers/" + bidder_id1) as Texture2D;
 		// Slots 2 and 3 are filled only when that many bidders exist. Otherwise they keep whatever
 		// they held from an earlier passenger.
@@ -210,53 +210,53 @@ public class BID_Passenger : MonoBehaviour
 		{
 			bidder_name2 = Simulation._captains[bidder_id2] as string;
 			bidder_rep2 = Simulation._captainsRep[bidder_id2];
-			bidder_repBar2 = (float)Simulation._captainsRep[bidder_id2] * 0.554f;
-			num = actualBid + bidValue2;
-			bidder_bid2 = num.ToString();
+			bidder_repBar2 = Simulation._captainsRep[bidder_id2] * 0.554f;
+			bid = actualBid + bidValue2;
+			bidder_bid2 = bid.ToString();
 			bidder2 = Resources.Load("skippers/" + bidder_id2) as Texture2D;
 		}
 		if (totalBidders > 2)
 		{
 			bidder_name3 = Simulation._captains[bidder_id3] as string;
 			bidder_rep3 = Simulation._captainsRep[bidder_id3];
-			bidder_repBar3 = (float)Simulation._captainsRep[bidder_id3] * 0.554f;
-			num = actualBid + bidValue3;
-			bidder_bid3 = num.ToString();
+			bidder_repBar3 = Simulation._captainsRep[bidder_id3] * 0.554f;
+			bid = actualBid + bidValue3;
+			bidder_bid3 = bid.ToString();
 			bidder3 = Resources.Load("skippers/" + bidder_id3) as Texture2D;
 		}
 	}
 
 	public virtual void calculateMyBid()
 	{
-		float num = 0f;
-		float num2 = 0f;
+		float secondBidScore = 0f;
+		float thirdBidScore = 0f;
 		// Parses the bid strings that getBidderInfo built, so it must run after getBidderInfo for
 		// the same bidder count.
-		float num3 = (float)int.Parse(bidder_bid1) * 0.6f + (float)(547 - bidder_rep1) * 0.4f;
+		float firstBidScore = int.Parse(bidder_bid1) * 0.6f + (Functions.MaxReputation - bidder_rep1) * 0.4f;
 		if (totalBidders > 1)
 		{
-			num = (float)int.Parse(bidder_bid2) * 0.6f + (float)(547 - bidder_rep2) * 0.4f;
+			secondBidScore = int.Parse(bidder_bid2) * 0.6f + (Functions.MaxReputation - bidder_rep2) * 0.4f;
 		}
 		if (totalBidders > 2)
 		{
-			num2 = (float)int.Parse(bidder_bid3) * 0.6f + (float)(547 - bidder_rep3) * 0.4f;
+			thirdBidScore = int.Parse(bidder_bid3) * 0.6f + (Functions.MaxReputation - bidder_rep3) * 0.4f;
 		}
 		// The lowest score wins. The value is cut to an int before it is compared and inverted.
-		bestBidPercent = (int)num3;
+		bestBidPercent = (int)firstBidScore;
 		// A score of 0 marks an empty slot, because the score stays 0 when there are too few
 		// bidders. The check keeps empty slots out of the minimum.
-		if ((float)bestBidPercent > num && num > 0f)
+		if (bestBidPercent > secondBidScore && secondBidScore > 0f)
 		{
-			bestBidPercent = (int)num;
+			bestBidPercent = (int)secondBidScore;
 		}
-		if ((float)bestBidPercent > num2 && num2 > 0f)
+		if (bestBidPercent > thirdBidScore && thirdBidScore > 0f)
 		{
-			bestBidPercent = (int)num2;
+			bestBidPercent = (int)thirdBidScore;
 		}
 		// Solves the rival scoring formula (bid × 0.6 + (547 − reputation) × 0.4) for the bid that
 		// gives the player the same score as the best rival. Example: best score 1320 and player
 		// reputation 347 gives (1320 − 80) / 0.6 = 2066.67, shown as 2067.
-		myBid = ((float)bestBidPercent - (float)(547 - Simulation._player_reputation) * 0.4f) / 0.6f;
+		myBid = (bestBidPercent - (Functions.MaxReputation - Simulation._player_reputation) * 0.4f) / 0.6f;
 		myBidstr = Mathf.CeilToInt(myBid) + StartGame.moneySymbol;
 	}
 
