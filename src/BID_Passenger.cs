@@ -323,8 +323,8 @@ public class BID_Passenger : MonoBehaviour
 	{
 		string text = string.Empty;
 		// Example: a distance of 620 is shown as "6.2".
-		float num = (float)destination_distance * 0.01f;
-		string arg = num.ToString("f1");
+		float distanceShown = destination_distance * 0.01f;
+		string arg = distanceShown.ToString("f1");
 		text += string.Format(StartGame.str_suggest1, arg);
 		text += "\n";
 		text += StartGame.str_suggest15;
@@ -346,19 +346,19 @@ public class BID_Passenger : MonoBehaviour
 		{
 			// The boost is shown as a share of the boosted top speed. Example: max 20 and boost 5
 			// give 20.00%.
-			float num2 = Weather._weather_boost * 100f / (b_MaxSpeed + Weather._weather_boost);
-			string text2 = num2.ToString("f2") + "%";
-			text += StartGame.str_suggest5 + text2;
+			float boostPercent = Weather._weather_boost * 100f / (b_MaxSpeed + Weather._weather_boost);
+			string boostStr = boostPercent.ToString("f2") + "%";
+			text += StartGame.str_suggest5 + boostStr;
 			text += "\n";
 		}
-		if (Simulation._player_damage > -547)
+		if (Simulation._player_damage > Functions.WholeBoat)
 		{
 			// Damage −547 means no loss. Example: damage −247 gives 300 × 0.007 = 2.1, which
 			// against max speed 14 is 15.0%. An extra warning follows above 49%.
-			float num3 = (float)(547 + Simulation._player_damage) * 0.007f;
-			float num4 = num3 * 100f / b_MaxSpeed;
-			text += StartGame.str_suggest6 + string.Format("{0:#,0.0}", num4) + "%. ";
-			if (num4 > 49f)
+			float speedLoss = (547 + Simulation._player_damage) * 0.007f;
+			float speedLossPercent = speedLoss * 100f / b_MaxSpeed;
+			text += StartGame.str_suggest6 + string.Format("{0:#,0.0}", speedLossPercent) + "%. ";
+			if (speedLossPercent > 49f)
 			{
 				text += StartGame.str_suggest7;
 			}
@@ -370,23 +370,23 @@ public class BID_Passenger : MonoBehaviour
 	{
 		// Example: a bid of 2066.67 earns 2067.
 		Simulation._bid_earnings = (int)(myBid + 1f);
-		if (myBid <= (float)actualBid)
+		if (myBid <= actualBid)
 		{
 			// The gap between the player's bid and the base price is always given as a positive
 			// percent of the player's bid. Example: bid 2000 against 1500 gives 25%.
-			bestBidPercent = Mathf.CeilToInt((0f - (myBid - (float)actualBid)) * 100f / myBid);
+			bestBidPercent = Mathf.CeilToInt((0f - (myBid - actualBid)) * 100f / myBid);
 		}
 		else
 		{
-			bestBidPercent = Mathf.CeilToInt((myBid - (float)actualBid) * 100f / myBid);
+			bestBidPercent = Mathf.CeilToInt((myBid - actualBid) * 100f / myBid);
 		}
 		// Reputation rises by 3 per bidder.
-		int num = totalBidders * 3;
+		int reputationGain = totalBidders * 3;
 		// Integer division runs before CeilToInt, so the percent is rounded down. Example: a gain
 		// of 9 at reputation 300 gives 3%.
-		int num2 = Mathf.CeilToInt((float)(num * 100 / Simulation._player_reputation));
-		deviationStr = num2 + "%";
-		Simulation.Functions_inst.StartCoroutine_Auto(Simulation.Functions_inst.playerReputation(num));
+		int gainPercent = Mathf.CeilToInt(reputationGain * 100 / Simulation._player_reputation);
+		deviationStr = gainPercent + "%";
+		Simulation.Functions_inst.StartCoroutine_Auto(Simulation.Functions_inst.playerReputation(reputationGain));
 		if (StartGame._player_hero == 1)
 		{
 			winnerBidderImg = Resources.Load("skippers/9") as Texture2D;
@@ -429,7 +429,7 @@ public class BID_Passenger : MonoBehaviour
 
 	public virtual void getTouristOnBoard()
 	{
-		Transform transform = Simulation._selectedPassenger.transform.parent.Find("Tourist");
+		Transform tourist = Simulation._selectedPassenger.transform.parent.Find("Tourist");
 		Simulation._touristPrefab = Simulation._selectedPassenger.transform.parent.gameObject.name;
 		// Removes the suffix Unity adds to instantiated objects, so the stored name matches the
 		// prefab name.
@@ -439,7 +439,7 @@ public class BID_Passenger : MonoBehaviour
 		// least one spawn point must exist.
 		Simulation._touristSpawnId = Random.Range(0, Simulation._touristSpawns.Count);
 		string animId = Simulation._touristSpawns[Simulation._touristSpawnId].GetComponent<TouristAnimation>().animId;
-		Simulation._tourist = Object.Instantiate(transform.gameObject, Simulation._touristSpawns[Simulation._touristSpawnId].position, Simulation._touristSpawns[Simulation._touristSpawnId].rotation) as GameObject;
+		Simulation._tourist = Object.Instantiate(tourist.gameObject, Simulation._touristSpawns[Simulation._touristSpawnId].position, Simulation._touristSpawns[Simulation._touristSpawnId].rotation) as GameObject;
 		Simulation._tourist.transform.parent = Simulation._boat.transform;
 		// The whole tourist hierarchy moves to the boat's layer, not only the root object.
 		Simulation.Functions_inst.SetLayerRecursively(Simulation._tourist, LayerMask.NameToLayer("MyBoat"));
@@ -456,18 +456,17 @@ public class BID_Passenger : MonoBehaviour
 	{
 		Simulation.DockingMode_inst.buttonAnchorOff();
 		Simulation._selectedDock.layer = LayerMask.NameToLayer("Kavos");
-		Transform[] componentsInChildren = Simulation._selectedDock.transform.GetComponentsInChildren<Transform>();
-		int num = 0;
-		Transform[] array = componentsInChildren;
-		int length = array.Length;
-		while (num < length)
+		Transform[] children = Simulation._selectedDock.transform.GetComponentsInChildren<Transform>();
+		int i = 0;
+		int length = children.Length;
+		while (i < length)
 		{
-			array[num].gameObject.BroadcastMessage("resetLabel", 1f, SendMessageOptions.DontRequireReceiver);
-			array[num].gameObject.BroadcastMessage("removeAnchor", 1f, SendMessageOptions.DontRequireReceiver);
-			array[num].gameObject.layer = LayerMask.NameToLayer("Kavos");
-			Object.Destroy(array[num].gameObject.GetComponent<LineRenderer>());
-			array[num].gameObject.BroadcastMessage("removeKavos", 1f, SendMessageOptions.DontRequireReceiver);
-			num++;
+			children[i].gameObject.BroadcastMessage("resetLabel", 1f, SendMessageOptions.DontRequireReceiver);
+			children[i].gameObject.BroadcastMessage("removeAnchor", 1f, SendMessageOptions.DontRequireReceiver);
+			children[i].gameObject.layer = LayerMask.NameToLayer("Kavos");
+			Object.Destroy(children[i].gameObject.GetComponent<LineRenderer>());
+			children[i].gameObject.BroadcastMessage("removeKavos", 1f, SendMessageOptions.DontRequireReceiver);
+			i++;
 		}
 		Simulation._selectedPassenger = null;
 		Simulation._destination_port = -1;
@@ -480,29 +479,28 @@ public class BID_Passenger : MonoBehaviour
 		// was already copied.
 		Object.Destroy(Simulation._selectedPassenger.transform.parent.gameObject);
 		Simulation._selectedPassenger = null;
-		GameObject gameObject = GameObject.FindWithTag("TreasureSpot");
-		if (gameObject != null)
+		GameObject treasureSpot = GameObject.FindWithTag("TreasureSpot");
+		if (treasureSpot != null)
 		{
-			gameObject.GetComponent<TreasureZone>().cancelTreasure();
+			treasureSpot.GetComponent<TreasureZone>().cancelTreasure();
 		}
 		string text = StartGame.str_headingTo + destination_name + ".\n";
 		text = text + StartGame.str_timeTo + formattedTime + StartGame.str_fromNow;
 		Simulation.PopUp_inst.StartCoroutine_Auto(Simulation.PopUp_inst.Show_Immediate(text));
 		Simulation._port_music.GetComponent<AudioSource>().Stop();
 		Simulation._selectedDock.layer = LayerMask.NameToLayer("Kavos");
-		Transform[] componentsInChildren = Simulation._selectedDock.transform.GetComponentsInChildren<Transform>();
-		string text2;
-		int num = 0;
-		Transform[] array = componentsInChildren;
-		int length = array.Length;
-		while (num < length)
+		Transform[] children = Simulation._selectedDock.transform.GetComponentsInChildren<Transform>();
+		string tutorialText;
+		int i = 0;
+		int length = children.Length;
+		while (i < length)
 		{
-			array[num].gameObject.BroadcastMessage("resetLabel", 1f, SendMessageOptions.DontRequireReceiver);
-			array[num].gameObject.BroadcastMessage("removeAnchor", 1f, SendMessageOptions.DontRequireReceiver);
-			array[num].gameObject.layer = LayerMask.NameToLayer("Kavos");
-			Object.Destroy(array[num].gameObject.GetComponent<LineRenderer>());
-			array[num].gameObject.BroadcastMessage("removeKavos", 1f, SendMessageOptions.DontRequireReceiver);
-			num++;
+			children[i].gameObject.BroadcastMessage("resetLabel", 1f, SendMessageOptions.DontRequireReceiver);
+			children[i].gameObject.BroadcastMessage("removeAnchor", 1f, SendMessageOptions.DontRequireReceiver);
+			children[i].gameObject.layer = LayerMask.NameToLayer("Kavos");
+			Object.Destroy(children[i].gameObject.GetComponent<LineRenderer>());
+			children[i].gameObject.BroadcastMessage("removeKavos", 1f, SendMessageOptions.DontRequireReceiver);
+			i++;
 		}
 		// The timer is stopped before the new remaining time is written, so it restarts from this
 		// trip's duration.
@@ -514,8 +512,8 @@ public class BID_Passenger : MonoBehaviour
 		Simulation._parkingZone.renderer.enabled = true;
 		Simulation._parkingZone.renderer.material.color = new Color(0.5f, 0.5f, 0.5f, 1f);
 		Simulation.Functions_inst.Message_Help("D", StartGame.str_tutorial_D);
-		text2 = string.Format(StartGame.str_tutorial_tut12, destination_name, formattedTime);
-		Simulation.Functions_inst.StartCoroutine_Auto(Simulation.Functions_inst.Message_Tutorial(text2, 1f));
+		tutorialText = string.Format(StartGame.str_tutorial_tut12, destination_name, formattedTime);
+		Simulation.Functions_inst.StartCoroutine_Auto(Simulation.Functions_inst.Message_Tutorial(tutorialText, 1f));
 		if (Simulation._tutorial_mode)
 		{
 			Simulation._tutorial_mode = false;
@@ -529,14 +527,13 @@ public class BID_Passenger : MonoBehaviour
 	{
 		Simulation._selectedPassenger = null;
 		Simulation._destination_port = -1;
-		GameObject[] array = GameObject.FindGameObjectsWithTag("character");
-		int num = 0;
-		GameObject[] array2 = array;
-		int length = array2.Length;
-		while (num < length)
+		GameObject[] characters = GameObject.FindGameObjectsWithTag("character");
+		int i = 0;
+		int length = characters.Length;
+		while (i < length)
 		{
-			array2[num].renderer.enabled = true;
-			num++;
+			characters[i].renderer.enabled = true;
+			i++;
 		}
 		currentTab = Tab1.None;
 	}
