@@ -72,13 +72,13 @@ public class BID_Property : UnityEngine.MonoBehaviour
         myBidstr = string.Empty;
         // These values are the native layout size. Every Rect in this class is in these units, and
         // Start derives the screen scale from them.
-        nativeHorizontalResolution = (float)1600;
-        nativeVerticalResolution = (float)1200;
+        nativeHorizontalResolution = 1600f;
+        nativeVerticalResolution = 1200f;
     }
     public virtual System.Collections.IEnumerator Start()
     {
-        ratio_x = ((float)UnityEngine.Screen.width) / nativeHorizontalResolution;
-        ratio_y = ((float)UnityEngine.Screen.height) / nativeVerticalResolution;
+        ratio_x = UnityEngine.Screen.width / nativeHorizontalResolution;
+        ratio_y = UnityEngine.Screen.height / nativeVerticalResolution;
         return UnityScript.Lang.UnityRuntimeServices.EmptyEnumerator;
     }
     public virtual void OnGUI()
@@ -235,58 +235,58 @@ public class BID_Property : UnityEngine.MonoBehaviour
             ownerStr = Simulation._captains[captainId] + " (" + Simulation._captainsProps[captainId] + ")";
         }
         townName = Simulation._ports[portId] as string;
-        townrep = (int)Simulation._portsReputation[portId];
+        townrep = Simulation._portsReputation[portId];
         bidPropertyStr = Simulation._properties[propertyId] as string;
-        actualBid = (int)Simulation._propertiesCost[propertyId];
+        actualBid = Simulation._propertiesCost[propertyId];
         int townBonus = 0;
         if (townrep > 0)
         {
             // The bonus is half the cost times a tenth of the town reputation, rounded up.
             // Example: cost 1000 and town reputation 4 give ceil(1000 * 0.5 * 4 / 10) = 200, so
             // actualBid becomes 1200.
-            townBonus = (int)UnityEngine.Mathf.CeilToInt(((float)(((float)actualBid * 0.5f) * townrep)) / (float)10);
+            townBonus = UnityEngine.Mathf.CeilToInt(actualBid * 0.5f * townrep / 10);
         }
         actualBid += townBonus;
         actualBidStr = actualBid.ToString() + StartGame.moneySymbol;
-        propertiesOwned = (int)Simulation._propertiesSimilarOwned[propertyId];
+        propertiesOwned = Simulation._propertiesSimilarOwned[propertyId];
         propertiesOwnedStr = propertiesOwned.ToString();
         // The rent estimate is requested with the town reputation plus one.
-        estimatedRent = (int)Simulation.Functions_inst.calculatePriceForRent(propertyId, System.Convert.ToInt32(townrep + 1));
+        estimatedRent = Simulation.Functions_inst.calculatePriceForRent(propertyId, townrep + 1);
         estimatedRentStr = estimatedRent.ToString();
         if (townrep < 2)
         {
             // Town reputation maps to a title in steps of two: below 2 the first, 2-3 the second,
             // and so on up to 10 and above for the sixth. rankTitles therefore needs at least six
             // entries.
-            rankTitleImg = rankTitles[0] as UnityEngine.Texture2D;
+            rankTitleImg = rankTitles[0];
         }
         else
         {
             if (townrep < 4)
             {
-                rankTitleImg = rankTitles[1] as UnityEngine.Texture2D;
+                rankTitleImg = rankTitles[1];
             }
             else
             {
                 if (townrep < 6)
                 {
-                    rankTitleImg = rankTitles[2] as UnityEngine.Texture2D;
+                    rankTitleImg = rankTitles[2];
                 }
                 else
                 {
                     if (townrep < 8)
                     {
-                        rankTitleImg = rankTitles[3] as UnityEngine.Texture2D;
+                        rankTitleImg = rankTitles[3];
                     }
                     else
                     {
                         if (townrep < 10)
                         {
-                            rankTitleImg = rankTitles[4] as UnityEngine.Texture2D;
+                            rankTitleImg = rankTitles[4];
                         }
                         else
                         {
-                            rankTitleImg = rankTitles[5] as UnityEngine.Texture2D;
+                            rankTitleImg = rankTitles[5];
                         }
                     }
                 }
@@ -299,78 +299,78 @@ public class BID_Property : UnityEngine.MonoBehaviour
         // Rival ids come from 0 to 8 and are rerolled until they differ from the current owner and
         // from earlier rivals. With nine candidates and at most three excluded per draw, each loop
         // ends. The player's portraits use ids 9 and 10, which this range never produces.
-        Simulation._bidders.Add((int)UnityEngine.Random.Range(0, 9));
+        Simulation._bidders.Add(UnityEngine.Random.Range(0, 9));
         while (Simulation._bidders[0] == captainId)
         {
             Simulation._bidders[0] = UnityEngine.Random.Range(0, 9);
         }
-        bidder_id1 = (int)Simulation._bidders[0];
+        bidder_id1 = Simulation._bidders[0];
         bidder1 = UnityEngine.Resources.Load("skippers/" + Simulation._bidders[0]) as UnityEngine.Texture2D;
         if (totalBidders > 0)
         {
-            Simulation._bidders.Add((int)UnityEngine.Random.Range(0, 9));
+            Simulation._bidders.Add(UnityEngine.Random.Range(0, 9));
             while (Simulation._bidders[1] == Simulation._bidders[0] || Simulation._bidders[1] == captainId)
             {
                 Simulation._bidders[1] = UnityEngine.Random.Range(0, 9);
             }
-            bidder_id2 = (int)Simulation._bidders[1];
+            bidder_id2 = Simulation._bidders[1];
             bidder2 = UnityEngine.Resources.Load("skippers/" + Simulation._bidders[1]) as UnityEngine.Texture2D;
         }
         if (totalBidders > 0)
         {
-            Simulation._bidders.Add((int)UnityEngine.Random.Range(0, 9));
+            Simulation._bidders.Add(UnityEngine.Random.Range(0, 9));
             while (Simulation._bidders[2] == Simulation._bidders[0] || Simulation._bidders[2] == Simulation._bidders[1] || Simulation._bidders[2] == captainId)
             {
                 Simulation._bidders[2] = UnityEngine.Random.Range(0, 9);
             }
-            bidder_id3 = (int)Simulation._bidders[2];
+            bidder_id3 = Simulation._bidders[2];
             bidder3 = UnityEngine.Resources.Load("skippers/" + Simulation._bidders[2]) as UnityEngine.Texture2D;
         }
         // Reputation bars use 0.554 native pixels per point. Example: reputation 50 gives 27.7,
         // truncated to 27 for rivals and kept fractional for the player.
-        my_bidder_repBar = ((float)Simulation._player_reputation * 0.554f);
+        my_bidder_repBar = Simulation._player_reputation * 0.554f;
         bidder_name1 = Simulation._captains[bidder_id1] as string;
-        bidder_rep1 = (int)Simulation._captainsRep[bidder_id1];
-        bidder_repBar1 = (int)(((float)Simulation._captainsRep[bidder_id1]) * 0.554f);
+        bidder_rep1 = Simulation._captainsRep[bidder_id1];
+        bidder_repBar1 = (int)(Simulation._captainsRep[bidder_id1] * 0.554f);
         // Int Random.Range excludes its upper bound, so the offset is -200 to 399. The clamp lifts
         // every negative offset to actualBid, so about a third of rivals bid exactly actualBid and
         // none bids above actualBid + 399. Example: an actualBid of 1200 gives bids from 1200 to
         // 1599.
         int bid = actualBid + UnityEngine.Random.Range(-200, 400);
-        bid = (int)UnityEngine.Mathf.Clamp((float)bid, (float)actualBid, (float)((int)(actualBid + 400)));
+        bid = UnityEngine.Mathf.Clamp(bid, actualBid, actualBid + 400);
         bidder_bid1 = bid.ToString();
         if (totalBidders > 1)
         {
             bidder_name2 = Simulation._captains[bidder_id2] as string;
-            bidder_rep2 = (int)Simulation._captainsRep[bidder_id2];
-            bidder_repBar2 = (int)(((float)Simulation._captainsRep[bidder_id2]) * 0.554f);
+            bidder_rep2 = Simulation._captainsRep[bidder_id2];
+            bidder_repBar2 = (int)(Simulation._captainsRep[bidder_id2] * 0.554f);
             bid = actualBid + UnityEngine.Random.Range(-200, 400);
-            bid = (int)UnityEngine.Mathf.Clamp((float)bid, (float)actualBid, (float)((int)(actualBid + 400)));
+            bid = UnityEngine.Mathf.Clamp(bid, actualBid, actualBid + 400);
             bidder_bid2 = bid.ToString();
         }
         if (totalBidders > 2)
         {
             bidder_name3 = Simulation._captains[bidder_id3] as string;
-            bidder_rep3 = (int)Simulation._captainsRep[bidder_id3];
-            bidder_repBar3 = (int)(((float)Simulation._captainsRep[bidder_id3]) * 0.554f);
+            bidder_rep3 = Simulation._captainsRep[bidder_id3];
+            bidder_repBar3 = (int)(Simulation._captainsRep[bidder_id3] * 0.554f);
             bid = actualBid + UnityEngine.Random.Range(-200, 400);
-            bid = (int)UnityEngine.Mathf.Clamp((float)bid, (float)actualBid, (float)((int)(actualBid + 400)));
+            bid = UnityEngine.Mathf.Clamp(bid, actualBid, actualBid + 400);
             bidder_bid3 = bid.ToString();
         }
     }
     public virtual void calculateMyBid()
     {
-        float secondBidScore = (float)0;
-        float thirdBidScore = (float)0;
+        float secondBidScore = 0f;
+        float thirdBidScore = 0f;
         int playerMoney = int.Parse(Simulation._player_money);
-        float firstBidScore = ((((float)int.Parse(bidder_bid1)) * 0.5f) + ((float)(((float)bidder_rep1) * 0.5f)));
+        float firstBidScore = int.Parse(bidder_bid1) * 0.5f + bidder_rep1 * 0.5f;
         if (totalBidders > 1)
         {
-            secondBidScore = ((((float)int.Parse(bidder_bid2)) * 0.5f) + ((float)(((float)bidder_rep2) * 0.5f)));
+            secondBidScore = int.Parse(bidder_bid2) * 0.5f + bidder_rep2 * 0.5f;
         }
         if (totalBidders > 2)
         {
-            thirdBidScore = ((((float)int.Parse(bidder_bid3)) * 0.5f) + ((float)(((float)bidder_rep3) * 0.5f)));
+            thirdBidScore = int.Parse(bidder_bid3) * 0.5f + bidder_rep3 * 0.5f;
         }
         // The best score is truncated to int before use. Unused rival slots keep a score of 0, and
         // the extra > 0 test keeps them from being picked.
@@ -386,11 +386,11 @@ public class BID_Property : UnityEngine.MonoBehaviour
         // Solves bid * 0.5 + playerRep * 0.5 = best rival score for the bid, which is twice the
         // score minus the player's reputation. Example: a rival bid of 1300 with reputation 40
         // scores 670; with player reputation 60 the needed bid is (670 - 30) / 0.5 = 1280.
-        myBid = (((float)(((float)bestBidPercent) - ((float)(((float)Simulation._player_reputation) * 0.5f))))) / 0.5f;
+        myBid = (bestBidPercent - Simulation._player_reputation * 0.5f) / 0.5f;
         // A bid equal to or above the player's money becomes the not-enough-money text. Tab_Buying
         // compares against that exact string to decide whether accepting or skipping settles the
         // auction.
-        if (myBid < ((float)playerMoney))
+        if (myBid < playerMoney)
         {
             myBidstr = UnityEngine.Mathf.CeilToInt(myBid).ToString() + StartGame.moneySymbol;
         }
@@ -411,7 +411,7 @@ public class BID_Property : UnityEngine.MonoBehaviour
         }
         else
         {
-            if (((int)propertiesOwned) > 1)
+            if (propertiesOwned > 1)
             {
                 suggestions = StartGame.str_suggestRent6 + "\n";
             }
@@ -480,7 +480,7 @@ public class BID_Property : UnityEngine.MonoBehaviour
                 suggestions = suggestions + StartGame.str_suggestRent2 + Simulation._increaseByTownStr + "\n";
             }
         }
-        if (((int)propertiesOwned) > 0)
+        if (propertiesOwned > 0)
         {
             suggestions = suggestions + string.Format(StartGame.str_suggestRent8, Simulation._increaseBySimilarStr);
         }
@@ -494,8 +494,8 @@ public class BID_Property : UnityEngine.MonoBehaviour
     public virtual void showBidResults_FAIL()
     {
         int winnerId;
-        float secondBidScore = (float)-1;
-        float thirdBidScore = (float)-1;
+        float secondBidScore = -1f;
+        float thirdBidScore = -1f;
         int secondBid = -1;
         int thirdBid = -1;
         int firstBid = int.Parse(bidder_bid1);
@@ -510,14 +510,14 @@ public class BID_Property : UnityEngine.MonoBehaviour
         // Rival one is weighted 0.5 bid and 0.5 reputation, while rivals two and three use 0.6 and
         // 0.4. Absent rivals keep a score of -1, so the > 0 tests skip them. A tie keeps the
         // earlier rival because the comparisons are strict.
-        float firstBidScore = ((((float)firstBid) * 0.5f) + ((float)(((float)bidder_rep1) * 0.5f)));
+        float firstBidScore = firstBid * 0.5f + bidder_rep1 * 0.5f;
         if (totalBidders > 1)
         {
-            secondBidScore = ((((float)secondBid) * 0.6f) + ((float)(((float)bidder_rep2) * 0.4f)));
+            secondBidScore = secondBid * 0.6f + bidder_rep2 * 0.4f;
         }
         if (totalBidders > 2)
         {
-            thirdBidScore = ((((float)thirdBid) * 0.6f) + ((float)(((float)bidder_rep3) * 0.4f)));
+            thirdBidScore = thirdBid * 0.6f + bidder_rep3 * 0.4f;
         }
         bestBidPercent = (int)firstBidScore;
         bestBid = firstBid;
@@ -545,9 +545,9 @@ public class BID_Property : UnityEngine.MonoBehaviour
         // Ownership records are Vector3 values packing port, captain and property ids as x, y and
         // z. The removal loops match on all three with exact float equality, which holds for small
         // integer ids.
-        Simulation._portsCaptainsProperties.Add(new UnityEngine.Vector3((System.Single)portId, (System.Single)winnerId, (System.Single)propertyId));
+        Simulation._portsCaptainsProperties.Add(new UnityEngine.Vector3(portId, winnerId, propertyId));
         // The winning rival gains 10 to 25 reputation through skipperReputation.
-        Simulation._captainsRep[winnerId] = Simulation.Functions_inst.skipperReputation(winnerId, Simulation._captainsRep[winnerId], (System.Int32)UnityEngine.Random.Range(10, 26));
+        Simulation._captainsRep[winnerId] = Simulation.Functions_inst.skipperReputation(winnerId, Simulation._captainsRep[winnerId], UnityEngine.Random.Range(10, 26));
         UnityEngine.Debug.Log("@@ ADDED. Skipper:" + winnerBidder + " properties:" + Simulation._captainsProps[winnerId] + " port:" + portId);
         // An unowned property raises the port reputation by one, up to 10. An owned one costs the
         // previous owner one property, 5 to 10 reputation, and the first matching ownership
@@ -563,10 +563,10 @@ public class BID_Property : UnityEngine.MonoBehaviour
         {
             Simulation._captainsProps[captainId] = Simulation._captainsProps[captainId] - 1;
             // Int Range gives -10 to -5.
-            Simulation._captainsRep[captainId] = Simulation.Functions_inst.skipperReputation(captainId, Simulation._captainsRep[captainId], (System.Int32)UnityEngine.Random.Range(-10, -4));
+            Simulation._captainsRep[captainId] = Simulation.Functions_inst.skipperReputation(captainId, Simulation._captainsRep[captainId], UnityEngine.Random.Range(-10, -4));
             for (int i = 0; i < Simulation._portsCaptainsProperties.Count; i++)
             {
-                if ((float)((UnityEngine.Vector3)Simulation._portsCaptainsProperties[i]).x == portId && (float)((UnityEngine.Vector3)Simulation._portsCaptainsProperties[i]).y == captainId && (float)((UnityEngine.Vector3)Simulation._portsCaptainsProperties[i]).z == propertyId)
+                if (Simulation._portsCaptainsProperties[i].x == portId && Simulation._portsCaptainsProperties[i].y == captainId && Simulation._portsCaptainsProperties[i].z == propertyId)
                 {
                     Simulation._portsCaptainsProperties.RemoveAt(i);
                     UnityEngine.Debug.Log("@@ REMOVED. Skipper:" + captainId + " properties:" + Simulation._captainsProps[captainId] + " port:" + portId);
@@ -578,7 +578,7 @@ public class BID_Property : UnityEngine.MonoBehaviour
         // Int Range gives -20 to -10. The percent uses integer division by the player's reputation
         // before the change is applied. Example: a loss of 15 at reputation 60 shows 25%.
         int reputationChange = UnityEngine.Random.Range(-20, -9);
-        int deviationPercent = (int)UnityEngine.Mathf.CeilToInt((float)((int)((-reputationChange) * 100 / Simulation._player_reputation)));
+        int deviationPercent = UnityEngine.Mathf.CeilToInt((-reputationChange) * 100 / Simulation._player_reputation);
         deviationStr = deviationPercent.ToString() + "%";
         str_rep = StartGame.str_rep_decrease;
         // The reputation coroutine runs on Functions_inst rather than on this object, so it keeps
@@ -593,7 +593,7 @@ public class BID_Property : UnityEngine.MonoBehaviour
         // The price paid is myBid truncated to int.
         bestBid = (int)myBid;
         bestBidStr = bestBid.ToString() + StartGame.moneySymbol;
-        bestBidPercent = (int)((((myBid * 0.5f) + (((float)Simulation._player_reputation) * 0.5f))) / 100);
+        bestBidPercent = (int)((myBid * 0.5f + Simulation._player_reputation * 0.5f) / 100);
         winnerBidder = StartGame._playerName;
         if (StartGame._player_hero == 1)
         {
@@ -606,11 +606,11 @@ public class BID_Property : UnityEngine.MonoBehaviour
         // Int Range gives 10 to 20. As with a loss, the shown percent is relative to the
         // reputation before the change.
         int reputationChange = UnityEngine.Random.Range(10, 21);
-        int deviationPercent = (int)UnityEngine.Mathf.CeilToInt((float)((int)(reputationChange * 100 / Simulation._player_reputation)));
+        int deviationPercent = UnityEngine.Mathf.CeilToInt(reputationChange * 100 / Simulation._player_reputation);
         deviationStr = deviationPercent.ToString() + "%";
         str_rep = StartGame.str_rep_increase;
         Simulation.Functions_inst.StartCoroutine_Auto(Simulation.Functions_inst.playerReputation(reputationChange));
-        Simulation.Functions_inst.addToProperties((System.Int32)propertyId, (System.Int32)bestBid, (System.Int32)portId, (System.Int32)estimatedRent, (System.Int32)propertyFile);
+        Simulation.Functions_inst.addToProperties(propertyId, bestBid, portId, estimatedRent, propertyFile);
         UnityEngine.Debug.Log("@@ ADDED. Skipper:ME, port:" + portId);
         int i;
         if (captainId == -1)
@@ -623,11 +623,11 @@ public class BID_Property : UnityEngine.MonoBehaviour
         else
         {
             Simulation._captainsProps[captainId] = Simulation._captainsProps[captainId] - 1;
-            Simulation._captainsRep[captainId] = Simulation.Functions_inst.skipperReputation(captainId, Simulation._captainsRep[captainId], (System.Int32)UnityEngine.Random.Range(-10, -4));
+            Simulation._captainsRep[captainId] = Simulation.Functions_inst.skipperReputation(captainId, Simulation._captainsRep[captainId], UnityEngine.Random.Range(-10, -4));
             i = 0;
             for (; i < Simulation._portsCaptainsProperties.Count; i++)
             {
-                if ((float)((UnityEngine.Vector3)Simulation._portsCaptainsProperties[i]).x == portId && (float)((UnityEngine.Vector3)Simulation._portsCaptainsProperties[i]).y == captainId && (float)((UnityEngine.Vector3)Simulation._portsCaptainsProperties[i]).z == propertyId)
+                if (Simulation._portsCaptainsProperties[i].x == portId && Simulation._portsCaptainsProperties[i].y == captainId && Simulation._portsCaptainsProperties[i].z == propertyId)
                 {
                     Simulation._portsCaptainsProperties.RemoveAt(i);
                     UnityEngine.Debug.Log("@@ REMOVED. Skipper:" + captainId + " properties:" + Simulation._captainsProps[captainId] + " port:" + portId);
@@ -641,13 +641,13 @@ public class BID_Property : UnityEngine.MonoBehaviour
         // record is removed.
         for (; i < Simulation._portsCaptainsProperties.Count; i++)
         {
-            if ((float)((UnityEngine.Vector3)Simulation._portsCaptainsProperties[i]).y == bidder_id1)
+            if (Simulation._portsCaptainsProperties[i].y == bidder_id1)
             {
-                UnityEngine.Vector3 removedProperty = (UnityEngine.Vector3)Simulation._portsCaptainsProperties[i];
-                Simulation._portsReputation[(int)((UnityEngine.Vector3)Simulation._portsCaptainsProperties[i]).x] = Simulation._portsReputation[(int)((UnityEngine.Vector3)Simulation._portsCaptainsProperties[i]).x] - 1;
+                UnityEngine.Vector3 removedProperty = Simulation._portsCaptainsProperties[i];
+                Simulation._portsReputation[(int)Simulation._portsCaptainsProperties[i].x] = Simulation._portsReputation[(int)Simulation._portsCaptainsProperties[i].x] - 1;
                 Simulation._captainsProps[bidder_id1] = Simulation._captainsProps[bidder_id1] - 1;
                 Simulation._portsCaptainsProperties.RemoveAt(i);
-                Simulation._captainsRep[bidder_id1] = Simulation.Functions_inst.skipperReputation(bidder_id1, Simulation._captainsRep[bidder_id1], (System.Int32)UnityEngine.Random.Range(-6, 1));
+                Simulation._captainsRep[bidder_id1] = Simulation.Functions_inst.skipperReputation(bidder_id1, Simulation._captainsRep[bidder_id1], UnityEngine.Random.Range(-6, 1));
                 UnityEngine.Debug.Log("@@ XTRA-REMOVE. Skipper:" + bidder_id1 + " properties:" + Simulation._captainsProps[bidder_id1] + " port:" + removedProperty.x + "  (" + Simulation._portsReputation[(int)removedProperty.x] + ")");
                 break;
             }
