@@ -59,9 +59,9 @@ public class BID_Other : MonoBehaviour {
 	string[] props;
 	string[] boats;
 	Texture2D[] texProperties;
-	Texture2D[] boatProperties;
+	Texture2D[] boatTextures;
 
-	int rentlength=0;
+	int sellableCount=0;
 	int properties_length=0;
 	int boats_length=0;
 	int scrollAreaY=0;
@@ -350,7 +350,7 @@ public class BID_Other : MonoBehaviour {
 		for (int ri1 = 0; ri1 < rankRepArray.Count; ++ri1) {
 			for (int rj1 = 0; rj1 < rankRepArray.Count - 1; ++rj1) {
 				if (rankRepArray[rj1] < rankRepArray[rj1+1]) {
-					tempS = (string) (rankNamesArray[rj1+1]);
+					tempS = rankNamesArray[rj1+1];
 					rankNamesArray[rj1+1] =  rankNamesArray[rj1];
 					rankNamesArray[rj1]=tempS;
 					
@@ -358,7 +358,7 @@ public class BID_Other : MonoBehaviour {
 					rankRepArray[rj1+1] = rankRepArray[rj1];
 					rankRepArray[rj1] = tempRep;
 
-					tempS = (string) (rankCountArray[rj1+1]);
+					tempS = rankCountArray[rj1+1];
 					rankCountArray[rj1+1] = rankCountArray[rj1];
 					rankCountArray[rj1] = tempS;
 
@@ -437,8 +437,8 @@ public class BID_Other : MonoBehaviour {
 			GUI.Label(new Rect(247, 62, 200, 25), StartGame.str_priceRent,"fntYellowCenter");
 			GUI.Label(new Rect(357, 62, 200, 25), StartGame.str_priceSell,"fntYellowCenter");
 		
-			// rentlength is 0 when nothing can be sold, and then only the two messages are shown.
-			if (rentlength == 0) {
+			// sellableCount is 0 when nothing can be sold, and then only the two messages are shown.
+			if (sellableCount == 0) {
 	
 				GUI.Label(new Rect(200, 110, 200, 25), StartGame.str_noProperties,"fntWhite");
 				GUI.Label(new Rect(200, 135, 200, 25), StartGame.str_noBoats,"fntWhite"); 
@@ -478,7 +478,7 @@ public class BID_Other : MonoBehaviour {
 						} 
 						
 						// Rows are 110 pixels apart with 104-pixel banners. Boats continue below
-						// the last property row, which matches scrollAreaY = rentlength * 110.
+						// the last property row, which matches scrollAreaY = sellableCount * 110.
 						scrollNextAreaY = scrollNextAreaY + 110;
 					}
 
@@ -488,7 +488,7 @@ public class BID_Other : MonoBehaviour {
 						
 						
 						GUI.DrawTexture(new Rect(0, scrollNextAreaY, 584, 104), sellBanner);
-						GUI.DrawTexture(new Rect(10, scrollNextAreaY + 2, 160, 98), boatProperties[i]);
+						GUI.DrawTexture(new Rect(10, scrollNextAreaY + 2, 160, 98), boatTextures[i]);
 						
 						
 						GUI.Label(new Rect(180, scrollNextAreaY + 7, 300, 25), boats[i], "fntWhiteLeft");
@@ -544,11 +544,11 @@ public class BID_Other : MonoBehaviour {
 		if (boats_length<0) {
 			boats_length=0;
 		} 
-		rentlength= properties_length+boats_length;
+		sellableCount= properties_length+boats_length;
 
-		if (rentlength==0) return;
+		if (sellableCount==0) return;
 		
-		scrollAreaY = rentlength * 110;
+		scrollAreaY = sellableCount * 110;
 		scrollPosition = Vector2.zero;
 
 		if (properties_length!=0) {
@@ -559,7 +559,7 @@ public class BID_Other : MonoBehaviour {
 					texProperties=new Texture2D[properties_length];
 			for (int i=0; i<properties_length; i++) {
 
-				texProperties[i] = Resources.Load(RuntimeServices.op_Addition("properties/",(object)Simulation._owned6[i])) as Texture2D;
+				texProperties[i] = Resources.Load(RuntimeServices.op_Addition("properties/",Simulation._owned6[i])) as Texture2D;
 						//props1
 						props[i] = RuntimeServices.op_Addition(Simulation._owned2[i].ToString(), StartGame.moneySymbol);
 						// A stored sale price of 0 means none has been set yet. It becomes 60% of
@@ -580,14 +580,14 @@ public class BID_Other : MonoBehaviour {
 						}
 						//props2
 
-				int port_Id_2=Simulation._owned3[i];
-						props[i + properties_length + properties_length] = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(Simulation._properties[Simulation._owned1[i]], (object)" ("), Simulation._ports[port_Id_2]), (object)")");
+				int portId=Simulation._owned3[i];
+						props[i + properties_length + properties_length] = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(Simulation._properties[Simulation._owned1[i]], " ("), Simulation._ports[portId]), ")");
 
 
 						
 						//props3
-						int purchase=Simulation.Functions_inst.calculatePriceForRent((int) Simulation._owned1[i], Simulation._portsReputation[port_Id_2]);
-						props[i + properties_length + properties_length + properties_length] = RuntimeServices.op_Addition(purchase.ToString(), StartGame.moneySymbol);
+						int rent=Simulation.Functions_inst.calculatePriceForRent(Simulation._owned1[i], Simulation._portsReputation[portId]);
+						props[i + properties_length + properties_length + properties_length] = RuntimeServices.op_Addition(rent.ToString(), StartGame.moneySymbol);
 			}
 		}
 
@@ -595,22 +595,22 @@ public class BID_Other : MonoBehaviour {
 			// boats holds four blocks of boats_length entries: name, purchase price, sale price,
 			// and rent.
 			boats = new string[boats_length * 4];
-			boatProperties=new Texture2D[boats_length];
+			boatTextures=new Texture2D[boats_length];
 			for (int i=0; i<boats_length; i++) {
 						
-				boatProperties[i]= Resources.Load(RuntimeServices.op_Addition("properties/",Simulation._boatOwned4[i])) as Texture2D;
+				boatTextures[i]= Resources.Load(RuntimeServices.op_Addition("properties/",Simulation._boatOwned4[i])) as Texture2D;
 						
 						//strings
 				boats[i] = Simulation._boatOwned1[i].ToString();
 				
 				boats[i + boats_length] = RuntimeServices.op_Addition(Simulation._boatOwned2[i].ToString(), StartGame.moneySymbol);
 				
-				salePrice = Simulation.Functions_inst.calculateBoatPriceForSale((int)Simulation._boatOwned3[i], Simulation._boatOwned2[i]);
+				salePrice = Simulation.Functions_inst.calculateBoatPriceForSale(Simulation._boatOwned3[i], Simulation._boatOwned2[i]);
 				
 				
 				boats[i + boats_length + boats_length] = RuntimeServices.op_Addition(salePrice.ToString(), StartGame.moneySymbol);
 				
-				boats[i + boats_length + boats_length + boats_length] = RuntimeServices.op_Addition(Simulation.Functions_inst.calculateBoatPriceForRent((int) Simulation._boatOwned3[i]).ToString(), StartGame.moneySymbol);
+				boats[i + boats_length + boats_length + boats_length] = RuntimeServices.op_Addition(Simulation.Functions_inst.calculateBoatPriceForRent(Simulation._boatOwned3[i]).ToString(), StartGame.moneySymbol);
 				
 			}
 			
@@ -649,7 +649,7 @@ public class BID_Other : MonoBehaviour {
 
 		// The price is read before the four parallel boat lists are shortened. All four are
 		// removed at the same index so they stay aligned.
-		salePrice = Simulation.Functions_inst.calculateBoatPriceForSale((int)Simulation._boatOwned3[boatNo], Simulation._boatOwned2[boatNo]);
+		salePrice = Simulation.Functions_inst.calculateBoatPriceForSale(Simulation._boatOwned3[boatNo], Simulation._boatOwned2[boatNo]);
 
 		Simulation._boatOwned1.RemoveAt(boatNo);
 		Simulation._boatOwned2.RemoveAt(boatNo);
@@ -720,7 +720,7 @@ public class BID_Other : MonoBehaviour {
 			GUI.DrawTexture(new Rect(10, 0, 119, 96), boatDamage, ScaleMode.ScaleToFit);
 			GUI.Label(new Rect(115, 7, 300, 25), StartGame.str_damage,"fntLightBlueLeft");
 			
-			if (Simulation._player_damage==-547) {
+			if (Simulation._player_damage==Functions.WholeBoat) {
 				GUI.Label(new Rect(280, 7, 200, 25), StartGame.str_OK, "fntWhite");
 			} else {
 				GUI.Label(new Rect(185, 60, 200, 25), damage_percent_str,"fntWhite");
@@ -849,7 +849,7 @@ public class BID_Other : MonoBehaviour {
 		int gear = 600 - Simulation._divingGear;
 		// With 100 units missing, ceil(16.6) = 17% is shown and the fill costs 2 per unit, 200 in
 		// all.
-		int fullGear = Mathf.CeilToInt(((float)gear)*0.166f);
+		int fullGear = Mathf.CeilToInt(gear*0.166f);
 		divingGearStr=RuntimeServices.op_Addition(fullGear.ToString(),"%");
 		
 		divingGearMoney=gear*2;
@@ -867,10 +867,10 @@ public class BID_Other : MonoBehaviour {
 		
 		// Liferings are full at 15 and cost 40 each. With 10 on board, 5 are missing and cost 200.
 		// When short, money/40 truncates: 100 money buys 2.
-		int liferings_damage = 15 - Simulation._liferings;
-		liferingsStr=liferings_damage.ToString();
+		int liferingsMissing = 15 - Simulation._liferings;
+		liferingsStr=liferingsMissing.ToString();
 		
-		liferingsMoney=liferings_damage*40;
+		liferingsMoney=liferingsMissing*40;
 		if (liferingsMoney>player_money) {
 			liferingsFixed=Mathf.CeilToInt(player_money/40);
 			liferingsMoneyStr=RuntimeServices.op_Addition(Simulation._player_money.ToString(),StartGame.moneySymbol);
@@ -882,10 +882,10 @@ public class BID_Other : MonoBehaviour {
 		
 		
 		// Film is full at 18 and costs 30 each. With 12 left, 6 are missing and cost 180.
-		int film_damage = 18 - Simulation._cameraFilm;
-		filmStr=film_damage.ToString();
+		int filmMissing = 18 - Simulation._cameraFilm;
+		filmStr=filmMissing.ToString();
 		
-		filmMoney=film_damage*30;
+		filmMoney=filmMissing*30;
 		if (filmMoney>player_money) {
 			filmFixed=Mathf.CeilToInt(player_money/30);
 			filmMoneyStr=RuntimeServices.op_Addition(Simulation._player_money.ToString(),StartGame.moneySymbol);
@@ -922,7 +922,7 @@ public class BID_Other : MonoBehaviour {
 			Simulation._player_damage=Simulation._player_damage-damageFixed;
 			Simulation.Functions_inst.StartCoroutine(Simulation.Functions_inst.setMoney(0));
 		} else {
-			Simulation._player_damage=-547;
+			Simulation._player_damage=Functions.WholeBoat;
 			Simulation.Functions_inst.StartCoroutine(Simulation.Functions_inst.setMoney(int.Parse(Simulation._player_money)-damage_cost));
 		}
 		
@@ -1354,7 +1354,7 @@ public class BID_Other : MonoBehaviour {
 			
 			for ( int i= 0; i<Simulation._owned3.Count; i++) {
 				
-				Vector3 newPos=Simulation.MapSignControl_inst.portSigns[(int)Simulation._owned3[i]].transform.position;
+				Vector3 newPos=Simulation.MapSignControl_inst.portSigns[Simulation._owned3[i]].transform.position;
 				// Markers sit at a fixed height of -405 under the port sign's x and z.
 				newPos.y=-405;
 				GameObject prop=Instantiate(propPrefab, newPos, Quaternion.Euler(-90,0,0)) as GameObject;
