@@ -27,8 +27,8 @@ public class PortSensor : MonoBehaviour
 		}
 		placed = false;
 		enableKavous(false);					//disable volcano decorations
-		TextMesh t = parkingLabel.GetComponentInChildren(typeof(TextMesh)) as TextMesh;	//get town name and assign above the port
-		t.text = Simulation._ports[portNo];
+		TextMesh townLabel = parkingLabel.GetComponentInChildren(typeof(TextMesh)) as TextMesh;	//get town name and assign above the port
+		townLabel.text = Simulation._ports[portNo];
 		parkingLabel.SetActiveRecursively(false); //disable parkingLabel
 	}
 	
@@ -133,12 +133,12 @@ public class PortSensor : MonoBehaviour
 	}
 	
 	//set active all volcano decoration obbjects
-	public void enableKavous(bool ind) {
+	public void enableKavous(bool enable) {
 		foreach (Transform child in this.transform.parent) {
 			// Any child whose name contains "kavos" matches. The match is case-sensitive.
 			if(child.gameObject.name.IndexOf("kavos") == -1) continue;
 			
-			if(ind) {
+			if(enable) {
 				child.gameObject.active = true;
 			}
 			else {
@@ -213,12 +213,12 @@ public class PortSensor : MonoBehaviour
 				}
 				// Values 0–2. A boat appears in 2 of 3 cases, and never when the type matches the
 				// player's boat.
-				int rand = UnityEngine.Random.Range(0,3);	//random chance to get a boat spawned
-				int rand2 = UnityEngine.Random.Range(0,Simulation._boatPrefabs.Length);	//random boat type
-				if(myBoatName == Simulation._boatPrefabs[rand2]) { //random same type as user
+				int spawnChance = UnityEngine.Random.Range(0,3);	//random chance to get a boat spawned
+				int boatType = UnityEngine.Random.Range(0,Simulation._boatPrefabs.Length);	//random boat type
+				if(myBoatName == Simulation._boatPrefabs[boatType]) { //random same type as user
 				} else {
-					if(rand > 0) { 	//chance to spawn is rand bigger than zero
-						npcboat = Instantiate(Resources.Load("NPCBoats/" + Simulation._boatPrefabs[rand2]),Props[index].position,Props[index].rotation) as GameObject;
+					if(spawnChance > 0) { 	//chance to spawn is spawnChance bigger than zero
+						npcboat = Instantiate(Resources.Load("NPCBoats/" + Simulation._boatPrefabs[boatType]),Props[index].position,Props[index].rotation) as GameObject;
 						boatsInstantiated.Add(npcboat);
 						setNPCBoat(npcboat);
 						// One boat per frame spreads the instantiation cost.
@@ -252,23 +252,23 @@ public class PortSensor : MonoBehaviour
 		npcboat.transform.rigidbody.constraints = RigidbodyConstraints.FreezePositionY; //keep boats at water level while in port
 		(npcboat.GetComponent(typeof(BobbingBoat)) as BobbingBoat).enabled = true; //boat gently swings/bobs
 		(npcboat.GetComponent(typeof(BoyancyNPC)) as BoyancyNPC).enabled = false; //not using buoyancy, kinematic physics are used instead
-		AudioSource temp = npcboat.GetComponent(typeof(AudioSource)) as AudioSource;
-		if(temp != null) {
-			temp.Stop(); //stop motor
+		AudioSource motorSound = npcboat.GetComponent(typeof(AudioSource)) as AudioSource;
+		if(motorSound != null) {
+			motorSound.Stop(); //stop motor
 		}
-		ParticleEmitter temp2 = npcboat.GetComponentInChildren(typeof(ParticleEmitter)) as ParticleEmitter;
-		if(temp2 != null) {
-			temp2.emit=false; //stop exhaust fumes
+		ParticleEmitter exhaust = npcboat.GetComponentInChildren(typeof(ParticleEmitter)) as ParticleEmitter;
+		if(exhaust != null) {
+			exhaust.emit=false; //stop exhaust fumes
 		}
-		Transform lab = npcboat.transform.Find("Label");
-		if(lab != null) {
-			lab.gameObject.active = false;
+		Transform label = npcboat.transform.Find("Label");
+		if(label != null) {
+			label.gameObject.active = false;
 		}
 		//lower sails if any
-		Transform tr = npcboat.transform.Find("FrontSail") as Transform;
-		if(tr != null) {
-			tr.renderer.enabled = false;
-			(npcboat.transform.Find("MainSail/BackSail") as Transform).renderer.enabled = false;
+		Transform frontSail = npcboat.transform.Find("FrontSail");
+		if(frontSail != null) {
+			frontSail.renderer.enabled = false;
+			npcboat.transform.Find("MainSail/BackSail").renderer.enabled = false;
 		}
 	}
 	
@@ -321,9 +321,9 @@ public class PortSensor : MonoBehaviour
 			if(i != portNo) {
 				// Values -1 to 3. Only -1, 0 and 1 are applied, so each town goes down, stays the
 				// same or goes up with 1/5 chance each, and is skipped 2/5 of the time.
-				int num = UnityEngine.Random.Range(-1,4);
-				if(num < 2) {
-					Simulation._portsReputation[i] = Simulation._portsReputation[i] + num; //chance to increase others reputation
+				int change = UnityEngine.Random.Range(-1,4);
+				if(change < 2) {
+					Simulation._portsReputation[i] = Simulation._portsReputation[i] + change; //chance to increase others reputation
 					// Keeps values in 0–10, the range displayReputation maps.
 					Simulation._portsReputation[i] = Mathf.Clamp(Simulation._portsReputation[i],0,10);
 				}

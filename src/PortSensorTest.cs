@@ -40,9 +40,9 @@ public class PortSensorTest : MonoBehaviour {
 		enableKavous(false);
 		
 		//label setup
-		TextMesh t = parkingLabel.GetComponentInChildren(typeof(TextMesh)) as TextMesh;
+		TextMesh townLabel = parkingLabel.GetComponentInChildren(typeof(TextMesh)) as TextMesh;
 		// portNo indexes Simulation._ports, so it must be within that array.
-		t.text = Simulation._ports[portNo];
+		townLabel.text = Simulation._ports[portNo];
 		parkingLabel.SetActiveRecursively(false);
 
 		//docklists
@@ -149,11 +149,11 @@ public class PortSensorTest : MonoBehaviour {
 	}
 
 	//Enables the fishing kavous visual
-    public virtual void enableKavous(bool ind) {
+    public virtual void enableKavous(bool enable) {
 		foreach (Transform child in gameObject.transform.parent) {
 			// This matches any child of the parent whose name contains "kavos".
 			if (child.gameObject.name.IndexOf("kavos") == -1) continue;
-            if (ind == true) {
+            if (enable == true) {
 				child.gameObject.active = true;
 			}
 			else {
@@ -351,8 +351,7 @@ public class PortSensorTest : MonoBehaviour {
 		//for all boats
         // gravity stuff
         _npcboat.rigidbody.useGravity = false;
-        float massToSet = 3000f;
-        _npcboat.rigidbody.mass = massToSet;
+        _npcboat.rigidbody.mass = 3000f;
         // Gravity is off and Y is frozen, so only the direct position edits below change the
         // boat's height.
         _npcboat.transform.rigidbody.constraints = RigidbodyConstraints.FreezePositionY;
