@@ -72,7 +72,6 @@ public class DockingSensor : MonoBehaviour
 
 	public void OnTriggerExit(Collider hit)
 	{
-		bool changeCameraBack = true;
 		if(Simulation._mode_port)
 			return;
 		if(hit != null && hit.gameObject.tag == "Boat")
@@ -113,7 +112,7 @@ public class DockingSensor : MonoBehaviour
 			}
 
 			//Boat
-			if(Simulation._mode_docking == changeCameraBack)
+			if(Simulation._mode_docking)
 			{
 				Simulation._mode_docking = false;
 				Simulation._camera_inner.camera.depth = -1;
