@@ -33,11 +33,11 @@ public class CruiseDock : UnityEngine.MonoBehaviour {
     }
     public virtual void OnMouseUp() {
         // Takes every ropeLink object in the scene; each must carry Rope2 or the loop throws.
-        UnityEngine.GameObject[] gbs = UnityEngine.GameObject.FindGameObjectsWithTag("ropeLink");
-        foreach (UnityEngine.GameObject gb in gbs) {
-            Rope2 rp = gb.GetComponent<Rope2>();
-            rp.DestroyRope();
-            UnityEngine.Object.Destroy(gb);
+        UnityEngine.GameObject[] ropes = UnityEngine.GameObject.FindGameObjectsWithTag("ropeLink");
+        foreach (UnityEngine.GameObject rope in ropes) {
+            Rope2 ropeScript = rope.GetComponent<Rope2>();
+            ropeScript.DestroyRope();
+            UnityEngine.Object.Destroy(rope);
         }
         UnityEngine.Object.Destroy(this.GetComponent<UnityEngine.LineRenderer>());
         this.Wrap_Up();
