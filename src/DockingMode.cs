@@ -62,10 +62,10 @@ public class DockingMode : MonoBehaviour {
 		
 		Simulation._camera_inner.camera.depth = -1;
 		
-		MoveBoat a = (MoveBoat) Simulation._boat.GetComponent(typeof(MoveBoat));
+		MoveBoat moveBoat = (MoveBoat) Simulation._boat.GetComponent(typeof(MoveBoat));
 		// Speed and drag go back to the base values held on MoveBoat.
-		Simulation._max_speed = a.b_MaxSpeed;
-		Simulation._drag_force = a.b_DragForce;
+		Simulation._max_speed = moveBoat.b_MaxSpeed;
+		Simulation._drag_force = moveBoat.b_DragForce;
 		
 		Simulation._parkingZone.active = true;
 		Simulation._parkingZone.renderer.enabled = true;
@@ -80,10 +80,10 @@ public class DockingMode : MonoBehaviour {
 			UnityEngine.Object.Destroy(rope);
 		}
 		
-		AudioSource a2 = (AudioSource) Simulation._selectedDock.GetComponent(typeof(AudioSource));
-		if(a2 != null) {
+		AudioSource dockAudio = (AudioSource) Simulation._selectedDock.GetComponent(typeof(AudioSource));
+		if(dockAudio != null) {
 			// Dock audio replaces the port music only when the dock has an AudioSource.
-			a2.Play();
+			dockAudio.Play();
 			Simulation._port_music.GetComponent<AudioSource>().Stop();
 		}
 		
@@ -115,13 +115,13 @@ public class DockingMode : MonoBehaviour {
 		Simulation._parkingZone.renderer.enabled = true;
 		Simulation._parkingZone.renderer.material.color = new Color(0.5f, 0.5f, 0.5f, 1f);
 		
-		MoveBoat b = (MoveBoat) Simulation._boat.GetComponent(typeof(MoveBoat));
+		MoveBoat moveBoat = (MoveBoat) Simulation._boat.GetComponent(typeof(MoveBoat));
 		// Hands the boat back to physics: MoveBoat on, non-kinematic, solid collider, bobbing off.
-		b.enabled = true;
+		moveBoat.enabled = true;
 		Simulation._boat.rigidbody.isKinematic = false;
 		Simulation._boat.collider.isTrigger = false;	
-		BobbingBoat a = (BobbingBoat) Simulation._boat.GetComponent(typeof(BobbingBoat));
-		a.enabled = false;
+		BobbingBoat bobbing = (BobbingBoat) Simulation._boat.GetComponent(typeof(BobbingBoat));
+		bobbing.enabled = false;
 		Simulation._boat.constantForce.enabled = true;
 		
 		MoveBoat moveBoatScript = (MoveBoat) Simulation._boat.GetComponent(typeof(MoveBoat));
@@ -146,9 +146,9 @@ public class DockingMode : MonoBehaviour {
 			Destroy(rope);
 		}
 		
-		AudioSource a2 = (AudioSource) Simulation._selectedDock.GetComponent(typeof(AudioSource));
-		if(a2 != null) {
-			a2.Play();
+		AudioSource dockAudio = (AudioSource) Simulation._selectedDock.GetComponent(typeof(AudioSource));
+		if(dockAudio != null) {
+			dockAudio.Play();
 			Simulation._port_music.GetComponent<AudioSource>().Stop();
 		}
 		
