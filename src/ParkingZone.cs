@@ -376,8 +376,8 @@ public class ParkingZone : MonoBehaviour  {
 		}else{
 			// Integer division: one point lost per two seconds after the first ten. Example: 45 s
 			// gives (45-10)/2 = 17, ratio 83; 210 s or more gives 0.
-			var s = (_secondsElapsed - 10) / 2;
-			if(s > 99){_dockingRatio = 0;}else{_dockingRatio = 100 - (Mathf.RoundToInt(s));}
+			var lostPoints = (_secondsElapsed - 10) / 2;
+			if(lostPoints > 99){_dockingRatio = 0;}else{_dockingRatio = 100 - (Mathf.RoundToInt(lostPoints));}
 		}
 		
 		if(MoveBoat.collisionCount > 0){
@@ -391,15 +391,15 @@ public class ParkingZone : MonoBehaviour  {
 		_dockingRatio = Mathf.Clamp(_dockingRatio, 0,100);
 	
 		
-		int rnd;
+		int reputationChange;
 		string _msg;
 		
 		if(_dockingRatio <= 50){
 			
 			// Integer Range excludes the maximum, so this is -6..-2 and the branch below is 2..6.
-			rnd = UnityEngine.Random.Range(-6, -1);
+			reputationChange = UnityEngine.Random.Range(-6, -1);
 			
-			deviation = Simulation.Functions_inst.playerReputationPercent(rnd);
+			deviation = Simulation.Functions_inst.playerReputationPercent(reputationChange);
 			
 			// In tutorial mode a poor docking only shows the message; reputation is not changed.
 			if(Simulation._tutorial_mode){
@@ -408,16 +408,16 @@ public class ParkingZone : MonoBehaviour  {
 				
 				Simulation.Functions_inst.StartCoroutine(Simulation.Functions_inst.Message_Tutorial(_msg, 2.5f));
 			}else{
-				Simulation.Functions_inst.StartCoroutine(Simulation.Functions_inst.playerReputation(rnd));
+				Simulation.Functions_inst.StartCoroutine(Simulation.Functions_inst.playerReputation(reputationChange));
 			}
 			
 			deviation_str = StartGame.c_str10d;
 		}else{
-			rnd = UnityEngine.Random.Range(2, 7);
+			reputationChange = UnityEngine.Random.Range(2, 7);
 			
-			deviation = Simulation.Functions_inst.playerReputationPercent(rnd);
+			deviation = Simulation.Functions_inst.playerReputationPercent(reputationChange);
 			
-			Simulation.Functions_inst.StartCoroutine(Simulation.Functions_inst.playerReputation(rnd));
+			Simulation.Functions_inst.StartCoroutine(Simulation.Functions_inst.playerReputation(reputationChange));
 			
 			_msg = String.Format(StartGame.str_tutorial_tut8a,deviation);
 				
@@ -449,7 +449,7 @@ public class ParkingZone : MonoBehaviour  {
 		
 		int id;
 		int rep;
-		int _dif;
+		int rent;
 		
 		// _owned1 and _owned3 are read with the same index; _owned3 gives the port whose
 		// reputation sets the rent.
@@ -460,9 +460,9 @@ public class ParkingZone : MonoBehaviour  {
 			id = Simulation._owned3[i];
 			rep = Simulation._portsReputation[id];
 			
-			_dif = Simulation.Functions_inst.calculatePriceForRent(itemId,rep);
+			rent = Simulation.Functions_inst.calculatePriceForRent(itemId,rep);
 			
-			_sum += _dif;
+			_sum += rent;
 		}
 		
 		earningsMsg += StartGame.c_str12c;
@@ -480,8 +480,8 @@ public class ParkingZone : MonoBehaviour  {
 		for(var j = 0; j < Simulation._boatOwned3.Count; j++){ 
 			// Water taxis earn no rent.
 			if(Simulation._boatOwned4[j] != StartGame.str_startBoatName){
-				_dif = Simulation.Functions_inst.calculateBoatPriceForRent(Simulation._boatOwned3[j]);
-				_sumBoat += _dif;
+				rent = Simulation.Functions_inst.calculateBoatPriceForRent(Simulation._boatOwned3[j]);
+				_sumBoat += rent;
 			}
 		}
 		
