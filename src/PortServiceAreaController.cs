@@ -7,7 +7,7 @@ public class PortServiceAreaController : MonoBehaviour {
 	public AudioClip serviceSound;
 	
 	
-	Transform pos;
+	Transform nearestYard;
 	//=======================================================
 	public virtual IEnumerator GoNearestYard() {
 		//prevent Q from popping up a menu system
@@ -15,12 +15,12 @@ public class PortServiceAreaController : MonoBehaviour {
 		// shippyard_spawn must hold at least one entry. On equal distances the earlier entry is
 		// kept.
 		float dist = Vector3.Distance(Simulation._boat.transform.position, shippyard_spawn[0].position);    
-		pos = shippyard_spawn[0];
+		nearestYard = shippyard_spawn[0];
 		for (int i=1; i<shippyard_spawn.Length; i++) {
 			float tempDist = Vector3.Distance(Simulation._boat.transform.position, shippyard_spawn[i].position);
 			if (tempDist < dist) {
 				dist = tempDist;
-				pos = shippyard_spawn[i];
+				nearestYard = shippyard_spawn[i];
 			}
 		}
 		//for smoothness
@@ -30,13 +30,13 @@ public class PortServiceAreaController : MonoBehaviour {
 
 		//keep y coord as 0
 		float yPos =0;
-		Vector3 v3p = pos.position;
+		Vector3 v3p = nearestYard.position;
 		v3p.y = yPos;
 		// This writes back to the yard Transform, so the marker itself stays at y 0 from now on.
-		pos.position = v3p;
+		nearestYard.position = v3p;
 		
-		Simulation._boat.transform.position = pos.position;
-		Simulation._boat.transform.rotation = pos.rotation;
+		Simulation._boat.transform.position = nearestYard.position;
+		Simulation._boat.transform.rotation = nearestYard.rotation;
 		
 		if(Simulation._boat_type ==1) { //bring sails down, prevents boat from going crazy
 			Simulation.Functions_inst.StartCoroutine_Auto(Simulation.Functions_inst.bringSailsDown());
@@ -53,7 +53,7 @@ public class PortServiceAreaController : MonoBehaviour {
 		Simulation._boat.rigidbody.isKinematic = false; //back to normal
 		Simulation._camera.rigidbody.isKinematic = false;
 		Simulation._boat.rigidbody.useGravity = true;
-		Simulation._player_damage =-547;
+		Simulation._player_damage =Functions.WholeBoat;
 		Simulation.Fader_inst.StartCoroutine_Auto(Simulation.Fader_inst.FadeOutStart());
 		yield return new WaitForSeconds(2);
 		Simulation.HUDTop_inst.StartCoroutine_Auto(Simulation.HUDTop_inst.checkpointCheck_Force());
