@@ -184,8 +184,7 @@ public class BID_Boat : MonoBehaviour{
 			Boat_Luxury = bv.boatValues[2] - 1;
 			Boat_Cost = bv.boatValues[3] - 1;
 			
-			var boat_type = bv.boatType;
-			if (boat_type == 1){
+			if (bv.boatType == 1){
 				nextboat.transform.Find("MazemenoBack").renderer.enabled = false;
 				nextboat.transform.Find("MazemenoFront").renderer.enabled = false;
 				nextboat.GetComponent<Sailboat>().enabled = false;
@@ -368,7 +367,7 @@ public class BID_Boat : MonoBehaviour{
 			// Ownership, like the whole hull of the new boat, is only recorded after the two-second
 			// stamp fade has finished: a screen shut during it buys nothing.
 			yield return StartCoroutine (FadeOnGUIAlpha(2.0f, Fade.Out) );
-			Simulation._player_damage= -547;
+			Simulation._player_damage= Functions.WholeBoat;
 			// These four lists are appended together, so the same index in each refers to the same
 			// boat. Keep the order and count in step.
 			Simulation._boatOwned1.Add(boat_Descr);
