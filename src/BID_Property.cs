@@ -102,7 +102,7 @@ public class BID_Property : UnityEngine.MonoBehaviour
             {
                 // Window id 0 must match the FocusWindow(0) call in Tab_Selection, which keeps
                 // this window focused until OK is pressed.
-                UnityEngine.GUI.Window(0, m_bidResultWindowRect, new UnityEngine.GUI.WindowFunction(windowId => this.Tab_Selection()), string.Empty, (UnityEngine.GUIStyle)"bgBookResult");
+                UnityEngine.GUI.Window(0, m_bidResultWindowRect, new UnityEngine.GUI.WindowFunction(windowId => this.Tab_Selection()), string.Empty, "bgBookResult");
             }
         }
     }
@@ -141,60 +141,60 @@ public class BID_Property : UnityEngine.MonoBehaviour
     }
     public virtual void Tab_Buying()
     {
-        UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(0f, 0f, (float)1600, (float)1200), backdrop);
-        UnityEngine.GUI.DrawTexture(new UnityEngine.Rect((float)974, (float)300, (float)560, (float)350), propertyPic, (UnityEngine.ScaleMode)UnityEngine.ScaleMode.StretchToFill);
-        UnityEngine.GUI.Label(new UnityEngine.Rect((float)980, (float)138, (float)250, (float)30), bidPropertyStr + StartGame.str_ForSale, (UnityEngine.GUIStyle)"fntWhite");
-        UnityEngine.GUI.Label(new UnityEngine.Rect((float)73, (float)155, (float)250, (float)30), dayNum, (UnityEngine.GUIStyle)"fntYellowCenter");
-        UnityEngine.GUI.Label(new UnityEngine.Rect((float)73, (float)207, (float)250, (float)30), bidPropertyStr, (UnityEngine.GUIStyle)"fntWhiteBoldCenter");
-        UnityEngine.GUI.Label(new UnityEngine.Rect((float)73, (float)255, (float)250, (float)30), townName, (UnityEngine.GUIStyle)"fntYellowCenter");
-        UnityEngine.GUI.Label(new UnityEngine.Rect((float)60, (float)287, (float)200, (float)30), StartGame.str_owner, (UnityEngine.GUIStyle)"fntLightBlue");
-        UnityEngine.GUI.Label(new UnityEngine.Rect((float)60, (float)325, (float)200, (float)30), StartGame.str_SimilarProperties, (UnityEngine.GUIStyle)"fntLightBlue");
-        UnityEngine.GUI.Label(new UnityEngine.Rect((float)60, (float)363, (float)200, (float)30), StartGame.str_EstimatedRent, (UnityEngine.GUIStyle)"fntLightBlue");
-        UnityEngine.GUI.Label(new UnityEngine.Rect((float)60, (float)400, (float)200, (float)30), StartGame.str_TownRep, (UnityEngine.GUIStyle)"fntLightBlue");
-        UnityEngine.GUI.Label(new UnityEngine.Rect((float)100, (float)295, (float)240, (float)30), ownerStr, (UnityEngine.GUIStyle)"fntValuesWhite");
-        UnityEngine.GUI.Label(new UnityEngine.Rect((float)100, (float)333, (float)240, (float)30), propertiesOwnedStr, (UnityEngine.GUIStyle)"fntValuesWhite");
-        UnityEngine.GUI.Label(new UnityEngine.Rect((float)100, (float)370, (float)240, (float)30), estimatedRentStr, (UnityEngine.GUIStyle)"fntValuesWhite");
-        UnityEngine.GUI.DrawTexture(new UnityEngine.Rect((float)228, (float)403, (float)115, (float)25), rankTitleImg);
-        UnityEngine.GUI.Label(new UnityEngine.Rect((float)62, (float)460, (float)200, (float)30), StartGame.str_Bids, (UnityEngine.GUIStyle)"fntWhite");
-        UnityEngine.GUI.Label(new UnityEngine.Rect((float)60, (float)820, (float)200, (float)30), StartGame.str_MyReputation, (UnityEngine.GUIStyle)"fntWhite");
-        UnityEngine.GUI.DrawTexture(new UnityEngine.Rect((float)48, (float)850, (float)303, (float)7), my_bidder_bar, (UnityEngine.ScaleMode)UnityEngine.ScaleMode.StretchToFill);
-        UnityEngine.GUI.DrawTexture(new UnityEngine.Rect((float)48, (float)850, my_bidder_repBar, (float)7), bidder_bar, (UnityEngine.ScaleMode)UnityEngine.ScaleMode.StretchToFill);
-        UnityEngine.GUI.DrawTexture(new UnityEngine.Rect((float)48, (float)500, (float)303, (float)88), bidder_ribbon);
-        UnityEngine.GUI.DrawTexture(new UnityEngine.Rect((float)52, (float)490, (float)86, (float)86), bidder1);
-        UnityEngine.GUI.Label(new UnityEngine.Rect((float)80, (float)525, (float)258, (float)30), bidder_name1, (UnityEngine.GUIStyle)"fntValuesWhite");
-        UnityEngine.GUI.DrawTexture(new UnityEngine.Rect((float)48, (float)581, (float)bidder_repBar1, (float)7), bidder_bar, (UnityEngine.ScaleMode)UnityEngine.ScaleMode.StretchToFill);
-        UnityEngine.GUI.Label(new UnityEngine.Rect((float)198, (float)555, (float)140, (float)30), bidder_bid1 + StartGame.moneySymbol, (UnityEngine.GUIStyle)"fntValuesWhite");
+        UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(0f, 0f, 1600, 1200), backdrop);
+        UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(974, 300, 560, 350), propertyPic, UnityEngine.ScaleMode.StretchToFill);
+        UnityEngine.GUI.Label(new UnityEngine.Rect(980, 138, 250, 30), bidPropertyStr + StartGame.str_ForSale, "fntWhite");
+        UnityEngine.GUI.Label(new UnityEngine.Rect(73, 155, 250, 30), dayNum, "fntYellowCenter");
+        UnityEngine.GUI.Label(new UnityEngine.Rect(73, 207, 250, 30), bidPropertyStr, "fntWhiteBoldCenter");
+        UnityEngine.GUI.Label(new UnityEngine.Rect(73, 255, 250, 30), townName, "fntYellowCenter");
+        UnityEngine.GUI.Label(new UnityEngine.Rect(60, 287, 200, 30), StartGame.str_owner, "fntLightBlue");
+        UnityEngine.GUI.Label(new UnityEngine.Rect(60, 325, 200, 30), StartGame.str_SimilarProperties, "fntLightBlue");
+        UnityEngine.GUI.Label(new UnityEngine.Rect(60, 363, 200, 30), StartGame.str_EstimatedRent, "fntLightBlue");
+        UnityEngine.GUI.Label(new UnityEngine.Rect(60, 400, 200, 30), StartGame.str_TownRep, "fntLightBlue");
+        UnityEngine.GUI.Label(new UnityEngine.Rect(100, 295, 240, 30), ownerStr, "fntValuesWhite");
+        UnityEngine.GUI.Label(new UnityEngine.Rect(100, 333, 240, 30), propertiesOwnedStr, "fntValuesWhite");
+        UnityEngine.GUI.Label(new UnityEngine.Rect(100, 370, 240, 30), estimatedRentStr, "fntValuesWhite");
+        UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(228, 403, 115, 25), rankTitleImg);
+        UnityEngine.GUI.Label(new UnityEngine.Rect(62, 460, 200, 30), StartGame.str_Bids, "fntWhite");
+        UnityEngine.GUI.Label(new UnityEngine.Rect(60, 820, 200, 30), StartGame.str_MyReputation, "fntWhite");
+        UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(48, 850, 303, 7), my_bidder_bar, UnityEngine.ScaleMode.StretchToFill);
+        UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(48, 850, my_bidder_repBar, 7), bidder_bar, UnityEngine.ScaleMode.StretchToFill);
+        UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(48, 500, 303, 88), bidder_ribbon);
+        UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(52, 490, 86, 86), bidder1);
+        UnityEngine.GUI.Label(new UnityEngine.Rect(80, 525, 258, 30), bidder_name1, "fntValuesWhite");
+        UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(48, 581, bidder_repBar1, 7), bidder_bar, UnityEngine.ScaleMode.StretchToFill);
+        UnityEngine.GUI.Label(new UnityEngine.Rect(198, 555, 140, 30), bidder_bid1 + StartGame.moneySymbol, "fntValuesWhite");
         if (totalBidders > 1)
         {
-            UnityEngine.GUI.DrawTexture(new UnityEngine.Rect((float)48, (float)600, (float)303, (float)88), bidder_ribbon);
-            UnityEngine.GUI.DrawTexture(new UnityEngine.Rect((float)52, (float)590, (float)86, (float)86), bidder2);
-            UnityEngine.GUI.Label(new UnityEngine.Rect((float)80, (float)625, (float)258, (float)30), bidder_name2, (UnityEngine.GUIStyle)"fntValuesWhite");
-            UnityEngine.GUI.DrawTexture(new UnityEngine.Rect((float)48, (float)681, (float)bidder_repBar2, (float)7), bidder_bar, (UnityEngine.ScaleMode)UnityEngine.ScaleMode.StretchToFill);
-            UnityEngine.GUI.Label(new UnityEngine.Rect((float)198, (float)655, (float)140, (float)30), bidder_bid2 + StartGame.moneySymbol, (UnityEngine.GUIStyle)"fntValuesWhite");
+            UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(48, 600, 303, 88), bidder_ribbon);
+            UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(52, 590, 86, 86), bidder2);
+            UnityEngine.GUI.Label(new UnityEngine.Rect(80, 625, 258, 30), bidder_name2, "fntValuesWhite");
+            UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(48, 681, bidder_repBar2, 7), bidder_bar, UnityEngine.ScaleMode.StretchToFill);
+            UnityEngine.GUI.Label(new UnityEngine.Rect(198, 655, 140, 30), bidder_bid2 + StartGame.moneySymbol, "fntValuesWhite");
         }
         if (totalBidders > 2)
         {
-            UnityEngine.GUI.DrawTexture(new UnityEngine.Rect((float)48, (float)700, (float)303, (float)88), bidder_ribbon);
-            UnityEngine.GUI.DrawTexture(new UnityEngine.Rect((float)52, (float)690, (float)86, (float)86), bidder3);
-            UnityEngine.GUI.Label(new UnityEngine.Rect((float)80, (float)725, (float)258, (float)30), bidder_name3, (UnityEngine.GUIStyle)"fntValuesWhite");
-            UnityEngine.GUI.DrawTexture(new UnityEngine.Rect((float)48, (float)781, (float)bidder_repBar3, (float)7), bidder_bar, (UnityEngine.ScaleMode)UnityEngine.ScaleMode.StretchToFill);
-            UnityEngine.GUI.Label(new UnityEngine.Rect((float)198, (float)755, (float)140, (float)30), bidder_bid3 + StartGame.moneySymbol, (UnityEngine.GUIStyle)"fntValuesWhite");
+            UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(48, 700, 303, 88), bidder_ribbon);
+            UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(52, 690, 86, 86), bidder3);
+            UnityEngine.GUI.Label(new UnityEngine.Rect(80, 725, 258, 30), bidder_name3, "fntValuesWhite");
+            UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(48, 781, bidder_repBar3, 7), bidder_bar, UnityEngine.ScaleMode.StretchToFill);
+            UnityEngine.GUI.Label(new UnityEngine.Rect(198, 755, 140, 30), bidder_bid3 + StartGame.moneySymbol, "fntValuesWhite");
         }
-        UnityEngine.GUI.Label(new UnityEngine.Rect((float)766, (float)1085, (float)200, (float)25), StartGame.str_MyBid, (UnityEngine.GUIStyle)"fntWhiteBoldCenter");
+        UnityEngine.GUI.Label(new UnityEngine.Rect(766, 1085, 200, 25), StartGame.str_MyBid, "fntWhiteBoldCenter");
         // Advice and the suggested bid are shown only when the player can afford the bid.
         if (myBidstr != StartGame.str_NotEnoughMoney)
         {
-            UnityEngine.GUI.Label(new UnityEngine.Rect((float)435, (float)945, (float)840, (float)120), suggestion, (UnityEngine.GUIStyle)"fntSuggestWhite");
-            UnityEngine.GUI.Label(new UnityEngine.Rect((float)766, (float)1125, (float)200, (float)25), myBidstr, (UnityEngine.GUIStyle)"fntWhiteBoldCenter");
+            UnityEngine.GUI.Label(new UnityEngine.Rect(435, 945, 840, 120), suggestion, "fntSuggestWhite");
+            UnityEngine.GUI.Label(new UnityEngine.Rect(766, 1125, 200, 25), myBidstr, "fntWhiteBoldCenter");
         }
         else
         {
-            UnityEngine.GUI.Label(new UnityEngine.Rect((float)766, (float)1125, (float)200, (float)25), StartGame.str_NotEnoughMoney, (UnityEngine.GUIStyle)"fntValuesRed");
+            UnityEngine.GUI.Label(new UnityEngine.Rect(766, 1125, 200, 25), StartGame.str_NotEnoughMoney, "fntValuesRed");
         }
         // Skip is tested first and accept only in the else branch, so a frame resolves at most one
         // action. With enough money, skipping hands the property to a rival; without it, both
         // buttons just close the screen.
-        if (UnityEngine.GUI.Button(new UnityEngine.Rect((float)958, (float)1080, (float)82, (float)82), string.Empty, (UnityEngine.GUIStyle)"bidSkipButton"))
+        if (UnityEngine.GUI.Button(new UnityEngine.Rect(958, 1080, 82, 82), string.Empty, "bidSkipButton"))
         {
             UnityEngine.AudioSource.PlayClipAtPoint(click, UnityEngine.Vector3.zero);
             if (myBidstr != StartGame.str_NotEnoughMoney)
@@ -208,7 +208,7 @@ public class BID_Property : UnityEngine.MonoBehaviour
         }
         else
         {
-            if (UnityEngine.GUI.Button(new UnityEngine.Rect((float)676, (float)1080, (float)82, (float)82), string.Empty, (UnityEngine.GUIStyle)"bidAcceptButton"))
+            if (UnityEngine.GUI.Button(new UnityEngine.Rect(676, 1080, 82, 82), string.Empty, "bidAcceptButton"))
             {
                 UnityEngine.AudioSource.PlayClipAtPoint(click, UnityEngine.Vector3.zero);
                 if (myBidstr != StartGame.str_NotEnoughMoney)
@@ -585,7 +585,7 @@ public class BID_Property : UnityEngine.MonoBehaviour
         // running after closeHUD deactivates this object.
         Simulation.Functions_inst.StartCoroutine_Auto(Simulation.Functions_inst.playerReputation(reputationChange));
         resultStr = StartGame.str_propFail;
-        m_bidResultWindowRect = new UnityEngine.Rect((float)477, (float)300, (float)647, (float)610);
+        m_bidResultWindowRect = new UnityEngine.Rect(477, 300, 647, 610);
         currentTab = Tab2.PropertyResult;
     }
     public virtual void showBidResults_WIN()
@@ -667,22 +667,22 @@ public class BID_Property : UnityEngine.MonoBehaviour
             winnerBidder = StartGame.str_Skipper10;
         }
         resultStr = StartGame.str_propSuccess;
-        m_bidResultWindowRect = new UnityEngine.Rect((float)477, (float)300, (float)647, (float)610);
+        m_bidResultWindowRect = new UnityEngine.Rect(477, 300, 647, 610);
         currentTab = Tab2.PropertyResult;
     }
     public virtual void Tab_Selection()
     {
-        UnityEngine.GUI.Label(new UnityEngine.Rect((float)166, (float)176, (float)300, (float)20), resultStr, (UnityEngine.GUIStyle)"fntWhite");
-        UnityEngine.GUI.DrawTexture(new UnityEngine.Rect((float)414, (float)148, (float)90, (float)90), winnerBidderImg);
-        UnityEngine.GUI.Label(new UnityEngine.Rect((float)163, (float)242, (float)150, (float)20), StartGame.str_BidderName, (UnityEngine.GUIStyle)"fntLightBlue");
-        UnityEngine.GUI.Label(new UnityEngine.Rect((float)163, (float)285, (float)150, (float)20), StartGame.str_buyingPrice, (UnityEngine.GUIStyle)"fntLightBlue");
-        UnityEngine.GUI.Label(new UnityEngine.Rect((float)163, (float)330, (float)150, (float)20), StartGame.str_ActualPrice, (UnityEngine.GUIStyle)"fntLightBlue");
-        UnityEngine.GUI.Label(new UnityEngine.Rect((float)163, (float)377, (float)150, (float)20), str_rep, (UnityEngine.GUIStyle)"fntLightBlue");
-        UnityEngine.GUI.Label(new UnityEngine.Rect((float)277, (float)255, (float)200, (float)20), winnerBidder, (UnityEngine.GUIStyle)"fntValuesWhite");
-        UnityEngine.GUI.Label(new UnityEngine.Rect((float)277, (float)300, (float)200, (float)20), bestBidStr, (UnityEngine.GUIStyle)"fntValuesWhite");
-        UnityEngine.GUI.Label(new UnityEngine.Rect((float)277, (float)343, (float)200, (float)20), actualBidStr, (UnityEngine.GUIStyle)"fntValuesWhite");
-        UnityEngine.GUI.Label(new UnityEngine.Rect((float)277, (float)390, (float)200, (float)20), deviationStr, (UnityEngine.GUIStyle)"fntValuesWhite");
-        if (UnityEngine.GUI.Button(new UnityEngine.Rect((float)270, (float)452, (float)103, (float)103), string.Empty, (UnityEngine.GUIStyle)"bidOK"))
+        UnityEngine.GUI.Label(new UnityEngine.Rect(166, 176, 300, 20), resultStr, "fntWhite");
+        UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(414, 148, 90, 90), winnerBidderImg);
+        UnityEngine.GUI.Label(new UnityEngine.Rect(163, 242, 150, 20), StartGame.str_BidderName, "fntLightBlue");
+        UnityEngine.GUI.Label(new UnityEngine.Rect(163, 285, 150, 20), StartGame.str_buyingPrice, "fntLightBlue");
+        UnityEngine.GUI.Label(new UnityEngine.Rect(163, 330, 150, 20), StartGame.str_ActualPrice, "fntLightBlue");
+        UnityEngine.GUI.Label(new UnityEngine.Rect(163, 377, 150, 20), str_rep, "fntLightBlue");
+        UnityEngine.GUI.Label(new UnityEngine.Rect(277, 255, 200, 20), winnerBidder, "fntValuesWhite");
+        UnityEngine.GUI.Label(new UnityEngine.Rect(277, 300, 200, 20), bestBidStr, "fntValuesWhite");
+        UnityEngine.GUI.Label(new UnityEngine.Rect(277, 343, 200, 20), actualBidStr, "fntValuesWhite");
+        UnityEngine.GUI.Label(new UnityEngine.Rect(277, 390, 200, 20), deviationStr, "fntValuesWhite");
+        if (UnityEngine.GUI.Button(new UnityEngine.Rect(270, 452, 103, 103), string.Empty, "bidOK"))
         {
             UnityEngine.AudioSource.PlayClipAtPoint(click, UnityEngine.Vector3.zero);
             this.closeHUD();
