@@ -278,8 +278,8 @@ public class PortSensor : MonoBehaviour
 		touristsInstantiated = new List<GameObject>();
 		
 		// Both sample arrays are indexed from 0 to noOfTourists-1.
-		int[] numTourists = RandFuncs.SampleRemove(Simulation._touristPrefabs.Length, noOfTourists); //pick noOfTourist random ones
-		int[] numSpots = RandFuncs.SampleRemove(spotsPrefabs.Length, noOfTourists); //spawn in noOfTourist random spots
+		int[] touristIndices = RandFuncs.SampleRemove(Simulation._touristPrefabs.Length, noOfTourists); //pick noOfTourist random ones
+		int[] spotIndices = RandFuncs.SampleRemove(spotsPrefabs.Length, noOfTourists); //spawn in noOfTourist random spots
 		
 		string animName = "";
 		
@@ -287,9 +287,9 @@ public class PortSensor : MonoBehaviour
 		
 		for(int i=0; i<noOfTourists; i++) {
 			// A spot with any other name keeps animName from the previous tourist.
-			string spawn_name = spotsPrefabs[numSpots[i]].gameObject.name; //different attachment for different spawns (objects)
+			string spawn_name = spotsPrefabs[spotIndices[i]].gameObject.name; //different attachment for different spawns (objects)
 			
-			touristPrefab = Instantiate(Resources.Load("Characters/" + Simulation._touristPrefabs[numTourists[i]]),spotsPrefabs[numSpots[i]].position,spotsPrefabs[numSpots[i]].rotation) as GameObject;
+			touristPrefab = Instantiate(Resources.Load("Characters/" + Simulation._touristPrefabs[touristIndices[i]]),spotsPrefabs[spotIndices[i]].position,spotsPrefabs[spotIndices[i]].rotation) as GameObject;
 			touristsInstantiated.Add(touristPrefab);
 			(touristPrefab.GetComponentInChildren(typeof(SelfRotateLabel)) as SelfRotateLabel).enabled = true;
 			(touristPrefab.GetComponentInChildren(typeof(ClickMan)) as ClickMan).enabled = true;
@@ -307,7 +307,7 @@ public class PortSensor : MonoBehaviour
 			} else if(spawn_name == "spawn4") {
 				animName = Simulation._spotsAnimation4[UnityEngine.Random.Range(0,Simulation._spotsAnimation4.Length)];
 				// Parented to the moving spot. removeTourists still destroys it through the list.
-				touristPrefab.transform.parent = spotsPrefabs[numSpots[i]].transform; //attach to object on the map for movement
+				touristPrefab.transform.parent = spotsPrefabs[spotIndices[i]].transform; //attach to object on the map for movement
 				(touristPrefab.GetComponent(typeof(HumanPath)) as HumanPath).enabled = true; //activate walking script
 			}
 			(touristPrefab.GetComponentInChildren(typeof(Animation)) as Animation).Play(animName, PlayMode.StopAll);

@@ -261,14 +261,14 @@ public class PortSensorTest : MonoBehaviour {
         Debug.Log("noOfTourists=" + noOfTourists);
 
 		//pick noOfTourists random tourists from the available ones
-		int[] numTourists = RandFuncs.SampleRemove(Simulation._touristPrefabs.Length, noOfTourists);
+		int[] touristIndices = RandFuncs.SampleRemove(Simulation._touristPrefabs.Length, noOfTourists);
 		// With noOfTourists at 7, at least 7 tourist prefabs and 7 spots are needed.
-		int[] numSpots = RandFuncs.SampleRemove(spotsPrefabs.Length, noOfTourists);
+		int[] spotIndices = RandFuncs.SampleRemove(spotsPrefabs.Length, noOfTourists);
 		
         //instantiate its prefab there
         for (int i = 0; i < noOfTourists; ++i) {
 			
-            touristPrefab = Instantiate(Resources.Load("Characters/" + Simulation._touristPrefabs[numTourists[i]]), spotsPrefabs[numSpots[i]].position, spotsPrefabs[numSpots[i]].rotation) as GameObject;
+            touristPrefab = Instantiate(Resources.Load("Characters/" + Simulation._touristPrefabs[touristIndices[i]]), spotsPrefabs[spotIndices[i]].position, spotsPrefabs[spotIndices[i]].rotation) as GameObject;
 			
 			//you need to activate rotation script too cause of parenting
 
@@ -277,7 +277,7 @@ public class PortSensorTest : MonoBehaviour {
             touristPrefab.GetComponentInChildren<ClickMan>().enabled = true;
 
             //spot info for which animation to initialize
-            string spawn_name = spotsPrefabs[numSpots[i]].gameObject.name;
+            string spawn_name = spotsPrefabs[spotIndices[i]].gameObject.name;
             if (spawn_name == "spawn1") {
                 animName = Simulation._spotsAnimation1[UnityEngine.Random.Range(0, Simulation._spotsAnimation1.Length)];
             }
@@ -294,7 +294,7 @@ public class PortSensorTest : MonoBehaviour {
                 animName = Simulation._spotsAnimation4[UnityEngine.Random.Range(0, Simulation._spotsAnimation4.Length)];
 
                 //enable path following script
-                touristPrefab.transform.parent = spotsPrefabs[numSpots[i]];
+                touristPrefab.transform.parent = spotsPrefabs[spotIndices[i]];
                 touristPrefab.GetComponent<HumanPath>().enabled = true;
             }
 			//playAnimation for tourists
