@@ -68,8 +68,8 @@ public class BID_Passenger : MonoBehaviour
 	public virtual IEnumerator Start()
 	{
 		// The ratios are set once at start, so a later change of resolution is not picked up.
-		ratio_x = (float)Screen.width / nativeHorizontalResolution;
-		ratio_y = (float)Screen.height / nativeVerticalResolution;
+		ratio_x = Screen.width / nativeHorizontalResolution;
+		ratio_y = Screen.height / nativeVerticalResolution;
 		return UnityRuntimeServices.EmptyEnumerator;
 	}
 
@@ -139,21 +139,21 @@ public class BID_Passenger : MonoBehaviour
 		port_name = Simulation._ports[Simulation._current_port];
 		Simulation._destination_port = portId;
 		destination_name = Simulation._ports[Simulation._destination_port];
-		Vector2 vector = Simulation._portsPosition[Simulation._destination_port];
-		Transform transform = Simulation._boat.transform;
-		destination_distance = Mathf.CeilToInt(Vector2.Distance(vector, new Vector2(transform.position.x, transform.position.z)));
+		Vector2 destinationPosition = Simulation._portsPosition[Simulation._destination_port];
+		Transform boatTransform = Simulation._boat.transform;
+		destination_distance = Mathf.CeilToInt(Vector2.Distance(destinationPosition, new Vector2(boatTransform.position.x, boatTransform.position.z)));
 		BoatValues boatValues = Simulation._boat.GetComponent<BoatValues>();
 		float boat_velocity = boatValues.boat_velocity;
 		// Trip time is (400 + distance) / boat velocity plus the overhead. Example: distance 600,
 		// velocity 10 and overhead 30 give 130, shown as "02:10".
-		float num = (float)(400 + destination_distance) / boat_velocity;
-		player_time_remaining = (int)(num + overheadArrivalTime);
-		int num2 = Mathf.CeilToInt(player_time_remaining);
-		int num3 = num2 % 60;
-		int num4 = num2 / 60;
-		formattedTime = string.Format("{0:00}:{1:00}", num4, num3);
+		float tripTime = (400 + destination_distance) / boat_velocity;
+		player_time_remaining = (int)(tripTime + overheadArrivalTime);
+		int time = Mathf.CeilToInt(player_time_remaining);
+		int seconds = time % 60;
+		int minutes = time / 60;
+		formattedTime = string.Format("{0:00}:{1:00}", minutes, seconds);
 		// The scale makes a reputation of 547 fill the 303-wide bar (547 × 0.554 ≈ 303).
-		my_bidder_repBar = (float)Simulation._player_reputation * 0.554f;
+		my_bidder_repBar = Simulation._player_reputation * 0.554f;
 		luxuryFee = 0;
 		luxuryStr = "0";
 		if (boatValues.boatValues[2] > 1)
@@ -164,12 +164,12 @@ public class BID_Passenger : MonoBehaviour
 			luxuryStr = luxuryFee + StartGame.moneySymbol;
 		}
 		distanceFeeStr = "0";
-		int num5 = 0;
+		int distanceFee = 0;
 		if (destination_distance > 500)
 		{
 			// Above 500 units the fee is 5% of the distance, rounded up. Example: 620 gives 31.
-			num5 = Mathf.CeilToInt((float)destination_distance * 0.05f);
-			distanceFeeStr = num5 + StartGame.moneySymbol;
+			distanceFee = Mathf.CeilToInt(destination_distance * 0.05f);
+			distanceFeeStr = distanceFee + StartGame.moneySymbol;
 		}
 		if (average_speed <= 5f)
 		{
@@ -188,7 +188,7 @@ public class BID_Passenger : MonoBehaviour
 			actualBid = 3300;
 		}
 		actualBid += luxuryFee;
-		actualBid += num5;
+		actualBid += distanceFee;
 	}
 
 	public virtual void getBidderInfo(int bidValue1, int bidValue2, int bidValue3)
@@ -198,11 +198,11 @@ public class BID_Passenger : MonoBehaviour
 		bidder_id3 = Simulation._bidders[2];
 		bidder_name1 = Simulation._captains[bidder_id1] as string;
 		bidder_rep1 = Simulation._captainsRep[bidder_id1];
-		bidder_repBar1 = (float)Simulation._captainsRep[bidder_id1] * 0.554f;
+		bidder_repBar1 = Simulation._captainsRep[bidder_id1] * 0.554f;
 		// Each rival bid is the base price plus that bidder's offset, kept as a string for
 		// display.
-		int num = actualBid + bidValue1;
-		bidder_bid1 = num.ToString();
+		int bid = actualBid + bidValue1;
+		bidder_bid1 = bid.ToString();
 		bidder1 = Resources.Load("skippers/" + bidder_id1) as Texture2D;
 		// Slots 2 and 3 are filled only when that many bidders exist. Otherwise they keep whatever
 		// they held from an earlier passenger.
@@ -210,53 +210,53 @@ public class BID_Passenger : MonoBehaviour
 		{
 			bidder_name2 = Simulation._captains[bidder_id2] as string;
 			bidder_rep2 = Simulation._captainsRep[bidder_id2];
-			bidder_repBar2 = (float)Simulation._captainsRep[bidder_id2] * 0.554f;
-			num = actualBid + bidValue2;
-			bidder_bid2 = num.ToString();
+			bidder_repBar2 = Simulation._captainsRep[bidder_id2] * 0.554f;
+			bid = actualBid + bidValue2;
+			bidder_bid2 = bid.ToString();
 			bidder2 = Resources.Load("skippers/" + bidder_id2) as Texture2D;
 		}
 		if (totalBidders > 2)
 		{
 			bidder_name3 = Simulation._captains[bidder_id3] as string;
 			bidder_rep3 = Simulation._captainsRep[bidder_id3];
-			bidder_repBar3 = (float)Simulation._captainsRep[bidder_id3] * 0.554f;
-			num = actualBid + bidValue3;
-			bidder_bid3 = num.ToString();
+			bidder_repBar3 = Simulation._captainsRep[bidder_id3] * 0.554f;
+			bid = actualBid + bidValue3;
+			bidder_bid3 = bid.ToString();
 			bidder3 = Resources.Load("skippers/" + bidder_id3) as Texture2D;
 		}
 	}
 
 	public virtual void calculateMyBid()
 	{
-		float num = 0f;
-		float num2 = 0f;
+		float secondBidScore = 0f;
+		float thirdBidScore = 0f;
 		// Parses the bid strings that getBidderInfo built, so it must run after getBidderInfo for
 		// the same bidder count.
-		float num3 = (float)int.Parse(bidder_bid1) * 0.6f + (float)(547 - bidder_rep1) * 0.4f;
+		float firstBidScore = int.Parse(bidder_bid1) * 0.6f + (Functions.MaxReputation - bidder_rep1) * 0.4f;
 		if (totalBidders > 1)
 		{
-			num = (float)int.Parse(bidder_bid2) * 0.6f + (float)(547 - bidder_rep2) * 0.4f;
+			secondBidScore = int.Parse(bidder_bid2) * 0.6f + (Functions.MaxReputation - bidder_rep2) * 0.4f;
 		}
 		if (totalBidders > 2)
 		{
-			num2 = (float)int.Parse(bidder_bid3) * 0.6f + (float)(547 - bidder_rep3) * 0.4f;
+			thirdBidScore = int.Parse(bidder_bid3) * 0.6f + (Functions.MaxReputation - bidder_rep3) * 0.4f;
 		}
 		// The lowest score wins. The value is cut to an int before it is compared and inverted.
-		bestBidPercent = (int)num3;
+		bestBidPercent = (int)firstBidScore;
 		// A score of 0 marks an empty slot, because the score stays 0 when there are too few
 		// bidders. The check keeps empty slots out of the minimum.
-		if ((float)bestBidPercent > num && num > 0f)
+		if (bestBidPercent > secondBidScore && secondBidScore > 0f)
 		{
-			bestBidPercent = (int)num;
+			bestBidPercent = (int)secondBidScore;
 		}
-		if ((float)bestBidPercent > num2 && num2 > 0f)
+		if (bestBidPercent > thirdBidScore && thirdBidScore > 0f)
 		{
-			bestBidPercent = (int)num2;
+			bestBidPercent = (int)thirdBidScore;
 		}
 		// Solves the rival scoring formula (bid × 0.6 + (547 − reputation) × 0.4) for the bid that
 		// gives the player the same score as the best rival. Example: best score 1320 and player
 		// reputation 347 gives (1320 − 80) / 0.6 = 2066.67, shown as 2067.
-		myBid = ((float)bestBidPercent - (float)(547 - Simulation._player_reputation) * 0.4f) / 0.6f;
+		myBid = (bestBidPercent - (Functions.MaxReputation - Simulation._player_reputation) * 0.4f) / 0.6f;
 		myBidstr = Mathf.CeilToInt(myBid) + StartGame.moneySymbol;
 	}
 
@@ -323,8 +323,8 @@ public class BID_Passenger : MonoBehaviour
 	{
 		string text = string.Empty;
 		// Example: a distance of 620 is shown as "6.2".
-		float num = (float)destination_distance * 0.01f;
-		string arg = num.ToString("f1");
+		float distanceShown = destination_distance * 0.01f;
+		string arg = distanceShown.ToString("f1");
 		text += string.Format(StartGame.str_suggest1, arg);
 		text += "\n";
 		text += StartGame.str_suggest15;
@@ -346,19 +346,19 @@ public class BID_Passenger : MonoBehaviour
 		{
 			// The boost is shown as a share of the boosted top speed. Example: max 20 and boost 5
 			// give 20.00%.
-			float num2 = Weather._weather_boost * 100f / (b_MaxSpeed + Weather._weather_boost);
-			string text2 = num2.ToString("f2") + "%";
-			text += StartGame.str_suggest5 + text2;
+			float boostPercent = Weather._weather_boost * 100f / (b_MaxSpeed + Weather._weather_boost);
+			string boostStr = boostPercent.ToString("f2") + "%";
+			text += StartGame.str_suggest5 + boostStr;
 			text += "\n";
 		}
-		if (Simulation._player_damage > -547)
+		if (Simulation._player_damage > Functions.WholeBoat)
 		{
 			// Damage −547 means no loss. Example: damage −247 gives 300 × 0.007 = 2.1, which
 			// against max speed 14 is 15.0%. An extra warning follows above 49%.
-			float num3 = (float)(547 + Simulation._player_damage) * 0.007f;
-			float num4 = num3 * 100f / b_MaxSpeed;
-			text += StartGame.str_suggest6 + string.Format("{0:#,0.0}", num4) + "%. ";
-			if (num4 > 49f)
+			float speedLoss = (547 + Simulation._player_damage) * 0.007f;
+			float speedLossPercent = speedLoss * 100f / b_MaxSpeed;
+			text += StartGame.str_suggest6 + string.Format("{0:#,0.0}", speedLossPercent) + "%. ";
+			if (speedLossPercent > 49f)
 			{
 				text += StartGame.str_suggest7;
 			}
@@ -370,23 +370,23 @@ public class BID_Passenger : MonoBehaviour
 	{
 		// Example: a bid of 2066.67 earns 2067.
 		Simulation._bid_earnings = (int)(myBid + 1f);
-		if (myBid <= (float)actualBid)
+		if (myBid <= actualBid)
 		{
 			// The gap between the player's bid and the base price is always given as a positive
 			// percent of the player's bid. Example: bid 2000 against 1500 gives 25%.
-			bestBidPercent = Mathf.CeilToInt((0f - (myBid - (float)actualBid)) * 100f / myBid);
+			bestBidPercent = Mathf.CeilToInt((0f - (myBid - actualBid)) * 100f / myBid);
 		}
 		else
 		{
-			bestBidPercent = Mathf.CeilToInt((myBid - (float)actualBid) * 100f / myBid);
+			bestBidPercent = Mathf.CeilToInt((myBid - actualBid) * 100f / myBid);
 		}
 		// Reputation rises by 3 per bidder.
-		int num = totalBidders * 3;
+		int reputationGain = totalBidders * 3;
 		// Integer division runs before CeilToInt, so the percent is rounded down. Example: a gain
 		// of 9 at reputation 300 gives 3%.
-		int num2 = Mathf.CeilToInt((float)(num * 100 / Simulation._player_reputation));
-		deviationStr = num2 + "%";
-		Simulation.Functions_inst.StartCoroutine_Auto(Simulation.Functions_inst.playerReputation(num));
+		int gainPercent = Mathf.CeilToInt(reputationGain * 100 / Simulation._player_reputation);
+		deviationStr = gainPercent + "%";
+		Simulation.Functions_inst.StartCoroutine_Auto(Simulation.Functions_inst.playerReputation(reputationGain));
 		if (StartGame._player_hero == 1)
 		{
 			winnerBidderImg = Resources.Load("skippers/9") as Texture2D;
@@ -429,7 +429,7 @@ public class BID_Passenger : MonoBehaviour
 
 	public virtual void getTouristOnBoard()
 	{
-		Transform transform = Simulation._selectedPassenger.transform.parent.Find("Tourist");
+		Transform tourist = Simulation._selectedPassenger.transform.parent.Find("Tourist");
 		Simulation._touristPrefab = Simulation._selectedPassenger.transform.parent.gameObject.name;
 		// Removes the suffix Unity adds to instantiated objects, so the stored name matches the
 		// prefab name.
@@ -439,7 +439,7 @@ public class BID_Passenger : MonoBehaviour
 		// least one spawn point must exist.
 		Simulation._touristSpawnId = Random.Range(0, Simulation._touristSpawns.Count);
 		string animId = Simulation._touristSpawns[Simulation._touristSpawnId].GetComponent<TouristAnimation>().animId;
-		Simulation._tourist = Object.Instantiate(transform.gameObject, Simulation._touristSpawns[Simulation._touristSpawnId].position, Simulation._touristSpawns[Simulation._touristSpawnId].rotation) as GameObject;
+		Simulation._tourist = Object.Instantiate(tourist.gameObject, Simulation._touristSpawns[Simulation._touristSpawnId].position, Simulation._touristSpawns[Simulation._touristSpawnId].rotation) as GameObject;
 		Simulation._tourist.transform.parent = Simulation._boat.transform;
 		// The whole tourist hierarchy moves to the boat's layer, not only the root object.
 		Simulation.Functions_inst.SetLayerRecursively(Simulation._tourist, LayerMask.NameToLayer("MyBoat"));
@@ -456,18 +456,17 @@ public class BID_Passenger : MonoBehaviour
 	{
 		Simulation.DockingMode_inst.buttonAnchorOff();
 		Simulation._selectedDock.layer = LayerMask.NameToLayer("Kavos");
-		Transform[] componentsInChildren = Simulation._selectedDock.transform.GetComponentsInChildren<Transform>();
-		int num = 0;
-		Transform[] array = componentsInChildren;
-		int length = array.Length;
-		while (num < length)
+		Transform[] children = Simulation._selectedDock.transform.GetComponentsInChildren<Transform>();
+		int i = 0;
+		int length = children.Length;
+		while (i < length)
 		{
-			array[num].gameObject.BroadcastMessage("resetLabel", 1f, SendMessageOptions.DontRequireReceiver);
-			array[num].gameObject.BroadcastMessage("removeAnchor", 1f, SendMessageOptions.DontRequireReceiver);
-			array[num].gameObject.layer = LayerMask.NameToLayer("Kavos");
-			Object.Destroy(array[num].gameObject.GetComponent<LineRenderer>());
-			array[num].gameObject.BroadcastMessage("removeKavos", 1f, SendMessageOptions.DontRequireReceiver);
-			num++;
+			children[i].gameObject.BroadcastMessage("resetLabel", 1f, SendMessageOptions.DontRequireReceiver);
+			children[i].gameObject.BroadcastMessage("removeAnchor", 1f, SendMessageOptions.DontRequireReceiver);
+			children[i].gameObject.layer = LayerMask.NameToLayer("Kavos");
+			Object.Destroy(children[i].gameObject.GetComponent<LineRenderer>());
+			children[i].gameObject.BroadcastMessage("removeKavos", 1f, SendMessageOptions.DontRequireReceiver);
+			i++;
 		}
 		Simulation._selectedPassenger = null;
 		Simulation._destination_port = -1;
@@ -480,29 +479,28 @@ public class BID_Passenger : MonoBehaviour
 		// was already copied.
 		Object.Destroy(Simulation._selectedPassenger.transform.parent.gameObject);
 		Simulation._selectedPassenger = null;
-		GameObject gameObject = GameObject.FindWithTag("TreasureSpot");
-		if (gameObject != null)
+		GameObject treasureSpot = GameObject.FindWithTag("TreasureSpot");
+		if (treasureSpot != null)
 		{
-			gameObject.GetComponent<TreasureZone>().cancelTreasure();
+			treasureSpot.GetComponent<TreasureZone>().cancelTreasure();
 		}
 		string text = StartGame.str_headingTo + destination_name + ".\n";
 		text = text + StartGame.str_timeTo + formattedTime + StartGame.str_fromNow;
 		Simulation.PopUp_inst.StartCoroutine_Auto(Simulation.PopUp_inst.Show_Immediate(text));
 		Simulation._port_music.GetComponent<AudioSource>().Stop();
 		Simulation._selectedDock.layer = LayerMask.NameToLayer("Kavos");
-		Transform[] componentsInChildren = Simulation._selectedDock.transform.GetComponentsInChildren<Transform>();
-		string text2;
-		int num = 0;
-		Transform[] array = componentsInChildren;
-		int length = array.Length;
-		while (num < length)
+		Transform[] children = Simulation._selectedDock.transform.GetComponentsInChildren<Transform>();
+		string tutorialText;
+		int i = 0;
+		int length = children.Length;
+		while (i < length)
 		{
-			array[num].gameObject.BroadcastMessage("resetLabel", 1f, SendMessageOptions.DontRequireReceiver);
-			array[num].gameObject.BroadcastMessage("removeAnchor", 1f, SendMessageOptions.DontRequireReceiver);
-			array[num].gameObject.layer = LayerMask.NameToLayer("Kavos");
-			Object.Destroy(array[num].gameObject.GetComponent<LineRenderer>());
-			array[num].gameObject.BroadcastMessage("removeKavos", 1f, SendMessageOptions.DontRequireReceiver);
-			num++;
+			children[i].gameObject.BroadcastMessage("resetLabel", 1f, SendMessageOptions.DontRequireReceiver);
+			children[i].gameObject.BroadcastMessage("removeAnchor", 1f, SendMessageOptions.DontRequireReceiver);
+			children[i].gameObject.layer = LayerMask.NameToLayer("Kavos");
+			Object.Destroy(children[i].gameObject.GetComponent<LineRenderer>());
+			children[i].gameObject.BroadcastMessage("removeKavos", 1f, SendMessageOptions.DontRequireReceiver);
+			i++;
 		}
 		// The timer is stopped before the new remaining time is written, so it restarts from this
 		// trip's duration.
@@ -514,8 +512,8 @@ public class BID_Passenger : MonoBehaviour
 		Simulation._parkingZone.renderer.enabled = true;
 		Simulation._parkingZone.renderer.material.color = new Color(0.5f, 0.5f, 0.5f, 1f);
 		Simulation.Functions_inst.Message_Help("D", StartGame.str_tutorial_D);
-		text2 = string.Format(StartGame.str_tutorial_tut12, destination_name, formattedTime);
-		Simulation.Functions_inst.StartCoroutine_Auto(Simulation.Functions_inst.Message_Tutorial(text2, 1f));
+		tutorialText = string.Format(StartGame.str_tutorial_tut12, destination_name, formattedTime);
+		Simulation.Functions_inst.StartCoroutine_Auto(Simulation.Functions_inst.Message_Tutorial(tutorialText, 1f));
 		if (Simulation._tutorial_mode)
 		{
 			Simulation._tutorial_mode = false;
@@ -529,14 +527,13 @@ public class BID_Passenger : MonoBehaviour
 	{
 		Simulation._selectedPassenger = null;
 		Simulation._destination_port = -1;
-		GameObject[] array = GameObject.FindGameObjectsWithTag("character");
-		int num = 0;
-		GameObject[] array2 = array;
-		int length = array2.Length;
-		while (num < length)
+		GameObject[] characters = GameObject.FindGameObjectsWithTag("character");
+		int i = 0;
+		int length = characters.Length;
+		while (i < length)
 		{
-			array2[num].renderer.enabled = true;
-			num++;
+			characters[i].renderer.enabled = true;
+			i++;
 		}
 		currentTab = Tab1.None;
 	}

@@ -72,13 +72,13 @@ public class BID_Property : UnityEngine.MonoBehaviour
         myBidstr = string.Empty;
         // These values are the native layout size. Every Rect in this class is in these units, and
         // Start derives the screen scale from them.
-        nativeHorizontalResolution = (float)1600;
-        nativeVerticalResolution = (float)1200;
+        nativeHorizontalResolution = 1600f;
+        nativeVerticalResolution = 1200f;
     }
     public virtual System.Collections.IEnumerator Start()
     {
-        ratio_x = ((float)UnityEngine.Screen.width) / nativeHorizontalResolution;
-        ratio_y = ((float)UnityEngine.Screen.height) / nativeVerticalResolution;
+        ratio_x = UnityEngine.Screen.width / nativeHorizontalResolution;
+        ratio_y = UnityEngine.Screen.height / nativeVerticalResolution;
         return UnityScript.Lang.UnityRuntimeServices.EmptyEnumerator;
     }
     public virtual void OnGUI()
@@ -102,7 +102,7 @@ public class BID_Property : UnityEngine.MonoBehaviour
             {
                 // Window id 0 must match the FocusWindow(0) call in Tab_Selection, which keeps
                 // this window focused until OK is pressed.
-                UnityEngine.GUI.Window(0, m_bidResultWindowRect, new UnityEngine.GUI.WindowFunction(windowId => this.Tab_Selection()), string.Empty, (UnityEngine.GUIStyle)"bgBookResult");
+                UnityEngine.GUI.Window(0, m_bidResultWindowRect, new UnityEngine.GUI.WindowFunction(windowId => this.Tab_Selection()), string.Empty, "bgBookResult");
             }
         }
     }
@@ -141,60 +141,60 @@ public class BID_Property : UnityEngine.MonoBehaviour
     }
     public virtual void Tab_Buying()
     {
-        UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(0f, 0f, (float)1600, (float)1200), backdrop);
-        UnityEngine.GUI.DrawTexture(new UnityEngine.Rect((float)974, (float)300, (float)560, (float)350), propertyPic, (UnityEngine.ScaleMode)UnityEngine.ScaleMode.StretchToFill);
-        UnityEngine.GUI.Label(new UnityEngine.Rect((float)980, (float)138, (float)250, (float)30), bidPropertyStr + StartGame.str_ForSale, (UnityEngine.GUIStyle)"fntWhite");
-        UnityEngine.GUI.Label(new UnityEngine.Rect((float)73, (float)155, (float)250, (float)30), dayNum, (UnityEngine.GUIStyle)"fntYellowCenter");
-        UnityEngine.GUI.Label(new UnityEngine.Rect((float)73, (float)207, (float)250, (float)30), bidPropertyStr, (UnityEngine.GUIStyle)"fntWhiteBoldCenter");
-        UnityEngine.GUI.Label(new UnityEngine.Rect((float)73, (float)255, (float)250, (float)30), townName, (UnityEngine.GUIStyle)"fntYellowCenter");
-        UnityEngine.GUI.Label(new UnityEngine.Rect((float)60, (float)287, (float)200, (float)30), StartGame.str_owner, (UnityEngine.GUIStyle)"fntLightBlue");
-        UnityEngine.GUI.Label(new UnityEngine.Rect((float)60, (float)325, (float)200, (float)30), StartGame.str_SimilarProperties, (UnityEngine.GUIStyle)"fntLightBlue");
-        UnityEngine.GUI.Label(new UnityEngine.Rect((float)60, (float)363, (float)200, (float)30), StartGame.str_EstimatedRent, (UnityEngine.GUIStyle)"fntLightBlue");
-        UnityEngine.GUI.Label(new UnityEngine.Rect((float)60, (float)400, (float)200, (float)30), StartGame.str_TownRep, (UnityEngine.GUIStyle)"fntLightBlue");
-        UnityEngine.GUI.Label(new UnityEngine.Rect((float)100, (float)295, (float)240, (float)30), ownerStr, (UnityEngine.GUIStyle)"fntValuesWhite");
-        UnityEngine.GUI.Label(new UnityEngine.Rect((float)100, (float)333, (float)240, (float)30), propertiesOwnedStr, (UnityEngine.GUIStyle)"fntValuesWhite");
-        UnityEngine.GUI.Label(new UnityEngine.Rect((float)100, (float)370, (float)240, (float)30), estimatedRentStr, (UnityEngine.GUIStyle)"fntValuesWhite");
-        UnityEngine.GUI.DrawTexture(new UnityEngine.Rect((float)228, (float)403, (float)115, (float)25), rankTitleImg);
-        UnityEngine.GUI.Label(new UnityEngine.Rect((float)62, (float)460, (float)200, (float)30), StartGame.str_Bids, (UnityEngine.GUIStyle)"fntWhite");
-        UnityEngine.GUI.Label(new UnityEngine.Rect((float)60, (float)820, (float)200, (float)30), StartGame.str_MyReputation, (UnityEngine.GUIStyle)"fntWhite");
-        UnityEngine.GUI.DrawTexture(new UnityEngine.Rect((float)48, (float)850, (float)303, (float)7), my_bidder_bar, (UnityEngine.ScaleMode)UnityEngine.ScaleMode.StretchToFill);
-        UnityEngine.GUI.DrawTexture(new UnityEngine.Rect((float)48, (float)850, my_bidder_repBar, (float)7), bidder_bar, (UnityEngine.ScaleMode)UnityEngine.ScaleMode.StretchToFill);
-        UnityEngine.GUI.DrawTexture(new UnityEngine.Rect((float)48, (float)500, (float)303, (float)88), bidder_ribbon);
-        UnityEngine.GUI.DrawTexture(new UnityEngine.Rect((float)52, (float)490, (float)86, (float)86), bidder1);
-        UnityEngine.GUI.Label(new UnityEngine.Rect((float)80, (float)525, (float)258, (float)30), bidder_name1, (UnityEngine.GUIStyle)"fntValuesWhite");
-        UnityEngine.GUI.DrawTexture(new UnityEngine.Rect((float)48, (float)581, (float)bidder_repBar1, (float)7), bidder_bar, (UnityEngine.ScaleMode)UnityEngine.ScaleMode.StretchToFill);
-        UnityEngine.GUI.Label(new UnityEngine.Rect((float)198, (float)555, (float)140, (float)30), bidder_bid1 + StartGame.moneySymbol, (UnityEngine.GUIStyle)"fntValuesWhite");
+        UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(0f, 0f, 1600, 1200), backdrop);
+        UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(974, 300, 560, 350), propertyPic, UnityEngine.ScaleMode.StretchToFill);
+        UnityEngine.GUI.Label(new UnityEngine.Rect(980, 138, 250, 30), bidPropertyStr + StartGame.str_ForSale, "fntWhite");
+        UnityEngine.GUI.Label(new UnityEngine.Rect(73, 155, 250, 30), dayNum, "fntYellowCenter");
+        UnityEngine.GUI.Label(new UnityEngine.Rect(73, 207, 250, 30), bidPropertyStr, "fntWhiteBoldCenter");
+        UnityEngine.GUI.Label(new UnityEngine.Rect(73, 255, 250, 30), townName, "fntYellowCenter");
+        UnityEngine.GUI.Label(new UnityEngine.Rect(60, 287, 200, 30), StartGame.str_owner, "fntLightBlue");
+        UnityEngine.GUI.Label(new UnityEngine.Rect(60, 325, 200, 30), StartGame.str_SimilarProperties, "fntLightBlue");
+        UnityEngine.GUI.Label(new UnityEngine.Rect(60, 363, 200, 30), StartGame.str_EstimatedRent, "fntLightBlue");
+        UnityEngine.GUI.Label(new UnityEngine.Rect(60, 400, 200, 30), StartGame.str_TownRep, "fntLightBlue");
+        UnityEngine.GUI.Label(new UnityEngine.Rect(100, 295, 240, 30), ownerStr, "fntValuesWhite");
+        UnityEngine.GUI.Label(new UnityEngine.Rect(100, 333, 240, 30), propertiesOwnedStr, "fntValuesWhite");
+        UnityEngine.GUI.Label(new UnityEngine.Rect(100, 370, 240, 30), estimatedRentStr, "fntValuesWhite");
+        UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(228, 403, 115, 25), rankTitleImg);
+        UnityEngine.GUI.Label(new UnityEngine.Rect(62, 460, 200, 30), StartGame.str_Bids, "fntWhite");
+        UnityEngine.GUI.Label(new UnityEngine.Rect(60, 820, 200, 30), StartGame.str_MyReputation, "fntWhite");
+        UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(48, 850, 303, 7), my_bidder_bar, UnityEngine.ScaleMode.StretchToFill);
+        UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(48, 850, my_bidder_repBar, 7), bidder_bar, UnityEngine.ScaleMode.StretchToFill);
+        UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(48, 500, 303, 88), bidder_ribbon);
+        UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(52, 490, 86, 86), bidder1);
+        UnityEngine.GUI.Label(new UnityEngine.Rect(80, 525, 258, 30), bidder_name1, "fntValuesWhite");
+        UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(48, 581, bidder_repBar1, 7), bidder_bar, UnityEngine.ScaleMode.StretchToFill);
+        UnityEngine.GUI.Label(new UnityEngine.Rect(198, 555, 140, 30), bidder_bid1 + StartGame.moneySymbol, "fntValuesWhite");
         if (totalBidders > 1)
         {
-            UnityEngine.GUI.DrawTexture(new UnityEngine.Rect((float)48, (float)600, (float)303, (float)88), bidder_ribbon);
-            UnityEngine.GUI.DrawTexture(new UnityEngine.Rect((float)52, (float)590, (float)86, (float)86), bidder2);
-            UnityEngine.GUI.Label(new UnityEngine.Rect((float)80, (float)625, (float)258, (float)30), bidder_name2, (UnityEngine.GUIStyle)"fntValuesWhite");
-            UnityEngine.GUI.DrawTexture(new UnityEngine.Rect((float)48, (float)681, (float)bidder_repBar2, (float)7), bidder_bar, (UnityEngine.ScaleMode)UnityEngine.ScaleMode.StretchToFill);
-            UnityEngine.GUI.Label(new UnityEngine.Rect((float)198, (float)655, (float)140, (float)30), bidder_bid2 + StartGame.moneySymbol, (UnityEngine.GUIStyle)"fntValuesWhite");
+            UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(48, 600, 303, 88), bidder_ribbon);
+            UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(52, 590, 86, 86), bidder2);
+            UnityEngine.GUI.Label(new UnityEngine.Rect(80, 625, 258, 30), bidder_name2, "fntValuesWhite");
+            UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(48, 681, bidder_repBar2, 7), bidder_bar, UnityEngine.ScaleMode.StretchToFill);
+            UnityEngine.GUI.Label(new UnityEngine.Rect(198, 655, 140, 30), bidder_bid2 + StartGame.moneySymbol, "fntValuesWhite");
         }
         if (totalBidders > 2)
         {
-            UnityEngine.GUI.DrawTexture(new UnityEngine.Rect((float)48, (float)700, (float)303, (float)88), bidder_ribbon);
-            UnityEngine.GUI.DrawTexture(new UnityEngine.Rect((float)52, (float)690, (float)86, (float)86), bidder3);
-            UnityEngine.GUI.Label(new UnityEngine.Rect((float)80, (float)725, (float)258, (float)30), bidder_name3, (UnityEngine.GUIStyle)"fntValuesWhite");
-            UnityEngine.GUI.DrawTexture(new UnityEngine.Rect((float)48, (float)781, (float)bidder_repBar3, (float)7), bidder_bar, (UnityEngine.ScaleMode)UnityEngine.ScaleMode.StretchToFill);
-            UnityEngine.GUI.Label(new UnityEngine.Rect((float)198, (float)755, (float)140, (float)30), bidder_bid3 + StartGame.moneySymbol, (UnityEngine.GUIStyle)"fntValuesWhite");
+            UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(48, 700, 303, 88), bidder_ribbon);
+            UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(52, 690, 86, 86), bidder3);
+            UnityEngine.GUI.Label(new UnityEngine.Rect(80, 725, 258, 30), bidder_name3, "fntValuesWhite");
+            UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(48, 781, bidder_repBar3, 7), bidder_bar, UnityEngine.ScaleMode.StretchToFill);
+            UnityEngine.GUI.Label(new UnityEngine.Rect(198, 755, 140, 30), bidder_bid3 + StartGame.moneySymbol, "fntValuesWhite");
         }
-        UnityEngine.GUI.Label(new UnityEngine.Rect((float)766, (float)1085, (float)200, (float)25), StartGame.str_MyBid, (UnityEngine.GUIStyle)"fntWhiteBoldCenter");
+        UnityEngine.GUI.Label(new UnityEngine.Rect(766, 1085, 200, 25), StartGame.str_MyBid, "fntWhiteBoldCenter");
         // Advice and the suggested bid are shown only when the player can afford the bid.
         if (myBidstr != StartGame.str_NotEnoughMoney)
         {
-            UnityEngine.GUI.Label(new UnityEngine.Rect((float)435, (float)945, (float)840, (float)120), suggestion, (UnityEngine.GUIStyle)"fntSuggestWhite");
-            UnityEngine.GUI.Label(new UnityEngine.Rect((float)766, (float)1125, (float)200, (float)25), myBidstr, (UnityEngine.GUIStyle)"fntWhiteBoldCenter");
+            UnityEngine.GUI.Label(new UnityEngine.Rect(435, 945, 840, 120), suggestion, "fntSuggestWhite");
+            UnityEngine.GUI.Label(new UnityEngine.Rect(766, 1125, 200, 25), myBidstr, "fntWhiteBoldCenter");
         }
         else
         {
-            UnityEngine.GUI.Label(new UnityEngine.Rect((float)766, (float)1125, (float)200, (float)25), StartGame.str_NotEnoughMoney, (UnityEngine.GUIStyle)"fntValuesRed");
+            UnityEngine.GUI.Label(new UnityEngine.Rect(766, 1125, 200, 25), StartGame.str_NotEnoughMoney, "fntValuesRed");
         }
         // Skip is tested first and accept only in the else branch, so a frame resolves at most one
         // action. With enough money, skipping hands the property to a rival; without it, both
         // buttons just close the screen.
-        if (UnityEngine.GUI.Button(new UnityEngine.Rect((float)958, (float)1080, (float)82, (float)82), string.Empty, (UnityEngine.GUIStyle)"bidSkipButton"))
+        if (UnityEngine.GUI.Button(new UnityEngine.Rect(958, 1080, 82, 82), string.Empty, "bidSkipButton"))
         {
             UnityEngine.AudioSource.PlayClipAtPoint(click, UnityEngine.Vector3.zero);
             if (myBidstr != StartGame.str_NotEnoughMoney)
@@ -208,7 +208,7 @@ public class BID_Property : UnityEngine.MonoBehaviour
         }
         else
         {
-            if (UnityEngine.GUI.Button(new UnityEngine.Rect((float)676, (float)1080, (float)82, (float)82), string.Empty, (UnityEngine.GUIStyle)"bidAcceptButton"))
+            if (UnityEngine.GUI.Button(new UnityEngine.Rect(676, 1080, 82, 82), string.Empty, "bidAcceptButton"))
             {
                 UnityEngine.AudioSource.PlayClipAtPoint(click, UnityEngine.Vector3.zero);
                 if (myBidstr != StartGame.str_NotEnoughMoney)
@@ -235,58 +235,58 @@ public class BID_Property : UnityEngine.MonoBehaviour
             ownerStr = Simulation._captains[captainId] + " (" + Simulation._captainsProps[captainId] + ")";
         }
         townName = Simulation._ports[portId] as string;
-        townrep = (int)Simulation._portsReputation[portId];
+        townrep = Simulation._portsReputation[portId];
         bidPropertyStr = Simulation._properties[propertyId] as string;
-        actualBid = (int)Simulation._propertiesCost[propertyId];
+        actualBid = Simulation._propertiesCost[propertyId];
         int townBonus = 0;
         if (townrep > 0)
         {
             // The bonus is half the cost times a tenth of the town reputation, rounded up.
             // Example: cost 1000 and town reputation 4 give ceil(1000 * 0.5 * 4 / 10) = 200, so
             // actualBid becomes 1200.
-            townBonus = (int)UnityEngine.Mathf.CeilToInt(((float)(((float)actualBid * 0.5f) * townrep)) / (float)10);
+            townBonus = UnityEngine.Mathf.CeilToInt(actualBid * 0.5f * townrep / 10);
         }
         actualBid += townBonus;
         actualBidStr = actualBid.ToString() + StartGame.moneySymbol;
-        propertiesOwned = (int)Simulation._propertiesSimilarOwned[propertyId];
+        propertiesOwned = Simulation._propertiesSimilarOwned[propertyId];
         propertiesOwnedStr = propertiesOwned.ToString();
         // The rent estimate is requested with the town reputation plus one.
-        estimatedRent = (int)Simulation.Functions_inst.calculatePriceForRent(propertyId, System.Convert.ToInt32(townrep + 1));
+        estimatedRent = Simulation.Functions_inst.calculatePriceForRent(propertyId, townrep + 1);
         estimatedRentStr = estimatedRent.ToString();
         if (townrep < 2)
         {
             // Town reputation maps to a title in steps of two: below 2 the first, 2-3 the second,
             // and so on up to 10 and above for the sixth. rankTitles therefore needs at least six
             // entries.
-            rankTitleImg = rankTitles[0] as UnityEngine.Texture2D;
+            rankTitleImg = rankTitles[0];
         }
         else
         {
             if (townrep < 4)
             {
-                rankTitleImg = rankTitles[1] as UnityEngine.Texture2D;
+                rankTitleImg = rankTitles[1];
             }
             else
             {
                 if (townrep < 6)
                 {
-                    rankTitleImg = rankTitles[2] as UnityEngine.Texture2D;
+                    rankTitleImg = rankTitles[2];
                 }
                 else
                 {
                     if (townrep < 8)
                     {
-                        rankTitleImg = rankTitles[3] as UnityEngine.Texture2D;
+                        rankTitleImg = rankTitles[3];
                     }
                     else
                     {
                         if (townrep < 10)
                         {
-                            rankTitleImg = rankTitles[4] as UnityEngine.Texture2D;
+                            rankTitleImg = rankTitles[4];
                         }
                         else
                         {
-                            rankTitleImg = rankTitles[5] as UnityEngine.Texture2D;
+                            rankTitleImg = rankTitles[5];
                         }
                     }
                 }
@@ -299,78 +299,78 @@ public class BID_Property : UnityEngine.MonoBehaviour
         // Rival ids come from 0 to 8 and are rerolled until they differ from the current owner and
         // from earlier rivals. With nine candidates and at most three excluded per draw, each loop
         // ends. The player's portraits use ids 9 and 10, which this range never produces.
-        Simulation._bidders.Add((int)UnityEngine.Random.Range(0, 9));
+        Simulation._bidders.Add(UnityEngine.Random.Range(0, 9));
         while (Simulation._bidders[0] == captainId)
         {
             Simulation._bidders[0] = UnityEngine.Random.Range(0, 9);
         }
-        bidder_id1 = (int)Simulation._bidders[0];
+        bidder_id1 = Simulation._bidders[0];
         bidder1 = UnityEngine.Resources.Load("skippers/" + Simulation._bidders[0]) as UnityEngine.Texture2D;
         if (totalBidders > 0)
         {
-            Simulation._bidders.Add((int)UnityEngine.Random.Range(0, 9));
+            Simulation._bidders.Add(UnityEngine.Random.Range(0, 9));
             while (Simulation._bidders[1] == Simulation._bidders[0] || Simulation._bidders[1] == captainId)
             {
                 Simulation._bidders[1] = UnityEngine.Random.Range(0, 9);
             }
-            bidder_id2 = (int)Simulation._bidders[1];
+            bidder_id2 = Simulation._bidders[1];
             bidder2 = UnityEngine.Resources.Load("skippers/" + Simulation._bidders[1]) as UnityEngine.Texture2D;
         }
         if (totalBidders > 0)
         {
-            Simulation._bidders.Add((int)UnityEngine.Random.Range(0, 9));
+            Simulation._bidders.Add(UnityEngine.Random.Range(0, 9));
             while (Simulation._bidders[2] == Simulation._bidders[0] || Simulation._bidders[2] == Simulation._bidders[1] || Simulation._bidders[2] == captainId)
             {
                 Simulation._bidders[2] = UnityEngine.Random.Range(0, 9);
             }
-            bidder_id3 = (int)Simulation._bidders[2];
+            bidder_id3 = Simulation._bidders[2];
             bidder3 = UnityEngine.Resources.Load("skippers/" + Simulation._bidders[2]) as UnityEngine.Texture2D;
         }
         // Reputation bars use 0.554 native pixels per point. Example: reputation 50 gives 27.7,
         // truncated to 27 for rivals and kept fractional for the player.
-        my_bidder_repBar = ((float)Simulation._player_reputation * 0.554f);
+        my_bidder_repBar = Simulation._player_reputation * 0.554f;
         bidder_name1 = Simulation._captains[bidder_id1] as string;
-        bidder_rep1 = (int)Simulation._captainsRep[bidder_id1];
-        bidder_repBar1 = (int)(((float)Simulation._captainsRep[bidder_id1]) * 0.554f);
+        bidder_rep1 = Simulation._captainsRep[bidder_id1];
+        bidder_repBar1 = (int)(Simulation._captainsRep[bidder_id1] * 0.554f);
         // Int Random.Range excludes its upper bound, so the offset is -200 to 399. The clamp lifts
         // every negative offset to actualBid, so about a third of rivals bid exactly actualBid and
         // none bids above actualBid + 399. Example: an actualBid of 1200 gives bids from 1200 to
         // 1599.
         int bid = actualBid + UnityEngine.Random.Range(-200, 400);
-        bid = (int)UnityEngine.Mathf.Clamp((float)bid, (float)actualBid, (float)((int)(actualBid + 400)));
+        bid = UnityEngine.Mathf.Clamp(bid, actualBid, actualBid + 400);
         bidder_bid1 = bid.ToString();
         if (totalBidders > 1)
         {
             bidder_name2 = Simulation._captains[bidder_id2] as string;
-            bidder_rep2 = (int)Simulation._captainsRep[bidder_id2];
-            bidder_repBar2 = (int)(((float)Simulation._captainsRep[bidder_id2]) * 0.554f);
+            bidder_rep2 = Simulation._captainsRep[bidder_id2];
+            bidder_repBar2 = (int)(Simulation._captainsRep[bidder_id2] * 0.554f);
             bid = actualBid + UnityEngine.Random.Range(-200, 400);
-            bid = (int)UnityEngine.Mathf.Clamp((float)bid, (float)actualBid, (float)((int)(actualBid + 400)));
+            bid = UnityEngine.Mathf.Clamp(bid, actualBid, actualBid + 400);
             bidder_bid2 = bid.ToString();
         }
         if (totalBidders > 2)
         {
             bidder_name3 = Simulation._captains[bidder_id3] as string;
-            bidder_rep3 = (int)Simulation._captainsRep[bidder_id3];
-            bidder_repBar3 = (int)(((float)Simulation._captainsRep[bidder_id3]) * 0.554f);
+            bidder_rep3 = Simulation._captainsRep[bidder_id3];
+            bidder_repBar3 = (int)(Simulation._captainsRep[bidder_id3] * 0.554f);
             bid = actualBid + UnityEngine.Random.Range(-200, 400);
-            bid = (int)UnityEngine.Mathf.Clamp((float)bid, (float)actualBid, (float)((int)(actualBid + 400)));
+            bid = UnityEngine.Mathf.Clamp(bid, actualBid, actualBid + 400);
             bidder_bid3 = bid.ToString();
         }
     }
     public virtual void calculateMyBid()
     {
-        float secondBidScore = (float)0;
-        float thirdBidScore = (float)0;
+        float secondBidScore = 0f;
+        float thirdBidScore = 0f;
         int playerMoney = int.Parse(Simulation._player_money);
-        float firstBidScore = ((((float)int.Parse(bidder_bid1)) * 0.5f) + ((float)(((float)bidder_rep1) * 0.5f)));
+        float firstBidScore = int.Parse(bidder_bid1) * 0.5f + bidder_rep1 * 0.5f;
         if (totalBidders > 1)
         {
-            secondBidScore = ((((float)int.Parse(bidder_bid2)) * 0.5f) + ((float)(((float)bidder_rep2) * 0.5f)));
+            secondBidScore = int.Parse(bidder_bid2) * 0.5f + bidder_rep2 * 0.5f;
         }
         if (totalBidders > 2)
         {
-            thirdBidScore = ((((float)int.Parse(bidder_bid3)) * 0.5f) + ((float)(((float)bidder_rep3) * 0.5f)));
+            thirdBidScore = int.Parse(bidder_bid3) * 0.5f + bidder_rep3 * 0.5f;
         }
         // The best score is truncated to int before use. Unused rival slots keep a score of 0, and
         // the extra > 0 test keeps them from being picked.
@@ -386,11 +386,11 @@ public class BID_Property : UnityEngine.MonoBehaviour
         // Solves bid * 0.5 + playerRep * 0.5 = best rival score for the bid, which is twice the
         // score minus the player's reputation. Example: a rival bid of 1300 with reputation 40
         // scores 670; with player reputation 60 the needed bid is (670 - 30) / 0.5 = 1280.
-        myBid = (((float)(((float)bestBidPercent) - ((float)(((float)Simulation._player_reputation) * 0.5f))))) / 0.5f;
+        myBid = (bestBidPercent - Simulation._player_reputation * 0.5f) / 0.5f;
         // A bid equal to or above the player's money becomes the not-enough-money text. Tab_Buying
         // compares against that exact string to decide whether accepting or skipping settles the
         // auction.
-        if (myBid < ((float)playerMoney))
+        if (myBid < playerMoney)
         {
             myBidstr = UnityEngine.Mathf.CeilToInt(myBid).ToString() + StartGame.moneySymbol;
         }
@@ -411,7 +411,7 @@ public class BID_Property : UnityEngine.MonoBehaviour
         }
         else
         {
-            if (((int)propertiesOwned) > 1)
+            if (propertiesOwned > 1)
             {
                 suggestions = StartGame.str_suggestRent6 + "\n";
             }
@@ -480,7 +480,7 @@ public class BID_Property : UnityEngine.MonoBehaviour
                 suggestions = suggestions + StartGame.str_suggestRent2 + Simulation._increaseByTownStr + "\n";
             }
         }
-        if (((int)propertiesOwned) > 0)
+        if (propertiesOwned > 0)
         {
             suggestions = suggestions + string.Format(StartGame.str_suggestRent8, Simulation._increaseBySimilarStr);
         }
@@ -494,8 +494,8 @@ public class BID_Property : UnityEngine.MonoBehaviour
     public virtual void showBidResults_FAIL()
     {
         int winnerId;
-        float secondBidScore = (float)-1;
-        float thirdBidScore = (float)-1;
+        float secondBidScore = -1f;
+        float thirdBidScore = -1f;
         int secondBid = -1;
         int thirdBid = -1;
         int firstBid = int.Parse(bidder_bid1);
@@ -510,14 +510,14 @@ public class BID_Property : UnityEngine.MonoBehaviour
         // Rival one is weighted 0.5 bid and 0.5 reputation, while rivals two and three use 0.6 and
         // 0.4. Absent rivals keep a score of -1, so the > 0 tests skip them. A tie keeps the
         // earlier rival because the comparisons are strict.
-        float firstBidScore = ((((float)firstBid) * 0.5f) + ((float)(((float)bidder_rep1) * 0.5f)));
+        float firstBidScore = firstBid * 0.5f + bidder_rep1 * 0.5f;
         if (totalBidders > 1)
         {
-            secondBidScore = ((((float)secondBid) * 0.6f) + ((float)(((float)bidder_rep2) * 0.4f)));
+            secondBidScore = secondBid * 0.6f + bidder_rep2 * 0.4f;
         }
         if (totalBidders > 2)
         {
-            thirdBidScore = ((((float)thirdBid) * 0.6f) + ((float)(((float)bidder_rep3) * 0.4f)));
+            thirdBidScore = thirdBid * 0.6f + bidder_rep3 * 0.4f;
         }
         bestBidPercent = (int)firstBidScore;
         bestBid = firstBid;
@@ -545,9 +545,9 @@ public class BID_Property : UnityEngine.MonoBehaviour
         // Ownership records are Vector3 values packing port, captain and property ids as x, y and
         // z. The removal loops match on all three with exact float equality, which holds for small
         // integer ids.
-        Simulation._portsCaptainsProperties.Add(new UnityEngine.Vector3((System.Single)portId, (System.Single)winnerId, (System.Single)propertyId));
+        Simulation._portsCaptainsProperties.Add(new UnityEngine.Vector3(portId, winnerId, propertyId));
         // The winning rival gains 10 to 25 reputation through skipperReputation.
-        Simulation._captainsRep[winnerId] = Simulation.Functions_inst.skipperReputation(winnerId, Simulation._captainsRep[winnerId], (System.Int32)UnityEngine.Random.Range(10, 26));
+        Simulation._captainsRep[winnerId] = Simulation.Functions_inst.skipperReputation(winnerId, Simulation._captainsRep[winnerId], UnityEngine.Random.Range(10, 26));
         UnityEngine.Debug.Log("@@ ADDED. Skipper:" + winnerBidder + " properties:" + Simulation._captainsProps[winnerId] + " port:" + portId);
         // An unowned property raises the port reputation by one, up to 10. An owned one costs the
         // previous owner one property, 5 to 10 reputation, and the first matching ownership
@@ -563,10 +563,10 @@ public class BID_Property : UnityEngine.MonoBehaviour
         {
             Simulation._captainsProps[captainId] = Simulation._captainsProps[captainId] - 1;
             // Int Range gives -10 to -5.
-            Simulation._captainsRep[captainId] = Simulation.Functions_inst.skipperReputation(captainId, Simulation._captainsRep[captainId], (System.Int32)UnityEngine.Random.Range(-10, -4));
+            Simulation._captainsRep[captainId] = Simulation.Functions_inst.skipperReputation(captainId, Simulation._captainsRep[captainId], UnityEngine.Random.Range(-10, -4));
             for (int i = 0; i < Simulation._portsCaptainsProperties.Count; i++)
             {
-                if ((float)((UnityEngine.Vector3)Simulation._portsCaptainsProperties[i]).x == portId && (float)((UnityEngine.Vector3)Simulation._portsCaptainsProperties[i]).y == captainId && (float)((UnityEngine.Vector3)Simulation._portsCaptainsProperties[i]).z == propertyId)
+                if (Simulation._portsCaptainsProperties[i].x == portId && Simulation._portsCaptainsProperties[i].y == captainId && Simulation._portsCaptainsProperties[i].z == propertyId)
                 {
                     Simulation._portsCaptainsProperties.RemoveAt(i);
                     UnityEngine.Debug.Log("@@ REMOVED. Skipper:" + captainId + " properties:" + Simulation._captainsProps[captainId] + " port:" + portId);
@@ -578,14 +578,14 @@ public class BID_Property : UnityEngine.MonoBehaviour
         // Int Range gives -20 to -10. The percent uses integer division by the player's reputation
         // before the change is applied. Example: a loss of 15 at reputation 60 shows 25%.
         int reputationChange = UnityEngine.Random.Range(-20, -9);
-        int deviationPercent = (int)UnityEngine.Mathf.CeilToInt((float)((int)((-reputationChange) * 100 / Simulation._player_reputation)));
+        int deviationPercent = UnityEngine.Mathf.CeilToInt((-reputationChange) * 100 / Simulation._player_reputation);
         deviationStr = deviationPercent.ToString() + "%";
         str_rep = StartGame.str_rep_decrease;
         // The reputation coroutine runs on Functions_inst rather than on this object, so it keeps
         // running after closeHUD deactivates this object.
         Simulation.Functions_inst.StartCoroutine_Auto(Simulation.Functions_inst.playerReputation(reputationChange));
         resultStr = StartGame.str_propFail;
-        m_bidResultWindowRect = new UnityEngine.Rect((float)477, (float)300, (float)647, (float)610);
+        m_bidResultWindowRect = new UnityEngine.Rect(477, 300, 647, 610);
         currentTab = Tab2.PropertyResult;
     }
     public virtual void showBidResults_WIN()
@@ -593,7 +593,7 @@ public class BID_Property : UnityEngine.MonoBehaviour
         // The price paid is myBid truncated to int.
         bestBid = (int)myBid;
         bestBidStr = bestBid.ToString() + StartGame.moneySymbol;
-        bestBidPercent = (int)((((myBid * 0.5f) + (((float)Simulation._player_reputation) * 0.5f))) / 100);
+        bestBidPercent = (int)((myBid * 0.5f + Simulation._player_reputation * 0.5f) / 100);
         winnerBidder = StartGame._playerName;
         if (StartGame._player_hero == 1)
         {
@@ -606,11 +606,11 @@ public class BID_Property : UnityEngine.MonoBehaviour
         // Int Range gives 10 to 20. As with a loss, the shown percent is relative to the
         // reputation before the change.
         int reputationChange = UnityEngine.Random.Range(10, 21);
-        int deviationPercent = (int)UnityEngine.Mathf.CeilToInt((float)((int)(reputationChange * 100 / Simulation._player_reputation)));
+        int deviationPercent = UnityEngine.Mathf.CeilToInt(reputationChange * 100 / Simulation._player_reputation);
         deviationStr = deviationPercent.ToString() + "%";
         str_rep = StartGame.str_rep_increase;
         Simulation.Functions_inst.StartCoroutine_Auto(Simulation.Functions_inst.playerReputation(reputationChange));
-        Simulation.Functions_inst.addToProperties((System.Int32)propertyId, (System.Int32)bestBid, (System.Int32)portId, (System.Int32)estimatedRent, (System.Int32)propertyFile);
+        Simulation.Functions_inst.addToProperties(propertyId, bestBid, portId, estimatedRent, propertyFile);
         UnityEngine.Debug.Log("@@ ADDED. Skipper:ME, port:" + portId);
         int i;
         if (captainId == -1)
@@ -623,11 +623,11 @@ public class BID_Property : UnityEngine.MonoBehaviour
         else
         {
             Simulation._captainsProps[captainId] = Simulation._captainsProps[captainId] - 1;
-            Simulation._captainsRep[captainId] = Simulation.Functions_inst.skipperReputation(captainId, Simulation._captainsRep[captainId], (System.Int32)UnityEngine.Random.Range(-10, -4));
+            Simulation._captainsRep[captainId] = Simulation.Functions_inst.skipperReputation(captainId, Simulation._captainsRep[captainId], UnityEngine.Random.Range(-10, -4));
             i = 0;
             for (; i < Simulation._portsCaptainsProperties.Count; i++)
             {
-                if ((float)((UnityEngine.Vector3)Simulation._portsCaptainsProperties[i]).x == portId && (float)((UnityEngine.Vector3)Simulation._portsCaptainsProperties[i]).y == captainId && (float)((UnityEngine.Vector3)Simulation._portsCaptainsProperties[i]).z == propertyId)
+                if (Simulation._portsCaptainsProperties[i].x == portId && Simulation._portsCaptainsProperties[i].y == captainId && Simulation._portsCaptainsProperties[i].z == propertyId)
                 {
                     Simulation._portsCaptainsProperties.RemoveAt(i);
                     UnityEngine.Debug.Log("@@ REMOVED. Skipper:" + captainId + " properties:" + Simulation._captainsProps[captainId] + " port:" + portId);
@@ -641,13 +641,13 @@ public class BID_Property : UnityEngine.MonoBehaviour
         // record is removed.
         for (; i < Simulation._portsCaptainsProperties.Count; i++)
         {
-            if ((float)((UnityEngine.Vector3)Simulation._portsCaptainsProperties[i]).y == bidder_id1)
+            if (Simulation._portsCaptainsProperties[i].y == bidder_id1)
             {
-                UnityEngine.Vector3 removedProperty = (UnityEngine.Vector3)Simulation._portsCaptainsProperties[i];
-                Simulation._portsReputation[(int)((UnityEngine.Vector3)Simulation._portsCaptainsProperties[i]).x] = Simulation._portsReputation[(int)((UnityEngine.Vector3)Simulation._portsCaptainsProperties[i]).x] - 1;
+                UnityEngine.Vector3 removedProperty = Simulation._portsCaptainsProperties[i];
+                Simulation._portsReputation[(int)Simulation._portsCaptainsProperties[i].x] = Simulation._portsReputation[(int)Simulation._portsCaptainsProperties[i].x] - 1;
                 Simulation._captainsProps[bidder_id1] = Simulation._captainsProps[bidder_id1] - 1;
                 Simulation._portsCaptainsProperties.RemoveAt(i);
-                Simulation._captainsRep[bidder_id1] = Simulation.Functions_inst.skipperReputation(bidder_id1, Simulation._captainsRep[bidder_id1], (System.Int32)UnityEngine.Random.Range(-6, 1));
+                Simulation._captainsRep[bidder_id1] = Simulation.Functions_inst.skipperReputation(bidder_id1, Simulation._captainsRep[bidder_id1], UnityEngine.Random.Range(-6, 1));
                 UnityEngine.Debug.Log("@@ XTRA-REMOVE. Skipper:" + bidder_id1 + " properties:" + Simulation._captainsProps[bidder_id1] + " port:" + removedProperty.x + "  (" + Simulation._portsReputation[(int)removedProperty.x] + ")");
                 break;
             }
@@ -667,22 +667,22 @@ public class BID_Property : UnityEngine.MonoBehaviour
             winnerBidder = StartGame.str_Skipper10;
         }
         resultStr = StartGame.str_propSuccess;
-        m_bidResultWindowRect = new UnityEngine.Rect((float)477, (float)300, (float)647, (float)610);
+        m_bidResultWindowRect = new UnityEngine.Rect(477, 300, 647, 610);
         currentTab = Tab2.PropertyResult;
     }
     public virtual void Tab_Selection()
     {
-        UnityEngine.GUI.Label(new UnityEngine.Rect((float)166, (float)176, (float)300, (float)20), resultStr, (UnityEngine.GUIStyle)"fntWhite");
-        UnityEngine.GUI.DrawTexture(new UnityEngine.Rect((float)414, (float)148, (float)90, (float)90), winnerBidderImg);
-        UnityEngine.GUI.Label(new UnityEngine.Rect((float)163, (float)242, (float)150, (float)20), StartGame.str_BidderName, (UnityEngine.GUIStyle)"fntLightBlue");
-        UnityEngine.GUI.Label(new UnityEngine.Rect((float)163, (float)285, (float)150, (float)20), StartGame.str_buyingPrice, (UnityEngine.GUIStyle)"fntLightBlue");
-        UnityEngine.GUI.Label(new UnityEngine.Rect((float)163, (float)330, (float)150, (float)20), StartGame.str_ActualPrice, (UnityEngine.GUIStyle)"fntLightBlue");
-        UnityEngine.GUI.Label(new UnityEngine.Rect((float)163, (float)377, (float)150, (float)20), str_rep, (UnityEngine.GUIStyle)"fntLightBlue");
-        UnityEngine.GUI.Label(new UnityEngine.Rect((float)277, (float)255, (float)200, (float)20), winnerBidder, (UnityEngine.GUIStyle)"fntValuesWhite");
-        UnityEngine.GUI.Label(new UnityEngine.Rect((float)277, (float)300, (float)200, (float)20), bestBidStr, (UnityEngine.GUIStyle)"fntValuesWhite");
-        UnityEngine.GUI.Label(new UnityEngine.Rect((float)277, (float)343, (float)200, (float)20), actualBidStr, (UnityEngine.GUIStyle)"fntValuesWhite");
-        UnityEngine.GUI.Label(new UnityEngine.Rect((float)277, (float)390, (float)200, (float)20), deviationStr, (UnityEngine.GUIStyle)"fntValuesWhite");
-        if (UnityEngine.GUI.Button(new UnityEngine.Rect((float)270, (float)452, (float)103, (float)103), string.Empty, (UnityEngine.GUIStyle)"bidOK"))
+        UnityEngine.GUI.Label(new UnityEngine.Rect(166, 176, 300, 20), resultStr, "fntWhite");
+        UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(414, 148, 90, 90), winnerBidderImg);
+        UnityEngine.GUI.Label(new UnityEngine.Rect(163, 242, 150, 20), StartGame.str_BidderName, "fntLightBlue");
+        UnityEngine.GUI.Label(new UnityEngine.Rect(163, 285, 150, 20), StartGame.str_buyingPrice, "fntLightBlue");
+        UnityEngine.GUI.Label(new UnityEngine.Rect(163, 330, 150, 20), StartGame.str_ActualPrice, "fntLightBlue");
+        UnityEngine.GUI.Label(new UnityEngine.Rect(163, 377, 150, 20), str_rep, "fntLightBlue");
+        UnityEngine.GUI.Label(new UnityEngine.Rect(277, 255, 200, 20), winnerBidder, "fntValuesWhite");
+        UnityEngine.GUI.Label(new UnityEngine.Rect(277, 300, 200, 20), bestBidStr, "fntValuesWhite");
+        UnityEngine.GUI.Label(new UnityEngine.Rect(277, 343, 200, 20), actualBidStr, "fntValuesWhite");
+        UnityEngine.GUI.Label(new UnityEngine.Rect(277, 390, 200, 20), deviationStr, "fntValuesWhite");
+        if (UnityEngine.GUI.Button(new UnityEngine.Rect(270, 452, 103, 103), string.Empty, "bidOK"))
         {
             UnityEngine.AudioSource.PlayClipAtPoint(click, UnityEngine.Vector3.zero);
             this.closeHUD();
