@@ -131,31 +131,31 @@ public class MoveBoat : UnityEngine.MonoBehaviour
 
 	public virtual void OnEnable()
 	{
-		((UnityEngine.Component)this).rigidbody.interpolation = UnityEngine.RigidbodyInterpolation.None;
-		((UnityEngine.Component)this).rigidbody.mass = (float)mass;
-		((UnityEngine.Component)this).rigidbody.useGravity = true;
-		((UnityEngine.Component)this).rigidbody.detectCollisions = true;
-		((UnityEngine.Component)this).rigidbody.angularDrag = angularDrag;
-		((UnityEngine.Component)this).rigidbody.centerOfMass = b_centerOfMass;
-		tr = ((UnityEngine.Component)this).transform;
+		rigidbody.interpolation = UnityEngine.RigidbodyInterpolation.None;
+		rigidbody.mass = (float)mass;
+		rigidbody.useGravity = true;
+		rigidbody.detectCollisions = true;
+		rigidbody.angularDrag = angularDrag;
+		rigidbody.centerOfMass = b_centerOfMass;
+		tr = transform;
 		waterSurface = Simulation._water.GetComponent<Ocean>();
-		if ((UnityEngine.Object)waterSurface == (UnityEngine.Object)null)
+		if (waterSurface == null)
 		{
-			UnityEngine.Debug.Log((object)"Ocean not found!");
+			UnityEngine.Debug.Log("Ocean not found!");
 		}
 		Simulation._wakeObject.SetActiveRecursively(true);
 		wakeEmitter = Simulation._wakeObject.GetComponentInChildren<UnityEngine.ParticleEmitter>() as UnityEngine.ParticleEmitter;
-		boatType = ((UnityEngine.Component)this).GetComponent<BoatValues>().boatType;
-		splash_snd = ((UnityEngine.Component)((UnityEngine.Component)this).transform.Find("Audio - SeaSplash")).gameObject;
-		if ((UnityEngine.Object)splash_snd == (UnityEngine.Object)null)
+		boatType = GetComponent<BoatValues>().boatType;
+		splash_snd = transform.Find("Audio - SeaSplash").gameObject;
+		if (splash_snd == null)
 		{
-			UnityEngine.Debug.Log((object)"Audio - SeaSplash not found");
+			UnityEngine.Debug.Log("Audio - SeaSplash not found");
 		}
 		splash_snd.audio.volume = 0f;
-		motor_snd = ((UnityEngine.Component)((UnityEngine.Component)this).transform.Find("Audio - Motor")).gameObject;
-		if ((UnityEngine.Object)motor_snd == (UnityEngine.Object)null)
+		motor_snd = transform.Find("Audio - Motor").gameObject;
+		if (motor_snd == null)
 		{
-			UnityEngine.Debug.Log((object)"Audio - Motor not found");
+			UnityEngine.Debug.Log("Audio - Motor not found");
 		}
 		else
 		{
@@ -200,8 +200,8 @@ public class MoveBoat : UnityEngine.MonoBehaviour
 		buoyancyPos.x += waveXMotion1 * UnityEngine.Mathf.Sin(waveFreq1 * UnityEngine.Time.time) + waveXMotion2 * UnityEngine.Mathf.Sin(waveFreq2 * UnityEngine.Time.time) + waveXMotion3 * UnityEngine.Mathf.Sin(waveFreq3 * UnityEngine.Time.time);
 		// Small sine sway of the lift point in x and z makes the hull rock even on calm water.
 		buoyancyPos.z += waveYMotion1 * UnityEngine.Mathf.Sin(waveFreq1 * UnityEngine.Time.time) + waveYMotion2 * UnityEngine.Mathf.Sin(waveFreq2 * UnityEngine.Time.time) + waveYMotion3 * UnityEngine.Mathf.Sin(waveFreq3 * UnityEngine.Time.time);
-		((UnityEngine.Component)this).rigidbody.AddForceAtPosition(-(float)volume * percentUnderWater * mag * UnityEngine.Physics.gravity, buoyancyPos);
-		propellerPos = new UnityEngine.Vector3(0f, (float)(0f - size.y) * 0.5f, (float)(0f - size.z) * 0.5f);
+		rigidbody.AddForceAtPosition(-(float)volume * percentUnderWater * mag * UnityEngine.Physics.gravity, buoyancyPos);
+		propellerPos = new UnityEngine.Vector3(0f, (0f - size.y) * 0.5f, (0f - size.z) * 0.5f);
 		propellerPosGlobal = tr.TransformPoint(propellerPos);
 		// Thrust and propeller steering only act while the propeller point (bottom rear, 0, -1.5,
 		// -5) is under the surface.
@@ -210,9 +210,9 @@ public class MoveBoat : UnityEngine.MonoBehaviour
 			// Full input with propellerTurningAngle 20 gives 20 degrees, about 0.349 rad.
 			steeringAngle = keyboardX * (float)propellerTurningAngle * 0.017453292f;
 			propellerDir = tr.forward * UnityEngine.Mathf.Cos(steeringAngle) - tr.right * UnityEngine.Mathf.Sin(steeringAngle);
-			((UnityEngine.Component)this).rigidbody.AddForceAtPosition(propellerDir * Simulation._current_speed * engineForce, propellerPosGlobal);
+			rigidbody.AddForceAtPosition(propellerDir * Simulation._current_speed * engineForce, propellerPosGlobal);
 		}
-		dragDirection = tr.InverseTransformDirection(((UnityEngine.Component)this).rigidbody.velocity);
+		dragDirection = tr.InverseTransformDirection(rigidbody.velocity);
 		// Local velocity is scaled per axis, so with drag (6, 4, 0.2) a sideways slip is resisted
 		// 30 times more than forward motion. This keeps the boat tracking its heading.
 		dragForces = -UnityEngine.Vector3.Scale(dragDirection, drag);
@@ -220,16 +220,16 @@ public class MoveBoat : UnityEngine.MonoBehaviour
 		// pointing straight down (size.z / 2).
 		depth = UnityEngine.Mathf.Abs(tr.forward.y) * size.z * 0.5f + UnityEngine.Mathf.Abs(tr.up.y) * size.y * 0.5f;
 		dragAttackPosition = new UnityEngine.Vector3(tr.position.x, waterLevel - depth, tr.position.z);
-		((UnityEngine.Component)this).rigidbody.AddForceAtPosition(tr.TransformDirection(dragForces) * ((UnityEngine.Component)this).rigidbody.velocity.magnitude * (1f + percentUnderWater * (float)(waterDragFactor - 1)), dragAttackPosition);
-		((UnityEngine.Component)this).rigidbody.AddForce(tr.TransformDirection(dragForces) * 500f);
-		forwardVelo = UnityEngine.Vector3.Dot(((UnityEngine.Component)this).rigidbody.velocity, tr.forward);
-		((UnityEngine.Component)this).rigidbody.AddTorque(tr.up * forwardVelo * forwardVelo * (float)rudder * keyboardX);
+		rigidbody.AddForceAtPosition(tr.TransformDirection(dragForces) * rigidbody.velocity.magnitude * (1f + percentUnderWater * (float)(waterDragFactor - 1)), dragAttackPosition);
+		rigidbody.AddForce(tr.TransformDirection(dragForces) * 500f);
+		forwardVelo = UnityEngine.Vector3.Dot(rigidbody.velocity, tr.forward);
+		rigidbody.AddTorque(tr.up * forwardVelo * forwardVelo * (float)rudder * keyboardX);
 	}
 
 	public virtual void OnDisable()
 	{
 		// Cleanup only runs while a boat is registered in Simulation.
-		if (!((UnityEngine.Object)Simulation._boat == (UnityEngine.Object)null))
+		if (!(Simulation._boat == null))
 		{
 			StopAllCoroutines();
 			Simulation._current_speed = 0f;
@@ -285,7 +285,7 @@ public class MoveBoat : UnityEngine.MonoBehaviour
 				x = (0f - Simulation._drag_force) * (181f - Weather._apparent_wind) / 80f;
 				z = Simulation._drag_force * (Weather._apparent_wind - 100f) / 80f;
 			}
-			((UnityEngine.Component)this).constantForce.force = new UnityEngine.Vector3(x, 0f, z);
+			constantForce.force = new UnityEngine.Vector3(x, 0f, z);
 		}
 		else
 		{
@@ -303,7 +303,7 @@ public class MoveBoat : UnityEngine.MonoBehaviour
 				z = (0f - Simulation._drag_force) * (Weather._apparent_wind - 280f) / 80f;
 				x = Simulation._drag_force * (361f - Weather._apparent_wind) / 80f;
 			}
-			((UnityEngine.Component)this).constantForce.force = new UnityEngine.Vector3(x, 0f, z);
+			constantForce.force = new UnityEngine.Vector3(x, 0f, z);
 		}
 	}
 
@@ -584,14 +584,14 @@ public class MoveBoat : UnityEngine.MonoBehaviour
 	{
 		UnityEngine.Vector3 pointA = tr.position;
 		float t = 0f;
-		((UnityEngine.Component)this).collider.isTrigger = true;
+		collider.isTrigger = true;
 		while (t < 1f)
 		{
 			t += UnityEngine.Time.deltaTime / time;
 			tr.position = UnityEngine.Vector3.Lerp(pointA, dest, t);
 			yield return null;
 		}
-		((UnityEngine.Component)this).collider.isTrigger = false;
+		collider.isTrigger = false;
 	}
 
 	public virtual System.Collections.IEnumerator RotateObjTo(float dest, float time)
@@ -611,15 +611,15 @@ public class MoveBoat : UnityEngine.MonoBehaviour
 
 	public virtual void OnCollisionEnter(UnityEngine.Collision collision)
 	{
-		if (((UnityEngine.Object)collision.gameObject).name == "Camera")
+		if (collision.gameObject.name == "Camera")
 		{
 			return;
 		}
 		// In port mode, collisions never cause damage. Otherwise only objects without a rigidbody,
 		// or those on the NPC layer, count.
-		if (!Simulation._mode_port && ((UnityEngine.Object)collision.gameObject.rigidbody == (UnityEngine.Object)null || collision.gameObject.layer == UnityEngine.LayerMask.NameToLayer("NPC")))
+		if (!Simulation._mode_port && (collision.gameObject.rigidbody == null || collision.gameObject.layer == UnityEngine.LayerMask.NameToLayer("NPC")))
 		{
-			UnityEngine.Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("@@ Collided: ", ((UnityEngine.Object)collision.transform).name), " vel: "), collision.relativeVelocity.sqrMagnitude));
+			UnityEngine.Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("@@ Collided: ", collision.transform.name), " vel: "), collision.relativeVelocity.sqrMagnitude));
 			// Thresholds on squared impact speed: above 6 (about 2.45 m/s) costs 30, above 4 (2
 			// m/s) costs 20, above 2 (about 1.41 m/s) costs 12. Softer hits only play a sound.
 			if (!(collision.relativeVelocity.sqrMagnitude <= 6f))
@@ -699,7 +699,7 @@ public class MoveBoat : UnityEngine.MonoBehaviour
 		{
 			yield return new UnityEngine.WaitForSeconds(waitTime);
 			// Needle value is the rigidbody speed times 30.
-			HUD_indicators.current_speed_needle = ((UnityEngine.Component)this).rigidbody.velocity.magnitude * 30f;
+			HUD_indicators.current_speed_needle = rigidbody.velocity.magnitude * 30f;
 			if (!(HUD_indicators.current_speed_needle >= 0))
 			{
 				HUD_indicators.current_speed_needle = 0f;
