@@ -61,7 +61,7 @@ public class MoveBoat : UnityEngine.MonoBehaviour
 
 	private UnityEngine.ParticleEmitter wakeEmitter;
 
-	private float damage_delay;
+	private float damagePenalty;
 
 	private float keyboardX;
 
@@ -437,10 +437,10 @@ public class MoveBoat : UnityEngine.MonoBehaviour
 		while (true)
 		{
 			yield return new UnityEngine.WaitForSeconds(waitTime);
-			// Damage lowers the top speed: damage -547 gives a delay of 0, and damage -47 gives
+			// Damage lowers the top speed: damage -547 gives a penalty of 0, and damage -47 gives
 			// (547 - 47) * 0.008 = 4. For boatType 1 the weather boost is used instead.
-			damage_delay = (547f + (float)Simulation._player_damage) * 0.008f;
-			Simulation._max_speed = b_MaxSpeed - damage_delay;
+			damagePenalty = (547f + (float)Simulation._player_damage) * 0.008f;
+			Simulation._max_speed = b_MaxSpeed - damagePenalty;
 			if (boatType == 1)
 			{
 				Simulation._max_speed = b_MaxSpeed + Weather._weather_boost;

@@ -24,7 +24,7 @@ public class pm : MonoBehaviour {
 	ParticleEmitter wakeEmitter;
 
 	float b_rotateSpeed;
-	float damage_delay;
+	float damagePenalty;
 
 	float keyboardX;
 
@@ -281,8 +281,8 @@ public class pm : MonoBehaviour {
 			yield return new WaitForSeconds(waitTime);
 			// Damage is at or below zero while afloat. At 0 the penalty is 547 * 0.007 = 3.829; at
 			// -547 it is 0.
-			damage_delay = (547 + Simulation._player_damage) * 0.007f;
-			Simulation._max_speed = b_MaxSpeed - damage_delay;
+			damagePenalty = (547 + Simulation._player_damage) * 0.007f;
+			Simulation._max_speed = b_MaxSpeed - damagePenalty;
 			if (boatType == 1) {
 				Simulation._max_speed += Weather._weather_boost;
 			}
