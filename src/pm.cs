@@ -297,10 +297,9 @@ public class pm : MonoBehaviour {
 			rigidbody.useGravity = true;
 			Simulation._current_speed = 0;
 			Simulation._target_speed = 0;
-			int t = 0;
-			Vector3 viewangle = Simulation._throttleHandle.transform.localEulerAngles;
-			viewangle.z = t;
-			Simulation._throttleHandle.transform.localEulerAngles = viewangle;
+			Vector3 throttleAngles = Simulation._throttleHandle.transform.localEulerAngles;
+			throttleAngles.z = 0;
+			Simulation._throttleHandle.transform.localEulerAngles = throttleAngles;
 			ThrottleHandler.steerIndicator = 0;
 
 			// For example, reputation 5 costs 300.
@@ -345,10 +344,9 @@ public class pm : MonoBehaviour {
 					}
 					Simulation._target_speed = 0;
 					Simulation._current_speed = 0;
-					int t = 0;
-					Vector3 viewangle = Simulation._throttleHandle.transform.localEulerAngles;
-					viewangle.z = t;
-					Simulation._throttleHandle.transform.localEulerAngles = viewangle;
+					Vector3 throttleAngles = Simulation._throttleHandle.transform.localEulerAngles;
+					throttleAngles.z = 0;
+					Simulation._throttleHandle.transform.localEulerAngles = throttleAngles;
 					ThrottleHandler.steerIndicator = 0;
 					Simulation.Messages_inst.AddMessage(StartGame.str_backToWater);
 					yield return new WaitForSeconds(1.0f);
@@ -397,9 +395,9 @@ public class pm : MonoBehaviour {
 		while(t < 1) {
 			t += Time.deltaTime / time;
 			float angle = Mathf.Lerp(pointA, dest, t);
-			Vector3 viewangle = tr.localEulerAngles;
-			viewangle.z = angle;
-			tr.localEulerAngles = viewangle;
+			Vector3 angles = tr.localEulerAngles;
+			angles.z = angle;
+			tr.localEulerAngles = angles;
 			
 			yield return null;
 		}
