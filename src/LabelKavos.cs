@@ -70,12 +70,9 @@ public class LabelKavos : MonoBehaviour
 		{
 			// While paused, the label is parked far below the screen. It reappears once Update
 			// runs unpaused.
-			int num = -1000;
-			Vector3 local = thisTransform.position;
-			float num2;
-			local.y = (num2 = (float)num);
-			Vector3 vector;
-			thisTransform.position = (vector = local);
+			Vector3 position = thisTransform.position;
+			position.y = -1000;
+			thisTransform.position = position;
 		}
 		else
 		{
@@ -86,12 +83,9 @@ public class LabelKavos : MonoBehaviour
 			// goes to y -100, off screen. The next frame recomputes it.
 			if (!(thisTransform.position.z >= 1f))
 			{
-				int num3 = -100;
-				Vector3 local2 = thisTransform.position;
-				float num4;
-				local2.y = (num4 = (float)num3);
-				Vector3 vector2;
-				thisTransform.position = (vector2 = local2);
+				Vector3 position = thisTransform.position;
+				position.y = -100;
+				thisTransform.position = position;
 			}
 		}
 	}
