@@ -44,9 +44,9 @@ public class LabelAnchor : MonoBehaviour
 	public virtual void OnEnable()
 	{
 		guiTexture.texture = normalTexture;
-		MoveBoat component = (MoveBoat)Simulation._boat.GetComponent(typeof(MoveBoat));
-		maxSpeedReduction = component.b_MaxSpeed * 0.2f;
-		maxDragReduction = component.b_DragForce * 0.2f;
+		MoveBoat moveBoat = (MoveBoat)Simulation._boat.GetComponent(typeof(MoveBoat));
+		maxSpeedReduction = moveBoat.b_MaxSpeed * 0.2f;
+		maxDragReduction = moveBoat.b_DragForce * 0.2f;
 	}
 
 	public virtual void Update()
@@ -120,8 +120,7 @@ public class LabelAnchor : MonoBehaviour
 			// The anchor drops straight below the boat to the surface hit by the downward ray.
 			// With no hit, the distance stays 0 and the anchor sits at y 0.
 			Physics.Raycast(boatTransform.position, -Vector3.up, out hitInfo);
-			RaycastHit raycastHit = hitInfo;
-			_anchor.position = new Vector3(boatTransform.position.x, 0f - raycastHit.distance, boatTransform.position.z);
+			_anchor.position = new Vector3(boatTransform.position.x, 0f - hitInfo.distance, boatTransform.position.z);
 			// Depth is capped. For example, a boat at y 0.2 over a hit 40 below is 40.2 away, so
 			// the anchor is placed at y -35.
 			if (!(Vector3.Distance(_anchor.position, boatTransform.position) <= 35f))

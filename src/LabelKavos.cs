@@ -17,7 +17,7 @@ public class LabelKavos : MonoBehaviour
 
 	private Camera cam;
 
-	private Transform parentTranform;
+	private Transform parentTransform;
 
 	private Transform thisTransform;
 
@@ -53,14 +53,14 @@ public class LabelKavos : MonoBehaviour
 	public virtual void OnEnable()
 	{
 		thisTransform = transform;
-		parentTranform = transform.parent;
+		parentTransform = transform.parent;
 		cam = Simulation._camera_inner;
 		camTransform = cam.transform;
-		MoveBoat component = (MoveBoat)Simulation._boat.GetComponent(typeof(MoveBoat));
+		MoveBoat moveBoat = (MoveBoat)Simulation._boat.GetComponent(typeof(MoveBoat));
 		// Each rope cuts 20% of the boat's base values. For example, b_MaxSpeed 10 gives a cut of
 		// 2 per throw.
-		maxSpeedReduction = component.b_MaxSpeed * 0.2f;
-		maxDragReduction = component.b_DragForce * 0.2f;
+		maxSpeedReduction = moveBoat.b_MaxSpeed * 0.2f;
+		maxDragReduction = moveBoat.b_DragForce * 0.2f;
 		guiTexture.texture = normalTexture;
 	}
 
@@ -78,7 +78,7 @@ public class LabelKavos : MonoBehaviour
 		{
 			// Viewport coordinates: x and y run 0..1 across the screen, and z is the distance in
 			// front of the camera in world units.
-			thisTransform.position = cam.WorldToViewportPoint(parentTranform.position + offset);
+			thisTransform.position = cam.WorldToViewportPoint(parentTransform.position + offset);
 			// Points behind the camera or nearer than 1 unit would project wrongly, so the label
 			// goes to y -100, off screen. The next frame recomputes it.
 			if (!(thisTransform.position.z >= 1f))
@@ -113,8 +113,7 @@ public class LabelKavos : MonoBehaviour
 		rope_script.PointA = transform.parent.gameObject;
 		// The rope ties to whichever of the boat's PointA or PointB is nearer. Squared lengths
 		// order the same as real distances, without a square root.
-		Vector3 vector = transform.parent.gameObject.transform.position - Simulation._boat.transform.Find("PointA").transform.position;
-		float dist1 = vector.sqrMagnitude;
+		float dist1 = (transform.parent.gameObject.transform.position - Simulation._boat.transform.Find("PointA").transform.position).sqrMagnitude;
 		float dist2 = (transform.parent.gameObject.transform.position - Simulation._boat.transform.Find("PointB").transform.position).sqrMagnitude;
 		if (!(dist1 >= dist2))
 		{
