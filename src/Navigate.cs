@@ -118,7 +118,7 @@ public class Navigate : MonoBehaviour {
 					if(_sails_turn_direction == 1)	// portside, we have to turn to starboard
 					{
 						_new_sails_turn = -_new_sails_turn;
-						Sailboat._tuck = 1;
+						Sailboat._tack = 1;
 					}
 					
 					_sails_turn_direction = -1;	// indicate new sails turn to starboard (-1)
@@ -135,7 +135,7 @@ public class Navigate : MonoBehaviour {
 					if(_sails_turn_direction == -1)	// starboard, we have to turn to portside
 					{
 						_new_sails_turn = -_new_sails_turn;
-						Sailboat._tuck = -1;
+						Sailboat._tack = -1;
 					}
 					
 					_sails_turn_direction = 1;	// indicate new sails turn to portside (1)

@@ -9,7 +9,7 @@ public class Sailboat : MonoBehaviour
 	/// Static, so every Sailboat instance shares the tack request and the sail state.
 	/// </summary>
 	[NonSerialized]
-	public static int _tuck = 0;
+	public static int _tack = 0;
 
 	[NonSerialized]
 	public static int _sailsState = 0;
@@ -65,13 +65,13 @@ public class Sailboat : MonoBehaviour
 
 	public virtual void Update()
 	{
-		if ( _tuck != 0 )
+		if ( _tack != 0 )
 		{
-			// perform_tuck clears _tuck before its first yield, so only one coroutine starts for
+			// perform_tack clears _tack before its first yield, so only one coroutine starts for
 			// each request. A swing still under way is stopped first, or the two would push the
 			// sails against each other and neither would end.
 			StopAllCoroutines();
-			StartCoroutine( perform_tuck() );
+			StartCoroutine( perform_tack() );
 		}
 		turn_mast();
 	}
@@ -83,9 +83,9 @@ public class Sailboat : MonoBehaviour
 	/// </summary>
 	public virtual IEnumerator revertSails( object dir )
 	{
-		var fr_flag = true;
-		var bk_flag = true;
-		while ( fr_flag || bk_flag )
+		var frontMoving = true;
+		var backMoving = true;
+		while ( frontMoving || backMoving )
 		{
 			if ( Boo.Lang.Runtime.RuntimeServices.EqualityOperator( dir, 1 ) )
 			{
@@ -97,7 +97,7 @@ public class Sailboat : MonoBehaviour
 				}
 				else
 				{
-					fr_flag = false;
+					frontMoving = false;
 				}
 				if ( sailBACK.localScale.z < backSail_Pos )
 				{
@@ -107,7 +107,7 @@ public class Sailboat : MonoBehaviour
 				}
 				else
 				{
-					bk_flag = false;
+					backMoving = false;
 				}
 			}
 			else
@@ -122,7 +122,7 @@ public class Sailboat : MonoBehaviour
 					}
 					else
 					{
-						fr_flag = false;
+						frontMoving = false;
 					}
 					if ( sailBACK.localScale.z > - backSail_Pos )
 					{
@@ -132,7 +132,7 @@ public class Sailboat : MonoBehaviour
 					}
 					else
 					{
-						bk_flag = false;
+						backMoving = false;
 					}
 				}
 			}
@@ -163,20 +163,20 @@ public class Sailboat : MonoBehaviour
 		}
 	}
 
-	public virtual IEnumerator perform_tuck()
+	public virtual IEnumerator perform_tack()
 	{
-		if ( _tuck == 1 )
+		if ( _tack == 1 )
 		{
-			_tuck = 0;
+			_tack = 0;
 			yield return StartCoroutine( revertSails( - 1 ) );
 			// The animation state changes only after the swing has finished.
 			Navigate._boat_animation = 1;
 		}
 		else
 		{
-			if ( _tuck == - 1 )
+			if ( _tack == - 1 )
 			{
-				_tuck = 0;
+				_tack = 0;
 				yield return StartCoroutine( revertSails( 1 ) );
 				Navigate._boat_animation = 2;
 			}
