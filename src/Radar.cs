@@ -11,7 +11,7 @@ public class Radar : MonoBehaviour
     public Texture radarBG;
     GameObject[] gos; //all the items that show up on the mini map
     Transform centerObject; //The object that the map is centered around
-    float radar_ratio;
+    float radarRange;
     string missionTag;
     Texture blipChoice;
     float mapScale;
@@ -87,28 +87,28 @@ public class Radar : MonoBehaviour
     public virtual void drawBlip(Transform go)
     {
         var center = centerObject.position; //all calculations will be centered around this point
-        var t = go.position;
-        float dist = Vector3.Distance(center, t); //Distance between the center and target
+        var target = go.position;
+        float dist = Vector3.Distance(center, target); //Distance between the center and target
 
-        // Targets beyond radar_ratio are skipped so blips stay inside the map.
-        if (dist > radar_ratio)
+        // Targets beyond radarRange are skipped so blips stay inside the map.
+        if (dist > radarRange)
             return;
 
-        float deltaX = center.x - t.x;
-        float deltax = center.z - t.z; //Difference in Z axis might be called the Y axis. In my program it was the Z axis
+        float deltaX = center.x - target.x;
+        float deltaZ = center.z - target.z; //Difference in Z axis might be called the Y axis. In my program it was the Z axis
 
         //Angle between True North and line going from center to target
-        float angleCenter = Mathf.Atan2(deltaX, deltax) * Mathf.Rad2Deg - 270 - centerObject.eulerAngles.y;
+        float angleCenter = Mathf.Atan2(deltaX, deltaZ) * Mathf.Rad2Deg - 270 - centerObject.eulerAngles.y;
 
 
-        float a = dist * Mathf.Cos(angleCenter * Mathf.Deg2Rad);
-        float a1 = dist * Mathf.Sin(angleCenter * Mathf.Deg2Rad);
+        float offsetX = dist * Mathf.Cos(angleCenter * Mathf.Deg2Rad);
+        float offsetY = dist * Mathf.Sin(angleCenter * Mathf.Deg2Rad);
         // World distance becomes pixels through mapScale: 500 units at 0.1 lands 50 pixels from
         // the center.
-        a = a * mapScale;
-        a1 = a1 * mapScale;
+        offsetX = offsetX * mapScale;
+        offsetY = offsetY * mapScale;
 
-        GUI.DrawTexture(new Rect(mapCenter.x + a, mapCenter.y + a1, blipWidth, blipWidth), blipChoice);
+        GUI.DrawTexture(new Rect(mapCenter.x + offsetX, mapCenter.y + offsetY, blipWidth, blipWidth), blipChoice);
     }
 
 
@@ -145,7 +145,7 @@ public class Radar : MonoBehaviour
             mapCenter = new Vector2(pos_x + mapWidth / 2 - blipWidth / 2, pos_y + mapHeight / 2 - blipWidth / 2);
             // World range at which a blip reaches the rim: with guiRatio 1 and mapScale 0.1, 385 *
             // 0.5 / 0.1 = 1925 units.
-            radar_ratio = radarWidth * 0.50f / mapScale;
+            radarRange = radarWidth * 0.50f / mapScale;
             missionTag = "MissionItem";
         }
         else if (Simulation._mission2.active)
@@ -154,7 +154,7 @@ public class Radar : MonoBehaviour
             blipWidth = 24 * guiRatio;
             mapScale = 0.12f;
             mapCenter = new Vector2(pos_x + mapWidth / 2 - blipWidth / 2, pos_y + mapHeight / 2 - blipWidth / 2);
-            radar_ratio = radarWidth * 0.50f / mapScale;
+            radarRange = radarWidth * 0.50f / mapScale;
             missionTag = "MissionItem";
         }
         else if (Simulation._mission1.active)
@@ -163,7 +163,7 @@ public class Radar : MonoBehaviour
             blipWidth = 24 * guiRatio;
             mapScale = 0.04f;
             mapCenter = new Vector2(pos_x + mapWidth / 2 - blipWidth / 2, pos_y + mapHeight / 2 - blipWidth / 2);
-            radar_ratio = radarWidth * 0.50f / mapScale;
+            radarRange = radarWidth * 0.50f / mapScale;
             missionTag = "CruisePropeller";
         }
         else if (Simulation._mission3.active)
@@ -172,7 +172,7 @@ public class Radar : MonoBehaviour
             blipWidth = 90 * guiRatio;
             mapScale = 0.1f;
             mapCenter = new Vector2(pos_x + mapWidth / 2 - blipWidth / 2, pos_y + mapHeight / 2 - blipWidth / 2);
-            radar_ratio = radarWidth * 0.50f / mapScale;
+            radarRange = radarWidth * 0.50f / mapScale;
             missionTag = "Tornado";
         }
         else if (Simulation._mode_treasure)
@@ -181,7 +181,7 @@ public class Radar : MonoBehaviour
             blipWidth = 24 * guiRatio;
             mapScale = 0.04f;
             mapCenter = new Vector2(pos_x + mapWidth / 2 - blipWidth / 2, pos_y + mapHeight / 2 - blipWidth / 2);
-            radar_ratio = radarWidth * 0.50f / mapScale;
+            radarRange = radarWidth * 0.50f / mapScale;
             missionTag = "TreasureSpot";
         }
     }
