@@ -17,7 +17,7 @@ public class ThrottleHandler : MonoBehaviour {
 		thisTransform = transform;
 		
 		// Puts the lever back to neutral whenever the script is enabled.
-		thisTransform.localEulerAngles = (thisTransform.localEulerAngles = new Vector3(thisTransform.localEulerAngles.x, thisTransform.localEulerAngles.y, 0));
+		thisTransform.localEulerAngles = new Vector3(thisTransform.localEulerAngles.x, thisTransform.localEulerAngles.y, 0);
 		steerIndicator = 0;
 		
 		// Falls back to a factor of 1 when no boat exists yet.
@@ -38,7 +38,7 @@ public class ThrottleHandler : MonoBehaviour {
 			{
 				Simulation._target_speed = 0;
 				steerIndicator = 0;
-				thisTransform.localEulerAngles = (thisTransform.localEulerAngles = new Vector3(thisTransform.localEulerAngles.x, thisTransform.localEulerAngles.y, 0));
+				thisTransform.localEulerAngles = new Vector3(thisTransform.localEulerAngles.x, thisTransform.localEulerAngles.y, 0);
 			}
 			else
 			{
@@ -77,7 +77,7 @@ public class ThrottleHandler : MonoBehaviour {
 		else 
 		{
 			if(thisTransform.localEulerAngles.z > 50)
-				thisTransform.localEulerAngles = (thisTransform.localEulerAngles = new Vector3(thisTransform.localEulerAngles.x,thisTransform.localEulerAngles.y,50));
+				thisTransform.localEulerAngles = new Vector3(thisTransform.localEulerAngles.x,thisTransform.localEulerAngles.y,50);
 			
 			steerIndicator = thisTransform.localEulerAngles.z;
 		}
@@ -91,7 +91,7 @@ public class ThrottleHandler : MonoBehaviour {
 		{
 			// 310 is -50 after wrapping, which is the lower limit.
 			if(thisTransform.localEulerAngles.z < 310)			
-				thisTransform.localEulerAngles = (thisTransform.localEulerAngles = new Vector3(thisTransform.localEulerAngles.x,thisTransform.localEulerAngles.y,310));
+				thisTransform.localEulerAngles = new Vector3(thisTransform.localEulerAngles.x,thisTransform.localEulerAngles.y,310);
 			
 			steerIndicator = thisTransform.localEulerAngles.z -360;
 			
@@ -113,7 +113,7 @@ public class ThrottleHandler : MonoBehaviour {
 		{
 			Simulation._target_speed = 0;
 			steerIndicator = 0;
-			thisTransform.localEulerAngles = (thisTransform.localEulerAngles = new Vector3(thisTransform.localEulerAngles.x, thisTransform.localEulerAngles.y, 0));
+			thisTransform.localEulerAngles = new Vector3(thisTransform.localEulerAngles.x, thisTransform.localEulerAngles.y, 0);
 		}
 	}
 }
