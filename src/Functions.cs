@@ -443,7 +443,7 @@ public class Functions : MonoBehaviour {
 		Simulation._b_anchor = 0;
 		Simulation._target_speed = 0;
 		Simulation._current_speed = 0;
-		ThrottleHandler.steerIndicator = 0;
+		ThrottleHandler.throttleIndicator = 0;
 	}
 
 	public void SetLayerRecursively(GameObject go, int layer) {

@@ -355,10 +355,10 @@ public class HUD_indicators : MonoBehaviour {
 						// The slider value is ignored, so it only displays the lever. At 0 it
 						// shows a red thumb; otherwise it shows an orange thumb at the lever
 						// position in -50..50.
-						if (ThrottleHandler.steerIndicator == 0)
+						if (ThrottleHandler.throttleIndicator == 0)
 							GUI.HorizontalSlider (new Rect(slider1_x,slider_y,slider_width,slider_height), 0.0f,-50,50,slider_bar1,slider_red_style);
 						else
-							GUI.HorizontalSlider (new Rect(slider1_x,slider_y,slider_width,slider_height), ThrottleHandler.steerIndicator,-50,50,slider_bar1,slider_orange_style);
+							GUI.HorizontalSlider (new Rect(slider1_x,slider_y,slider_width,slider_height), ThrottleHandler.throttleIndicator,-50,50,slider_bar1,slider_orange_style);
 					
 					// SLIDER SAIL
 					} else if (Simulation._boat_type == 1 && Simulation._mode_sailing) {
@@ -377,10 +377,10 @@ public class HUD_indicators : MonoBehaviour {
 						GUI.DrawTexture(new Rect(slider1_x,0,slider_width,slider_bar_height),bgBar,ScaleMode.StretchToFill);				
 						GUI.Label(new Rect(slider1_x,0,slider_width,sliderTxt_height),StartGame.str_Steering,"str_Bar");
 						// boat steering
-						if (ThrottleHandler.steerIndicator == 0)
+						if (ThrottleHandler.throttleIndicator == 0)
 							GUI.HorizontalSlider (new Rect(slider1_x,slider_y,slider_width,slider_height), 0.0f,-50,50,slider_bar1,slider_red_style);
 						else
-							GUI.HorizontalSlider (new Rect(slider1_x,slider_y,slider_width,slider_height), ThrottleHandler.steerIndicator,-50,50,slider_bar1,slider_orange_style);
+							GUI.HorizontalSlider (new Rect(slider1_x,slider_y,slider_width,slider_height), ThrottleHandler.throttleIndicator,-50,50,slider_bar1,slider_orange_style);
 						
 					}
 			GUI.EndGroup ();

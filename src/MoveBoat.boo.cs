@@ -462,7 +462,7 @@ public class MoveBoat : UnityEngine.MonoBehaviour
 		UnityEngine.Vector3 throttleAngles = Simulation._throttleHandle.transform.localEulerAngles;
 		throttleAngles.z = 0f;
 		Simulation._throttleHandle.transform.localEulerAngles = throttleAngles;
-		ThrottleHandler.steerIndicator = 0;
+		ThrottleHandler.throttleIndicator = 0;
 		Simulation._b_anchor = 0;
 		Simulation._b_dive = 0;
 		Simulation._b_radar = 0;
@@ -556,7 +556,7 @@ public class MoveBoat : UnityEngine.MonoBehaviour
 					UnityEngine.Vector3 throttleAngles = Simulation._throttleHandle.transform.localEulerAngles;
 					throttleAngles.z = 0f;
 					Simulation._throttleHandle.transform.localEulerAngles = throttleAngles;
-					ThrottleHandler.steerIndicator = 0;
+					ThrottleHandler.throttleIndicator = 0;
 					if (!(distanceFromWaterLevel <= 0.3f))
 					{
 						// Lifted boats slide back to the last spot where they floated upright.

@@ -171,7 +171,7 @@ public class ParkingZone : MonoBehaviour  {
 	public virtual void docking(){
 		
 		parked = true;
-		ThrottleHandler.steerIndicator = 0;
+		ThrottleHandler.throttleIndicator = 0;
 		
 		Simulation.Functions_inst.setControlAllOff();
 		

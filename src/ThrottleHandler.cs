@@ -10,7 +10,7 @@ public class ThrottleHandler : MonoBehaviour {
 	private Transform thisTransform;
 	
 	[System.NonSerialized]
-	public static float steerIndicator;
+	public static float throttleIndicator;
 	private float speed_factor;
 	// Use this for initialization
 	public void OnEnable () {
@@ -18,7 +18,7 @@ public class ThrottleHandler : MonoBehaviour {
 		
 		// Puts the lever back to neutral whenever the script is enabled.
 		thisTransform.localEulerAngles = new Vector3(thisTransform.localEulerAngles.x, thisTransform.localEulerAngles.y, 0);
-		steerIndicator = 0;
+		throttleIndicator = 0;
 		
 		// Falls back to a factor of 1 when no boat exists yet.
 		if(Simulation._boat != null)
@@ -37,22 +37,22 @@ public class ThrottleHandler : MonoBehaviour {
 			if(Input.GetButtonDown("Neutral Speed"))
 			{
 				Simulation._target_speed = 0;
-				steerIndicator = 0;
+				throttleIndicator = 0;
 				thisTransform.localEulerAngles = new Vector3(thisTransform.localEulerAngles.x, thisTransform.localEulerAngles.y, 0);
 			}
 			else
 			{
 				if(Simulation._boat_type == 1)
-					Simulation._target_speed = (int) (Simulation._max_speed * 0.6f * steerIndicator / 50);
+					Simulation._target_speed = (int) (Simulation._max_speed * 0.6f * throttleIndicator / 50);
 				else
-					Simulation._target_speed = (int) (Simulation._max_speed  * steerIndicator / 50 * speed_factor);
+					Simulation._target_speed = (int) (Simulation._max_speed  * throttleIndicator / 50 * speed_factor);
 				
 				// The range check stops the lever from being pushed past ±50.
-				if(Input.GetAxis("Vertical") < 0 && steerIndicator > -50)
+				if(Input.GetAxis("Vertical") < 0 && throttleIndicator > -50)
 					{
 						throttle_down();
 					}
-				else if(Input.GetAxis("Vertical") > 0  && steerIndicator <50) 
+				else if(Input.GetAxis("Vertical") > 0  && throttleIndicator <50) 
 					{
 						throttle_up();
 					}
@@ -71,7 +71,7 @@ public class ThrottleHandler : MonoBehaviour {
 		// example, 350 becomes -10.
 		if(thisTransform.localEulerAngles.z > 100)
 		{
-			steerIndicator = thisTransform.localEulerAngles.z - 360;
+			throttleIndicator = thisTransform.localEulerAngles.z - 360;
 			
 		}
 		else 
@@ -79,7 +79,7 @@ public class ThrottleHandler : MonoBehaviour {
 			if(thisTransform.localEulerAngles.z > 50)
 				thisTransform.localEulerAngles = new Vector3(thisTransform.localEulerAngles.x,thisTransform.localEulerAngles.y,50);
 			
-			steerIndicator = thisTransform.localEulerAngles.z;
+			throttleIndicator = thisTransform.localEulerAngles.z;
 		}
 	}
 	
@@ -93,12 +93,12 @@ public class ThrottleHandler : MonoBehaviour {
 			if(thisTransform.localEulerAngles.z < 310)			
 				thisTransform.localEulerAngles = new Vector3(thisTransform.localEulerAngles.x,thisTransform.localEulerAngles.y,310);
 			
-			steerIndicator = thisTransform.localEulerAngles.z -360;
+			throttleIndicator = thisTransform.localEulerAngles.z -360;
 			
 		}
 		else 
 		{
-			steerIndicator = thisTransform.localEulerAngles.z;
+			throttleIndicator = thisTransform.localEulerAngles.z;
 			
 		}
 		
@@ -109,10 +109,10 @@ public class ThrottleHandler : MonoBehaviour {
 	{
 		// When released, the lever snaps to neutral only within ±2 of zero. Otherwise it stays
 		// where it was left, and the target speed keeps its value.
-		if( steerIndicator < 2 && steerIndicator > -2)
+		if( throttleIndicator < 2 && throttleIndicator > -2)
 		{
 			Simulation._target_speed = 0;
-			steerIndicator = 0;
+			throttleIndicator = 0;
 			thisTransform.localEulerAngles = new Vector3(thisTransform.localEulerAngles.x, thisTransform.localEulerAngles.y, 0);
 		}
 	}

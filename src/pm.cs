@@ -300,7 +300,7 @@ public class pm : MonoBehaviour {
 			Vector3 throttleAngles = Simulation._throttleHandle.transform.localEulerAngles;
 			throttleAngles.z = 0;
 			Simulation._throttleHandle.transform.localEulerAngles = throttleAngles;
-			ThrottleHandler.steerIndicator = 0;
+			ThrottleHandler.throttleIndicator = 0;
 
 			// For example, reputation 5 costs 300.
 			int cost = 200 + Simulation._player_reputation*20;
@@ -347,7 +347,7 @@ public class pm : MonoBehaviour {
 					Vector3 throttleAngles = Simulation._throttleHandle.transform.localEulerAngles;
 					throttleAngles.z = 0;
 					Simulation._throttleHandle.transform.localEulerAngles = throttleAngles;
-					ThrottleHandler.steerIndicator = 0;
+					ThrottleHandler.throttleIndicator = 0;
 					Simulation.Messages_inst.AddMessage(StartGame.str_backToWater);
 					yield return new WaitForSeconds(1.0f);
 					// The state must last three more seconds before the boat is moved.

@@ -86,7 +86,7 @@ public class GameSceneTests : IDisposable
         Assert.True(Vector2.Distance(saved, new Vector2(-533, 1552)) > 5);
         Assert.Equal(saved, Flat(Simulation._boat.transform.position), new Near(1f));
         // The throttle comes back at neutral, and so does the speed it sets.
-        Assert.Equal(0f, ThrottleHandler.steerIndicator);
+        Assert.Equal(0f, ThrottleHandler.throttleIndicator);
         Assert.True(Simulation._current_speed < 1f);
         Assert.Equal("4000", Simulation._player_money);
     }
@@ -95,7 +95,7 @@ public class GameSceneTests : IDisposable
     public void ThrottleAndSteeringMoveTheMotorBoatAndTheHudShowsIt()
     {
         Play(NewCareer + "click bidSkipButton\naxis Vertical 1 6\naxis Horizontal 1 3\nwait 6\n");
-        Assert.Equal(50f, ThrottleHandler.steerIndicator, 1);
+        Assert.Equal(50f, ThrottleHandler.throttleIndicator, 1);
         Assert.Equal((int)Simulation._max_speed, Simulation._target_speed);
         Assert.True(Vector2.Distance(Flat(Simulation._boat.transform.position), new Vector2(-533, 1552)) > 5);
         Assert.InRange(Simulation._boat.transform.eulerAngles.y, 152f, 300f);
