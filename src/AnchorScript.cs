@@ -7,11 +7,11 @@ public class AnchorScript : MonoBehaviour
 	
 	// Use this for initialization
 	public virtual void Start () {
-		// The label is hidden on start. disableLabel is what makes it visible.
+		// The label is hidden on start. showLabel makes it visible.
 		myLabel.active = false;
 	}
 	
-	public virtual void disableLabel ()
+	public virtual void showLabel ()
 	{
 		myLabel.active = true;
 	}

@@ -45,7 +45,7 @@ public class DockingMode : MonoBehaviour {
 			Simulation.Functions_inst.Message_Help("8", StartGame.str_tutorial_8);
 		}
 		
-		Simulation._selectedDock.transform.Find("anchor").GetComponent<AnchorScript>().disableLabel();
+		Simulation._selectedDock.transform.Find("anchor").GetComponent<AnchorScript>().showLabel();
 	}
 	
 	public void buttonAnchorCancel () {
