@@ -54,8 +54,7 @@ public class CameraUnderwater : MonoBehaviour
 		// isUnder makes the switch run once per crossing, not every frame. setOverwater clears it.
 		if(!isUnder)
 		{
-			Camera cam =	this.camera;
-			cam.depth = 1;
+			this.camera.depth = 1;
 			// This runs only while _underwater is true, so it enables the post effect and the
 			// Ocean flags below.
 			GetComponent<WaterPostEffect>().enabled = _underwater;
