@@ -12,10 +12,9 @@ public class CollisionOuchSound : MonoBehaviour {
 	
 	public virtual IEnumerator PlayAudioClip (AudioClip clip, Vector3 position, float volume) {
 		// Happens in sequence. I need it fast.
-		var tmp = GameObject.Find("Ouch audio");
 		// The "Ouch audio" object acts as a guard: while one exists anywhere, further collisions
 		// play nothing.
-		if (tmp != null )
+		if (GameObject.Find("Ouch audio") != null )
 			yield break;
 		
 		GameObject go = new GameObject("Ouch audio");
