@@ -36,21 +36,20 @@ public class HeroAnimation : MonoBehaviour {
 
 	public void Update()
 	{
-		bool isTrue = true;
-		float aKey =  Input.GetAxis("Horizontal");
-		if(Simulation.HUDTop_inst.collideOn == isTrue) animation.CrossFade("Crash");
+		float turnInput =  Input.GetAxis("Horizontal");
+		if(Simulation.HUDTop_inst.collideOn) animation.CrossFade("Crash");
 		// Input -0.5 sets the left lean to 0.5.
-		leanLeft.normalizedTime = -aKey;
-		leanRight.normalizedTime = aKey;
+		leanLeft.normalizedTime = -turnInput;
+		leanRight.normalizedTime = turnInput;
 	
 		
-		if(aKey > 0) 
+		if(turnInput > 0) 
 		{
 			animation[drive_anim].speed = 1;
 			animation.CrossFade(drive_anim);
 		}
 		else
-			if(aKey < 0) 
+			if(turnInput < 0) 
 		{	
 				// Negative input plays the drive clip backwards.
 				animation[drive_anim].speed = -1;
