@@ -10,8 +10,8 @@ public class MapSignControl : MonoBehaviour
 		// Sign i gets port name i, so _ports needs at least as many entries as portSigns.
 		for (int i = 0; i < portSigns.Length; i++)
 		{
-			var t = portSigns[i].GetComponent<TextMesh>();
-			t.text = Simulation._ports[i];
+			var sign = portSigns[i].GetComponent<TextMesh>();
+			sign.text = Simulation._ports[i];
 		}
 		
 		SetFlashingObjects();
