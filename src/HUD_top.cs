@@ -107,16 +107,16 @@ public void OnGUI () {
 	// The damage value is the bar's x offset. At 0 the bar spans 0–547, and larger values push it
 	// right.
 	if (collideOn == true)
-		GUI.DrawTexture(new Rect(Simulation._player_damage, Simulation._hudTopPos-16, 547, 14), barHighlight);
+		GUI.DrawTexture(new Rect(Simulation._player_damage, Simulation._hudTopPos-16, -Functions.WholeBoat, 14), barHighlight);
 	else
-		GUI.DrawTexture(new Rect(Simulation._player_damage, Simulation._hudTopPos-16, 547, 14), bar);	
+		GUI.DrawTexture(new Rect(Simulation._player_damage, Simulation._hudTopPos-16, -Functions.WholeBoat, 14), bar);	
 	
 	// Mirrored from the right edge. For example, a reputation of 547 puts x at 1053, so the bar
 	// ends exactly at 1600.
 	if (_repOn == true)
-		GUI.DrawTexture(new Rect(nativeHorizontalResolution - Simulation._player_reputation, Simulation._hudTopPos-16, 547, 14), barHighlight);
+		GUI.DrawTexture(new Rect(nativeHorizontalResolution - Simulation._player_reputation, Simulation._hudTopPos-16, Functions.MaxReputation, 14), barHighlight);
 	else
-		GUI.DrawTexture(new Rect(nativeHorizontalResolution - Simulation._player_reputation, Simulation._hudTopPos-16, 547, 14), bar);
+		GUI.DrawTexture(new Rect(nativeHorizontalResolution - Simulation._player_reputation, Simulation._hudTopPos-16, Functions.MaxReputation, 14), bar);
 
 	if (Simulation._mode_menu == true) {
 		GUI.DrawTexture(new Rect(0,Simulation._hudTopPos, nativeHorizontalResolution, 43), HUDMenu, ScaleMode.ScaleToFit);
