@@ -11,7 +11,7 @@ public class MapDrag : MonoBehaviour
     private Vector3 originPos;
     private Transform tr, parent_tr;
     private float timeleft;
-    private Vector2 limits;
+    private Vector2 mapPosition;
 
     void Start()
     {
@@ -43,12 +43,12 @@ public class MapDrag : MonoBehaviour
             return;
         }
         //Map bounds code (map moves abs position from the GAME (becuase parent is not in place):
-        limits.x = parent_tr.position.x + tr.localPosition.x;
-        limits.y = parent_tr.position.z + tr.localPosition.z;
+        mapPosition.x = parent_tr.position.x + tr.localPosition.x;
+        mapPosition.y = parent_tr.position.z + tr.localPosition.z;
         // Dragging applies only while parent position plus local offset stays within x
         // -1400..-1000 and z -780..-380. Once outside, the map stays put until the reset eases it
         // back.
-        if(limits.x >= -1400 && limits.x <= -1000 && limits.y >= -780 && limits.y <= -380)
+        if(mapPosition.x >= -1400 && mapPosition.x <= -1000 && mapPosition.y >= -780 && mapPosition.y <= -380)
         {
             timeleft = timeToPause;
             // Speed comes from the mouse's offset from the press point in viewport units, so
