@@ -376,7 +376,7 @@ public class HUD_indicators : MonoBehaviour {
 						
 						GUI.DrawTexture(new Rect(slider1_x,0,slider_width,slider_bar_height),bgBar,ScaleMode.StretchToFill);				
 						GUI.Label(new Rect(slider1_x,0,slider_width,sliderTxt_height),StartGame.str_Steering,"str_Bar");
-						// boat steering
+						// boat throttle
 						if (ThrottleHandler.throttleIndicator == 0)
 							GUI.HorizontalSlider (new Rect(slider1_x,slider_y,slider_width,slider_height), 0.0f,-50,50,slider_bar1,slider_red_style);
 						else
