@@ -44,9 +44,9 @@ public class LabelAnchor : MonoBehaviour
 	public virtual void OnEnable()
 	{
 		guiTexture.texture = normalTexture;
-		MoveBoat component = (MoveBoat)Simulation._boat.GetComponent(typeof(MoveBoat));
-		maxSpeedReduction = component.b_MaxSpeed * 0.2f;
-		maxDragReduction = component.b_DragForce * 0.2f;
+		MoveBoat moveBoat = (MoveBoat)Simulation._boat.GetComponent(typeof(MoveBoat));
+		maxSpeedReduction = moveBoat.b_MaxSpeed * 0.2f;
+		maxDragReduction = moveBoat.b_DragForce * 0.2f;
 	}
 
 	public virtual void Update()
@@ -56,12 +56,9 @@ public class LabelAnchor : MonoBehaviour
 		thisTransform = transform;
 		if (Pause._IsGamePaused)
 		{
-			int num = -1000;
-			Vector3 local = thisTransform.position;
-			float num2;
-			local.y = (num2 = (float)num);
-			Vector3 vector;
-			thisTransform.position = (vector = local);
+			Vector3 position = thisTransform.position;
+			position.y = -1000;
+			thisTransform.position = position;
 		}
 		else
 		{
@@ -70,12 +67,9 @@ public class LabelAnchor : MonoBehaviour
 			thisTransform.position = Simulation._camera_inner.WorldToViewportPoint(boatTransform.position + offset);
 			if (!(thisTransform.position.z >= 1f))
 			{
-				int num3 = -100;
-				Vector3 local2 = thisTransform.position;
-				float num4;
-				local2.y = (num4 = (float)num3);
-				Vector3 vector2;
-				thisTransform.position = (vector2 = local2);
+				Vector3 position = thisTransform.position;
+				position.y = -100;
+				thisTransform.position = position;
 			}
 		}
 	}
@@ -126,8 +120,7 @@ public class LabelAnchor : MonoBehaviour
 			// The anchor drops straight below the boat to the surface hit by the downward ray.
 			// With no hit, the distance stays 0 and the anchor sits at y 0.
 			Physics.Raycast(boatTransform.position, -Vector3.up, out hitInfo);
-			RaycastHit raycastHit = hitInfo;
-			_anchor.position = new Vector3(boatTransform.position.x, 0f - raycastHit.distance, boatTransform.position.z);
+			_anchor.position = new Vector3(boatTransform.position.x, 0f - hitInfo.distance, boatTransform.position.z);
 			// Depth is capped. For example, a boat at y 0.2 over a hit 40 below is 40.2 away, so
 			// the anchor is placed at y -35.
 			if (!(Vector3.Distance(_anchor.position, boatTransform.position) <= 35f))

@@ -17,7 +17,7 @@ public class LabelKavos : MonoBehaviour
 
 	private Camera cam;
 
-	private Transform parentTranform;
+	private Transform parentTransform;
 
 	private Transform thisTransform;
 
@@ -53,14 +53,14 @@ public class LabelKavos : MonoBehaviour
 	public virtual void OnEnable()
 	{
 		thisTransform = transform;
-		parentTranform = transform.parent;
+		parentTransform = transform.parent;
 		cam = Simulation._camera_inner;
 		camTransform = cam.transform;
-		MoveBoat component = (MoveBoat)Simulation._boat.GetComponent(typeof(MoveBoat));
+		MoveBoat moveBoat = (MoveBoat)Simulation._boat.GetComponent(typeof(MoveBoat));
 		// Each rope cuts 20% of the boat's base values. For example, b_MaxSpeed 10 gives a cut of
 		// 2 per throw.
-		maxSpeedReduction = component.b_MaxSpeed * 0.2f;
-		maxDragReduction = component.b_DragForce * 0.2f;
+		maxSpeedReduction = moveBoat.b_MaxSpeed * 0.2f;
+		maxDragReduction = moveBoat.b_DragForce * 0.2f;
 		guiTexture.texture = normalTexture;
 	}
 
@@ -70,28 +70,22 @@ public class LabelKavos : MonoBehaviour
 		{
 			// While paused, the label is parked far below the screen. It reappears once Update
 			// runs unpaused.
-			int num = -1000;
-			Vector3 local = thisTransform.position;
-			float num2;
-			local.y = (num2 = (float)num);
-			Vector3 vector;
-			thisTransform.position = (vector = local);
+			Vector3 position = thisTransform.position;
+			position.y = -1000;
+			thisTransform.position = position;
 		}
 		else
 		{
 			// Viewport coordinates: x and y run 0..1 across the screen, and z is the distance in
 			// front of the camera in world units.
-			thisTransform.position = cam.WorldToViewportPoint(parentTranform.position + offset);
+			thisTransform.position = cam.WorldToViewportPoint(parentTransform.position + offset);
 			// Points behind the camera or nearer than 1 unit would project wrongly, so the label
 			// goes to y -100, off screen. The next frame recomputes it.
 			if (!(thisTransform.position.z >= 1f))
 			{
-				int num3 = -100;
-				Vector3 local2 = thisTransform.position;
-				float num4;
-				local2.y = (num4 = (float)num3);
-				Vector3 vector2;
-				thisTransform.position = (vector2 = local2);
+				Vector3 position = thisTransform.position;
+				position.y = -100;
+				thisTransform.position = position;
 			}
 		}
 	}
@@ -119,8 +113,7 @@ public class LabelKavos : MonoBehaviour
 		rope_script.PointA = transform.parent.gameObject;
 		// The rope ties to whichever of the boat's PointA or PointB is nearer. Squared lengths
 		// order the same as real distances, without a square root.
-		Vector3 vector = transform.parent.gameObject.transform.position - Simulation._boat.transform.Find("PointA").transform.position;
-		float dist1 = vector.sqrMagnitude;
+		float dist1 = (transform.parent.gameObject.transform.position - Simulation._boat.transform.Find("PointA").transform.position).sqrMagnitude;
 		float dist2 = (transform.parent.gameObject.transform.position - Simulation._boat.transform.Find("PointB").transform.position).sqrMagnitude;
 		if (!(dist1 >= dist2))
 		{

@@ -24,7 +24,7 @@ public class pm : MonoBehaviour {
 	ParticleEmitter wakeEmitter;
 
 	float b_rotateSpeed;
-	float damage_delay;
+	float damagePenalty;
 
 	float keyboardX;
 
@@ -281,8 +281,8 @@ public class pm : MonoBehaviour {
 			yield return new WaitForSeconds(waitTime);
 			// Damage is at or below zero while afloat. At 0 the penalty is 547 * 0.007 = 3.829; at
 			// -547 it is 0.
-			damage_delay = (547 + Simulation._player_damage) * 0.007f;
-			Simulation._max_speed = b_MaxSpeed - damage_delay;
+			damagePenalty = (547 + Simulation._player_damage) * 0.007f;
+			Simulation._max_speed = b_MaxSpeed - damagePenalty;
 			if (boatType == 1) {
 				Simulation._max_speed += Weather._weather_boost;
 			}
@@ -297,11 +297,10 @@ public class pm : MonoBehaviour {
 			rigidbody.useGravity = true;
 			Simulation._current_speed = 0;
 			Simulation._target_speed = 0;
-			int t = 0;
-			Vector3 viewangle = Simulation._throttleHandle.transform.localEulerAngles;
-			viewangle.z = t;
-			Simulation._throttleHandle.transform.localEulerAngles = viewangle;
-			ThrottleHandler.steerIndicator = 0;
+			Vector3 throttleAngles = Simulation._throttleHandle.transform.localEulerAngles;
+			throttleAngles.z = 0;
+			Simulation._throttleHandle.transform.localEulerAngles = throttleAngles;
+			ThrottleHandler.throttleIndicator = 0;
 
 			// For example, reputation 5 costs 300.
 			int cost = 200 + Simulation._player_reputation*20;
@@ -345,11 +344,10 @@ public class pm : MonoBehaviour {
 					}
 					Simulation._target_speed = 0;
 					Simulation._current_speed = 0;
-					int t = 0;
-					Vector3 viewangle = Simulation._throttleHandle.transform.localEulerAngles;
-					viewangle.z = t;
-					Simulation._throttleHandle.transform.localEulerAngles = viewangle;
-					ThrottleHandler.steerIndicator = 0;
+					Vector3 throttleAngles = Simulation._throttleHandle.transform.localEulerAngles;
+					throttleAngles.z = 0;
+					Simulation._throttleHandle.transform.localEulerAngles = throttleAngles;
+					ThrottleHandler.throttleIndicator = 0;
 					Simulation.Messages_inst.AddMessage(StartGame.str_backToWater);
 					yield return new WaitForSeconds(1.0f);
 					// The state must last three more seconds before the boat is moved.
@@ -397,9 +395,9 @@ public class pm : MonoBehaviour {
 		while(t < 1) {
 			t += Time.deltaTime / time;
 			float angle = Mathf.Lerp(pointA, dest, t);
-			Vector3 viewangle = tr.localEulerAngles;
-			viewangle.z = angle;
-			tr.localEulerAngles = viewangle;
+			Vector3 angles = tr.localEulerAngles;
+			angles.z = angle;
+			tr.localEulerAngles = angles;
 			
 			yield return null;
 		}
