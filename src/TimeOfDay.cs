@@ -132,11 +132,9 @@ public class TimeOfDay : MonoBehaviour
 		int[] intArray = default(int[]);
 		int[] intArray2 = default(int[]);
 		int index = default(int);
-		float num2 = 0f;
-		Color color = Cloud_dome.renderer.material.color;
-		float num3 = num2;
-		color.a = num3;
-		Color color2 = Cloud_dome.renderer.material.color = color;
+		Color domeColor = Cloud_dome.renderer.material.color;
+		domeColor.a = 0f;
+		Cloud_dome.renderer.material.color = domeColor;
 		cloud_High.renderer.enabled = false;
 		cloud_Low.renderer.enabled = false;
 		rain = Simulation._camera.transform.Find("Rain").gameObject;
@@ -369,11 +367,9 @@ public class TimeOfDay : MonoBehaviour
 		{
 			// Sun pitch is -90 at midnight, 0 at 06:00 and 90 at noon. It is left alone while the
 			// left mouse button is involved.
-			float num = slider * 360f - 90f;
-			Vector3 vector = sun.transform.localEulerAngles;
-			float num2 = num;
-			vector.x = num2;
-			Vector3 vector2 = sun.transform.localEulerAngles = vector;
+			Vector3 sunAngles = sun.transform.localEulerAngles;
+			sunAngles.x = slider * 360f - 90f;
+			sun.transform.localEulerAngles = sunAngles;
 		}
 	}
 
@@ -527,11 +523,9 @@ public class TimeOfDay : MonoBehaviour
 					_weather = 1;
 					Simulation._windZoneCalm.active = true;
 					Simulation._windZoneStorm.active = false;
-					float num = 0f;
-					Color color = Cloud_dome.renderer.material.color;
-					float num2 = num;
-					color.a = num2;
-					Color color2 = Cloud_dome.renderer.material.color = color;
+					Color domeColor = Cloud_dome.renderer.material.color;
+					domeColor.a = 0f;
+					Cloud_dome.renderer.material.color = domeColor;
 					wind.audio.volume = 0f;
 					wind.audio.Stop();
 					rain.audio.volume = 0f;
@@ -544,19 +538,15 @@ public class TimeOfDay : MonoBehaviour
 				StartCoroutine_Auto(LerpClouds(cloud_Low.GetComponent<ParticleRenderer>(), cloudTime));
 				if (ind <= 30)
 				{
-					float num3 = 0.2f;
-					Color color3 = Cloud_dome.renderer.material.color;
-					float num4 = num3;
-					color3.a = num4;
-					Color color4 = Cloud_dome.renderer.material.color = color3;
+					Color domeColor = Cloud_dome.renderer.material.color;
+					domeColor.a = 0.2f;
+					Cloud_dome.renderer.material.color = domeColor;
 				}
 				else
 				{
-					float num5 = 0.8f;
-					Color color5 = Cloud_dome.renderer.material.color;
-					float num6 = num5;
-					color5.a = num6;
-					Color color6 = Cloud_dome.renderer.material.color = color5;
+					Color domeColor = Cloud_dome.renderer.material.color;
+					domeColor.a = 0.8f;
+					Cloud_dome.renderer.material.color = domeColor;
 				}
 			}
 			else if (ind >= 33)
@@ -575,18 +565,14 @@ public class TimeOfDay : MonoBehaviour
 					{
 						Simulation.RainDrops_inst.enabled = true;
 					}
-					float num7 = 0.9f;
-					Color color7 = Cloud_dome.renderer.material.color;
-					float num8 = num7;
-					color7.a = num8;
-					Color color8 = Cloud_dome.renderer.material.color = color7;
+					Color domeColor = Cloud_dome.renderer.material.color;
+					domeColor.a = 0.9f;
+					Cloud_dome.renderer.material.color = domeColor;
 					StartCoroutine_Auto(LerpClouds(cloud_High.GetComponent<ParticleRenderer>(), 0.35f));
 					StartCoroutine_Auto(LerpClouds(cloud_Low.GetComponent<ParticleRenderer>(), 0.35f));
-					float num9 = 0.9f;
-					Color color9 = Cloud_dome.renderer.material.color;
-					float num10 = num9;
-					color9.a = num10;
-					Color color10 = Cloud_dome.renderer.material.color = color9;
+					domeColor = Cloud_dome.renderer.material.color;
+					domeColor.a = 0.9f;
+					Cloud_dome.renderer.material.color = domeColor;
 					// Started by name so StopCoroutine("Storm") in dive mode can end it; a setup run
 					// again stops the one already running first.
 					StopCoroutine("Storm");
@@ -598,18 +584,14 @@ public class TimeOfDay : MonoBehaviour
 				Simulation._windZoneCalm.active = true;
 				Simulation._windZoneStorm.active = false;
 				_weather = 0;
-				float num11 = 0f;
-				Color color11 = Cloud_dome.renderer.material.color;
-				float num12 = num11;
-				color11.a = num12;
-				Color color12 = Cloud_dome.renderer.material.color = color11;
+				Color domeColor = Cloud_dome.renderer.material.color;
+				domeColor.a = 0f;
+				Cloud_dome.renderer.material.color = domeColor;
 				StartCoroutine_Auto(LerpClouds(cloud_High.GetComponent<ParticleRenderer>(), 0f));
 				StartCoroutine_Auto(LerpClouds(cloud_Low.GetComponent<ParticleRenderer>(), 0f));
-				float num13 = 0f;
-				Color color13 = Cloud_dome.renderer.material.color;
-				float num14 = num13;
-				color13.a = num14;
-				Color color14 = Cloud_dome.renderer.material.color = color13;
+				domeColor = Cloud_dome.renderer.material.color;
+				domeColor.a = 0f;
+				Cloud_dome.renderer.material.color = domeColor;
 				rain.audio.volume = 0f;
 				rain.active = false;
 				wind.audio.volume = 0f;
