@@ -129,8 +129,8 @@ public class TimeOfDay : MonoBehaviour
 
 	public virtual void Start()
 	{
-		int[] intArray = default(int[]);
-		int[] intArray2 = default(int[]);
+		int[] savedAngles = default(int[]);
+		int[] savedSpeeds = default(int[]);
 		int index = default(int);
 		Color domeColor = Cloud_dome.renderer.material.color;
 		domeColor.a = 0f;
@@ -160,17 +160,17 @@ public class TimeOfDay : MonoBehaviour
 		// as many entries as the angle array.
 		if (!RuntimeServices.EqualityOperator(_weatherForecastAngle, null))
 		{
-			intArray = PlayerPrefsX.GetIntArray("Weather angle");
-			intArray2 = PlayerPrefsX.GetIntArray("Weather speed");
-			if (Extensions.get_length(intArray) > 0)
+			savedAngles = PlayerPrefsX.GetIntArray("Weather angle");
+			savedSpeeds = PlayerPrefsX.GetIntArray("Weather speed");
+			if (Extensions.get_length(savedAngles) > 0)
 			{
 				_weatherForecastAngle.Clear();
 				_weatherForecastSpeed.Clear();
 			}
-			for (index = 0; index < Extensions.get_length(intArray); index++)
+			for (index = 0; index < Extensions.get_length(savedAngles); index++)
 			{
-				_weatherForecastAngle.Add(intArray[index]);
-				_weatherForecastSpeed.Add(intArray2[index]);
+				_weatherForecastAngle.Add(savedAngles[index]);
+				_weatherForecastSpeed.Add(savedSpeeds[index]);
 			}
 		}
 		else
@@ -188,23 +188,23 @@ public class TimeOfDay : MonoBehaviour
 	/// </summary>
 	public virtual void setDailyWind()
 	{
-		int num = default(int);
+		int angle = default(int);
 		_weatherForecastAngle = new List<int>();
 		_weatherForecastAngle.Add(UnityEngine.Random.Range(1, 360));
-		num = _weatherForecastAngle[0];
+		angle = _weatherForecastAngle[0];
 		int index = 1;
 		while (index < 24)
 		{
-			num = UnityEngine.Random.Range(num - 30, num + 30);
-			if (num < 0)
+			angle = UnityEngine.Random.Range(angle - 30, angle + 30);
+			if (angle < 0)
 			{
-				num = 360 + num;
+				angle = 360 + angle;
 			}
-			if (num > 360)
+			if (angle > 360)
 			{
-				num -= 360;
+				angle -= 360;
 			}
-			_weatherForecastAngle.Add(num);
+			_weatherForecastAngle.Add(angle);
 			index++;
 		}
 		_weatherForecastSpeed = new List<int>();
@@ -228,21 +228,21 @@ public class TimeOfDay : MonoBehaviour
 	/// </summary>
 	public virtual void setDailyWindLast3HrsOnly()
 	{
-		int num = default(int);
+		int angle = default(int);
 		_weatherForecastAngle[21] = UnityEngine.Random.Range(1, 360);
-		num = _weatherForecastAngle[22];
+		angle = _weatherForecastAngle[22];
 		for (int i = 22; i < 24; i++)
 		{
-			num = UnityEngine.Random.Range(num - 30, num + 30);
-			if (num < 0)
+			angle = UnityEngine.Random.Range(angle - 30, angle + 30);
+			if (angle < 0)
 			{
-				num = 360 + num;
+				angle = 360 + angle;
 			}
-			if (num > 360)
+			if (angle > 360)
 			{
-				num -= 360;
+				angle -= 360;
 			}
-			_weatherForecastAngle[i] = num;
+			_weatherForecastAngle[i] = angle;
 		}
 		_weatherForecastSpeed[21] = UnityEngine.Random.Range(2, 38);
 		_weatherForecastSpeed[22] = UnityEngine.Random.Range(2, 38);
@@ -287,21 +287,21 @@ public class TimeOfDay : MonoBehaviour
 	{
 		if (!Simulation._mode_dive)
 		{
-			int num = _weatherForecastSpeed[_TimeOfDay_Hour];
-			int num2 = _TimeOfDay_Hour + 1;
-			if (num2 > 23)
+			int speed = _weatherForecastSpeed[_TimeOfDay_Hour];
+			int nextHour = _TimeOfDay_Hour + 1;
+			if (nextHour > 23)
 			{
-				num2 = 0;
+				nextHour = 0;
 			}
-			int num3 = _weatherForecastSpeed[num2];
-			if (num3 > num)
+			int nextSpeed = _weatherForecastSpeed[nextHour];
+			if (nextSpeed > speed)
 			{
-				if (mins >= 60 - (num3 - num))
+				if (mins >= 60 - (nextSpeed - speed))
 				{
 					_weatherForecastSpeed[_TimeOfDay_Hour] = _weatherForecastSpeed[_TimeOfDay_Hour] + 1;
 				}
 			}
-			else if (num3 < num && mins >= 60 - (num - num3))
+			else if (nextSpeed < speed && mins >= 60 - (speed - nextSpeed))
 			{
 				_weatherForecastSpeed[_TimeOfDay_Hour] = _weatherForecastSpeed[_TimeOfDay_Hour] - 1;
 			}
@@ -615,11 +615,11 @@ public class TimeOfDay : MonoBehaviour
 			{
 				return;
 			}
-			LightmapData[] array = LightmapSettings.lightmaps;
-			lightArray = new LightmapData[Extensions.get_length(array)];
-			for (int i = 0; i < Extensions.get_length(array); i++)
+			LightmapData[] lightmaps = LightmapSettings.lightmaps;
+			lightArray = new LightmapData[Extensions.get_length(lightmaps)];
+			for (int i = 0; i < Extensions.get_length(lightmaps); i++)
 			{
-				lightArray[i] = array[i];
+				lightArray[i] = lightmaps[i];
 			}
 			LightmapSettings.lightmaps = new LightmapData[0];
 			nightlight.enabled = false;
@@ -645,11 +645,11 @@ public class TimeOfDay : MonoBehaviour
 	{
 		if (_TimeOfDay_Hour >= 5 && _TimeOfDay_Hour <= 18)
 		{
-			LightmapData[] array = LightmapSettings.lightmaps;
-			lightArray = new LightmapData[Extensions.get_length(array)];
-			for (int i = 0; i < Extensions.get_length(array); i++)
+			LightmapData[] lightmaps = LightmapSettings.lightmaps;
+			lightArray = new LightmapData[Extensions.get_length(lightmaps)];
+			for (int i = 0; i < Extensions.get_length(lightmaps); i++)
 			{
-				lightArray[i] = array[i];
+				lightArray[i] = lightmaps[i];
 			}
 			LightmapSettings.lightmaps = new LightmapData[0];
 		}
@@ -735,15 +735,15 @@ public class TimeOfDay : MonoBehaviour
 		// LightsOn is set before the swap so loopPortGlasses does not restart it while it spreads
 		// over frames. Objects destroyed since the search are skipped.
 		LightsOn = true;
-		GameObject[] array = GameObject.FindGameObjectsWithTag("PortGlasses");
+		GameObject[] portGlasses = GameObject.FindGameObjectsWithTag("PortGlasses");
 		yield return null;
-		for (int j = 0; j < Extensions.get_length(array); j++)
+		for (int j = 0; j < Extensions.get_length(portGlasses); j++)
 		{
-			if (array[j] != null)
+			if (portGlasses[j] != null)
 			{
-				for (int i = 0; i < array[j].transform.childCount; i++)
+				for (int i = 0; i < portGlasses[j].transform.childCount; i++)
 				{
-					array[j].transform.GetChild(i).renderer.material = Night_Material;
+					portGlasses[j].transform.GetChild(i).renderer.material = Night_Material;
 				}
 			}
 			yield return null;
@@ -753,15 +753,15 @@ public class TimeOfDay : MonoBehaviour
 	public virtual IEnumerator SetPortDay()
 	{
 		LightsOn = false;
-		GameObject[] array = GameObject.FindGameObjectsWithTag("PortGlasses");
+		GameObject[] portGlasses = GameObject.FindGameObjectsWithTag("PortGlasses");
 		yield return null;
-		for (int j = 0; j < Extensions.get_length(array); j++)
+		for (int j = 0; j < Extensions.get_length(portGlasses); j++)
 		{
-			if (array[j] != null)
+			if (portGlasses[j] != null)
 			{
-				for (int i = 0; i < array[j].transform.childCount; i++)
+				for (int i = 0; i < portGlasses[j].transform.childCount; i++)
 				{
-					array[j].transform.GetChild(i).renderer.material = Day_Material;
+					portGlasses[j].transform.GetChild(i).renderer.material = Day_Material;
 				}
 			}
 			yield return null;
