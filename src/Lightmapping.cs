@@ -7,7 +7,7 @@ public class Lightmapping : MonoBehaviour
 {
 	public Transform[] spawners;
 
-	private Transform pos;
+	private Transform nearestSpawner;
 
 	private bool disabled;
 
@@ -46,27 +46,27 @@ public class Lightmapping : MonoBehaviour
 			// Zone lightmaps load only for hours above 18 or below 5. Other hours clear them.
 			if (TimeOfDay._TimeOfDay_Hour < 5 || TimeOfDay._TimeOfDay_Hour > 18)
 			{
-				float dist1 = Vector3.Distance(Simulation._boat.transform.position, spawners[0].position);
-				pos = spawners[0];
+				float nearestDistance = Vector3.Distance(Simulation._boat.transform.position, spawners[0].position);
+				nearestSpawner = spawners[0];
 				for (int i = 1; i < spawners.Length; i = checked(i + 1))
 				{
 					// One spawner is measured per frame, which spreads the search over several
 					// frames.
 					yield return null;
-					float dist2 = Vector3.Distance(Simulation._boat.transform.position, spawners[i].position);
-					if (!(dist2 >= dist1))
+					float distance = Vector3.Distance(Simulation._boat.transform.position, spawners[i].position);
+					if (!(distance >= nearestDistance))
 					{
-						dist1 = dist2;
-						pos = spawners[i];
+						nearestDistance = distance;
+						nearestSpawner = spawners[i];
 					}
 				}
-				string text = terrain_name = pos.gameObject.GetComponent<ZoneCheck>().levelName;
-				print("terrain_name=" + text);
+				string nearestLevel = terrain_name = nearestSpawner.gameObject.GetComponent<ZoneCheck>().levelName;
+				print("terrain_name=" + nearestLevel);
 				// Textures are reloaded only when the nearest zone's name changes, or after a day.
-				if (!(old_terrain_name == text))
+				if (!(old_terrain_name == nearestLevel))
 				{
-					old_terrain_name = text;
-					SetLightMaps(text);
+					old_terrain_name = nearestLevel;
+					SetLightMaps(nearestLevel);
 				}
 			}
 			else
@@ -82,19 +82,19 @@ public class Lightmapping : MonoBehaviour
 		// One far/near pair is loaded per slot the scene started with (the day empties the list).
 		// For example, 3 slots load LightmapFar-0..2 and LightmapNear-0..2 from Resources under
 		// Lightmaps/<zone>.
-		LightmapData[] array2 = new LightmapData[slots];
+		LightmapData[] lightmaps = new LightmapData[slots];
 		for (int i = 0; i < slots; i = checked(i + 1))
 		{
 			print("Lightmaps/" + pathString + "/LightmapFar-" + i);
 			print("Lightmaps/" + pathString + "/LightmapNear-" + i);
 			checked
 			{
-				array2[i] = new LightmapData();
-				array2[i].lightmapFar = Resources.Load("Lightmaps/" + pathString + "/LightmapFar-" + i, typeof(Texture2D)) as Texture2D;
-				array2[i].lightmapNear = Resources.Load("Lightmaps/" + pathString + "/LightmapNear-" + i, typeof(Texture2D)) as Texture2D;
+				lightmaps[i] = new LightmapData();
+				lightmaps[i].lightmapFar = Resources.Load("Lightmaps/" + pathString + "/LightmapFar-" + i, typeof(Texture2D)) as Texture2D;
+				lightmaps[i].lightmapNear = Resources.Load("Lightmaps/" + pathString + "/LightmapNear-" + i, typeof(Texture2D)) as Texture2D;
 			}
 		}
-		LightmapSettings.lightmaps = array2;
+		LightmapSettings.lightmaps = lightmaps;
 		LightmapSettings.lightmapsMode = LightmapsMode.Dual;
 	}
 
