@@ -34,11 +34,11 @@ public class NPCPath : MonoBehaviour
 		{
 			// Spawns only when no special mode is active and the player boat is at least
 			// colliderRadius from this object.
-			if (!Simulation._mode_rescue && !Simulation._mode_storm && !Simulation._mode_dive && !Simulation._mode_preview && !Simulation._mode_photo && !Simulation._mode_pirate && (float)Vector3.Distance(Simulation._boat.transform.position, transform.position) >= (float)colliderRadius)
+			if (!Simulation._mode_rescue && !Simulation._mode_storm && !Simulation._mode_dive && !Simulation._mode_preview && !Simulation._mode_photo && !Simulation._mode_pirate && Vector3.Distance(Simulation._boat.transform.position, transform.position) >= colliderRadius)
 			{
-				int num = UnityEngine.Random.Range(0, UnityScript.Lang.Extensions.get_length(Simulation._npcPrefabs));
-				boatPrefab = Instantiate(Resources.Load("NPCBoats/" + Simulation._npcPrefabs[num]), transform.position, transform.rotation) as GameObject;
-				setNPCBoat(boatPrefab, num % 9);
+				int npcIndex = UnityEngine.Random.Range(0, UnityScript.Lang.Extensions.get_length(Simulation._npcPrefabs));
+				boatPrefab = Instantiate(Resources.Load("NPCBoats/" + Simulation._npcPrefabs[npcIndex]), transform.position, transform.rotation) as GameObject;
+				setNPCBoat(boatPrefab, npcIndex % 9);
 				StartCoroutine("moveNPCBoat", (float)0);
 			}
 		}
@@ -83,7 +83,7 @@ public class NPCPath : MonoBehaviour
 			// The heading eases toward the next waypoint; with damping 0.6 at 50 frames per second
 			// it closes about 1.2% of the gap per frame.
 			currentHeading = Vector3.Lerp(currentHeading, targetHeading, damping * Time.deltaTime);
-			if ((float)Vector3.Distance(transform.position, waypoints[targetwaypoint].position) < waypointRadius)
+			if (Vector3.Distance(transform.position, waypoints[targetwaypoint].position) < waypointRadius)
 			{
 				targetwaypoint++;
 				if (targetwaypoint >= waypoints.Length)
@@ -131,13 +131,13 @@ public class NPCPath : MonoBehaviour
 		_npcboat.transform.parent = transform;
 		_npcboat.rigidbody.useGravity = false;
 		_npcboat.rigidbody.mass = 10f;
-		_npcboat.rigidbody.drag = (float)0;
+		_npcboat.rigidbody.drag = 0f;
 		_npcboat.rigidbody.interpolation = RigidbodyInterpolation.None;
 		Transform label = _npcboat.transform.Find("Label");
 		if (label != null)
 		{
-			Texture2D texture2D = Resources.Load("skippers/A" + Simulation._npcSkippers[skipper]) as Texture2D;
-			label.gameObject.renderer.material.SetTexture("_MainTex", texture2D);
+			Texture2D skipperTexture = Resources.Load("skippers/A" + Simulation._npcSkippers[skipper]) as Texture2D;
+			label.gameObject.renderer.material.SetTexture("_MainTex", skipperTexture);
 		}
 		_npcboat.GetComponent<BobbingBoat>().enabled = false;
 		_npcboat.GetComponent<BoyancyNPC>().enabled = true;
@@ -149,10 +149,10 @@ public class NPCPath : MonoBehaviour
 	{
 		_npcboat.GetComponent<AudioSource>().Stop();
 		_npcboat.GetComponentInChildren<ParticleEmitter>().emit = false;
-		Transform transform = _npcboat.transform.Find("FrontSail");
-		if (transform != null)
+		Transform frontSail = _npcboat.transform.Find("FrontSail");
+		if (frontSail != null)
 		{
-			transform.renderer.enabled = false;
+			frontSail.renderer.enabled = false;
 			// Any boat with a FrontSail must also have MainSail/BackSail.
 			_npcboat.transform.Find("MainSail/BackSail").renderer.enabled = false;
 		}
