@@ -30,7 +30,7 @@ public class Dive : UnityEngine.MonoBehaviour {
     public virtual void Start() {
         // HUD is laid out for a 3792-wide screen and every size uses this width ratio, so square
         // elements stay square; at 1896 wide it is 0.5 and the map is 235 px.
-        this.guiRatio = (float) ((UnityEngine.Screen.width * 1f) / 3792);
+        this.guiRatio = (UnityEngine.Screen.width * 1f) / 3792;
         // Positions are offsets back from the bottom-right corner.
         this.pos_x = ((float) UnityEngine.Screen.width) - (634 * this.guiRatio);
         this.pos_y = ((float) UnityEngine.Screen.height) - (596 * this.guiRatio);
@@ -79,7 +79,7 @@ public class Dive : UnityEngine.MonoBehaviour {
         this.spawnPlayerRandom();
         this.StartCoroutine_Auto(this.oxygeneReserves(1f));
         this.StartCoroutine_Auto(this.KeepTrack(0.5f));
-        UnityEngine.Debug.Log((object) (((string) ("@@" + UnityEngine.Time.time)) + " Diving..."));
+        UnityEngine.Debug.Log("@@" + UnityEngine.Time.time + " Diving...");
         Simulation.Functions_inst.Message_Help_Always(StartGame.str_tutorial_AlwaysA);
         Simulation.Functions_inst.Message_Help("o", StartGame.str_tutorial_O);
     }
@@ -98,9 +98,9 @@ public class Dive : UnityEngine.MonoBehaviour {
             this.breathing.pitch = 1.6f;
         }
         Simulation._swimmer.transform.parent = Simulation._swimGroup.transform;
-        ((HeroAnimation) Simulation._swimmer.GetComponent<HeroAnimation>()).enabled = false;
-        ((HeroDiving) Simulation._swimmer.GetComponent<HeroDiving>()).enabled = true;
-        ((Swim) Simulation._swimGroup.GetComponent<Swim>()).enabled = true;
+        Simulation._swimmer.GetComponent<HeroAnimation>().enabled = false;
+        Simulation._swimmer.GetComponent<HeroDiving>().enabled = true;
+        Simulation._swimGroup.GetComponent<Swim>().enabled = true;
         Simulation._camera.transform.position = new UnityEngine.Vector3(Simulation._boat.transform.position.x, 0, Simulation._boat.transform.position.z - 15);
         if (!Simulation._caustics.active) {
             Simulation._caustics.active = true;
@@ -113,26 +113,26 @@ public class Dive : UnityEngine.MonoBehaviour {
     public virtual System.Collections.IEnumerator KeepTrack(float waitTime) {
         while (Simulation._mode_dive) {
             // Waits first, so heading and depth are unset for the first interval.
-            yield return (object) new UnityEngine.WaitForSeconds(waitTime);
+            yield return new UnityEngine.WaitForSeconds(waitTime);
             // The target is projected to the swimmer's height so the heading is horizontal;
             // _targetTreasure.y is used as world z.
             UnityEngine.Vector3 localTarget = Simulation._swimGroup.transform.InverseTransformPoint(Simulation._targetTreasure.x, Simulation._swimGroup.transform.position.y, Simulation._targetTreasure.y);
             // Angle from local forward, in degrees; a target straight to the right gives 90.
             this.angle_to_destination = UnityEngine.Mathf.Atan2(localTarget.x, localTarget.z) * 57.29578f;
             // Depth shown as a whole positive number: y = -12.4 gives "12".
-            this.swim_depth = ((float) Simulation._swimmer.transform.position.y * - 1).ToString("f0");
+            this.swim_depth = (Simulation._swimmer.transform.position.y * - 1).ToString("f0");
         }
     }
     public virtual System.Collections.IEnumerator oxygeneReserves(float waitTime) {
         // One gauge step per 50 units of gear: 200 gives index 3. oxygene needs an entry for every
         // starting index.
-        this.oxygene_ind = UnityEngine.Mathf.CeilToInt((float) (Simulation._divingGear / 50f)) - 1;
+        this.oxygene_ind = UnityEngine.Mathf.CeilToInt(Simulation._divingGear / 50f) - 1;
         // Counting down from 50 and refilling below 0 gives 51 ticks per step.
         this.oxygene_secs = 50;
         this.breathing.volume = 3.5f / (this.oxygene_ind * 1f);
         this.breathless = false;
         while (Simulation._mode_dive) {
-            yield return (object) new UnityEngine.WaitForSeconds(waitTime);
+            yield return new UnityEngine.WaitForSeconds(waitTime);
             this.oxygene_secs -= 1;
             if (this.oxygene_secs < 0) {
                 this.oxygene_secs = 50;
@@ -158,7 +158,7 @@ public class Dive : UnityEngine.MonoBehaviour {
         }
         if (this.breathless) {
             this.breathing.enabled = false;
-            ((Swim) Simulation._swimGroup.GetComponent<Swim>()).enabled = false;
+            Simulation._swimGroup.GetComponent<Swim>().enabled = false;
             Simulation.Treasure_inst.StartCoroutine_Auto(Simulation.Treasure_inst.backToBoat(2));
         }
     }
