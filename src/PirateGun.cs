@@ -29,14 +29,12 @@ public class PirateGun : MonoBehaviour {
 		//LOOK AT BOAT
 		tr.LookAt(Simulation._boat.transform, Vector3.up);
 		// After LookAt, force pitch to -90 and roll to 0, keeping only yaw toward the boat.
-		int yAngle = -90;
 		Vector3 temp = tr.eulerAngles;
-		temp.x = yAngle;
+		temp.x = -90;
 		tr.eulerAngles = temp;
 		
-		int xAngle = 0;
 		temp = tr.eulerAngles;
-		temp.z = xAngle;
+		temp.z = 0;
 		tr.eulerAngles = temp;
 	}
 }

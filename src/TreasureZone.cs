@@ -34,14 +34,11 @@ public class TreasureZone : MonoBehaviour {
 		tr.position = temp_pos;
 		transform.LookAt(Simulation._camera.transform, Vector3.up);
 		// After LookAt, x and z are zeroed so the zone turns only about the vertical axis.
-		int temp; Vector3 v;
-		temp = 0;
-		v = transform.eulerAngles;
-		v.x = temp;
+		Vector3 v = transform.eulerAngles;
+		v.x = 0;
 		transform.eulerAngles = v;
-		temp = 0;
 		v = transform.eulerAngles;
-		v.z = temp;
+		v.z = 0;
 		transform.eulerAngles = v;
 		
 		// Any _player_damage of zero or more removes the zone.
