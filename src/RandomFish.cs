@@ -44,27 +44,27 @@ public class RandomFish : MonoBehaviour
 			// With a check of six or fewer, at most seven fish exist at once.
 			if (!Simulation._mode_dive && Simulation._mode_sailing && Simulation._missionId == -1 && fishCount <= 6)
 			{
-				int r = UnityEngine.Random.Range(0, fishPrefab.Length);
+				int fishIndex = UnityEngine.Random.Range(0, fishPrefab.Length);
 				// The integer max is exclusive, so this gives -80..79, added on world x.
-				int v = UnityEngine.Random.Range(-80, 80);
+				int xOffset = UnityEngine.Random.Range(-80, 80);
 				Vector3 _pos = Simulation._boat.transform.TransformPoint(Vector3.forward * visibleDistance);
-				_pos.x += v;
+				_pos.x += xOffset;
 				_pos.y = 20f;
-				RaycastHit _dist = default(RaycastHit);
+				RaycastHit hit = default(RaycastHit);
 				// A miss leaves distance 0, so a height of 0 means nothing was hit.
-				Physics.Raycast(_pos, -Vector3.up, out _dist, 110f);
-				float _height = 0f - _dist.distance;
+				Physics.Raycast(_pos, -Vector3.up, out hit, 110f);
+				float _height = 0f - hit.distance;
 				// Ground must lie between 3 and 90 below y=20, or there must be no hit.
 				if ((!(_height >= -3f) && _height > -90f) || _height == 0f)
 				{
-					if (fishPrefab[r].name == "Dolphin")
+					if (fishPrefab[fishIndex].name == "Dolphin")
 					{
 						// Dolphins spawn only over ground at least 30 below the ray origin.
 						if (_height <= -30f)
 						{
 							_pos.y = -3f;
-							Transform t = UnityEngine.Object.Instantiate(fishPrefab[r], _pos, Quaternion.identity) as Transform;
-							fishInstantiated.Add(t.gameObject);
+							Transform fish = UnityEngine.Object.Instantiate(fishPrefab[fishIndex], _pos, Quaternion.identity) as Transform;
+							fishInstantiated.Add(fish.gameObject);
 							fishCount++;
 						}
 					}
@@ -75,8 +75,8 @@ public class RandomFish : MonoBehaviour
 							_height = UnityEngine.Random.Range(-15, -30);
 						}
 						_pos.y = UnityEngine.Random.Range(-3f, _height);
-						Transform t2 = UnityEngine.Object.Instantiate(fishPrefab[r], _pos, Quaternion.identity) as Transform;
-						fishInstantiated.Add(t2.gameObject);
+						Transform fish = UnityEngine.Object.Instantiate(fishPrefab[fishIndex], _pos, Quaternion.identity) as Transform;
+						fishInstantiated.Add(fish.gameObject);
 						fishCount++;
 					}
 				}
