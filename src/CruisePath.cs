@@ -12,9 +12,9 @@ public class CruisePath : UnityEngine.MonoBehaviour {
     /// 1 is high, 0 low, 2 culled; each setter returns early when already at its level, and Start
     /// records high.
     /// </summary>
-    private int LODThreshold;
+    private int lodLevel;
     private float timeleft;
-    private int step;
+    private int propellerAngle;
     public CruisePath() {
         this.visibleDistance = 250f;
         this.cullDistance = 550f;
@@ -22,7 +22,7 @@ public class CruisePath : UnityEngine.MonoBehaviour {
     public virtual void Start() {
         this.timeleft = 3f;
         CruisePath._cruiseNear = false;
-        this.LODThreshold = 1;
+        this.lodLevel = 1;
     }
     public virtual void Update() {
         // During a dive the timer is frozen too, so checks resume where they left off.
@@ -56,36 +56,36 @@ public class CruisePath : UnityEngine.MonoBehaviour {
         }
         if (CameraUnderwater._underwater) {
             // Turns 50 degrees per frame, wrapping after 600 to keep the angle bounded.
-            this.step += 50;
-            if (this.step > 600) {
-                this.step = 0;
+            this.propellerAngle += 50;
+            if (this.propellerAngle > 600) {
+                this.propellerAngle = 0;
             }
-            this.propeller.transform.localRotation = UnityEngine.Quaternion.Euler(0, 0, this.step);
+            this.propeller.transform.localRotation = UnityEngine.Quaternion.Euler(0, 0, this.propellerAngle);
         }
     }
     public virtual void setLODHigh() {
-        if (this.LODThreshold == 1) {
+        if (this.lodLevel == 1) {
             return;
         }
         this._lod_medium.SetActiveRecursively(true);
         this._lod_low.active = false;
-        this.LODThreshold = 1;
+        this.lodLevel = 1;
     }
     public virtual void setLODLow() {
-        if (this.LODThreshold == 0) {
+        if (this.lodLevel == 0) {
             return;
         }
         this._lod_low.active = true;
         this._lod_medium.SetActiveRecursively(false);
-        this.LODThreshold = 0;
+        this.lodLevel = 0;
     }
     public virtual void setCullLOD() {
-        if (this.LODThreshold == 2) {
+        if (this.lodLevel == 2) {
             return;
         }
         this._lod_medium.SetActiveRecursively(false);
         this._lod_low.active = false;
-        this.LODThreshold = 2;
+        this.lodLevel = 2;
     }
     public virtual void Main() {
     }
