@@ -48,16 +48,16 @@ public class NPCController : MonoBehaviour {
         // Indices are fixed at 0 to 3, so spawnPoints needs at least four entries, and NPCParents
         // needs at least two.
         int[] spawnPointsUsed = new int[] { 0, 1, 2, 3 };
-        int[] NPCsInstantiated = RandFuncs.SampleRemove(NPCs.Length, 2);
+        int[] npcOrder = RandFuncs.SampleRemove(NPCs.Length, 2);
 
         for (int i = 0; i < 2; i++) {
             // Reshuffled for each escort so each one tries the spawn points in its own random
             // order; the second escort passes over the point the first one took.
             RandFuncs.Shuffle(spawnPointsUsed);
 
-            Vector3 tempNPCPos = NPCs[NPCsInstantiated[i]].transform.position;
+            Vector3 tempNPCPos = NPCs[npcOrder[i]].transform.position;
 
-            GameObject instantitatedNPC;
+            GameObject spawnedNPC;
             //=======
             if ((tempNPCPos - spawnPoints[spawnPointsUsed[0]].position).sqrMagnitude > maxAllowedDistance * maxAllowedDistance
                 && (i == 0 || spawnPoints[spawnPointsUsed[0]].position != NPCParents[0].transform.position)) {
@@ -73,15 +73,15 @@ public class NPCController : MonoBehaviour {
                 NPCParents[i].transform.position = spawnPoints[spawnPointsUsed[3]].position;
             }
             //=======
-            instantitatedNPC = Instantiate(NPCs[NPCsInstantiated[i]], NPCParents[i].transform.position, Quaternion.identity) as GameObject;
-            npcsInstantiated.Add(instantitatedNPC);
+            spawnedNPC = Instantiate(NPCs[npcOrder[i]], NPCParents[i].transform.position, Quaternion.identity) as GameObject;
+            npcsInstantiated.Add(spawnedNPC);
             // Parented after Instantiate, so the clone stays where it was created.
-            instantitatedNPC.transform.parent = NPCParents[i].transform;
+            spawnedNPC.transform.parent = NPCParents[i].transform;
         }
 
-        //Destroy uninstantaited Boats
+        //Deactivate the boats not picked
         for (int i = 2; i < NPCs.Length; i++) {
-            NPCs[NPCsInstantiated[i]].active = false;
+            NPCs[npcOrder[i]].active = false;
         }
 
         pathManager.m_pathTerrainComponent = myTerrainComponent;
