@@ -56,7 +56,7 @@ public class Mission0 : MonoBehaviour
 	{
 		// Runs only while Simulation._mission0 is set. Each enable resets the film display, the
 		// flags and the item list.
-		if (!((UnityEngine.Object) Simulation._mission0 == (UnityEngine.Object) null))
+		if (!(Simulation._mission0 == null))
 		{
 			// sailFRONT is set only for boat type 1, and every later use checks the same type.
 			if (Simulation._boat_type == 1)
@@ -245,7 +245,7 @@ public class Mission0 : MonoBehaviour
 		Simulation._missionItems = itemsInstantiated.FindAll(i => i).Count;
 		for (int a = 0; a < itemsInstantiated.Count; a++)
 		{
-			if ((UnityEngine.Object) itemsInstantiated[a] == (UnityEngine.Object) null)
+			if (itemsInstantiated[a] == null)
 			{
 				continue;
 			}
@@ -279,8 +279,8 @@ public class Mission0 : MonoBehaviour
 		{
 			Simulation.Functions_inst.updateCompletedMissions(false);
 			// The integer Range excludes its max, so the penalty is -20 to -13.
-			int a = UnityEngine.Random.Range((int) -20, (int) -12);
-			Simulation.Functions_inst.StartCoroutine_Auto(Simulation.Functions_inst.playerReputation(a));
+			int reputationLoss = UnityEngine.Random.Range(-20, -12);
+			Simulation.Functions_inst.StartCoroutine_Auto(Simulation.Functions_inst.playerReputation(reputationLoss));
 			Simulation.PopUp_inst.StartCoroutine_Auto(Simulation.PopUp_inst.Show_Immediate(StartGame.str_noPhotos));
 		}
 		else if (type == 3)
@@ -298,8 +298,8 @@ public class Mission0 : MonoBehaviour
 		RaycastHit hit;
 		float terrainLevelLimit;
 		Transform child;
-		spawnRandom = UnityEngine.Random.Range((int) -200, (int) 200);
-		spawnPosition = Simulation._camera.transform.TransformPoint(Vector3.forward * (float) UnityEngine.Random.Range((int) 100, (int) 400));
+		spawnRandom = UnityEngine.Random.Range(-200, 200);
+		spawnPosition = Simulation._camera.transform.TransformPoint(Vector3.forward * (float) UnityEngine.Random.Range(100, 400));
 		spawnPosition.x = spawnPosition.x + spawnRandom;
 		spawnPosition.y = 200;
 		hit = new RaycastHit();
@@ -326,36 +326,36 @@ public class Mission0 : MonoBehaviour
 				}
 				else
 				{
-					index = UnityEngine.Random.Range((int) 0, (int) Extensions.get_length(itemsPrefab));
+					index = UnityEngine.Random.Range(0, Extensions.get_length(itemsPrefab));
 					int itemType = itemsType[index];
 					// itemsType must be at least as long as itemsPrefab and hold at least one
 					// entry of the type sought here, or this loop never ends or indexes past its
 					// end.
 					while (itemType != 2)
 					{
-						index = UnityEngine.Random.Range((int) 0, (int) Extensions.get_length(itemsPrefab));
+						index = UnityEngine.Random.Range(0, Extensions.get_length(itemsPrefab));
 						itemType = itemsType[index];
 					}
 				}
 			}
 			else
 			{
-				index = UnityEngine.Random.Range((int) 0, (int) Extensions.get_length(itemsPrefab));
+				index = UnityEngine.Random.Range(0, Extensions.get_length(itemsPrefab));
 				int itemType = itemsType[index];
 				while (itemType != 1)
 				{
-					index = UnityEngine.Random.Range((int) 0, (int) Extensions.get_length(itemsPrefab));
+					index = UnityEngine.Random.Range(0, Extensions.get_length(itemsPrefab));
 					itemType = itemsType[index];
 				}
 			}
 		}
 		else
 		{
-			index = UnityEngine.Random.Range((int) 0, (int) Extensions.get_length(itemsPrefab));
+			index = UnityEngine.Random.Range(0, Extensions.get_length(itemsPrefab));
 			int itemType = itemsType[index];
 			while (itemType < 2)
 			{
-				index = UnityEngine.Random.Range((int) 0, (int) Extensions.get_length(itemsPrefab));
+				index = UnityEngine.Random.Range(0, Extensions.get_length(itemsPrefab));
 				itemType = itemsType[index];
 			}
 		}
@@ -381,7 +381,7 @@ public class Mission0 : MonoBehaviour
 				IEnumerator iterator = UnityRuntimeServices.GetEnumerator(newItem.transform);
 				while (iterator.MoveNext())
 				{
-					object temp1 = ((IEnumerator) iterator).Current;
+					object temp1 = iterator.Current;
 					if (!(temp1 is Transform))
 					{
 						temp1 = RuntimeServices.Coerce(temp1, typeof(Transform));
@@ -396,7 +396,7 @@ public class Mission0 : MonoBehaviour
 					}
 				}
 			}
-			whole_message = RuntimeServices.op_Addition(whole_message, RuntimeServices.op_Addition(" :: ", localizeItemName(((UnityEngine.Object) itemsPrefab[index]).name)));
+			whole_message = RuntimeServices.op_Addition(whole_message, RuntimeServices.op_Addition(" :: ", localizeItemName(itemsPrefab[index].name)));
 			itemsInstantiated.Add(newItem);
 			newItem.rigidbody.useGravity = true;
 		}
@@ -424,7 +424,7 @@ public class Mission0 : MonoBehaviour
 				IEnumerator iterator2 = UnityRuntimeServices.GetEnumerator(newItem.transform);
 				while (iterator2.MoveNext())
 				{
-					object temp2 = ((IEnumerator) iterator2).Current;
+					object temp2 = iterator2.Current;
 					if (!(temp2 is Transform))
 					{
 						temp2 = RuntimeServices.Coerce(temp2, typeof(Transform));
@@ -439,7 +439,7 @@ public class Mission0 : MonoBehaviour
 					}
 				}
 			}
-			whole_message = RuntimeServices.op_Addition(whole_message, RuntimeServices.op_Addition(" :: ", localizeItemName(((UnityEngine.Object) itemsPrefab[index]).name)));
+			whole_message = RuntimeServices.op_Addition(whole_message, RuntimeServices.op_Addition(" :: ", localizeItemName(itemsPrefab[index].name)));
 			itemsInstantiated.Add(newItem);
 		}
 		else if (itemsType[index] == 3)
@@ -464,7 +464,7 @@ public class Mission0 : MonoBehaviour
 				IEnumerator iterator3 = UnityRuntimeServices.GetEnumerator(newItem.transform);
 				while (iterator3.MoveNext())
 				{
-					object temp3 = ((IEnumerator) iterator3).Current;
+					object temp3 = iterator3.Current;
 					if (!(temp3 is Transform))
 					{
 						temp3 = RuntimeServices.Coerce(temp3, typeof(Transform));
@@ -479,12 +479,12 @@ public class Mission0 : MonoBehaviour
 					}
 				}
 			}
-			whole_message = RuntimeServices.op_Addition(whole_message, RuntimeServices.op_Addition(" :: ", localizeItemName(((UnityEngine.Object) itemsPrefab[index]).name)));
+			whole_message = RuntimeServices.op_Addition(whole_message, RuntimeServices.op_Addition(" :: ", localizeItemName(itemsPrefab[index].name)));
 			itemsInstantiated.Add(newItem);
 		}
 		else if (itemsType[index] == 4)
 		{
-			if (((UnityEngine.Object) itemsPrefab[index]).name == "Dolphin")
+			if (itemsPrefab[index].name == "Dolphin")
 			{
 				spawnPosition.y = -3;
 				testCollider.position = spawnPosition;
@@ -519,7 +519,7 @@ public class Mission0 : MonoBehaviour
 				IEnumerator iterator4 = UnityRuntimeServices.GetEnumerator(newItem.transform);
 				while (iterator4.MoveNext())
 				{
-					object temp4 = ((IEnumerator) iterator4).Current;
+					object temp4 = iterator4.Current;
 					if (!(temp4 is Transform))
 					{
 						temp4 = RuntimeServices.Coerce(temp4, typeof(Transform));
@@ -534,7 +534,7 @@ public class Mission0 : MonoBehaviour
 					}
 				}
 			}
-			whole_message = RuntimeServices.op_Addition(whole_message, RuntimeServices.op_Addition(" :: ", localizeItemName(((UnityEngine.Object) itemsPrefab[index]).name)));
+			whole_message = RuntimeServices.op_Addition(whole_message, RuntimeServices.op_Addition(" :: ", localizeItemName(itemsPrefab[index].name)));
 			itemsInstantiated.Add(newItem);
 		}
 	}
@@ -566,7 +566,7 @@ public class Mission0 : MonoBehaviour
 		layerMask = 1 << LayerMask.NameToLayer("Photo");
 		if (Physics.Raycast(Simulation._camera.transform.position, Simulation._camera.transform.forward, out hit, (float) 800, layerMask))
 		{
-			if (((UnityEngine.Component) hit.transform).tag == "MissionItem")
+			if (hit.transform.tag == "MissionItem")
 			{
 				accuracy = Vector3.Distance(hit.point, hit.transform.position);
 				accuracyBounds = hit.collider.bounds.size.x * hit.collider.bounds.size.y;
@@ -581,20 +581,20 @@ public class Mission0 : MonoBehaviour
 				threshold = 260 / accuracyBounds;
 				shotPercent = (int) (100 - accuracy * threshold);
 				shotPercent = Mathf.Clamp(shotPercent, 0, 100);
-				UnityEngine.Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("@@", Time.time), " HIT: "), ((UnityEngine.Object) hit.transform).name), "  "), ((UnityEngine.Component) hit.transform).tag), "...accuracy:"), accuracy), " thres:"), hit.distance), " shotPercent:"), shotPercent), " bounds:"), accuracyBounds));
+				UnityEngine.Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("@@", Time.time), " HIT: "), hit.transform.name), "  "), hit.transform.tag), "...accuracy:"), accuracy), " thres:"), hit.distance), " shotPercent:"), shotPercent), " bounds:"), accuracyBounds));
 				StartCoroutine_Auto(countShotPercent());
 				if (shotPercent > shotThreshold)
 				{
 					success = true;
 					// When the ray hits a child, its parent is destroyed so the whole spawned item
 					// goes, and its entry in itemsInstantiated reads as null in MessageRemaining.
-					if ((UnityEngine.Object) hit.transform.parent == (UnityEngine.Object) null)
+					if (hit.transform.parent == null)
 					{
-						UnityEngine.Object.Destroy(((UnityEngine.Component) hit.transform).gameObject);
+						UnityEngine.Object.Destroy(hit.transform.gameObject);
 					}
 					else
 					{
-						UnityEngine.Object.Destroy(((UnityEngine.Component) hit.transform.parent).gameObject);
+						UnityEngine.Object.Destroy(hit.transform.parent.gameObject);
 					}
 					// Scores above the threshold but no higher than 75 show no result text.
 					if (shotPercent > 75)
@@ -638,7 +638,7 @@ public class Mission0 : MonoBehaviour
 	public virtual void SuccessFinish()
 	{
 		// The integer Range excludes 15, so the gain is 8 to 14.
-		int randomReputation = UnityEngine.Random.Range((int) 8, (int) 15);
+		int randomReputation = UnityEngine.Random.Range(8, 15);
 		Simulation.Functions_inst.StartCoroutine_Auto(Simulation.Functions_inst.playerReputation(randomReputation));
 		Simulation.Functions_inst.PlayAudioClip(missionSuccessMusic, Vector3.zero, 0.3f);
 		Simulation.Functions_inst.updateCompletedMissions(true);
@@ -688,11 +688,11 @@ public class Mission0 : MonoBehaviour
 		whole_message = string.Empty;
 		for (int i = 0; i < itemsInstantiated.Count; i++)
 		{
-			if ((UnityEngine.Object) itemsInstantiated[i] == (UnityEngine.Object) null)
+			if (itemsInstantiated[i] == null)
 			{
 				continue;
 			}
-			string nameStr = ((UnityEngine.Object) itemsInstantiated[i]).name;
+			string nameStr = itemsInstantiated[i].name;
 			// Instantiate appends "(Clone)". It is stripped here so the name matches the prefab
 			// names that localizeItemName knows.
 			nameStr = nameStr.Replace("(Clone)", string.Empty);
