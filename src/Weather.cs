@@ -13,14 +13,14 @@ public class Weather : MonoBehaviour {
 	[System.NonSerialized] public static float _weather_boost;
 	
 	//Private instances
-	float temp_old_scale;
-	float temp_new_scale;
+	float currentScale;
+	float targetScale;
 	int currentHour;
 	
 	public void Start () {
 		Ocean.scale = 0.05f;
-		temp_new_scale = Ocean.scale;
-		temp_old_scale = Ocean.scale;
+		targetScale = Ocean.scale;
+		currentScale = Ocean.scale;
 		// Starting the coroutines by name lets OnDisable stop them by name. Wave easing runs every
 		// 0.1 s and the forecast is read every 5 s.
 		StartCoroutine("updateWind", 0.1f);
@@ -41,19 +41,19 @@ public class Weather : MonoBehaviour {
 				Ocean.scale = manualScale;
 			} else {
 				//Check if old scale is greater than new scale (then restrict the change)
-				if(!(temp_old_scale <= temp_new_scale + 0.01f)) {
+				if(!(currentScale <= targetScale + 0.01f)) {
 					// The 0.01 dead band stops the scale from flipping around its target. Each
 					// tick steps by 0.1 times the frame's deltaTime, not by the 0.1 s wait.
-					temp_old_scale -= 0.1f * Time.deltaTime;
+					currentScale -= 0.1f * Time.deltaTime;
 				}
 				
 				//Check if old scale is smaller than new scale (then restrict the change)
-				if(!(temp_old_scale + 0.01f >= temp_new_scale)) {
-					temp_old_scale += 0.1f * Time.deltaTime;
+				if(!(currentScale + 0.01f >= targetScale)) {
+					currentScale += 0.1f * Time.deltaTime;
 				}
 				
 				//Apply old scale to ocean (SLOW, but avoids abrupt changes)
-				Ocean.scale = temp_old_scale;
+				Ocean.scale = currentScale;
 			}
 		}
 	}
@@ -125,34 +125,34 @@ public class Weather : MonoBehaviour {
 
 			//Waves Animation
 			if(Simulation._nearCoast) {
-				// Near the coast the sea is calm whatever the wind. temp_new_scale is only a
+				// Near the coast the sea is calm whatever the wind. targetScale is only a
 				// target that updateWind eases Ocean.scale toward.
 				Ocean.choppy_scale = 0;
-				temp_new_scale = 0.05f;
+				targetScale = 0.05f;
 			} else if(_wind_speed < 6) {
 				Ocean.choppy_scale = 0;
-				temp_new_scale = 0.05f;
+				targetScale = 0.05f;
 			} else if(_wind_speed < 11) {
 				Ocean.choppy_scale = 0;
-				temp_new_scale = 0.2f;
+				targetScale = 0.2f;
 			} else if(_wind_speed < 16) {
 				Ocean.choppy_scale = 0.5f;
-				temp_new_scale = 0.3f;
+				targetScale = 0.3f;
 			} else if(_wind_speed < 21) {
 				Ocean.choppy_scale = 1f;
-				temp_new_scale = 0.4f;
+				targetScale = 0.4f;
 			} else if(_wind_speed < 26) {
 				Ocean.choppy_scale = 2f;
-				temp_new_scale = 0.5f;
+				targetScale = 0.5f;
 			} else if(_wind_speed < 31) {
 				Ocean.choppy_scale = 3f;
-				temp_new_scale = 0.6f;
+				targetScale = 0.6f;
 			} else if(_wind_speed <= 37) {
 				Ocean.choppy_scale = 4f;
-				temp_new_scale = 0.7f;
+				targetScale = 0.7f;
 			} else {
 				Ocean.choppy_scale = 5f;
-				temp_new_scale = 0.85f;
+				targetScale = 0.85f;
 			}
 		}
 	}
