@@ -157,12 +157,12 @@ public class Mission2 : MonoBehaviour
 	{
 		test_collided = false;
 		
-		int surVIndex = Random.Range(0,survivorPrefab.Length);
+		int survivorIndex = Random.Range(0,survivorPrefab.Length);
 		
 		// Integer range: -180 to 179.
 		int xAxis = Random.Range(-180,180);
 		
-		Transform neSurvivor;
+		Transform newSurvivor;
 		
 		Vector3 survivorPosition = Simulation._camera.transform.TransformPoint(Vector3.forward * Random.Range(120,200));
 		survivorPosition.x += xAxis;
@@ -182,9 +182,9 @@ public class Mission2 : MonoBehaviour
 		else
 		{
 			survivorPosition.y = 0;
-			neSurvivor = Instantiate(survivorPrefab[surVIndex],survivorPosition,Quaternion.identity) as Transform;
-			neSurvivor.gameObject.tag = "MissionItem";
-			survivorsInstantiated.Add(neSurvivor.gameObject);
+			newSurvivor = Instantiate(survivorPrefab[survivorIndex],survivorPosition,Quaternion.identity) as Transform;
+			newSurvivor.gameObject.tag = "MissionItem";
+			survivorsInstantiated.Add(newSurvivor.gameObject);
 		}
 	}	
 	
