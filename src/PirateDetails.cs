@@ -19,23 +19,23 @@ public class PirateDetails : MonoBehaviour {
 		
 		//GET PIRATE SPAWN POINTS
 		
-		int[] arr_spw = new int[4];
-		arr_spw[0] = 0;
-		arr_spw[1] = 1;
-		arr_spw[2] = 2;
-		arr_spw[3] = 3;
+		int[] spawnOrder = new int[4];
+		spawnOrder[0] = 0;
+		spawnOrder[1] = 1;
+		spawnOrder[2] = 2;
+		spawnOrder[3] = 3;
 		
 		// Shuffling indices 0 to 3 randomises which spawn points are used; spawnPoints needs at
 		// least four entries.
-		RandFuncs.Shuffle(arr_spw);
+		RandFuncs.Shuffle(spawnOrder);
 		ctr = 0;
 
 		//GET PIRATE DETAILS	
 		for(int i = 0; i < Actors.Length; i++){
-			Transform t1 = Actors[i].transform.Find("SpawnPoint");
+			Transform actorSpawn = Actors[i].transform.Find("SpawnPoint");
 			
 			// Character ends up holding the last actor's pirate, which the preview shows.
-			Character = Instantiate(pirateCharacter, t1.position, t1.rotation) as GameObject;
+			Character = Instantiate(pirateCharacter, actorSpawn.position, actorSpawn.rotation) as GameObject;
 			Character.transform.parent = Actors[i].transform;
 			
 			boatValues = Simulation._boat.GetComponent<BoatValues>();
@@ -53,14 +53,14 @@ public class PirateDetails : MonoBehaviour {
 			Vector3 pos = Simulation._boat.transform.position;
 			// Skips points within maxAllowedDistance of the player; at least one must lie farther,
 			// or this loop never exits.
-			while(Vector3.Distance(pos, spawnPoints[arr_spw[ctr]].position) <= maxAllowedDistance){
+			while(Vector3.Distance(pos, spawnPoints[spawnOrder[ctr]].position) <= maxAllowedDistance){
 				ctr++;
 				if(ctr>3){
 					ctr = 0;
 				}
 			}
 	
-			Actors[i].transform.position = spawnPoints[arr_spw[ctr]].position;
+			Actors[i].transform.position = spawnPoints[spawnOrder[ctr]].position;
 			// Next actor takes the next shuffled point, wrapping 3 back to 0.
 			ctr++;
 			if(ctr>3){
