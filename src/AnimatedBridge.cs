@@ -42,26 +42,26 @@ public class AnimatedBridge : MonoBehaviour
 	public virtual IEnumerator BridgeOpen ()
 	{
 		// From the angle it stands at, so an open or close cut short goes on from there.
-		float step = Mathf.DeltaAngle(0, bridgeLeft.rotation.eulerAngles.x);
+		float angle = Mathf.DeltaAngle(0, bridgeLeft.rotation.eulerAngles.x);
 		// The X angle moves by rotationDamping per frame, not scaled by time. At 0.3 it takes 267
 		// frames from closed to pass -80, ending at -80.1.
-		while(step > -80F) {			
+		while(angle > -80F) {			
 			yield return null;
-			step -= rotationDamping;
+			angle -= rotationDamping;
 			// Only X is set absolutely. Y and Z are copied from the current rotation.
-			bridgeLeft.rotation = Quaternion.Euler(new Vector3(step, bridgeLeft.rotation.eulerAngles.y, bridgeLeft.rotation.eulerAngles.z));
-			bridgeRight.rotation = Quaternion.Euler(new Vector3(step, bridgeRight.rotation.eulerAngles.y, bridgeRight.rotation.eulerAngles.z));
+			bridgeLeft.rotation = Quaternion.Euler(new Vector3(angle, bridgeLeft.rotation.eulerAngles.y, bridgeLeft.rotation.eulerAngles.z));
+			bridgeRight.rotation = Quaternion.Euler(new Vector3(angle, bridgeRight.rotation.eulerAngles.y, bridgeRight.rotation.eulerAngles.z));
 		}
 	}
 	
 	public virtual IEnumerator BridgeClose ()
 	{
-		float step = Mathf.DeltaAngle(0, bridgeLeft.rotation.eulerAngles.x);
-		while(step < 0) {
+		float angle = Mathf.DeltaAngle(0, bridgeLeft.rotation.eulerAngles.x);
+		while(angle < 0) {
 			yield return null;
-			step += rotationDamping;
-			bridgeLeft.rotation = Quaternion.Euler(new Vector3(step, bridgeLeft.rotation.eulerAngles.y, bridgeLeft.rotation.eulerAngles.z));
-			bridgeRight.rotation = Quaternion.Euler(new Vector3(step, bridgeRight.rotation.eulerAngles.y, bridgeRight.rotation.eulerAngles.z));
+			angle += rotationDamping;
+			bridgeLeft.rotation = Quaternion.Euler(new Vector3(angle, bridgeLeft.rotation.eulerAngles.y, bridgeLeft.rotation.eulerAngles.z));
+			bridgeRight.rotation = Quaternion.Euler(new Vector3(angle, bridgeRight.rotation.eulerAngles.y, bridgeRight.rotation.eulerAngles.z));
 		}
 	}
 }
