@@ -263,9 +263,9 @@ public class Mission1 : MonoBehaviour
 				Simulation._missionItems = 0;
 				
 				// Integer Range excludes the maximum, so the reward is 8 to 14.
-				int tmp_rep = UnityEngine.Random.Range(8, 15);
+				int reputationGain = UnityEngine.Random.Range(8, 15);
 				
-				Simulation.Functions_inst.StartCoroutine_Auto(Simulation.Functions_inst.playerReputation(tmp_rep));
+				Simulation.Functions_inst.StartCoroutine_Auto(Simulation.Functions_inst.playerReputation(reputationGain));
 				
 				this.disableStuff();
 			}
@@ -457,9 +457,9 @@ public class Mission1 : MonoBehaviour
 				Simulation.Functions_inst.updateCompletedMissions(false);
 				
 				// Integer Range excludes -12, so the loss is 13 to 20 points.
-				int tmp_rep2 = UnityEngine.Random.Range(-20, -12);
+				int reputationLoss = UnityEngine.Random.Range(-20, -12);
 				
-				Simulation.Functions_inst.StartCoroutine_Auto(Simulation.Functions_inst.playerReputation(tmp_rep2));
+				Simulation.Functions_inst.StartCoroutine_Auto(Simulation.Functions_inst.playerReputation(reputationLoss));
 				
 				Simulation.PopUp_inst.StartCoroutine_Auto(Simulation.PopUp_inst.Show_Immediate(StartGame.str_nomoreAttempts));
 			}

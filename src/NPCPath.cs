@@ -166,8 +166,8 @@ public class NPCPath : MonoBehaviour
 			Vector3 position = waypoints[i].position;
 			if (i > 0)
 			{
-				Vector3 position2 = waypoints[i - 1].position;
-				Gizmos.DrawLine(position2, position);
+				Vector3 previousPosition = waypoints[i - 1].position;
+				Gizmos.DrawLine(previousPosition, position);
 			}
 		}
 	}
