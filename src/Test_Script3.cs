@@ -42,42 +42,41 @@ public class Test_Script3 : MonoBehaviour
 	public virtual void Update()
 	{
 		Quaternion quaternion = Quaternion.identity;
-		float num = (float)0;
-		float num2 = (float)0;
-		float num3 = (float)0;
+		float num = 0f;
+		float num3 = 0f;
 		Vector3 vector = Vector3.forward;
 		if (Input.GetAxis("Mouse X") != 0)
 		{
 			// Mouse X yaws and rolls the opposite way. At input 1 and deltaTime 0.02, roll is 0.8°
 			// and yaw 1.4°.
-			num = Input.GetAxis("Mouse X") * (Time.deltaTime * (float)straffeSpeed);
-			num3 = Input.GetAxis("Mouse X") * (Time.deltaTime * (float)RotationSpeed);
+			num = Input.GetAxis("Mouse X") * (Time.deltaTime * straffeSpeed);
+			num3 = Input.GetAxis("Mouse X") * (Time.deltaTime * RotationSpeed);
 			// Roll is clamped to ±1 degree per frame.
 			num = Mathf.Clamp(num, -1f, 1f);
-			quaternion.eulerAngles = new Vector3((float)0, num3, (0f - num));
+			quaternion.eulerAngles = new Vector3(0f, num3, (0f - num));
 			// Right-multiplying applies the turn about the body's own axes.
 			GetComponent<Rigidbody>().rotation = GetComponent<Rigidbody>().rotation * quaternion;
 		}
 		if (Input.GetAxis("Mouse Y") != 0)
 		{
 			// Pitch runs at twice the strafe rate, clamped to ±1°, and Mouse Y also yaws.
-			num = Input.GetAxis("Mouse Y") * (Time.deltaTime * (float)straffeSpeed * 2);
+			num = Input.GetAxis("Mouse Y") * (Time.deltaTime * straffeSpeed * 2);
 			num = Mathf.Clamp(num, -1f, 1f);
-			num3 = Input.GetAxis("Mouse Y") * (Time.deltaTime * (float)RotationSpeed);
-			quaternion.eulerAngles = new Vector3(0f - num, num3, (float)0);
+			num3 = Input.GetAxis("Mouse Y") * (Time.deltaTime * RotationSpeed);
+			quaternion.eulerAngles = new Vector3(0f - num, num3, 0f);
 			GetComponent<Rigidbody>().rotation = GetComponent<Rigidbody>().rotation * quaternion;
 		}
 		if (Input.GetKey(KeyCode.W))
 		{
 			vector = GetComponent<Rigidbody>().rotation * vector;
 			// Velocity is set, not added: 20 units/s forward, whatever the frame rate.
-			GetComponent<Rigidbody>().velocity = vector * (float)fwd_AmbientSpeed;
+			GetComponent<Rigidbody>().velocity = vector * fwd_AmbientSpeed;
 		}
 		// S runs after W, so with both held this assignment wins.
 		if (Input.GetKey(KeyCode.S))
 		{
 			vector = GetComponent<Rigidbody>().rotation * Vector3.forward;
-			GetComponent<Rigidbody>().velocity = vector * (float)bck_AmbientSpeed;
+			GetComponent<Rigidbody>().velocity = vector * bck_AmbientSpeed;
 		}
 	}
 
