@@ -41,42 +41,42 @@ public class Test_Script3 : MonoBehaviour
 
 	public virtual void Update()
 	{
-		Quaternion quaternion = Quaternion.identity;
-		float num = 0f;
-		float num3 = 0f;
-		Vector3 vector = Vector3.forward;
+		Quaternion turn = Quaternion.identity;
+		float tilt = 0f;
+		float yaw = 0f;
+		Vector3 direction = Vector3.forward;
 		if (Input.GetAxis("Mouse X") != 0)
 		{
 			// Mouse X yaws and rolls the opposite way. At input 1 and deltaTime 0.02, roll is 0.8°
 			// and yaw 1.4°.
-			num = Input.GetAxis("Mouse X") * (Time.deltaTime * straffeSpeed);
-			num3 = Input.GetAxis("Mouse X") * (Time.deltaTime * RotationSpeed);
+			tilt = Input.GetAxis("Mouse X") * (Time.deltaTime * straffeSpeed);
+			yaw = Input.GetAxis("Mouse X") * (Time.deltaTime * RotationSpeed);
 			// Roll is clamped to ±1 degree per frame.
-			num = Mathf.Clamp(num, -1f, 1f);
-			quaternion.eulerAngles = new Vector3(0f, num3, (0f - num));
+			tilt = Mathf.Clamp(tilt, -1f, 1f);
+			turn.eulerAngles = new Vector3(0f, yaw, (0f - tilt));
 			// Right-multiplying applies the turn about the body's own axes.
-			GetComponent<Rigidbody>().rotation = GetComponent<Rigidbody>().rotation * quaternion;
+			GetComponent<Rigidbody>().rotation = GetComponent<Rigidbody>().rotation * turn;
 		}
 		if (Input.GetAxis("Mouse Y") != 0)
 		{
 			// Pitch runs at twice the strafe rate, clamped to ±1°, and Mouse Y also yaws.
-			num = Input.GetAxis("Mouse Y") * (Time.deltaTime * straffeSpeed * 2);
-			num = Mathf.Clamp(num, -1f, 1f);
-			num3 = Input.GetAxis("Mouse Y") * (Time.deltaTime * RotationSpeed);
-			quaternion.eulerAngles = new Vector3(0f - num, num3, 0f);
-			GetComponent<Rigidbody>().rotation = GetComponent<Rigidbody>().rotation * quaternion;
+			tilt = Input.GetAxis("Mouse Y") * (Time.deltaTime * straffeSpeed * 2);
+			tilt = Mathf.Clamp(tilt, -1f, 1f);
+			yaw = Input.GetAxis("Mouse Y") * (Time.deltaTime * RotationSpeed);
+			turn.eulerAngles = new Vector3(0f - tilt, yaw, 0f);
+			GetComponent<Rigidbody>().rotation = GetComponent<Rigidbody>().rotation * turn;
 		}
 		if (Input.GetKey(KeyCode.W))
 		{
-			vector = GetComponent<Rigidbody>().rotation * vector;
+			direction = GetComponent<Rigidbody>().rotation * direction;
 			// Velocity is set, not added: 20 units/s forward, whatever the frame rate.
-			GetComponent<Rigidbody>().velocity = vector * fwd_AmbientSpeed;
+			GetComponent<Rigidbody>().velocity = direction * fwd_AmbientSpeed;
 		}
 		// S runs after W, so with both held this assignment wins.
 		if (Input.GetKey(KeyCode.S))
 		{
-			vector = GetComponent<Rigidbody>().rotation * Vector3.forward;
-			GetComponent<Rigidbody>().velocity = vector * bck_AmbientSpeed;
+			direction = GetComponent<Rigidbody>().rotation * Vector3.forward;
+			GetComponent<Rigidbody>().velocity = direction * bck_AmbientSpeed;
 		}
 	}
 
