@@ -46,11 +46,11 @@ public class Test_Script : MonoBehaviour
 
 	public virtual void FixedUpdate()
 	{
-		Vector3 vector = default(Vector3);
-		Vector3 vector2 = default(Vector3);
+		Vector3 torque = default(Vector3);
+		Vector3 torqueFactors = default(Vector3);
 		// Vertical pitches about local x and strafe rolls about local z, reversed; y stays 1.
-		vector2 = new Vector3(Input.GetAxis("Vertical") * forward_Torque_Multiplier, 1f, (0f - Input.GetAxis("StraffeLeftRight")) * sideways_Torque_Multiplier);
-		vector = vector + vector2 * max_Force * swim_Velocity;
+		torqueFactors = new Vector3(Input.GetAxis("Vertical") * forward_Torque_Multiplier, 1f, (0f - Input.GetAxis("StraffeLeftRight")) * sideways_Torque_Multiplier);
+		torque = torque + torqueFactors * max_Force * swim_Velocity;
 		GetComponent<Rigidbody>().AddRelativeForce(Vector3.up * max_Force * swim_Velocity);
 		MonoBehaviour.print(RuntimeServices.op_Addition(RuntimeServices.op_Addition(max_Force, "  "), swim_Velocity));
 		// Pitch and roll are levelled only when tilt is under 80°; yaw is kept.
@@ -59,18 +59,18 @@ public class Test_Script : MonoBehaviour
 			transform.rotation = Quaternion.Slerp(transform.rotation, Quaternion.Euler(0, transform.rotation.eulerAngles.y, 0), Time.deltaTime * swim_Velocity * 2f);
 		}
 		// Net yaw is max_tail_Force × turn_Velocity × Horizontal.
-		vector = vector - Vector3.up * max_tail_Force * tail_Velocity;
-		GetComponent<Rigidbody>().AddRelativeTorque(vector);
+		torque = torque - Vector3.up * max_tail_Force * tail_Velocity;
+		GetComponent<Rigidbody>().AddRelativeTorque(torque);
 	}
 
 	public virtual void Update()
 	{
 		// Hover ratio, where lift equals weight. Mass 1000 and gravity -9.81 give 9810 / 22241.107
 		// ≈ 0.44.
-		float num = GetComponent<Rigidbody>().mass * Mathf.Abs(Physics.gravity.y) / max_Force;
+		float hoverVelocity = GetComponent<Rigidbody>().mass * Mathf.Abs(Physics.gravity.y) / max_Force;
 		// This baseline cancels the y term of the torque built in FixedUpdate, so only Horizontal
 		// input leaves yaw.
-		float num2 = max_Force * swim_Velocity / max_tail_Force;
+		float balancedTailVelocity = max_Force * swim_Velocity / max_tail_Force;
 		if (Input.GetAxis("SwimUpDown") != 0)
 		{
 			swim_Velocity += Input.GetAxis("SwimUpDown") * 0.001f;
@@ -79,9 +79,9 @@ public class Test_Script : MonoBehaviour
 		{
 			// The rate is deltaTime² × 5, about 0.0014 per frame at 60 fps, so the drift to hover
 			// is slow.
-			swim_Velocity = Mathf.Lerp(swim_Velocity, num, Time.deltaTime * Time.deltaTime * 5f);
+			swim_Velocity = Mathf.Lerp(swim_Velocity, hoverVelocity, Time.deltaTime * Time.deltaTime * 5f);
 		}
-		tail_Velocity = num2 - turn_Velocity * Input.GetAxis("Horizontal");
+		tail_Velocity = balancedTailVelocity - turn_Velocity * Input.GetAxis("Horizontal");
 		// The clamp keeps lift between 0 and max_Force.
 		if (swim_Velocity > 1f)
 		{

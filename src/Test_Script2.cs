@@ -42,11 +42,11 @@ public class Test_Script2 : MonoBehaviour
 
 	public virtual void FixedUpdate()
 	{
-		Vector3 vector = default(Vector3);
-		Vector3 vector2 = default(Vector3);
+		Vector3 torque = default(Vector3);
+		Vector3 torqueFactors = default(Vector3);
 		// Vertical pitches about local x and strafe rolls about local z, reversed; no yaw, as this script has no tail.
-		vector2 = new Vector3(Input.GetAxis("Vertical") * forward_Torque_Multiplier, 0f, (0f - Input.GetAxis("StraffeLeftRight")) * sideways_Torque_Multiplier);
-		vector = vector + vector2 * max_Force * swim_Velocity;
+		torqueFactors = new Vector3(Input.GetAxis("Vertical") * forward_Torque_Multiplier, 0f, (0f - Input.GetAxis("StraffeLeftRight")) * sideways_Torque_Multiplier);
+		torque = torque + torqueFactors * max_Force * swim_Velocity;
 		GetComponent<Rigidbody>().AddRelativeForce(Vector3.up * max_Force * swim_Velocity);
 		MonoBehaviour.print(RuntimeServices.op_Addition(RuntimeServices.op_Addition(max_Force, "  "), swim_Velocity));
 		// Levelling is skipped past 80° of tilt; yaw is kept.
@@ -54,13 +54,13 @@ public class Test_Script2 : MonoBehaviour
 		{
 			transform.rotation = Quaternion.Slerp(transform.rotation, Quaternion.Euler(0, transform.rotation.eulerAngles.y, 0), Time.deltaTime * swim_Velocity * 2f);
 		}
-		GetComponent<Rigidbody>().AddRelativeTorque(vector);
+		GetComponent<Rigidbody>().AddRelativeTorque(torque);
 	}
 
 	public virtual void Update()
 	{
 		// Hover ratio: with mass 1000 and gravity -9.81 it is about 0.44.
-		float num = GetComponent<Rigidbody>().mass * Mathf.Abs(Physics.gravity.y) / max_Force;
+		float hoverVelocity = GetComponent<Rigidbody>().mass * Mathf.Abs(Physics.gravity.y) / max_Force;
 		if (Input.GetAxis("SwimUpDown") != 0)
 		{
 			// Full axis input changes swim_Velocity by 0.001 per frame.
@@ -68,7 +68,7 @@ public class Test_Script2 : MonoBehaviour
 		}
 		else
 		{
-			swim_Velocity = Mathf.Lerp(swim_Velocity, num, Time.deltaTime * Time.deltaTime * 5f);
+			swim_Velocity = Mathf.Lerp(swim_Velocity, hoverVelocity, Time.deltaTime * Time.deltaTime * 5f);
 		}
 		// Lift stays between 0 and max_Force.
 		if (swim_Velocity > 1f)
