@@ -18,7 +18,7 @@ public class TestMissionCruiseShip : MonoBehaviour {
 		
 		// This looks up Area1, not the MissionArea1 that TestAll uses, and throws if no active
 		// Area1 exists.
-		m_controller = (GameObject.Find("Area1") as GameObject).GetComponent<MissionController>();
+		m_controller = GameObject.Find("Area1").GetComponent<MissionController>();
 		m_controller.mission_id = 1;
 		
 	}
