@@ -3,20 +3,20 @@ using UnityEngine;
 [System.Serializable]
 public class TestOnMouseOver : MonoBehaviour {
 
-	private GUILayer test;
+	private GUILayer guiLayer;
 	
 	 public virtual void Start ()
 	 {
-      // This needs a GUILayer on the same object. Without one, test is null and Update throws
+      // This needs a GUILayer on the same object. Without one, guiLayer is null and Update throws
       // every frame.
-      test = GetComponent(typeof(GUILayer)) as GUILayer;
+      guiLayer = GetComponent(typeof(GUILayer)) as GUILayer;
 	}
 
      public virtual void Update()
      {
-         if (test.HitTest(Input.mousePosition) != null)
+         if (guiLayer.HitTest(Input.mousePosition) != null)
          {
-             Debug.Log(test.HitTest(Input.mousePosition).name);
+             Debug.Log(guiLayer.HitTest(Input.mousePosition).name);
          }
      }
 	
