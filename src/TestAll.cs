@@ -501,9 +501,9 @@ public class TestAll : MonoBehaviour {
 		
 		// FindObjectsOfType returns only active objects, so an inactive area keeps its mission_id.
 		MissionController[] _missionAreaControllers = FindObjectsOfType(typeof(MissionController)) as MissionController[];
-		foreach (MissionController _missionAreaControllerTransform in _missionAreaControllers)
+		foreach (MissionController _missionAreaController in _missionAreaControllers)
 		{
-			_missionAreaControllerTransform.mission_id = -1;
+			_missionAreaController.mission_id = -1;
 		}
 		
 	}
