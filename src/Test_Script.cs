@@ -6,7 +6,7 @@ using Boo.Lang.Runtime;
 public class Test_Script : MonoBehaviour
 {
 	[NonSerialized]
-	public static float max_Velocity = 7200L;
+	public static float max_Velocity = 7200f;
 
 	public GameObject main_GameObject;
 

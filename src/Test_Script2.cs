@@ -6,7 +6,7 @@ using Boo.Lang.Runtime;
 public class Test_Script2 : MonoBehaviour
 {
 	[NonSerialized]
-	public static float max_Velocity = 7200L;
+	public static float max_Velocity = 7200f;
 
 	public float max_Force;
 
