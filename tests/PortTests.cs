@@ -95,6 +95,7 @@ public class PortTests
     public void AnchoredTheDriftChangesLittleAsTheWindComesRoundPastEachBand()
     {
         Play(NewCareer + "click bidSkipButton\nwait 1\n" + Port + "enter Port25/DockingSensor\nwait 1\n");
+        for (int hour = 0; hour < 24; hour++) TimeOfDay._weatherForecastAngle[hour] = Weather._wind_angle;   // a new hour would step the wind
         Func<int, Vector3> drift = wind =>
         {
             float heading = Weather._wind_angle - wind;
